@@ -1,0 +1,238 @@
+using System;
+using System.ComponentModel;
+using CyneRa.PelleRio.Exceptions;
+using System.IO;
+using System.Threading;
+using CyneRa.PelleRio.Interfaces;
+
+namespace CyneRa.PelleRio
+{
+    public sealed partial class AwnService : Component, ISupportInitialize, IAwnService
+    {
+        #region Private Methods
+        private void OnConnected(object e)
+        {
+            // With no synchronization context, the event is raised on the calling thread.
+            // Otherwise it is posted, so handlers run on the caller's context.
+            if (SynchronizationContext == null)
+            {
+                RaiseConnected(e);
+                return;
+            }
+            try
+            {
+                SynchronizationContext.Post(new SendOrPostCallback(RaiseConnected), e);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        private void RaiseConnected(object e)
+        {
+            ICDAMKPICIKBPMMHMCKLIJPFMKPPKNBENKIA?.Invoke(e, EventArgs.Empty);
+        }
+
+        private void OnError(object e)
+        {
+            // Same dispatch rule as OnConnected: run directly without a context, post otherwise,
+            // and drop it if the context is disposed.
+            if (SynchronizationContext == null)
+            {
+                ShowError(e);
+                return;
+            }
+            try
+            {
+                SynchronizationContext.Post(new SendOrPostCallback(ShowError), e);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        private void ShowError(object e)
+        {
+            // When this check fails, no event is raised and no box is shown.
+            if (!HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.IDMDBGHABEGNJENGMBFJGOOJFBPHEEFPHEKL(216))
+            {
+                return;
+            }
+            // A subscribed handler replaces the message box completely; the box appears only when
+            // no handler is attached.
+            if (NAPBKOJFDKNDPLJPIGEOIMPKNFPKOPKDLKDP != null)
+            {
+                NAPBKOJFDKNDPLJPIGEOIMPKNFPKOPKDLKDP.Invoke(e, EventArgs.Empty);
+                return;
+            }
+            uint type;
+            string strCaption;
+            // The icon value depends on severity: 16 (stop) for Error and Fatal, 48 (exclamation)
+            // for Warning, and 64 (information) for everything else. Error and Fatal share an icon
+            // and differ only by caption.
+            switch (LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL.Severity)
+            {
+                case AwnMessageSeverity.Error:
+                    strCaption = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1128);
+                    type = 16;
+                    break;
+                case AwnMessageSeverity.Fatal:
+                    strCaption = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1132);
+                    type = 16;
+                    break;
+                case AwnMessageSeverity.Warning:
+                    strCaption = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1136);
+                    type = 48;
+                    break;
+                default:
+                    strCaption = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1140);
+                    type = 64;
+                    break;
+            }
+            #region Native MessageBox
+            // The native box is shown only on Win32NT. On other platforms the error is dropped
+            // silently once the caption has been chosen.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                // 0x1000 adds the system-modal flag to the icon bits chosen above, so the box
+                // stays on top of every window. Example: a warning gives 48 | 0x1000 = 0x1030.
+                type |= 0x1000;
+                string strMessage =
+                    strCaption + 
+                    HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1144) + 
+                    LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL.Number.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
+                    HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1148) + LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL.Text;
+                JIPKDEMEINABJFCFKMFJAPHKEIIMMDMPPIOH(0, strMessage, strCaption, type);
+            }
+            #endregion
+        }
+
+        private void Announce()
+        {
+            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Time = new AwnDateTime(DateTime.Now);
+            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Announce);
+            SendObject(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP);
+        }
+
+        private void Login()
+        {
+            // When this check succeeds, login is skipped entirely: nothing is sent and the
+            // logged-in flag stays unchanged.
+            if (HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.IDMDBGHABEGNJENGMBFJGOOJFBPHEEFPHEKL(220))
+            {
+                return;
+            }
+            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Time = new AwnDateTime(DateTime.Now);
+            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Login);
+            SendObject(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP);
+            // Set only after the send call returns. If SendObject throws, the flag stays false and
+            // none of the state below is copied.
+            NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP = true;
+            // Copies the login settings into the object that Logoff later sends, so the logoff
+            // message carries the same qualities, license, priority, repeat and header identity.
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.DIQuality = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DIQuality;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.DOQuality = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DOQuality;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.License = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.License;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Priority = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Priority;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Repeat = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Repeat;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.RepeatSince = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.RepeatSince;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.EBEMPDMNDJIONLKPFLGPJOKOKNNKOMFHLPJC(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.FKCHJADFLDKLGJFBIJFAJANPLOLCPODCDDCH());
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.DId = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.DLoc = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Id = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Id;
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Version = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Version;
+            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.DId = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId;
+            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.DLoc = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc;
+            // This object takes its destination and version from the login header, but its Id is
+            // always ReadyId rather than the login Id.
+            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.Id = AwnHeaderId.ReadyId;
+            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.Version = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Version;
+        }
+
+        private void Logoff()
+        {
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Time = new AwnDateTime(DateTime.Now);
+            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Logoff);
+            // Sends a clone, so later changes to the stored logoff object cannot affect the object
+            // handed to the sender.
+            SendObject((AwnObject)MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Clone());
+            // Cleared after sending, so the flag still reads true while the logoff is being sent.
+            NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP = false;
+        }
+
+        private void SendMsg(IAwnSend e)
+        {
+            // Only AwnFile and AwnMemory payloads are accepted; any other data type, including
+            // null, throws.
+            if (e.Data is AwnFile)
+            {
+                SendFile(e);
+            }
+            else if (e.Data is AwnMemory)
+            {
+                KIEMBENHDEFFGHIPEKLCHIAKLLGINLFMNFIJ(e);
+            }
+            else
+            {
+                throw new AwnIllegalOperationException(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1152));
+            }
+        }
+
+        private void SendObject(IAwnObject e)
+        {
+            // When there is no sender, the object is silently discarded.
+            HOLMDNCFJONDBEBEOGBGPNAJLCJFDMABPKDD?.JCFBDOAIGBHLDOOAMIIHDONMNCEAEALFOHPJ(e);
+        }
+        #endregion Private Methods
+
+        #region SendFile
+        private void SendFile(IAwnSend e)
+        {
+            if (!HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.IDMDBGHABEGNJENGMBFJGOOJFBPHEEFPHEKL(224))
+            {
+                return;
+            }
+            FileInfo fileInfo = new FileInfo(((AwnFile)e.Data).FileName);
+            // A file that is missing at this point is skipped without a log entry. A file that
+            // disappears between this check and the open is logged by the FileNotFoundException
+            // handler.
+            if (!fileInfo.Exists) return;
+            try
+            {
+                BufferedStream fileStream = new BufferedStream(fileInfo.OpenRead());
+                try
+                {
+                    // Reads the file block by block until the position reaches the length. An
+                    // empty file sends nothing.
+                    while (fileStream.Position < fileStream.Length)
+                    {
+                        // Each block gets a new object whose destination comes from the current
+                        // settings.
+                        LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK memory = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK { Header = { DId = CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DId, DLoc = CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DLoc } };
+                        // Only blocks that load successfully are logged and sent. A failed load is
+                        // logged with the file's full path.
+                        if (memory.MKKOLOKAEIDAFJKKIHDOFIHBNNCKNEBOEFFP(fileStream))
+                        {
+                            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(900) + memory);
+                            SendObject(memory);
+                        }
+                        else
+                        {
+                            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1156) + fileInfo.FullName);
+                        }
+                    }
+                    fileStream.Close();
+                }
+                catch (IOException ex)
+                {
+                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1160) + ex.Message);
+                }
+            }
+            catch (FileNotFoundException exception)
+            {
+                PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1164) + exception.Message);
+            }
+        }
+        #endregion
+    }
+}

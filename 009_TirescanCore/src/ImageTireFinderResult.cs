@@ -1,0 +1,5 @@
+using System.Text.Json;
+
+namespace Tirescan.Core
+{
+}

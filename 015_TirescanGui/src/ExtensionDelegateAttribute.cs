@@ -1,0 +1,17 @@
+using System;
+
+namespace Tirescan.Gui
+{
+    /// <summary>
+    /// Attribute class indicating that a class property is in compliance with the TireScan Extension API.
+    /// The attribute specifies that the property is a delegate.
+    /// It is only applicable if the customer extension instance is loaded in its own CustomerExtensionContext.
+    /// </summary>
+    /// <remarks>
+    /// The CustomerExtensionExecuter uses this attribute to indirectly invoke delegates by name rather than using them directly.
+    /// </remarks>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Delegate, AllowMultiple = false)]
+    internal class ExtensionDelegateAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows.Forms;
+using Tirescan.Data;
+using Tirescan.Extension;
+using Tirescan.Resources;
+
+namespace Tirescan.Gui
+{
+    public partial class ParameterDlg : DefaultDialogButtonForm
+    {
+        /// <summary>
+        /// Reads and writes go straight to the rating control, so a value set here is what the
+        /// control shows and returns.
+        /// </summary>
+        public TireRatingParams Parameter
+        {
+            get{ return ratingParameterCtl.RatingParams; }
+            set { this.ratingParameterCtl.RatingParams = value;  }
+        }
+
+        public ParameterDlg()
+        {
+            InitializeComponent();
+        }
+    }
+}

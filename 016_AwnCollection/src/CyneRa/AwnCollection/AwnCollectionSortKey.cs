@@ -1,0 +1,23 @@
+#pragma warning disable 1591
+
+namespace CyneRa.AwnCollection
+{
+    /// <summary>
+    /// Values run consecutively from zero, so inserting or reordering renumbers later keys.
+    /// </summary>
+    public enum AwnCollectionSortKey
+    {
+        ByDId = 0,
+        ByReference,
+        ByReferenceAndDate,
+        ByDate,
+        ByPosition,
+        ByState,
+        ByLicensePlate,
+        ByOrder,
+        ByOrderDescription,
+        ByPlannedStartDate,
+        ByResult,
+        ByResultText
+    }
+}

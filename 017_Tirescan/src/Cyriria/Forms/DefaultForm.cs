@@ -1,0 +1,42 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Cyriria.Forms {
+    public partial class DefaultForm : Form {
+        protected bool IsDesignMode { get; }
+
+        public DefaultForm() {
+            // Computed once here and cached for the form's lifetime.
+            this.IsDesignMode = ControlExtensions.IsDesignMode(this, true);
+            this.BackColor = Color.White;
+            this.ForeColor = Color.FromArgb(64, 64, 64);
+        }
+
+        protected override void OnLoad(System.EventArgs e) {
+            // Only the default placement is replaced; an explicit StartPosition is kept.
+            if (this.Parent != null && this.StartPosition == FormStartPosition.WindowsDefaultLocation)
+                this.StartPosition = FormStartPosition.CenterParent;
+            base.OnLoad(e);
+        }
+
+        protected virtual void UpdateGui() {
+            if (this.IsDesignMode)
+                return;
+            if (this.InvokeRequired) {
+                this.Invoke(new MethodInvoker(UpdateGui));
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Non-blocking counterpart of UpdateGui: queued on the UI thread when called from another
+        /// thread, otherwise run inline.
+        /// </summary>
+        protected virtual void BeginUpdateGui() {
+            if (this.InvokeRequired)
+                this.BeginInvoke(new MethodInvoker(UpdateGui));
+            else
+                this.UpdateGui();
+        }
+    }
+}

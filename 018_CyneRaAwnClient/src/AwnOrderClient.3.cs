@@ -1,0 +1,296 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using CyneRa.AwnClient.Interface;
+using CyneRa.AwnCollection;
+using CyneRa.PelleRio;
+using CyneRa.PelleRio.Interfaces;
+
+namespace CyneRa.AwnClient
+{
+	public sealed partial class AwnOrderClient : Component, ISupportInitialize
+	{
+		[Browsable(false)]
+		[ReadOnly(true)]
+		public int SelectedOrderIndex
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				{
+					if (BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK > -1 && MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ.Length > 0)
+					{
+						// A match needs both the stored position and the order number, so an entry
+						// that moved or was replaced at the same position is not taken as the
+						// selection; the index is re-resolved on every read because the active
+						// list can be swapped or re-sorted.
+						for (int index = 0; index < EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.Count; index++)
+						{
+							if (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index].Pos == BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK && EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index].Reference.Order == MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ)
+							{
+								return index;
+							}
+						}
+					}
+					// Also returned when nothing is selected or the stored order number is empty,
+					// so callers must treat -1 as "no selection".
+					return -1;
+				}
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				IAwnSend awnSend;
+				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				{
+					// Any out-of-range value, including -1, clears the selection rather than
+					// throwing.
+					if (value > -1 && value < EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.Count)
+					{
+						// The selection only changes when this check passes; an in-range index
+						// that fails it leaves the previous selection untouched but still raises
+						// the notification below.
+						if (OGKFFEKPDODBCILKPNEKILJGDPMCGPIKJEGE(value))
+						{
+							awnSend = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[value];
+							BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK = awnSend.Pos;
+							MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ = awnSend.Reference.Order;
+							DENJOCDEJNKOFLCBLOMNEBNNDKDNFJFDMFDJ = awnSend.Reference.LicensePlate;
+						}
+					}
+					else
+					{
+						BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK = -1;
+						MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ = string.Empty;
+						DENJOCDEJNKOFLCBLOMNEBNNDKDNFJFDMFDJ = string.Empty;
+					}
+				}
+				// Raised outside the lock so handlers can read SelectedOrderIndex or other locked
+				// state without contending for it.
+				MNBLNHKOPOOBGMLAOPOHEAFHBDKMLMLKPKLO();
+			}
+		}
+
+		[DefaultValue(false)]
+		[Category("Behavior")]
+		[Description("Show all orders if true")]
+		public bool ShowAllOrders
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if (NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB == value)
+				{
+					return;
+				}
+				NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB = value;
+				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				{
+					// The swap happens under the old list's lock; readers that lock the field
+					// afterwards lock the newly assigned list instead.
+					EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI = ((!NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB) ? AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC : MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN);
+				}
+				if (DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO != null)
+				{
+					DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.ShowAllOrders = value;
+					// The index is re-read after the swap because the same order usually sits at a
+					// different position, or is absent (-1), in the other list.
+					DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.Index = SelectedOrderIndex;
+					IGridAdapter iGridAdapter = DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO as IGridAdapter;
+					if (iGridAdapter != null)
+					{
+						iGridAdapter.Refresh();
+					}
+				}
+			}
+		}
+
+		[Description("The key used to sort the order list")]
+		[Category("Behavior")]
+		[DefaultValue(AwnCollectionSortKey.Entry)]
+		public AwnCollectionSortKey SortKey
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				{
+					return EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SortKey;
+				}
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// Both lists are sorted with the same key so switching ShowAllOrders keeps the
+				// chosen order; the getter reports only the active list's key.
+				lock (AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.SyncRoot)
+				{
+					AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.SortKey = value;
+				}
+				lock (MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.SyncRoot)
+				{
+					MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.SortKey = value;
+				}
+			}
+		}
+
+		[Browsable(false)]
+		[Description("Context used to synchronize events")]
+		[ReadOnly(true)]
+		public SynchronizationContext SynchronizationContext
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return NOKDBCPLLLPNIENEKOHKOJBEPCDCGLKEKGDI;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				NOKDBCPLLLPNIENEKOHKOJBEPCDCGLKEKGDI = value;
+			}
+		}
+
+		[Description("query timeout in ms")]
+		[DefaultValue(5000)]
+		[Category("milanix")]
+		public int Timeout
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return JFCHNLCIJAJEOJNBELMOCKFBHFGPJHFBJFCK;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				JFCHNLCIJAJEOJNBELMOCKFBHFGPJHFBJFCK = value;
+			}
+		}
+
+		[DefaultValue(false)]
+		[Category("Behavior")]
+		[Description("Enable use of multiple orders")]
+		public bool UseMultipleOrders
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return LPFHDEIFACLNDKMAOIGGBIPDEOOKCIJPOLPA;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				LPFHDEIFACLNDKMAOIGGBIPDEOOKCIJPOLPA = value;
+			}
+		}
+
+		[ReadOnly(true)]
+		[Browsable(false)]
+		public AwnVehicle Vehicle
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				int index = SelectedOrderIndex;
+				// Returns null when there is no selection or the connection object reports it is
+				// not active.
+				if (index <= -1 || !KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Active)
+				{
+					return null;
+				}
+				string order;
+				string licensePlate;
+				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				{
+					// Plate and order number are copied out under the list lock so the vehicle
+					// search below does not hold two locks at once.
+					IAwnSend awnSend = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index];
+					licensePlate = awnSend.Reference.LicensePlate;
+					order = awnSend.Reference.Order;
+				}
+				lock (DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SyncRoot)
+				{
+					// The plate is tried first across all entries; only when no plate matches is
+					// the order number used as a fallback.
+					foreach (IAwnSend item in DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL)
+					{
+						if (item.Reference.LicensePlate == licensePlate)
+						{
+							// The as-cast yields null if the matching entry carries data of
+							// another type, and the search stops there without trying the order
+							// number.
+							return item.Data as AwnVehicle;
+						}
+					}
+				}
+				lock (DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SyncRoot)
+				{
+					foreach (IAwnSend item in DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL)
+					{
+						if (item.Reference.Order == order)
+						{
+							return item.Data as AwnVehicle;
+						}
+					}
+				}
+				return null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void BeginInit()
+		{
+			FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC = true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void EndInit()
+		{
+			FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC = false;
+			// Startup is deferred while initialising and skipped in the designer, so the
+			// connection is only started once all designer-set properties are applied.
+			if (!DesignMode && IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC)
+			{
+				AIFOCCNDHJIGMAMDLFIEHHNJFIHEKPKNOCMA();
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void AbortOrder(AwnResult result, string order, string flags)
+		{
+			OEIAAAMELJKLKDLLMONJHCIAPMDGPCPOGHBG(AwnOrderState.Abort, result, order, flags, null);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void AbortQuery()
+		{
+			if (NELCKBIPBOJAFGONCEPKNPNHEJFJDOJANJBA)
+			{
+				// Only sets a flag when a query is running; the running query has to observe it,
+				// so the abort is not immediate.
+				NJJFPBPKFOBOIEPPFBBCNEOLDJFLNJONIFKA = true;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ClearList()
+		{
+			CGNFPMNGAMBKJHEOJHKJDJPOJOIFGAPMMFBO();
+			HDAKEPFAFMMAOHMPIMGDFCCHIPGPECDMLHGL();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void FinishOrder(AwnResult result, string order, string flags, string weight = null)
+		{
+			OEIAAAMELJKLKDLLMONJHCIAPMDGPCPOGHBG(AwnOrderState.Success, result, order, flags, weight);
+		}
+	}
+}
