@@ -346,6 +346,45 @@ namespace LANNELIO.Database
             }
         }
 
+        /// <summary>
+        /// Gets the modify date (UTC) of a remote file.
+        /// </summary>
+        public DateTime GetModifyDate(Uri ftpPath)
+        {
+            if (ftpPath == null)
+                throw new ArgumentException(nameof(ftpPath));
+
+            FtpWebRequest request = (FtpWebRequest)WebRequest.Create(ftpPath);
+            request.Method = WebRequestMethods.Ftp.GetDateTimestamp;
+            SetFtpRequestSettings(request);
+
+            using (FtpWebResponse response = (FtpWebResponse)GetFtpRequestResponse(request))
+                return response.LastModified.ToUniversalTime();
+        }
+
+        /// <summary>
+        /// Gets the size of a remote file; -1 if the file doesn't exist.
+        /// </summary>
+        public long GetFileSize(Uri ftpPath)
+        {
+            if (ftpPath == null)
+                throw new ArgumentNullException(nameof(ftpPath));
+
+            FtpWebRequest request = (FtpWebRequest)WebRequest.Create(ftpPath);
+            request.Method = WebRequestMethods.Ftp.GetFileSize;
+            SetFtpRequestSettings(request);
+
+            try
+            {
+                using (WebResponse response = GetFtpRequestResponse(request))
+                    return response.ContentLength;
+            }
+            catch (WebException ex) when ((ex.Response as FtpWebResponse)?.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
+            {
+                return -1; // Remote file doesn't exists
+            }
+        }
+
         #endregion -------------------------------------------------------------
         #region -----------------------------------------------------------------
         /*-----------------    Protected Methodes      -------------------*/

@@ -543,7 +543,7 @@ public static class LicenseServer
 
             UpdateInfo? updateInfo = null;
             if (response != null)
-                updateInfo = await response.Content.ReadFromJsonAsync<UpdateInfo>(null, cancellation);
+                updateInfo = await response.Content.ReadFromJsonAsync<UpdateInfo>((JsonSerializerOptions?)null, cancellation);
 
             if (updateInfo?.SoftwareVersion != null)
                 Logger.Log($"Update check completed. Latest {updateInfo.SoftwareName} version is {updateInfo.SoftwareVersion}.", ELogType.Debug);
@@ -691,6 +691,10 @@ public static class LicenseServer
         }
         else
             HttpClient.BaseAddress = new Uri("https://server.licensing.example:55575");
+
+        // The LicenseServerAddress setting points the client at another server, e.g. one on this machine.
+        if (string.IsNullOrEmpty(Properties.Settings.Default.LicenseServerAddress) == false)
+            HttpClient.BaseAddress = new Uri(Properties.Settings.Default.LicenseServerAddress);
     }
 
     /// <summary>
@@ -905,7 +909,7 @@ public static class LicenseServer
         return unknownAddressEncrypted;
     }
 
-    private static string? GetCpuId()
+    public static string? GetCpuId()
     {
         string? processorId = string.Empty;
         try
@@ -926,7 +930,7 @@ public static class LicenseServer
         return processorId;
     }
 
-    private static string? GetBiosSerialNumber()
+    public static string? GetBiosSerialNumber()
     {
         string? serialNumber = string.Empty;
         try

@@ -358,9 +358,9 @@ namespace LANNELIO.Database
             return true;
         }
 
-        private SftpFile[] ListDirectory(string path)
+        private ISftpFile[] ListDirectory(string path)
         {
-            SftpFile[]? fileList = null;
+            ISftpFile[]? fileList = null;
             ExecuteSftpCommand((SftpClient sftp) =>
             {
                 var directory = sftp.ListDirectory(path, null);
@@ -370,7 +370,7 @@ namespace LANNELIO.Database
                                         .ToArray();
             });
             // An empty array is returned when the library gives no listing.
-            return fileList ?? new SftpFile[0];
+            return fileList ?? new ISftpFile[0];
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace LANNELIO.Devices
             }
 
             this.SendCommand(PacketType.RESET_EMERGENCY,
-                timeout: this.PROPERTY_REQUEST_TIMEOUT);
+                timeoutMs: this.PROPERTY_REQUEST_TIMEOUT);
         }
 
         protected override void OnPacketReceived(PacketEventArgs packetArgs)

@@ -1,6 +1,4 @@
-using CommonExtensions;
 using LANNELIO.Devices.Bsm.Properties;
-using LANNELIO.Extensions;
 using System;
 using System.Drawing;
 using System.IO;
@@ -420,6 +418,15 @@ namespace LANNELIO.Devices
 
         #endregion events
 
+        public LLSensor(BaseBsmDevice bsmDevice)
+        {
+            BsmDevice = bsmDevice ?? throw new ArgumentNullException(nameof(bsmDevice));
+            imagedGrabbedWaiter = new ManualResetEvent(false);
+            laserlineGrabbedWaiter = new ManualResetEvent(false);
+            BsmDevice.PacketReceived += BsmDevice_PacketReceived;
+            BsmDevice.ConnectionChanged += BsmDevice_ConnectionChanged;
+        }
+
         #region public methods
 
         public void Connect()
@@ -452,6 +459,8 @@ namespace LANNELIO.Devices
             return 0;
         }
 
+        public string GetWebinterfaceAddress() => "http://" + BsmDevice.EthDescriptor.Endpoint.Address;
+
         public GridData GetMeasureData()
         {
             // A long fixed timeout, because transferring the profile grid can take much longer
@@ -464,7 +473,7 @@ namespace LANNELIO.Devices
             // The data section holds X, then Y, then Z, packed one after another. Each axis is
             // stored as Absolute (Width*Height floats), Rastered (one float step) or Linewise
             // (Width floats). offset moves forward past each axis in turn.
-            var data = DataFormatPacket.Deserialize(packet.ResultData);
+            var data = DataFormatPacket.Deserialize(packet.ResultData, 0);
             data.Header.Invalid = float.MinValue;
             var md = new GridData((int)data.Header.Width, (int)data.Header.Height);
             md.InvalidValue = this.InvalidValue;
@@ -508,7 +517,8 @@ namespace LANNELIO.Devices
             }
             else if (data.Header.YFormat == EDataFormat.Rastered)
             {
-                md.Y = new RasteredAxisData(BitConverter.ToSingle(data.Data, offset), md.Width, md.Height);
+                // Like linewise Y, the raster runs along the vertical index.
+                md.Y = new RasteredAxisData(BitConverter.ToSingle(data.Data, offset), md.Width, md.Height) { IndexOrientation = EIndexOrientation.Vertical };
                 offset += 4;
             }
             else if (data.Header.YFormat == EDataFormat.Linewise)

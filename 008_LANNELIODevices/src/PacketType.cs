@@ -308,6 +308,57 @@ namespace LANNELIO.Devices
         public const DWORD GET_AVAILABLE_USER_INPUTS = 306;                               // new for 2.0
         public const DWORD GET_AVAILABLE_USER_OUTPUTS = 307;                              // new for 2.0
 
+        // Names the devices (LLSensor, BsmTireCamera, EmergencyStopBsmDevice) use for the codes above
+        public const DWORD GET_MODEL_NAME                    = GET_SENSOR_MODEL_NAME;
+        public const DWORD GET_SERIAL_NUMBER                 = GET_SENSOR_SERIAL_NUMBER;
+        public const DWORD GET_HARDWARE_VERSION              = GET_SENSOR_HARDWARE_VERSION;
+        public const DWORD GET_AOI                           = GET_SENSOR_AOI;          // Binary: Int32 X, Y, Width, Height
+        public const DWORD SET_AOI                           = SET_SENSOR_AOI;
+        public const DWORD GET_AOI_MAX                       = GET_SENSOR_MAX_SIZE;     // Binary: Int32 Width, Height
+        public const DWORD GET_WIDTH_ROI                     = GET_CAMERA_WIDTH;
+        public const DWORD GET_HEIGHT_ROI                    = GET_CAMERA_HEIGHT;
+        public const DWORD GET_TRIGGER_DIVIDER               = GET_ENCODER_DIVIDER;
+        public const DWORD GET_IMAGE_GRAB_ENABLED            = IS_GRABBING;
+        public const DWORD GET_AUTO_STOP_ENABLED             = GET_AUTO_STOP_GUARD;
+        public const DWORD SET_AUTO_STOP_ENABLED             = SET_AUTO_STOP_GUARD;
+        public const DWORD GET_AUTO_STOP_DISTANCE            = GET_AUTO_STOP_GUARD_DISTANCE;
+        public const DWORD SET_AUTO_STOP_DISTANCE            = SET_AUTO_STOP_GUARD_DISTANCE;
+        public const DWORD GET_PROFILES                      = GET_MDATA;               // Returns a DataFormatPacket
+        public const DWORD START_MEASUREMENT                 = START_GRAB;
+        public const DWORD STOP_MEASUREMENT                  = STOP_GRAB;
+        public const DWORD EXECUTE_TRIGGER                   = TRIGGER_GRAB;
+        public const DWORD GET_IMAGE_UNPROC                  = GET_IMAGE;
+        public const DWORD SAVE_SETTINGS                     = SAVE_SENSOR_SETTINGS;
+        public const DWORD LOAD_SETTINGS                     = LOAD_SENSOR_SETTINGS;
+        public const DWORD GET_LASER_ENABLED                 = GET_LASER;
+        public const DWORD SET_LASER_ENABLED                 = SET_LASER;
+        public const DWORD UPLOAD_CALIBRATION_DATA           = SEND_CALBRATION_FILE;
+        public const DWORD GET_CALIBRATION_DATE              = GET_CALIBRATION_TIMESTAMP;
+        public const DWORD EVENT_SET_NEW_IMAGE               = IMAGE_GRABBED;
+        public const DWORD EVENT_SET_NEW_LASERLINE           = LASERLINE_GRABBED;
+        public const DWORD TIRE_CAMERA_REQUEST_EXISTENCE     = IS_TIRECAM_INSTALLED;
+        public const DWORD TIRE_CAMERA_REQUEST_STATUS        = IS_TIRECAM_READY;
+        public const DWORD REQ_TIRE_CAMERA_MODEL_NAME        = TIRECAM_GET_MODEL_NAME;
+        public const DWORD TIRE_CAMERA_REQUEST_IMG           = TIRECAM_TAKE_PHOTO;
+        public const DWORD TIRE_CAMERA_GET_LAST_IMG          = TIRECAM_GET_PHOTO;       // Payload: encoded image file
+        public const DWORD SET_TIRE_CAMERA_ZOOM              = TIRECAM_SET_ZOOM;
+        public const DWORD TIRE_CAMERA_ZOOM                  = TIRECAM_MOVE_LENSE;
+        public const DWORD REQ_TIRE_CAMERA_ZOOM              = TIRECAM_GET_ZOOM;
+        public const DWORD TIRE_CAMERA_ZOOM_TO_POSITION      = TIRECAM_ZOOM_TO_POS;
+        public const DWORD REQ_TIRE_CAM_ZOOM_CAL             = TIRECAM_GET_CALIB;
+        public const DWORD TIRE_CAMERA_ZOOM_CAL              = TIRECAM_SAVE_CALIB;
+        public const DWORD TIRE_CAMERA_SEARCH_FOCUS_PHASE    = TIRECAM_SEARCH_AUTOFOCUS_PHASE_DETECTION;
+        public const DWORD REQ_LASER_ACTIVE                  = IS_EMERGENCY_STOP_PUSHED;
+        public const DWORD ERROR_OCCURED                     = EMERGENCY_STOP_PUSHED;
+        public const DWORD ERR_FIXED                         = EMERGENCY_STOP_RELEASED;
+
+        // Codes chosen here for the device requests that have none above
+        public const DWORD REQ_LASER                         = 200;                     // Query: emergency stop pushed (firmware up to 1.9.1)
+        public const DWORD REQ_UNLOCKABLE_BY_SW              = 201;                     // Query: emergency stop can be acknowledged by software
+        public const DWORD RESET_EMERGENCY                   = 202;                     // Command: acknowledge the emergency stop
+        public const DWORD GET_OBJECT_END                    = 203;                     // Query: Single end of the last object [mm], -1 if none
+        public const DWORD TIRE_CAMERA_GET_FOCUSAREA         = 204;                     // Query: "x,y,width,height" of the focus area in pixels
+
         /// <summary>
         /// The only state held; the public constants are not instances.
         /// </summary>
@@ -318,6 +369,10 @@ namespace LANNELIO.Devices
         
         /// <inheritdoc />
         public static implicit operator PacketType(DWORD type) => new PacketType(type);
+
+        public static implicit operator PacketType(BsmEthernetBase.PacketType type) => new PacketType((DWORD)type);
+
+        public static explicit operator BsmEthernetBase.PacketType(PacketType type) => (BsmEthernetBase.PacketType)type.value;
 
         /// <summary>
         /// Compares by code, so two separate instances with the same value are equal; two nulls are

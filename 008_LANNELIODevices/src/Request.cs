@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using LANNELIO.Extensions;
 using LANNELIO.Devices.Properties;
 using System.Diagnostics;
 using System.Text;
@@ -31,7 +30,8 @@ namespace LANNELIO.Devices
 
                 lock (statusLock)
                 {
-                    if (value != Status)
+                    // Each IN_PROGRESS reply counts, so that each one restarts the timeout.
+                    if (value != Status || value == ERequestStatus.IN_PROGRESS)
                     {
                         // Ignores any change after a final status, so a late reply cannot
                         // overwrite a timeout or abort.

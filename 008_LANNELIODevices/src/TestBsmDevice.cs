@@ -1,5 +1,4 @@
 using LANNELIO;
-using LANNELIO.Extensions;
 using System;
 
 namespace LANNELIO.Devices

@@ -1,9 +1,6 @@
 using LANNELIO;
 using LANNELIO.Devices;
 using LANNELIO.Devices.Cameras;
-using LANNELIO.Devices.PowerController;
-using LANNELIO.Devices.PowerController.Base;
-using LANNELIO.Unit;
 using System.Globalization;
 using System;
 using System.Collections.Generic;

@@ -7,27 +7,17 @@ using CD = System.ComponentModel;
 using LANNELIO;
 using LANNELIO.Algorithms;
 using Tirescan.Data;
-using TireScan.Ocr;
-using LANNELIO.Algorithms.Wrapper_x64;
+using Tirescan.Ocr;
 using LANNELIO.Print;
 using log4net;
-using Tirescan.Core.Printing;
-using Tirescan.Core.SizeRecognition;
-using Tirescan.Core.TyreSizeCheck;
 using Tirescan.Forms;
 using LANNELIO.Devices;
-using Tirescan.Devices;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
 using Tirescan.Core.Properties;
 using LANNELIO.Devices.Bsm;
 using Microsoft.Win32;
-using LANNELIO.Devices.Emulators;
 using System.Text.Json;
-using Tirescan.Data.Properties;
-using Tirescan.Core.SizeCheck;
-using Tirescan.Core.RatingConfigurations;
-using LANNELIO.Generic.Threading;
 
 namespace Tirescan.Core
 {
@@ -711,6 +701,27 @@ namespace Tirescan.Core
             return ret.ToArray();
         }
 
+        /// <summary>
+        /// Measure types that fit the kind of project: a vehicle is measured tire by tire along its
+        /// scan sequence; single tires and custom tire sets also take the modes of the tire
+        /// stations (single tire, pair, stack, ad hoc).
+        /// </summary>
+        private static EMeasureType[] GetSupportedProjectMeasureTypes(IMapProject project)
+        {
+            EMeasureType[] sequenceTypes = [EMeasureType.Tread, EMeasureType.TreadAll, EMeasureType.MapWithLastObjectPosition, EMeasureType.Profile];
+            switch (project)
+            {
+                case CustomTireProject:
+                    return [.. sequenceTypes, EMeasureType.SingleTire, EMeasureType.Pair, EMeasureType.Stacked, EMeasureType.SequentialStack, EMeasureType.Adhoc];
+                case SingleTireProject:
+                    return [EMeasureType.Tread, EMeasureType.Profile, EMeasureType.SingleTire];
+                case TireMapProject:
+                    return sequenceTypes;
+                default:
+                    return [];
+            }
+        }
+
         public MeasurementParam CreateDefaultMeasurementParam()
         {
             var p = new MeasurementParam();
@@ -835,7 +846,7 @@ namespace Tirescan.Core
 
             // TiresToMeasure is checked only after the sensor has already moved to the start
             // position.
-            TireMap[] tiresToMeasure = measurementProcess.TiresToMeasure ?? throw new ArgumentException("TiresToMeasure");
+            BaseTireMap[] tiresToMeasure = measurementProcess.TiresToMeasure ?? throw new ArgumentException("TiresToMeasure");
             // The status text follows a fixed precedence: a stack of more than one tire, then a
             // pair or several tires, then a single segment, then a single tire.
             if (measurementProcess.MeasureType == EMeasureType.Stack && tiresToMeasure.Length > 1)

@@ -1,4 +1,5 @@
 using LANNELIO;
+using LANNELIO.Algorithms.Wrapper;
 using LANNELIO.Devices;
 using System;
 using System.Collections.Generic;

@@ -3,19 +3,13 @@ using LANNELIO.Algorithms.Wrapper;
 using LANNELIO.Devices;
 using LANNELIO.Devices.Bsm;
 using LANNELIO.Devices.Cameras;
-using LANNELIO.Devices.Scale;
-using LANNELIO.Devices.Scale.Station;
 using LANNELIO.Print;
 using System.Diagnostics;
 using Tirescan;
-using Tirescan.Core.Ocr;
 using Tirescan.Data;
 using Tirescan.Ocr;
-using static LANNELIO.Devices.Bsm.BsmMeasure;
-using static LANNELIO.Devices.Scale.Station.StationScale;
 using static LANNELIO.Logger;
-using static Tirescan.Printing;
-using static Tirescan.Settings;
+using Range = System.Range;
 
 namespace Tirescan.Core
 {

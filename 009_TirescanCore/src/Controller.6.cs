@@ -11,7 +11,6 @@ using LANNELIO;
 using LANNELIO.Devices;
 using Tirescan.Data;
 using Tirescan.Ocr;
-using Tirescan.Ocr.Exceptions;
 
 namespace Tirescan.Core
 {
@@ -341,7 +340,7 @@ namespace Tirescan.Core
         {
             try
             {
-                this.Log("Open file \"" + filepath + "\".", ELogType.Info);
+                Log("Open file \"" + filepath + "\".", ELogType.Info);
 
                 ProjectInfo p = null;
                 using (SaveAndLoad save = new SaveAndLoad(filepath))
@@ -352,7 +351,7 @@ namespace Tirescan.Core
                     try
                     {
                         p = save.OpenProject();
-                        this.Log("File opened successfully.", ELogType.Info);
+                        Log("File opened successfully.", ELogType.Info);
                     }
                     catch (OperationCanceledException)
                     {
@@ -496,7 +495,7 @@ namespace Tirescan.Core
             }
             catch (Exception exception)
             {
-                this.Log(exception, ELogType.Error);
+                Log(exception, ELogType.Error);
                 // The exception is logged and rethrown, so callers still see the failure.
                 throw;
             }
@@ -675,7 +674,7 @@ namespace Tirescan.Core
         private void OnNewDeviceAvailable(object sender, DeviceEventArgs e)
         {
             this.NewDeviceAvailable?.Invoke(this, e); 
-            this.Log("New device available: " + e.Device?.ProductType + ' ' + e.Device?.Serialnumber, ELogType.Debug);
+            Log("New device available: " + e.Device?.ProductType + ' ' + e.Device?.Serialnumber, ELogType.Debug);
 
             // Auto-connect is tried only when it is enabled, no device is active yet, and the
             // serial number is listed for auto-connect and is neither connected nor connecting.
@@ -717,7 +716,7 @@ namespace Tirescan.Core
                             }
                             catch (Exception ex)
                             {
-                                this.Log("Failed to auto connect device " + device.Serialnumber + ": " + ex.Message, ELogType.Info);
+                                Log("Failed to auto connect device " + device.Serialnumber + ": " + ex.Message, ELogType.Info);
                                 if (throwIfFailed)
                                     throw new Exception("Failed to connect device \"" + device.Serialnumber + "\": " + ex.Message);
                             }
@@ -765,7 +764,7 @@ namespace Tirescan.Core
                 {
                     if (Devices.Contains(device))
                     {
-                        this.Log(device.ProductType + " " + device.Serialnumber + " removed from device list.", ELogType.Debug);
+                        Log(device.ProductType + " " + device.Serialnumber + " removed from device list.", ELogType.Debug);
                         Devices.Remove(device);
                     }
                 }
@@ -809,7 +808,7 @@ namespace Tirescan.Core
 
         private void OnEmergencyStopChanged(object sender, EmergencyEventArgs e)
         {
-            this.Log(e.EmergencyPushed ? "Emergency stop pushed." : "Emergency stop released.", ELogType.Info);
+            Log(e.EmergencyPushed ? "Emergency stop pushed." : "Emergency stop released.", ELogType.Info);
             this.EmergencyStopChanged?.Invoke(sender, e);
         }
         private void OnStartButtonPressed(object sender, EventArgs e)

@@ -12,10 +12,6 @@ using System.Runtime.InteropServices;
 
 using System.Text.Json;
 using System.Xml.Linq;
-using Tirescan.Algorithms;
-using Tirescan.Algorithms.RdksTwoD;
-using Tirescan.Algorithms.RdksTwoD.NET;
-using Tirescan.Algorithms.Threed;
 using Tirescan.Core.Properties;
 using Tirescan.Data;
 using Tirescan.Ocr;
@@ -36,6 +32,37 @@ public sealed partial class Controller : IDisposable
    private static bool isLoggerInitialized = false;
 
    private static bool _debugEnabled = false;
+
+   private static readonly object lockLogging = new object();
+
+   /// <summary>
+   /// Writes the log of the program to <see cref="LOG_PATH"/> through log4net and routes the
+   /// messages of <see cref="Logger"/> into it. Later calls do nothing.
+   /// </summary>
+   public static void InitializeLogging()
+   {
+      lock (lockLogging)
+      {
+         if (isLoggerInitialized)
+            return;
+         isLoggerInitialized = true;
+
+         var layout = new log4net.Layout.PatternLayout("%date [%thread] %-5level %message%newline%exception");
+         layout.ActivateOptions();
+         var appender = new log4net.Appender.RollingFileAppender
+         {
+            File = LOG_PATH,
+            AppendToFile = true,
+            RollingStyle = log4net.Appender.RollingFileAppender.RollingMode.Size,
+            MaxSizeRollBackups = 5,
+            MaximumFileSize = "10MB",
+            Layout = layout,
+         };
+         appender.ActivateOptions();
+         log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(Controller).Assembly), appender);
+         Logger.NewLogMessage += OnNewLogMessage;
+      }
+   }
 
    #endregion
 
@@ -569,7 +596,7 @@ public sealed partial class Controller : IDisposable
    {
       TireMapOcrResult ocrResult = null;
       if (tire != null)
-         mapAdditions.TryGet(tire, ADDITION_OCR_RESULT, out ocrResult);
+         mapAdditions.TryGet(tire, ADDITION_OCR_RESULT, ref ocrResult);
 
       // An OCR result may belong to another tire; onlyOwnResult rejects such results.
       if (onlyOwnResult && ocrResult != null && ocrResult.SourceTire != tire)

@@ -709,7 +709,7 @@ namespace Tirescan.Core
 		/// </summary>
 		/// <param name="ex">occured exception</param>
 		/// <param name="type">type of the error</param>
-		public static void Log(Exception ex, ELogType type)
+		public static void Log(Exception ex, ELogType type = ELogType.Error)
 		{
 			Log(ex.Message, ex, type);
 		}
@@ -778,8 +778,8 @@ namespace Tirescan.Core
 						id = "2#" + id;
 					break;
 				case UniquenessLevel.Medium:
-					var cpuID = GetCpuId();
-					var biosId = GetBiosSerialNumber();
+					var cpuID = LicenseServer.GetCpuId();
+					var biosId = LicenseServer.GetBiosSerialNumber();
 					var cpuBiosId = cpuID + biosId;
 					// The one-way hash of CPU id plus BIOS serial is upper-cased and cut to 10
 					// characters, counting the leading '#'. So the result is '#' followed by the
@@ -790,7 +790,7 @@ namespace Tirescan.Core
 						id = id.Substring(0, 10);
 					break;
 				case UniquenessLevel.Low:
-					id = GetCpuId();
+					id = LicenseServer.GetCpuId();
 					break;
 			}
 			return id;
@@ -825,7 +825,7 @@ namespace Tirescan.Core
 			if (project is TireMapProject)
 			{
 				var tire = (TireMapProject)project;
-				SetParametersetToProject(tire);
+				SetParametersetToProject(tire, false);
 			}
 			Project = project;
 			Log($"New {project?.GetType().Name} project created (UID: {project?.Uid})");
@@ -869,7 +869,7 @@ namespace Tirescan.Core
 			{
 				var tire = map as BaseTireMap;
 				if (tire != null)
-					str += Translator.TranslateTirePosShort(Project as TireMapProject, tire).Replace(' ', '_') + "_";
+					str += Data.Translator.TranslateTirePosShort(Project as TireMapProject, tire).Replace(' ', '_') + "_";
 			}
 			if (includeMapName && map != null)
 				str += map.Name + "_";

@@ -535,8 +535,8 @@ namespace Tirescan.Core
                         symbolFont = font;
 
                     // draw icon and result value
-                    using (var textBrush = new SolidBrush(color.GetContrastColor()))
-                    using (var pen = new Pen(Color.FromArgb(60, textBrush.Color.GetContrastColor())) { Width = 3 })
+                    using (var textBrush = new SolidBrush(Colors.GetContrastColor(color)))
+                    using (var pen = new Pen(Color.FromArgb(60, Colors.GetContrastColor(textBrush.Color))) { Width = 3 })
                     {
                         graphics.DrawStringWithContour(resultString, symbolFont, textBrush, pen, sectorArea.GetBottomCenter(), format);
                     }
@@ -558,8 +558,8 @@ namespace Tirescan.Core
                                 // The end Y comes from the rounded sector result, not the raw
                                 // depth at the groove point.
                                 int indicatorStopY = (int)Math.Round(GetControlPosFromMmPos(0, grooveResult.GetRoundedValue(DecimalPlaces)).Y);
-                                using (var pen = new Pen(color.GetContrastColor()))
-                                using (var pen2 = new Pen(Color.FromArgb(30, pen.Color.GetContrastColor())) { Width = 3 })
+                                using (var pen = new Pen(Colors.GetContrastColor(color)))
+                                using (var pen2 = new Pen(Color.FromArgb(30, Colors.GetContrastColor(pen.Color))) { Width = 3 })
                                 {
                                     // The wide faint pen is drawn first as a halo, then the thin
                                     // contrast pen on top of it.

@@ -1,6 +1,5 @@
 using Tirescan.Data;
 using LANNELIO.Devices;
-using LANNELIO.Utilities;
 using System;
 
 namespace Tirescan.Core;

@@ -406,7 +406,7 @@ namespace Tirescan.Core
                 if (map.RimType != ERimType.Undefined)
                 {
                     writer.WriteStartElement("RimType");
-                    writer.WriteAttributeString("description", Translator.TranlateRimType(map.RimType));
+                    writer.WriteAttributeString("description", Data.Translator.TranlateRimType(map.RimType));
                     writer.WriteString(((int)map.RimType).ToString());
                     writer.WriteEndElement();
                 }
@@ -475,13 +475,13 @@ namespace Tirescan.Core
                     {
                         writer.WriteStartElement("OriginalEquipmentLabel");
                         writer.WriteElementString("Text", originalEquipmentLabel);
-                        if (OemTireShortLabels.TryGetShortKey(originalEquipmentLabel, ref oemKey))
+                        if (OemTireShortLabels.TryGetShortKey(originalEquipmentLabel, out oemKey))
                         {
                             writer.WriteElementString("Key", oemKey);
                         }
                         // The manufacturer lookup uses oemKey as it stands after the short-key
                         // lookup.
-                        if (OemTireShortLabels.TryGetManufacturerName(oemKey, ref manufacturer) && !string.IsNullOrEmpty(manufacturer))
+                        if (OemTireShortLabels.TryGetManufacturerName(oemKey, out manufacturer) && !string.IsNullOrEmpty(manufacturer))
                         {
                             writer.WriteElementString("Manufacturer", manufacturer);
                         }

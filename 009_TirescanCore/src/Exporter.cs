@@ -1,5 +1,4 @@
 using LANNELIO;
-using LANNELIO.Data;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -7,7 +6,6 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Tirescan.Data;
-using Tirescan.Data.Interfaces;
 
 namespace Tirescan.Core;
 

@@ -1,7 +1,5 @@
 using LANNELIO;
 using LANNELIO.Algorithms.Wrapper;
-using LANNELIO.DataStructures;
-using LANNELIO.MathTools;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,9 +10,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using Tirescan.Core.Drawing;
-using Tirescan.Core.Modules;
-using Tirescan.Core.Report;
 using Tirescan.Data;
 
 namespace Tirescan.Core {
@@ -359,8 +356,8 @@ namespace Tirescan.Core {
 
                             TreadDepthRatingMapImage treadDepthRatingMapImage =
                                 Controller.RenderTireRatingImage(map, norlavioSizeOptions, norlavioBackground,
-                                    shownDecimalPlaces: ShownDecimalPlaces, showWearBarsOverlay: false, showLabels: true,
-                                    showLabelDecoration: false, unplausibleDisplaySyle: UnplausibleDisplaySyle.ShowValue);
+                                    shownDecimalPlaces: ShownDecimalPlaces, showAnnotations: true,
+                                    displayUnplausibeValues: UnplausibleDisplaySyle.ShowValue);
 
                             // A rendered image narrower in ratio than the slot (taller) is filled
                             // out to the full optimal size, so it fits the slot without

@@ -332,7 +332,7 @@ namespace Tirescan.Core
 				string csv = string.Empty;
 				using (Utf8StringWriter sw = new())
 				{
-					additionalInformation.TranslationTableHandler.TranslationTable?.ToCSV(sw);
+					additionalInformation.TranslationTableHandler.TranslationTable?.ToCSV(sw, ';');
 					// Line endings are stored as "\n" only.
 					csv = sw.ToString().Replace("\r\n", "\n");
 				}
@@ -575,7 +575,7 @@ namespace Tirescan.Core
 				{
 					try
 					{
-						ocrResult.ResultPhoto?.CreateQualityCodec(ImageFormat.Jpeg);
+						ocrResult.ResultPhoto?.CreateQualityCodec(ImageFormat.Jpeg, 80);
 						string ocrResultXml = new OcrResultSaveObj
 						{
 							Result = ocrResult,
@@ -665,7 +665,7 @@ namespace Tirescan.Core
 			{
 				// The CSV is decoded and re-encoded through UTF8 before FromCSV parses it.
 				using var stringReader = new StringReader(System.Text.Encoding.UTF8.GetString(System.Text.Encoding.UTF8.GetBytes(csv)));
-				fileTranslator = new("TISC Translation", DataTableExtensions.FromCSV(stringReader));
+				fileTranslator = new("TISC Translation", DataTableExtensions.FromCSV(stringReader, ';'));
 				info.TranslationTableHandler = fileTranslator;
 			}
 
@@ -1302,7 +1302,7 @@ namespace Tirescan.Core
 				}
 				if (gufWrapper.ReadString("OriginalEquipmentLabel#" + mapSuffix, out string orgEquipment) && !string.IsNullOrWhiteSpace(orgEquipment))
 				{
-					xTireMap.OriginalEquipmentLabels = orgEquipment.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+					xTireMap.OriginalEquipmentLabels = orgEquipment.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(label => label.Trim()).Where(label => label.Length > 0).ToArray();
 				}
 				if (gufWrapper.ReadString("AdditionalLabels#" + mapSuffix, out string additionalLabels))
 				{

@@ -1,6 +1,5 @@
 using LANNELIO;
 using LANNELIO.Algorithms.Wrapper;
-using LANNELIO.DataStructures;
 using System;
 using System.Linq;
 using Tirescan.Data;

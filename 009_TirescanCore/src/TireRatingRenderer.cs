@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using LANNELIO;
-using LANNELIO.Algorithms.Wrapper_x64.Types;
 using LANNELIO.Shapes;
 using Tirescan.Data;
 using Tirescan.Ocr;
@@ -692,7 +691,7 @@ public class TireRatingRenderer
             textGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             textGraphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
 
-            textGraphics.DrawStringWithBackground(text, font, textBrush, blueBrush);
+            textGraphics.DrawStringWithBackground(text, font, textBrush, blueBrush, 0, 0);
         }
         // Rotating 90 or 270 degrees swaps width and height. Callers must position the result
         // using the rotated size.

@@ -1,5 +1,4 @@
 using LANNELIO.Algorithms.Wrapper;
-using Tirescan.Core.CppWrapper;
 using Tirescan.Data;
 using System;
 using System.Collections.Generic;

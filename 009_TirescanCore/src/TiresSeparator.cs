@@ -5,9 +5,7 @@ using Tirescan.Data;
 using LANNELIO;
 
 using System.Drawing;
-using LANNELIO.DataStructures;
 using static System.Formats.Asn1.AsnWriter;
-using LANNELIO.MathTools;
 using System.Reflection.Metadata;
 
 namespace Tirescan.Core

@@ -132,7 +132,7 @@ internal class TreadAnalyser
 				{
 					float oldValue = sector.Result.ValueRaw;
 					TreadDepthResultValues.DepthSelectionType selectionType = values.DepthSelection;
-					Logger.Log($"Sector {sector.SectorType}: Tread depth {oldValue.GetRoundedValue(2)}mm not plausible, trying other evaluation.");
+					Logger.Log($"Sector {sector.SectorType}: Tread depth {MeasureResultHelper.GetRoundedValue(oldValue, 2)}mm not plausible, trying other evaluation.");
 
 					// Probiere anderen Ablauf aus
 					if (values.DepthSelection == TreadDepthResultValues.DepthSelectionType.Auto)
@@ -147,11 +147,11 @@ internal class TreadAnalyser
 
 					if (TreadAnalyser.IsSectorPlausible(sector, tDepthSectors, parameter.MaxTreadDelta))
 					{
-						Logger.Log($"Sector {sector.SectorType}: New tread depth better ({sector.Result.ValueRaw.GetRoundedValue(2)}mm).");
+						Logger.Log($"Sector {sector.SectorType}: New tread depth better ({MeasureResultHelper.GetRoundedValue(sector.Result.ValueRaw, 2)}mm).");
 					}
 					else
 					{
-						Logger.Log($"Sector {sector.SectorType}: New tread depth {sector.Result.ValueRaw.GetRoundedValue(2)}mm not plausible, reset to old evaluation.");
+						Logger.Log($"Sector {sector.SectorType}: New tread depth {MeasureResultHelper.GetRoundedValue(sector.Result.ValueRaw, 2)}mm not plausible, reset to old evaluation.");
 						// The selection type has to be restored along with the value, because
 						// values.GetValue() depends on it.
 						sector.Result.ValueRaw = oldValue;

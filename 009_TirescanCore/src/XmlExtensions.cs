@@ -67,7 +67,7 @@ namespace Tirescan.Core
         /// given culture. A missing child throws a NullReferenceException and a malformed number
         /// throws a FormatException.
         /// </summary>
-        public static RectangleF GetRectangleFFromXml(string xml, CultureInfo culture)
+        public static RectangleF GetRectangleFFromXml(this string xml, CultureInfo culture)
         {
             RectangleF rectangle = new RectangleF();
 
@@ -89,7 +89,7 @@ namespace Tirescan.Core
         /// <summary>
         /// Any parse failure gives false and RectangleF.Empty instead of an exception.
         /// </summary>
-        public static bool TryGetRectangleFFromXml(string xml, out RectangleF rectangle, CultureInfo culture)
+        public static bool TryGetRectangleFFromXml(this string xml, out RectangleF rectangle, CultureInfo culture)
         {
             try
             {
@@ -106,7 +106,7 @@ namespace Tirescan.Core
         /// <summary>
         /// Same rules as GetRectangleFFromXml, but values must parse as integers, so "1.5" throws.
         /// </summary>
-        public static Rectangle GetRectangleFromXml(string xml, CultureInfo culture)
+        public static Rectangle GetRectangleFromXml(this string xml, CultureInfo culture)
         {
             Rectangle rectangle = new Rectangle();
 
@@ -126,7 +126,7 @@ namespace Tirescan.Core
         /// <summary>
         /// Any parse failure gives false and Rectangle.Empty.
         /// </summary>
-        public static bool TryGetRectangleFromXml(string xml, out Rectangle rectangle, CultureInfo culture)
+        public static bool TryGetRectangleFromXml(this string xml, out Rectangle rectangle, CultureInfo culture)
         {
             try
             {
@@ -143,7 +143,7 @@ namespace Tirescan.Core
         /// <summary>
         /// Needs one element with Begin and End children; a missing child throws.
         /// </summary>
-        public static RangeF GetRangeFFromXml(string xml, CultureInfo culture)
+        public static RangeF GetRangeFFromXml(this string xml, CultureInfo culture)
         {
             RangeF rangeF = new RangeF();
 
@@ -162,7 +162,7 @@ namespace Tirescan.Core
         /// Returns null for a null object. Otherwise it gives XML without declared namespaces and
         /// with no indentation.
         /// </summary>
-        public static string? SerializeObject(object obj)
+        public static string? SerializeObject(this object obj)
         {
             string? result = null;
 
@@ -190,7 +190,7 @@ namespace Tirescan.Core
             return result;
         }
 
-        public static T DeserializeObject<T>(string xml)
+        public static T DeserializeObject<T>(this string xml)
         {
             using (TextReader? reader = new StringReader(xml))
             {
@@ -203,7 +203,7 @@ namespace Tirescan.Core
         /// <summary>
         /// Logs the failure and returns false with the default value of T instead of throwing.
         /// </summary>
-        public static bool TryDeserializeObject<T>(string xml, out T obj)
+        public static bool TryDeserializeObject<T>(this string xml, out T obj)
         {
             try
             {

@@ -147,7 +147,8 @@ namespace LANNELIO.Devices
                 for (int col = 0; col < width; col++)
                 {
                     value = this[IndexOrientation == EIndexOrientation.RowFirst ? col : row];
-                    length_grid[GetIndex(col, row)] = value;
+                    // GetIndex of this axis gives the line index only, so the cell takes the full grid index.
+                    length_grid[(IndexOrientation == EIndexOrientation.RowFirst ? GridData.WIDTH_INDEXING : GridData.HEIGHT_INDEXING)(col, row, width, height)] = value;
                 }
             }
             return length_grid;

@@ -139,7 +139,8 @@ namespace LANNELIO.Devices
                     // this[col] gives col * Raster. The same value goes into every row, so the
                     // grid is a ramp along x.
                     value = this[col];
-                    length_grid[GetIndex(col, row)] = value;
+                    // GetIndex of this axis gives the line index only, so the cell takes the full grid index.
+                    length_grid[(IndexOrientation == EIndexOrientation.RowFirst ? GridData.WIDTH_INDEXING : GridData.HEIGHT_INDEXING)(col, row, width, height)] = value;
                 }
             }
             return length_grid;

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace LANNELIO;
 
-public class Colors
+public static class Colors
 {
     public static Color GoodGreen { get; } = Color.FromArgb(120, 182, 120);
     public static Color MarginalYellow { get; } = Color.FromArgb(244, 244, 120);
@@ -20,7 +20,7 @@ public class Colors
     /// <summary>
     /// A dark colour gets darkContrastColor, a bright one brightContrastColor.
     /// </summary>
-    public static Color GetContrastColor(Color color, Color brightContrastColor, Color darkContrastColor)
+    public static Color GetContrastColor(this Color color, Color brightContrastColor, Color darkContrastColor)
     {
         if (IsColorDark(color))
         {
@@ -32,7 +32,7 @@ public class Colors
         }
     }
 
-    public static Color GetContrastColor(Color color)
+    public static Color GetContrastColor(this Color color)
     {
         // The source alpha is kept, so the contrast colour is as transparent as the colour it sits
         // on.
@@ -51,7 +51,7 @@ public class Colors
         return isDark;
     }
 
-    public static Color ChangeColorBrightness(Color color, float correctionFactor)
+    public static Color ChangeColorBrightness(this Color color, float correctionFactor)
     {
         float red = (float)color.R;
         float green = (float)color.G;

@@ -102,4 +102,12 @@ public enum EVehicleSegment
     /// When on a towbar that has 2 tires
     /// </summary>
     TrailerTowbar_2,
+
+    // Other spellings that callers use for the segments above.
+    None = Default, Unknown = Default,
+    Vehicle = TractorFront, Front = TractorFront, RealVehicleFront = TractorFront, SingleVehicle = TractorFront,
+    Rear = TractorDrive, RealVehicleRear = TractorDrive,
+    Tag = Trusting,
+    Trailer = Semitrailer, SingleTrailer = Semitrailer,
+    Dolly = Trailer_1,
 }

@@ -53,13 +53,26 @@ namespace LANNELIO
             return false;
         }
 
-        public static bool TryParseIfDefined<TEnum>(string value, out TEnum result) where TEnum : struct
+        public static bool TryParseIfDefined<TEnum>(this string value, out TEnum result) where TEnum : struct
         {
             if (int.TryParse(value, out int intValue))
                 return TryParseIfDefined(intValue, out result);
 
             // Names are matched ignoring case; numeric strings were already range-checked above.
             return Enum.TryParse(value, ignoreCase: true, out result);
+        }
+
+        /// <summary>
+        /// Like the out form, but a value that can't be parsed leaves <paramref name="result"/> as it was
+        /// (unless <paramref name="keepOnFailure"/> is false). The extra parameter sets this overload apart
+        /// from the out form, since C# can't overload on ref and out alone.
+        /// </summary>
+        public static bool TryParseIfDefined<TEnum>(this string value, ref TEnum result, bool keepOnFailure = true) where TEnum : struct
+        {
+            bool parsed = TryParseIfDefined(value, out TEnum parsedValue);
+            if (parsed || !keepOnFailure)
+                result = parsedValue;
+            return parsed;
         }
 
         /// <summary>

@@ -26,5 +26,11 @@ namespace LANNELIO
 
             return false;
         }
+
+        /// <summary>
+        /// Writes the exception to the <see cref="Logger"/>.
+        /// </summary>
+        public static void Log(this Exception ex, string? message = null, ELogType logType = ELogType.Error)
+            => Logger.Log(ex, message, logType);
     }
 }

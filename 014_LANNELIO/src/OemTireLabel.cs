@@ -424,3 +424,20 @@ public class FriendlyNameAttribute : System.Attribute
         FriendlyName = friendlyName;
     }
 }
+
+/// <summary>
+/// One OEM label of <see cref="OemTireShortLabels.AllOemLabels"/>: its short label, manufacturer and display name.
+/// </summary>
+public class OemTireLabel
+{
+    public string ShortLabel { get; }
+    public string Manufacturer { get; }
+    public string FriendlyName { get; }
+
+    public OemTireLabel(string shortLabel, string manufacturer, string friendlyName)
+    {
+        ShortLabel = shortLabel;
+        Manufacturer = manufacturer;
+        FriendlyName = friendlyName;
+    }
+}

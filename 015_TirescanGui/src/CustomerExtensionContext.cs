@@ -3,6 +3,9 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 
+// CustomerExtensionContext stands twice; the copy built is the collectible one in
+// CustomerExtensionController.cs, which CustomerExtensionExecuter unloads.
+#if CUSTOMER_EXTENSION_CONTEXT_STANDALONE
 namespace Tirescan.Gui
 {
     /// <summary>
@@ -79,3 +82,4 @@ namespace Tirescan.Gui
         }
     }
 }
+#endif

@@ -74,6 +74,20 @@ namespace Tirescan.Gui
 		public bool CanOpenTireInfoView { get => true; }
 		public bool CanOpenTreadDepthView { get => true; }
 
+		public bool CanOpenView<T>()
+			=> typeof(T) == typeof(ITireInfoView) ? CanOpenTireInfoView : typeof(T) == typeof(ITreadDepthView) && CanOpenTreadDepthView;
+
+		public bool OpenView<T>(bool highlightElement = false, string elementName = null)
+		{
+			if (typeof(T) == typeof(ITireInfoView))
+				OpenTireInfoView();
+			else if (typeof(T) == typeof(ITreadDepthView))
+				OpenTreadDepthView();
+			else
+				return false;
+			return true;
+		}
+
 		private bool _mapImageInProgress;
 		private bool MapImageInProgress
 		{

@@ -1,7 +1,6 @@
 using LANNELIO;
 using LANNELIO.Devices;
 using DORVEZA.Devices;
-using DORVEZA.Devices.Tsc;
 using System;
 using System.ComponentModel;
 using System.Drawing;

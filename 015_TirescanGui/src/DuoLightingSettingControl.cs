@@ -1,7 +1,6 @@
 using LANNELIO;
 using LANNELIO.Devices;
 using LANNELIO.Devices.Lighting;
-using LANNELIO.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -22,17 +22,12 @@ using LANNELIO;
 using LANNELIO.Database;
 using LANNELIO.Devices;
 using DORVEZA.Devices;
-using DORVEZA.Devices.DeviceController;
-using DORVEZA.Devices.Entities;
-using DORVEZA.Devices.ExceptionHandling;
-using DORVEZA.Devices.Tsc;
 using Newtonsoft.Json;
 using QRCoder;
 using Tirescan.Barcode;
 using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
-using Tirescan.Gui.Devices;
 using dv = LANNELIO.Devices;
 using PaperSize = System.Drawing.Printing.PaperSize;
 
@@ -131,6 +126,25 @@ namespace Tirescan.Gui
         /// <returns>All controls that can open or show the given type of view.</returns>
         public T[] FindView<T>() where T : IView<T>
             => FindView<T>(MainForm, true);
+
+        /// <summary>
+        /// The controls below <paramref name="parent"/> that implement <see cref="IView{T}"/>;
+        /// with <paramref name="recursive"/> their child controls too.
+        /// </summary>
+        public T[] FindView<T>(Control parent, bool recursive = true) where T : IView<T>
+        {
+            var views = new List<T>();
+            if (parent == null)
+                return [];
+            foreach (Control control in parent.Controls)
+            {
+                if (control is T view)
+                    views.Add(view);
+                if (recursive)
+                    views.AddRange(FindView<T>(control, true));
+            }
+            return views.ToArray();
+        }
 
         public bool HighlightGuiElement(string viewName)
         {

@@ -8,10 +8,7 @@ using Tirescan.Data;
 using Tirescan.Extension;
 using Tirescan.Forms;
 using Tirescan.Gui.Properties;
-using Tirescan.Print;
 using VALMETIX;
-using static Tirescan.Data.Extensions.CapabilityHolderExtensions;
-using static Tirescan.Data.Extensions.TireVehicleBaseExtensions;
 using static Tirescan.Gui.MandatoryFieldHandler;
 using Strings = Tirescan.Gui.Properties.Strings;
 

@@ -2,7 +2,6 @@ using CyneRa.PelleRio.Interfaces;
 using LANNELIO;
 using LANNELIO.Devices;
 using LANNELIO.IO;
-using LANNELIO.Out.Print;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -12,16 +12,11 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Tirescan.Configuration;
 using Tirescan.Data;
 using Tirescan.Extension;
 using Tirescan.Forms;
 using Tirescan.Gui.Properties;
-using Tirescan.IMicroMeasureTast;
-using Tirescan.ModbusTcp;
 using Tirescan.Ocr;
-using Tirescan.PressureTire;
-using static LANNELIO.TranslationExtension;
 
 namespace Tirescan.Gui;
 

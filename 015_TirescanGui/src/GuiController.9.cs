@@ -17,7 +17,6 @@ using Tirescan.Ocr;
 using LANNELIO;
 using LANNELIO.Database;
 using LANNELIO.Devices;
-using LANNELIO.Devices.Sts;
 using LANNELIO.IO;
 using LANNELIO.Print;
 

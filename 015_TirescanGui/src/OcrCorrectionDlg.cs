@@ -6,7 +6,6 @@ using Cyotek.Windows.Forms;
 using LANNELIO;
 using Tirescan.Extension;
 using Tirescan.Ocr;
-using Tirescan.Resources;
 using Tirescan.Gui.Properties;
 
 namespace Tirescan.Gui

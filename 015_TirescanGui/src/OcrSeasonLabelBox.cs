@@ -11,8 +11,6 @@ using System.Windows.Forms;
 
 using LANNELIO;
 
-using LANNELIO.Validators;
-using LANNELIO.Gui;
 
 using Tirescan.Core;
 

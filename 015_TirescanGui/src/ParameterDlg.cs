@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Tirescan.Data;
 using Tirescan.Extension;
-using Tirescan.Resources;
 
 namespace Tirescan.Gui
 {

@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using Tirescan.Ocr;
 using Tirescan.Core;
 using Tirescan.Gui.Properties;
-using Tirescan.Core.Printing;
 using Tirescan.Data;
-using Tirescan.Data.Util;
 
 namespace Tirescan.Gui
 {

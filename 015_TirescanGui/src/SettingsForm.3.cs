@@ -7,13 +7,11 @@ using System.Linq;
 using System.Windows.Forms;
 using LANNELIO;
 using LANNELIO.Database;
-using DORVEZA.Tsc;
+using DORVEZA.Devices;
 using Microsoft.Win32;
-using Tirescan.Core.Extensions;
 using Tirescan.Data;
 using Tirescan.Forms;
 using Tirescan.Ocr;
-using Tirescan.Tsc;
 using static Tirescan.Gui.TireAutocompleteSourceHandler;
 namespace Tirescan.Gui {
     public partial class SettingsForm : DefaultDialogForm {

@@ -12,7 +12,6 @@ using DORVEZA.Devices;
 using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
-using Tirescan.Gui.Dialogs;
 using Tirescan.Gui.Properties;
 #pragma warning disable CA1416
 #pragma warning disable S101

@@ -14,23 +14,14 @@ using LANNELIO;
 using LANNELIO.Database;
 using LANNELIO.Devices;
 using LANNELIO.Devices.Bsm;
-using LANNELIO.Devices.Sts;
-using LANNELIO.Devices.Tsc;
 using LANNELIO.Print;
 using Newtonsoft.Json;
 using QRCoder;
 using Tirescan.Data;
 using Tirescan.Forms;
-using Tirescan.Gui.Extension;
-using Tirescan.Gui.Forms;
-using Tirescan.Gui.Presentation;
 using Tirescan.Gui.Properties;
-using Tirescan.Extension.Presentation;
 using Tirescan.Ocr;
-using Tirescan.Ocr.Data;
-using Tirescan.Ocr.Verification;
 using Action = System.Action;
-using AsyncOperation = LANNELIO.AsyncOperation;
 using ButtonTexts = Tirescan.Forms.ButtonTexts;
 using Color = System.Drawing.Color;
 using ConvertEventArgs = System.Windows.Forms.ConvertEventArgs;
@@ -38,9 +29,6 @@ using Environment = System.Environment;
 using Font = System.Drawing.Font;
 using FontFamily = System.Drawing.FontFamily;
 using Size = System.Drawing.Size;
-using Winit = LANNELIO.WinitCli.Winit;
-using WinitProjectCollection = LANNELIO.WinitCli.WinitProjectCollection;
-using WinitProjectHeader = LANNELIO.WinitCli.WinitProjectHeader;
 
 namespace Tirescan.Gui
 {

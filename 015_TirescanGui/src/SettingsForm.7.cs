@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Tirescan.Forms;
-using Tirescan.Gui.Dialogs;
-using Tirescan.Gui.Handlers;
-using Tirescan.Gui.Helpers;
 
 namespace Tirescan.Gui
 {

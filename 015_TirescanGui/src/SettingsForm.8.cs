@@ -7,19 +7,8 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using LannelioCore;
-using LannelioCore.Forms;
-using LannelioNet.Printer;
-using TireScan.Core;
-using TireScan.Core.AssetsAndResources;
-using TireScan.Core.Zones;
-using TireScan.Forms;
-using TireScan.Forms.CustomInfo;
-using TireScan.Forms.Utils.CultureInfos;
-using TireScan.Forms.Utils.Dialogs;
-using TireScan.Printing;
-using TireScan.Printing.Labels;
-using LannelioCore.Extensions;
+using Tirescan.Core;
+using Tirescan.Forms;
 
 namespace Tirescan.Gui
 {

@@ -5,15 +5,10 @@ using System.Windows.Forms;
 using ColorBarControl;
 using LANNELIO;
 using LANNELIO.Database;
-using LANNELIO.Device.Bsm;
-using LANNELIO.Device.Sts;
 using LANNELIO.Devices;
-using LANNELIO.Devices.Bsm2;
 using LANNELIO.Print;
-using DORVEZA.Devices.Tsc;
+using DORVEZA.Devices;
 using Tirescan.Extension;
-using Tirescan.Extension.Gui;
-using Tirescan.Gui.GP12;
 using Tirescan.Gui.Properties;
 using Tirescan.Ocr;
 

@@ -1,7 +1,6 @@
 using LANNELIO;
 using LANNELIO.Database;
-using LANNELIO.Devices.Printers;
-using DORVEZA.Devices.Tsc;
+using DORVEZA.Devices;
 using QRCoder;
 using System;
 using System.ComponentModel;
@@ -13,21 +12,9 @@ using System.Text.Json;
 using System.Threading;
 using System.Windows.Forms;
 using Tirescan.Core;
-using Tirescan.Exc;
 using Tirescan.Extension;
 using Tirescan.Forms;
-using Tirescan.Gui.Controls.Melrino;
-using Tirescan.Gui.License;
-using Tirescan.Gui.Ocr;
-using Tirescan.Preview;
-using Tirescan.Properties;
-using Tirescan.Timed;
-using Tirescan.Toolbars;
-using Tirescan.Update;
-using TireScan.Forms.Login;
-using TireScan.Ocr;
-using TireScanCore;
-using TireScanProperties;
+using Tirescan.Ocr;
 
 namespace Tirescan.Gui
 {
@@ -53,6 +40,7 @@ namespace Tirescan.Gui
         #endregion
 
         #region constructors
+#if SETTINGSFORM_PREVIOUS_VERSION // a repeat from another version of this form; the form built is in SettingsForm.2-10.cs
         /// <summary>
         /// Chains to the parameterless constructor first, so the controls exist before the
         /// controller is stored and AppSettings is initialised with it.
@@ -65,10 +53,12 @@ namespace Tirescan.Gui
             // this form uses.
             AppSettings.Init(controller);
         }
+#endif
         #endregion
         #endregion
         
         #region Methods
+#if SETTINGSFORM_PREVIOUS_VERSION // a repeat from another version of this form; the form built is in SettingsForm.2-10.cs
 
         #region Event Eaters
         #region btnAccept_Click
@@ -787,6 +777,7 @@ namespace Tirescan.Gui
             }
         }
         #endregion
+#endif
         #endregion
 
         #region Controls

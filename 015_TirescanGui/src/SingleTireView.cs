@@ -13,10 +13,8 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using static Tirescan.Data.TireData;
 using System.Drawing;
 using Tirescan.Forms.Properties;
-using Tirescan.Core.ReportHtml;
 
 namespace Tirescan.Gui
 {

@@ -9,7 +9,6 @@ using Tirescan.Gui.Properties;
 using Tirescan.Extension;
 using System.Drawing;
 using LANNELIO;
-using Tirescan.Data.TypeConversion;
 
 namespace Tirescan.Gui
 {

@@ -14,8 +14,6 @@ using Tirescan.Core;
 using Tirescan.Forms;
 using Tirescan.Data;
 
-using AD = LANNELIO.Database.AppDB;
-using LANNELIO.Database.Models;
 
 namespace Tirescan.Gui
 {

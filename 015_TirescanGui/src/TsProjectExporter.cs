@@ -18,7 +18,6 @@ using System.Windows.Forms;
 using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
-using Tirescan.Forms.Dialogs;
 using Tirescan.Gui.Properties;
 using Path = System.IO.Path;
 

@@ -12,8 +12,6 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using Tirescan.Core;
-using Tirescan.Core.FileHandling;
-using Tirescan.Core.Port.Arguments;
 using Tirescan.Data;
 using Tirescan.Forms;
 using Tirescan.Gui.Properties;

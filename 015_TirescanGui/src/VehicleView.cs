@@ -12,7 +12,6 @@ using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Extension;
 using Tirescan.Forms;
-using Tirescan.Gui.Forms;
 using Tirescan.Gui.Properties;
 using LayoutState = Tirescan.Core.LayoutState;
 using Settings = Tirescan.Gui.Properties.Settings;

@@ -370,12 +370,13 @@ namespace ColorBarControl
         {
             if (Minimum > Maximum) return 0;
             double newVal;
+            // Inverse of TranslateToCoordinate: the first pixel of the drawing area is Minimum, the last Maximum.
             if (Alignment == EAlignment.Left || Alignment == EAlignment.Right)
-                newVal = (coordinate * ((Maximum - Minimum)) / (DrawingRectangle.Bottom - 1)) + Minimum;
+                newVal = ((coordinate - DrawingRectangle.Top) * ((Maximum - Minimum)) / (DrawingRectangle.Height - 1)) + Minimum;
             else
-                newVal = (coordinate * ((Maximum - Minimum)) / (DrawingRectangle.Right - 1)) + Minimum;
+                newVal = ((coordinate - DrawingRectangle.Left) * ((Maximum - Minimum)) / (DrawingRectangle.Width - 1)) + Minimum;
 
-            if (RightToLeft == RightToLeft.Yes) newVal = Maximum - newVal;
+            if (RightToLeft == RightToLeft.Yes) newVal = Maximum + Minimum - newVal;
             // The result is narrowed to single precision, about seven significant digits, before
             // widening back to double.
             return Convert.ToSingle(newVal);

@@ -17,3 +17,8 @@ namespace ColorBarControl
         }
     }
 }
+
+namespace ColorBarControl
+{
+    public delegate void ValueChangedEventHandler(object sender, ValueChangedEventArgs e);
+}

@@ -17,7 +17,8 @@ namespace FirewallPermission
 	{
 		Domain = 1, 
 		Private = 2,
-		Public = 4
+		Public = 4,
+		All = 0x7FFFFFFF // NET_FW_PROFILE2_ALL
 	}
 
 	/// <summary>
@@ -76,6 +77,29 @@ namespace FirewallPermission
 
 			return rules2.ToArray();
         }
+
+		/// <summary>
+		/// True if the firewall is switched on for at least one of the given profiles. Where there is
+		/// no Windows firewall (its COM class is not registered, or COM is missing as under Mono) it is not on.
+		/// </summary>
+		public static bool IsFirewallOn(EFirewallProfiles profiles = EFirewallProfiles.All)
+		{
+			Type policyType;
+			try
+			{
+				policyType = Type.GetTypeFromProgID("HNetCfg.FwPolicy2");
+			}
+			catch (NotImplementedException)
+			{
+				policyType = null; // Mono has no COM activation
+			}
+			if (policyType is null)
+				return false;
+
+			INetFwPolicy2 firewallPolicy = (INetFwPolicy2)Activator.CreateInstance(policyType);
+			return new[] { EFirewallProfiles.Domain, EFirewallProfiles.Private, EFirewallProfiles.Public }
+				.Any(profile => profiles.HasFlag(profile) && firewallPolicy[(NET_FW_PROFILE_TYPE2_)profile]);
+		}
 
 		public static bool RuleAvailable( Rule rule )
         {

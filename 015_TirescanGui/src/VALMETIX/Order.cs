@@ -32,9 +32,9 @@ namespace VALMETIX
             // characters, and exactly one path segment. Otherwise the command could land outside
             // its own order folder.
             if (string.IsNullOrWhiteSpace(order.ID))
-                throw new InvalidOperationException(Cyriria.Gui.Properties.ErrorStrings.ID_IS_EMPTY);
+                throw new InvalidOperationException(Tirescan.Gui.Properties.ErrorStrings.ID_IS_EMPTY);
             if (order.ID.Length > MAX_ID_SIZE)
-                throw new InvalidOperationException(Cyriria.Gui.Properties.ErrorStrings.ID_IS_TOO_LONG);
+                throw new InvalidOperationException(Tirescan.Gui.Properties.ErrorStrings.ID_IS_TOO_LONG);
             if (!IsSingleFolderName(order.ID))
                 throw new InvalidOperationException("Order ID is not a valid folder name: " + order.ID);
 
@@ -329,7 +329,7 @@ namespace VALMETIX
 
             // throw exception if json is not supported
             if (!success)
-                throw new Exception(Cyriria.Gui.Properties.ErrorStrings.INVALID_SYNTAX + (exception != null ? "\n" + Cyriria.Gui.Properties.Strings.ErrorMessage + ": " + exception.Message : ""));
+                throw new Exception(Tirescan.Gui.Properties.ErrorStrings.INVALID_SYNTAX + (exception != null ? "\n" + Tirescan.Gui.Properties.Strings.ErrorMessage + ": " + exception.Message : ""));
 
             return jsonObject;
         }

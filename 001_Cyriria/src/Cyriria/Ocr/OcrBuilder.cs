@@ -7,7 +7,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Runtime.Versioning;
 
-namespace Cyriria.Ocr;
+namespace Tirescan.Ocr;
 
 public static class OcrBuilder
 {
@@ -28,6 +28,9 @@ public static class OcrBuilder
 [XmlRoot("OcrLabel")]
 public class OcrLabel : INotifyPropertyChanged
 {
+    /// <summary>The <see cref="Plausibility"/> of a label that no plausibility was read for.</summary>
+    public const int FAILURE = -1;
+
     private string _name = "";
     private string _original_fieldname = "";
     private bool _isEnabled = true;

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 
-namespace Cyriria.Ocr;
+namespace Tirescan.Ocr;
 
 /// <summary>
 /// This warning exception is thrown whenever a warning appeared on the ocr server.

@@ -259,7 +259,8 @@ namespace Tirescan.Ocr
 
             HttpClientWithProxy newClient = new HttpClientWithProxy(handler);
             newClient.Timeout = HTTP_TIMEOUT;
-            newClient.BaseAddress = new Uri(SERVER_URL);
+            // The OcrServerAddress setting points the client at another server, e.g. one on this machine.
+            newClient.BaseAddress = new Uri(string.IsNullOrEmpty(Settings.Default.OcrServerAddress) ? SERVER_URL : Settings.Default.OcrServerAddress);
             // The token is baked into the default headers here. This is why SetTokenKey must
             // rebuild the client rather than change a header.
             newClient.DefaultRequestHeaders.Add("token", tokenKey);

@@ -10,9 +10,8 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
-using Cyriria.Data.Analysis;
 
-namespace Cyriria.Data;
+namespace Tirescan.Data;
 
 /// <summary>
 /// Base type for maps. A map is a regular 2D array where each point contain information about a 
@@ -32,7 +31,7 @@ public abstract class BaseMap<T> : IBaseMap
 	protected readonly object dataLock = new();
 	private readonly object hasChangedLock = new();
 	protected GCHandle pinnedHandle;
-	private readonly ObservableCollection<CyriRiaPhoto> _pictures = new();
+	private readonly ObservableCollection<TireScanPhoto> _pictures = new();
 	private string? _name;
 	protected T[] _rawValues = new T[0];
 	private int _width;
@@ -172,7 +171,7 @@ public abstract class BaseMap<T> : IBaseMap
 		}
 	}
 
-	public virtual ObservableCollection<CyriRiaPhoto> Pictures => _pictures;
+	public virtual ObservableCollection<TireScanPhoto> Pictures => _pictures;
 	#endregion
 
 	#region constrcutors
@@ -405,14 +404,14 @@ public abstract class BaseMap<T> : IBaseMap
 		HasChanges = true;
 		if (e.Action == NotifyCollectionChangedAction.Add)
 		{
-			foreach (var pic in e.NewItems?.OfType<CyriRiaPhoto>() ?? Array.Empty<CyriRiaPhoto>())
+			foreach (var pic in e.NewItems?.OfType<TireScanPhoto>() ?? Array.Empty<TireScanPhoto>())
 				pic.ImageDataChanged += OnPhotoDataChanged;
 
 			PicturesAdded?.Invoke(this, e);
 		}
 		else if (e.Action == NotifyCollectionChangedAction.Remove)
 		{
-			foreach (var pic in e.OldItems?.OfType<CyriRiaPhoto>() ?? Array.Empty<CyriRiaPhoto>())
+			foreach (var pic in e.OldItems?.OfType<TireScanPhoto>() ?? Array.Empty<TireScanPhoto>())
 				pic.ImageDataChanged -= OnPhotoDataChanged;
 
 			PicturesRemoved?.Invoke(this, e);
@@ -423,7 +422,7 @@ public abstract class BaseMap<T> : IBaseMap
 
 	private void OnPhotoDataChanged(object? sender, EventArgs e)
 	{
-		if (sender is not CyriRiaPhoto changedPhoto)
+		if (sender is not TireScanPhoto changedPhoto)
 			return;
 
 		RaisePictureDataChanged(new PictureDataChangedEventArgs(changedPhoto));
@@ -445,6 +444,7 @@ public abstract class BaseMap<T> : IBaseMap
 	{
 		HasChanges = true;
 		CustomPropertysChanged?.Invoke(this, e);
+		CustomPropertyCollectionChanged?.Invoke(this, e);
 	}
 
 	private void OnCustomProperties_PropertyAdded(object? sender, CustomPropertyEventArgs e) => CustomPropertyAdded?.Invoke(this, e);
@@ -478,9 +478,9 @@ public abstract class BaseMap<T> : IBaseMap
 
 public class PictureDataChangedEventArgs
 {
-	public CyriRiaPhoto Photo { get; }
+	public TireScanPhoto Photo { get; }
 
-	public PictureDataChangedEventArgs(CyriRiaPhoto photo)
+	public PictureDataChangedEventArgs(TireScanPhoto photo)
 	{
 		Photo = photo;
 	}

@@ -8,7 +8,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	/// <summary>
 	/// Keyed by property name, so adding an item whose name is already present replaces the stored

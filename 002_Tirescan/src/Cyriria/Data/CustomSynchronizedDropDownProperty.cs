@@ -7,7 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     /// <summary>
     /// Drop-down choices are read from an external text file. That file is first copied to a

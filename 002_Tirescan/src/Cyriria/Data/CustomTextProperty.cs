@@ -1,6 +1,6 @@
 using System;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	/// <summary>
 	/// A change notification is raised only when the text actually differs. ClearValue sets an

@@ -4,7 +4,7 @@ using System.Xml;
 using LANNELIO;
 using static LANNELIO.IXmlLoadSave;
 
-namespace Cyriria.Data {
+namespace Tirescan.Data {
 	/// <summary>
 	/// Represents a position and size in a coordinate system.
 	/// </summary>

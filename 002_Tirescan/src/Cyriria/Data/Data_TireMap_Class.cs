@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using LANNELIO;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     /// <summary>
     /// Tire data property names double as keys in TireDataSpecifiedList, so renaming a [TireData]

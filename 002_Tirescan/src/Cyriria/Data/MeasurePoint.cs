@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using static LANNELIO.IXmlLoadSave;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	public class MeasurePoint : IUserMeasure
 	{

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	/// <summary>
 	/// A list of measures that raises an added or removed event, then a changed event, for each

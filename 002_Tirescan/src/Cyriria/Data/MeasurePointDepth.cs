@@ -2,7 +2,7 @@ using LANNELIO;
 using System.Xml;
 using static LANNELIO.IXmlLoadSave;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	public class MeasurePointDepth : IUserMeasure
 	{

@@ -1,4 +1,4 @@
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	/// <summary>
 	/// Carries the single measure that was added to or removed from the collection.

@@ -1,7 +1,7 @@
 using System.Xml;
 using static LANNELIO.IXmlLoadSave;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	public class MeasurePointRegion : IMeasure
 	{

@@ -1,4 +1,4 @@
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
 	public class MeasureResultHelper
 	{

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using LANNELIO;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     [Serializable]
     [XmlRoot("MeasurementDevice")]

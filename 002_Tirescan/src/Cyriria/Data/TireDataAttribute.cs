@@ -1,6 +1,6 @@
 using System;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     [AttributeUsage(AttributeTargets.Property)]
     public class TireDataAttribute : Attribute

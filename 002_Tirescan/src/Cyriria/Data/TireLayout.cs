@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     /// <summary>
     /// Contains <see cref="Axle"/>s of a vehicle

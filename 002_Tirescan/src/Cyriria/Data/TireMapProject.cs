@@ -6,9 +6,9 @@ using System.ComponentModel;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Xml.Serialization;
-using Cyriria.Data.Properties;
+using Tirescan.Data.Properties;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     /// <summary>
     /// A project whose maps are tires keyed by TirePosition. It adds vehicle data, a rating and a

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     public class TreadSector
     {

@@ -1,6 +1,6 @@
 using LANNELIO;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     public class TriScanTireMap : TireMap
     {

@@ -1,7 +1,7 @@
 using System;
 using LANNELIO;
 
-namespace Cyriria.Data
+namespace Tirescan.Data
 {
     public class UnrasteredMap : BaseMap<Coordinate>
     {
@@ -100,6 +100,36 @@ namespace Cyriria.Data
                 return (Coordinate.Empty);
 
             return cErg;
+        }
+
+        /// <summary>
+        /// Reads one point per line as "x y z" (blank or ';' separated, decimal point). The map
+        /// becomes one row of all points.
+        /// </summary>
+        public override bool ParseMap(string rawData, bool logError)
+        {
+            try
+            {
+                var points = (rawData ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Select(line => line.Split(new[] { ' ', '\t', ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    .Where(values => values.Length > 0)
+                    .Select(values =>
+                    {
+                        if (values.Length != 3)
+                            throw new FormatException("A point needs three values.");
+                        var v = values.Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                        return new Coordinate(v[0], v[1], v[2]);
+                    })
+                    .ToArray();
+                Set(points, points.Length, points.Length > 0 ? 1 : 0);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                if (logError)
+                    Logger.Log(ex, "Failed to parse map data", ELogType.Error);
+                return false;
+            }
         }
     }
 }

@@ -20,6 +20,11 @@ public class EnvelopeMap : RasteredMap {
 	/// <inheritdoc/>
 	public static new EnvelopeMap Empty { get; }
 
+	/// <summary>
+	/// Gets or sets the tire map this envelope was computed for.
+	/// </summary>
+	public BaseTireMap? ParentMap { get; set; }
+
 	#endregion Properties
 
 

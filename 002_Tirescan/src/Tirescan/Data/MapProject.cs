@@ -161,6 +161,11 @@ public abstract class MapProject<T>: IMapProject, INotifyPropertyChanged, INotif
         }
     }
 
+    /// <summary>
+    /// The project is named by its Id.
+    /// </summary>
+    public string Name => Id;
+
     private string _filePath = "";
     /// <summary>
     /// Path where the file was saved or load from

@@ -512,6 +512,30 @@ public class RasteredMap : BaseMap<float>, IEnvelope {
 	}
 
 	/// <summary>
+	/// Reads a grid written as text: one line per row, values separated by blanks or ';', with a
+	/// decimal point. All rows must have the same number of values.
+	/// </summary>
+	public override bool ParseMap(string rawData, bool logError) {
+		try {
+			var rows = (rawData ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+				.Select(line => line.Split(new[] { ' ', '\t', ';' }, StringSplitOptions.RemoveEmptyEntries))
+				.Where(row => row.Length > 0)
+				.Select(row => row.Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
+				.ToArray();
+			int width = rows.Length > 0 ? rows[0].Length : 0;
+			if (rows.Any(row => row.Length != width))
+				throw new FormatException("The rows of the map have different lengths.");
+			Set(rows.SelectMany(row => row).ToArray(), width, rows.Length);
+			return true;
+		}
+		catch (Exception ex) {
+			if (logError)
+				LANNELIO.Logger.Log(ex, "Failed to parse map data", LANNELIO.ELogType.Error);
+			return false;
+		}
+	}
+
+	/// <summary>
 	/// Updates the size of the abs.
 	/// </summary>
 	private void UpdateAbsSize() {

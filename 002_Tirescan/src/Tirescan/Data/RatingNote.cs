@@ -18,7 +18,7 @@ namespace Tirescan.Data
         [MemberNotNullWhen(returnValue: true, nameof(RecommendationText))]
         public bool HasRecommendationText => RecommendationText != null && !RecommendationText.IsEmpty;
 
-        public RatingNote(DynamicText? infoText, DynamicText? recommendationText)
+        public RatingNote(DynamicText? infoText, DynamicText? recommendationText = null)
         {
             InfoText = infoText;
             RecommendationText = recommendationText;

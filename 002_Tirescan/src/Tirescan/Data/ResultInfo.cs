@@ -38,7 +38,7 @@ public class ResultInfo
 
     public ResultInfo() { }
 
-    public ResultInfo(string name, float value) : this() 
+    public ResultInfo(string name, float value = float.NaN) : this() 
     {
         Name = name;
         Value = value;

@@ -104,7 +104,7 @@ namespace Tirescan.Data
             this._image = image;
 
             // Only the path is built here; the folder is created on the first SaveToUndoStack.
-            this.reUndoDirectory = Path.Combine(LANNELIO.ApplicationPaths.GetTempPath(), "TireScanPhoto_" + this.ImageUID);
+            this.reUndoDirectory = Path.Combine(LANNELIO.ApplicationPaths.GetTempPath(false), "TireScanPhoto_" + this.ImageUID);
 
             LANNELIO.Logger.Log($"Created TireScanPhoto UID \"{ImageUID}\": ImageID {ImageID} ({Width} x {Height})");
         }

@@ -39,7 +39,7 @@ namespace Tirescan.Data
         {
         }
 
-        public ValueRating(ERatingLevel ratingLevel, float value, RatingNote note, bool manually)
+        public ValueRating(ERatingLevel ratingLevel, float value, RatingNote note = default, bool manually = false)
         {
             this.RatingLevel = ratingLevel;
             this.Value = value;

@@ -100,7 +100,7 @@ namespace Tirescan.Data
 
             for (; nextIndex < SequenceList.Length; nextIndex++)
             {
-                if (SequenceList[nextIndex].MeasureStatus == ETireMeasureStatus.WaitForMeasure)
+                if (SequenceList[nextIndex].MeasureStatus == EMeasurementStatus.WaitForMeasure)
                 {
                     break;
                 }
@@ -120,7 +120,7 @@ namespace Tirescan.Data
 
             foreach (var tire in SequenceList)
             {
-                if (tire.MeasureStatus == ETireMeasureStatus.WaitForMeasure)
+                if (tire.MeasureStatus == EMeasurementStatus.WaitForMeasure)
                 {
                     remaining.Add(tire);
                 }
@@ -175,7 +175,7 @@ namespace Tirescan.Data
             i = i < 0 ? 0 : i;
             for (; i < SequenceList.Length; i++)
             {
-                if (SequenceList[i].MeasureStatus == ETireMeasureStatus.WaitForMeasure)
+                if (SequenceList[i].MeasureStatus == EMeasurementStatus.WaitForMeasure)
                 {
                     break;
                 }

@@ -38,7 +38,7 @@ namespace Tirescan.Data
         {
         }
 
-        public WearRating(ERatingLevel ratingLevel, EWearPattern wearPattern, RatingNote note, bool manually)
+        public WearRating(ERatingLevel ratingLevel, EWearPattern wearPattern, RatingNote note = default, bool manually = false)
             : this()
         {
             this.RatingLevel = ratingLevel;

@@ -97,3 +97,5 @@ public class LogChangedEventArgs : EventArgs
         LogText = logText;
     }
 }
+
+public delegate void LogChangedEventHandler(object sender, LogChangedEventArgs e);

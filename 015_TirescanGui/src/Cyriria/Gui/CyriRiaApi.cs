@@ -3,36 +3,36 @@ using Newtonsoft.Json.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using LANNELIO;
-using DORVEZA.Devices.Tsc;
+using DORVEZA.Devices;
 using LANNELIO.Devices.Cameras;
 using LANNELIO.Print;
-using Cyriria.Core;
-using Cyriria.Data;
-using Cyriria.Extension;
-using Cyriria.Forms;
-using Cyriria.Gui.Properties;
-using Cyriria.Ocr;
+using Tirescan.Core;
+using Tirescan.Data;
+using Tirescan.Extension;
+using Tirescan.Forms;
+using Tirescan.Gui.Properties;
+using Tirescan.Ocr;
 using Cyotek.Windows.Forms;
 using LANNELIO.Database;
 using Timer = System.Timers.Timer;
 using System.Text.RegularExpressions;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Cyriria.Gui
+namespace Tirescan.Gui
 {
     /// <summary>
     /// Turns a JSON command object into project, tire and GUI actions. Each top-level key is one
     /// command, and keys run in the order they are listed. A handler may throw, and that ends the
     /// whole message. The method returns false only when the user cancels or declines an action.
     /// </summary>
-    public static class CyriRiaApi
+    public static class TireScanApi
     {
         private static object apiCmdLock = new object();
 
         private static Core.Controller? _controllerInstance;
         private static GuiController? _guiControllerInstance;
 
-        public static System.Version CyriRiaApiVersion
+        public static System.Version TireScanApiVersion
         {
             get
             {
@@ -257,7 +257,7 @@ namespace Cyriria.Gui
                                 // aborts all remaining keys.
                                 if (!GuiControllerInstance.AutoExportEnabled)
                                 {
-                                    throw new Exception(Cyriria.Gui.Properties.ErrorStrings.AUTO_EXPORT_NOT_ENABLED);
+                                    throw new Exception(Tirescan.Gui.Properties.ErrorStrings.AUTO_EXPORT_NOT_ENABLED);
                                 }
 
                                 // The export runs inside a modal waiting dialog owned by the main
@@ -440,10 +440,10 @@ namespace Cyriria.Gui
                         case "vehiclepictures":
                             // The value is parsed as a JSON array of photo objects. See ReadImages
                             // for the accepted fields.
-                            CyriRiaPhoto[] photos = ReadImages(valueToken!.ToString());
+                            TireScanPhoto[] photos = ReadImages(valueToken!.ToString());
                             for (int i = 0; i < photos.Length; i++)
                             {
-                                CyriRiaPhoto photo = photos[i];
+                                TireScanPhoto photo = photos[i];
                                 // Photos whose ImageID already exists on the vehicle are skipped.
                                 // Sending the same message twice therefore does not add
                                 // duplicates.
@@ -934,10 +934,10 @@ namespace Cyriria.Gui
                                             case "pictures":
                                                 try
                                                 {
-                                                    CyriRiaPhoto[] tirePhotos = ReadImages(tirecmdEnumerator.Current.Value.ToString());
+                                                    TireScanPhoto[] tirePhotos = ReadImages(tirecmdEnumerator.Current.Value.ToString());
                                                     for (int photoIndex = 0; photoIndex < tirePhotos.Length; photoIndex++)
                                                     {
-                                                        CyriRiaPhoto tirePhoto = tirePhotos[photoIndex];
+                                                        TireScanPhoto tirePhoto = tirePhotos[photoIndex];
                                                         // Photos whose ID the tire already has are skipped,
                                                         // so a repeated message does not duplicate them.
                                                         if (tirePhoto is not null && ControllerInstance.IndexOfTirePhotoById(tire, tirePhoto.ImageID) == -1)
@@ -1774,9 +1774,9 @@ namespace Cyriria.Gui
 
 
         /// <returns>Never <see langword="null"/></returns>
-        public static CyriRiaPhoto[] ReadImages(string? imageValueString)
+        public static TireScanPhoto[] ReadImages(string? imageValueString)
         {
-            var result = new List<CyriRiaPhoto>();
+            var result = new List<TireScanPhoto>();
             {
                 var testArray = JArray.Parse(imageValueString);
                 foreach (var token in testArray)
@@ -1815,11 +1815,11 @@ namespace Cyriria.Gui
                         System.Drawing.Image? vehicleImage = PrintBase.Base64ToImage(data);
                         if (vehicleImage is not null)
                         {
-                            var cyriRiaPhoto = Controller.Instance.CreateCyriRiaPhoto(vehicleImage, null, null);
+                            var cyriRiaPhoto = Controller.Instance.CreateTireScanPhoto(vehicleImage, null, null);
                             if (string.IsNullOrEmpty(id) == false)
                             {
                                 // Without an ID, the photo keeps the ID assigned by
-                                // CreateCyriRiaPhoto. Duplicate checks by the caller then cannot
+                                // CreateTireScanPhoto. Duplicate checks by the caller then cannot
                                 // detect a resend.
                                 cyriRiaPhoto.ImageID = id;
                             }

@@ -3,10 +3,10 @@ using System.Linq;
 using LANNELIO;
 using LANNELIO.Database;
 using System.IO;
-using Cyriria.Gui.Properties;
+using Tirescan.Gui.Properties;
 using Task = System.Threading.Tasks.Task;
 
-namespace Cyriria.Gui
+namespace Tirescan.Gui
 {
     /// <summary>
     /// Fetches, converts and loads the tire article lists. The local file of each supplier source

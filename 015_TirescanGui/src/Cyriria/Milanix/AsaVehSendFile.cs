@@ -1,4 +1,4 @@
-namespace Cyriria.Milanix
+namespace Tirescan.Milanix
 {
     /// <summary>
     /// Sendet Dateien, die zum Fahrzeug (AsaVeh) gehören (Outgoing).

@@ -1,8 +1,7 @@
 using System.Collections;
 using System.ComponentModel;
-using Cyriria.Forms.Extensions;
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
     /// <summary>
     /// A small component which makes it easy to draw a 'badge', or some other colored

@@ -1,8 +1,7 @@
 using System.ComponentModel;
 using LANNELIO;
-using Cyriria.Forms.Extensions;
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
     /// <summary>
     /// Holds the look of one badge and paints it; Text and Area are set per draw by the caller.

@@ -1,4 +1,4 @@
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
     /// <summary>
     /// Provides a bigger, modern messagebox experience.
@@ -188,7 +188,7 @@ namespace Cyriria.Forms
             {
                 // The original owner, possibly null, is passed on; the fallback is then found
                 // again on the UI thread.
-                return ownerForm.Invoke(() => Show(owner, text, caption, buttons, icon, buttonTexts));
+                return (DialogResult)ownerForm.Invoke(() => Show(owner, text, caption, buttons, icon, buttonTexts));
             }
 
             // Pass the owner form to ensure proper centering and modal behavior

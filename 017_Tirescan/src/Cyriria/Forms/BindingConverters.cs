@@ -1,4 +1,4 @@
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 public static class BindingConverters
 {

@@ -3,7 +3,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-namespace Cyriria.Forms {
+namespace Tirescan.Forms {
     public class BorderDesigner : ControlDesigner {
         /// <summary>
         /// Creates a new pen on every read, so callers must dispose it. The colour is lightened on

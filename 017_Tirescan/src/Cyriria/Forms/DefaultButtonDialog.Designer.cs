@@ -1,4 +1,4 @@
-namespace Cyriria.Forms {
+namespace Tirescan.Forms {
     using System.Windows.Forms.Design;
     partial class DefaultButtonDialog {
         private System.ComponentModel.IContainer components = null;

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System;
 
-namespace Cyriria.Forms {
+namespace Tirescan.Forms {
     public partial class DefaultButtonDialog : DefaultDialog {
         /// <summary>
         /// Requested visibility is kept here because a child button's Visible reads false until the

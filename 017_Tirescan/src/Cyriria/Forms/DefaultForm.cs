@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Cyriria.Forms {
+namespace Tirescan.Forms {
     public partial class DefaultForm : Form {
         protected bool IsDesignMode { get; }
 

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Cyriria.Forms {
+namespace Tirescan.Forms {
     public class DropDownMenuButton : Button {
         /// <summary>
         /// This initial menu is not hooked to Opening or Closing, so the tint applies only to menus

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 
-namespace Cyriria.Forms {
+namespace Tirescan.Forms {
     /// <summary>
     /// Extender that gives each direct child EnableShadow, ShadowWidth and ShadowColor. The values
     /// live in the tables below, keyed by the child instance.

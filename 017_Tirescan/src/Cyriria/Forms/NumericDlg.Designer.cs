@@ -1,4 +1,4 @@
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
 	partial class NumericDlg
 	{
@@ -28,7 +28,7 @@ namespace Cyriria.Forms
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.numValue = new Cyriria.Forms.NumericTextBox();
+			this.numValue = new Tirescan.Forms.NumericTextBox();
 			this.lblDescription = new System.Windows.Forms.Label();
 			this.lblUnit = new System.Windows.Forms.Label();
 			this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();

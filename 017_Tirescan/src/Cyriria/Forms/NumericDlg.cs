@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
 	public partial class NumericDlg : DefaultButtonDialog
 	{

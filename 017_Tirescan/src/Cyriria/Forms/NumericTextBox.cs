@@ -7,10 +7,10 @@ using System.ComponentModel.Design;
 using System.Globalization;
 using System.Media;
 using System.Security.Permissions;
-using Cyriria.Forms.Properties;
+using Tirescan.Forms.Properties;
 
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
 	public class ValueChangedEventArgs : EventArgs
 	{
@@ -24,6 +24,8 @@ namespace Cyriria.Forms
 			OldValue = oldValue;
 		}
 	}
+
+	public delegate void ValueChangedEventHandler(object sender, ValueChangedEventArgs e);
 
 	public partial class NumericTextBox : TsTextBox
 	{

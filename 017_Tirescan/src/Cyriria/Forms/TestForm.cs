@@ -1,6 +1,6 @@
 using ColorBarControl;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 /// <summary>
 /// Test window that plots lines scaled to the X/Y range and shows two tick-mark axes beside a

@@ -1,7 +1,7 @@
 using LANNELIO;
 using System.ComponentModel;
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
     public partial class ThumbnailCtl : UserControl, INotifyPropertyChanged
     {

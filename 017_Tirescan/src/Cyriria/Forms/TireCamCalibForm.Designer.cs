@@ -1,4 +1,4 @@
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
     partial class TireCamCalibForm
     {
@@ -45,7 +45,7 @@ namespace Cyriria.Forms
             this.panel1 = new System.Windows.Forms.Panel();
             this.btnLoadCalib = new System.Windows.Forms.Button();
             this.btnSaveCalib = new System.Windows.Forms.Button();
-            this.customImageBox1 = new Cyriria.Forms.CustomImageBox();
+            this.customImageBox1 = new Tirescan.Forms.CustomImageBox();
             this.toolStrip.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).BeginInit();
             this.panelSide.SuspendLayout();
@@ -64,7 +64,7 @@ namespace Cyriria.Forms
             // 
             // btnMakePicture
             // 
-            this.btnMakePicture.Image = global::Cyriria.Forms.Properties.Resources.Photo_16x16;
+            this.btnMakePicture.Image = global::Tirescan.Forms.Properties.Resources.Photo_16x16;
             resources.ApplyResources(this.btnMakePicture, "btnMakePicture");
             this.btnMakePicture.Margin = new System.Windows.Forms.Padding(5, 1, 0, 2);
             this.btnMakePicture.Name = "btnMakePicture";
@@ -73,7 +73,7 @@ namespace Cyriria.Forms
             // 
             // btnSearchFocus
             // 
-            this.btnSearchFocus.Image = global::Cyriria.Forms.Properties.Resources.Zoom_16x16;
+            this.btnSearchFocus.Image = global::Tirescan.Forms.Properties.Resources.Zoom_16x16;
             resources.ApplyResources(this.btnSearchFocus, "btnSearchFocus");
             this.btnSearchFocus.Name = "btnSearchFocus";
             this.btnSearchFocus.Padding = new System.Windows.Forms.Padding(8);
@@ -143,7 +143,7 @@ namespace Cyriria.Forms
             // 
             // btnReloadPos
             // 
-            this.btnReloadPos.Image = global::Cyriria.Forms.Properties.Resources.Reload_16x16;
+            this.btnReloadPos.Image = global::Tirescan.Forms.Properties.Resources.Reload_16x16;
             resources.ApplyResources(this.btnReloadPos, "btnReloadPos");
             this.btnReloadPos.Name = "btnReloadPos";
             this.btnReloadPos.UseVisualStyleBackColor = true;
@@ -153,7 +153,7 @@ namespace Cyriria.Forms
             // 
             resources.ApplyResources(this.btnRemove, "btnRemove");
             this.btnRemove.AutoEllipsis = true;
-            this.btnRemove.Image = global::Cyriria.Forms.Properties.Resources.Remove_16x16;
+            this.btnRemove.Image = global::Tirescan.Forms.Properties.Resources.Remove_16x16;
             this.btnRemove.Name = "btnRemove";
             this.btnRemove.UseVisualStyleBackColor = true;
             this.btnRemove.Click += new System.EventHandler(this.btnRemove_Click);
@@ -162,7 +162,7 @@ namespace Cyriria.Forms
             // 
             resources.ApplyResources(this.button1, "button1");
             this.button1.AutoEllipsis = true;
-            this.button1.Image = global::Cyriria.Forms.Properties.Resources.Add_16x16_dark;
+            this.button1.Image = global::Tirescan.Forms.Properties.Resources.Add_16x16_dark;
             this.button1.Name = "button1";
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Click += new System.EventHandler(this.btn_addPosition_Click);

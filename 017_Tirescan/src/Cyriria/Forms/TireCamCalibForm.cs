@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Cyriria.Forms.Properties;
+using Tirescan.Forms.Properties;
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
     public partial class TireCamCalibForm : Form
     {

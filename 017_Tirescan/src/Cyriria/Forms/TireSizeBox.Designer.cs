@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
 	partial class TireSizeBox
 	{

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
 	public partial class TireSizeBox : UserControl, INotifyPropertyChanged
 	{
@@ -320,6 +320,8 @@ namespace Cyriria.Forms
 	#endregion Methods
     }
 
+
+	public delegate void TextAddingEventHandler(object sender, TextAddingEventArgs e);
 
 	public class TextAddingEventArgs : EventArgs
 	{

@@ -1,4 +1,4 @@
-namespace Cyriria.Forms
+namespace Tirescan.Forms
 {
     partial class TranslationTableDlg
     {

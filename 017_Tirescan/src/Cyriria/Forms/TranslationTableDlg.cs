@@ -1,11 +1,9 @@
 using LANNELIO;
 using System.ComponentModel;
 using System.Data;
-using CyriRia.Data.AppManagement;
-using CyriRia.Data.Extensions;
-using Cyriria.Forms.Properties;
+using Tirescan.Forms.Properties;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 public partial class TranslationTableDlg : DefaultButtonDialog
 {
@@ -295,7 +293,7 @@ public partial class TranslationTableDlg : DefaultButtonDialog
 
         // The format is "English name (Native name)", with the native name's first letter
         // upper-cased, for example "German (Deutsch)".
-        return $"{cultureInfo.DisplayName} ({StringExtensions.ToUpperFirstChar(cultureInfo.NativeName)})";
+        return $"{cultureInfo.DisplayName} ({LANNELIO.StringExtensions.ToUpperFirstChar(cultureInfo.NativeName)})";
     }
 
     private void btnRemoveLanguage_Click(object sender, EventArgs e)

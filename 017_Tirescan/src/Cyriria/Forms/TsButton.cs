@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 /// <summary>
 /// Button that keeps its full text and, with AutoEllipsis on, shows a shortened copy that fits its

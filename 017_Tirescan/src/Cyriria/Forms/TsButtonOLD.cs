@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 /// <summary>
 /// Owner-drawn button. It lays out the image and text itself only for ImageAboveText and

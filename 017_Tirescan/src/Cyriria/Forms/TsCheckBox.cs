@@ -1,7 +1,7 @@
 using LANNELIO;
 using System.ComponentModel;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 /// <summary>
 /// Check box that sets its Image to a light or dark variant, depending on the back color and the
 /// checked state.

@@ -1,10 +1,9 @@
 using LANNELIO;
-using AWinLib;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 /// <summary>
 /// Text box whose Text is the raw text. While it is unfocused, base.Text may show a translation of
@@ -240,6 +239,12 @@ public class TsTextBox : TextBox
     }
 
 
+    /// <summary>
+    /// The user32 calls below exist only on Windows; elsewhere (Mono on X11) the messages take
+    /// their default path.
+    /// </summary>
+    private static readonly bool isWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
+
     [DllImport("user32.dll")]
     private static extern IntPtr GetWindowDC(IntPtr hWnd);
     [DllImport("user32.dll")]
@@ -295,7 +300,7 @@ public class TsTextBox : TextBox
         {
            m.Result = IntPtr.Zero;
         }
-        else if(m.Msg == 133 && BorderColor != Color.Transparent && BorderStyle == BorderStyle.Fixed3D)
+        else if(isWindows && m.Msg == 133 && BorderColor != Color.Transparent && BorderStyle == BorderStyle.Fixed3D)
         {
             base.WndProc(ref m);
             IntPtr hdc = GetWindowDC(this.Handle);
@@ -312,7 +317,7 @@ public class TsTextBox : TextBox
         {
             // WM_MOUSEWHEEL is also sent to the parent, so the parent can scroll, and it is still
             // processed here.
-            if (PreventMouseWheel && m.Msg == 522 && Parent != null)// Capture mouse wheel
+            if (isWindows && PreventMouseWheel && m.Msg == 522 && Parent != null)// Capture mouse wheel
             {
                 SendMessage(Parent.Handle, m.Msg, m.WParam, m.LParam);
             }

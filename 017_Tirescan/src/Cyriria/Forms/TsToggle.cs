@@ -1,6 +1,6 @@
 using AWinLib.Controls.WinForms;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 /// <summary>
 /// Toggle exposed under this namespace with no added behavior.

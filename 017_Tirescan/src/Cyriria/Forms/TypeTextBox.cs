@@ -1,7 +1,7 @@
 using LANNELIO;
 using System.ComponentModel;
 
-namespace Cyriria.Forms;
+namespace Tirescan.Forms;
 
 /// <summary>
 /// Text box that checks its text against InputType when it is validated.

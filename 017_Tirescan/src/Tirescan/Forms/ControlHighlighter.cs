@@ -55,7 +55,7 @@ namespace Tirescan.Forms
                 // the stroke inside the bounds.
                 var rect = new RectangleF(p.Width - 1, p.Width - 1, size.Width - p.Width, size.Height - p.Width);
                 if (rect.Width > 0 && rect.Height > 0)
-                    e.Graphics.DrawRectangle(p, rect);
+                    e.Graphics.DrawRectangle(p, rect.X, rect.Y, rect.Width, rect.Height);
             }
         }
 

@@ -180,7 +180,7 @@ public class FileView : Control
 					{
 						try
 						{
-							process.WaitForInputIdle(TimeSpan.FromSeconds(10));
+							process.WaitForInputIdle((int)TimeSpan.FromSeconds(10).TotalMilliseconds);
 							sucessfull = true;
 						}
 						catch (Exception ex)

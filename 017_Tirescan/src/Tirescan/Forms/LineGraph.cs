@@ -1,4 +1,3 @@
-using AWinLib.Graphics;
 using ColorBarControl;
 using LANNELIO;
 using System.Drawing.Drawing2D;

@@ -2,6 +2,8 @@ using System;
 
 namespace Tirescan.Forms;
 
+public delegate void PasswordEventHandler(object sender, PasswordEventArgs e);
+
 public class PasswordEventArgs : EventArgs
 {
   public string EnteredPassword { get; } = string.Empty;

@@ -18,6 +18,8 @@ namespace Tirescan.Forms
         public TextAddOrRemovedEventArgs(string text) : base(text) { }
     }
 
+    public delegate void TextRemovedEventHandler(object sender, TextAddOrRemovedEventArgs e);
+
     public class TextEventArgs : EventArgs
     {
         public string Text { get; set; }

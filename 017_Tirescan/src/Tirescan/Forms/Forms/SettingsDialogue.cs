@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Tirescan.Forms.Actions;
 using Tirescan.Forms.Properties;
 
 namespace Tirescan.Forms.Forms;

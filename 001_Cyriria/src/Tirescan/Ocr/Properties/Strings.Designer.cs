@@ -1,0 +1,14 @@
+namespace Tirescan.Ocr.Properties
+{
+    /// <summary>Texts of Strings.resx.</summary>
+    public class Strings
+    {
+        public static global::System.Resources.ResourceManager ResourceManager { get; } = new("Tirescan.Ocr.Properties.Strings", typeof(Strings).Assembly);
+
+        public static global::System.Globalization.CultureInfo Culture { get; set; }
+
+        public static string CheckYourInternetAndTryAgain => ResourceManager.GetString("CheckYourInternetAndTryAgain", Culture)!;
+        public static string ContactSupport => ResourceManager.GetString("ContactSupport", Culture)!;
+        public static string TryAgain => ResourceManager.GetString("TryAgain", Culture)!;
+    }
+}

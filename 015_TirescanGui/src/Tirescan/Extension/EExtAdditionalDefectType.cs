@@ -1,0 +1,8 @@
+namespace Tirescan.Extension
+{
+    public enum EExtAdditionalDefectType
+    {
+        Comment,
+        VisualInspection
+    }
+}

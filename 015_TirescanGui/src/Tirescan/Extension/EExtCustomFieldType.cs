@@ -1,0 +1,11 @@
+namespace Tirescan.Extension
+{
+    public enum EExtCustomFieldType
+    {
+        Unknown,
+        Text,
+        Number,
+        Check,
+        DropDown
+    }
+}
