@@ -138,7 +138,7 @@ namespace LANNELIO.Devices
                     s.Send(request.RequestPacket.Serialize());
                 request.Do(timeoutMs);
             }
-            catch (SocketException e)
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
             {
                 CloseConnection(socket);
                 throw new Exception(ErrorStrings.CONNECTION_LOST, e);
@@ -292,8 +292,15 @@ namespace LANNELIO.Devices
             catch (Exception)
             {
             }
-            if (socket == keptSocket)
-                keepAliveTimer?.Change(KEEP_ALIVE_INTERVAL, Timeout.Infinite);
+            try
+            {
+                if (socket == keptSocket)
+                    keepAliveTimer?.Change(KEEP_ALIVE_INTERVAL, Timeout.Infinite);
+            }
+            catch (ObjectDisposedException)
+            {
+                // The connection was closed meanwhile.
+            }
         }
 
         /// <summary>

@@ -327,7 +327,7 @@ namespace Tirescan.Core
 			}
 
 			if (additionalInformation?.TranslationTableHandler != null &&
-				additionalInformation.TranslationTableHandler.TranslationTable.Rows.Count > 0)
+				additionalInformation.TranslationTableHandler.TranslationTable?.Rows.Count > 0)
 			{
 				string csv = string.Empty;
 				using (Utf8StringWriter sw = new())

@@ -21,21 +21,21 @@ namespace LANNELIO.Devices.FwUpdate
             ServiceMode = File.Exists("FwService");
 
             Form form;
-            string? updateFile = null;
-            string? startUpdateValue = null;
+            string? username = null;
+            string? password = null;
             if (args.Length > 0)
             {
                 if (args.Length > 1)
                 {
-                    updateFile = args[1];
+                    username = args[1];
                 }
                 if (args.Length > 2)
                 {
-                    startUpdateValue = args[2];
+                    password = args[2];
                 }
                 // The first three arguments go to the address, username and password parameters of
                 // the string overload. The update file and start flag keep their defaults.
-                form = CreateUpdateForm(args[0], updateFile, startUpdateValue);
+                form = CreateUpdateForm(args[0], username, password);
             }
             else
             {

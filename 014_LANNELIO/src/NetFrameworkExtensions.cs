@@ -29,3 +29,52 @@ namespace System.Windows.Forms
         }
     }
 }
+
+namespace System
+{
+    public static class NetFrameworkStringExtensions
+    {
+        extension(string value)
+        {
+            /// <summary>Replaces every occurrence of <paramref name="oldValue"/>, compared as <paramref name="comparisonType"/> says.</summary>
+            public string Replace(string oldValue, string? newValue, StringComparison comparisonType)
+            {
+                if (oldValue is null)
+                    throw new ArgumentNullException(nameof(oldValue));
+                if (oldValue.Length == 0)
+                    throw new ArgumentException("String cannot be of zero length.", nameof(oldValue));
+
+                var result = new Text.StringBuilder();
+                int start = 0, index;
+                while ((index = value.IndexOf(oldValue, start, comparisonType)) >= 0)
+                {
+                    result.Append(value, start, index - start).Append(newValue);
+                    start = index + oldValue.Length;
+                }
+                return start == 0 ? value : result.Append(value, start, value.Length - start).ToString();
+            }
+        }
+    }
+}
+
+namespace System.Net.Http
+{
+    public static class NetFrameworkHttpExtensions
+    {
+        extension(HttpRequestException exception)
+        {
+            /// <summary>
+            /// net48's exception has no status code; EnsureSuccessStatusCode puts it into the message
+            /// ("... does not indicate success: 407 (Proxy Authentication Required)."). Null when there is none.
+            /// </summary>
+            public Net.HttpStatusCode? StatusCode
+            {
+                get
+                {
+                    var match = Text.RegularExpressions.Regex.Match(exception.Message ?? string.Empty, @"success: (\d{3})\b");
+                    return match.Success ? (Net.HttpStatusCode)int.Parse(match.Groups[1].Value) : null;
+                }
+            }
+        }
+    }
+}

@@ -765,7 +765,7 @@ namespace Tirescan.Gui
 								{
 									renderer.DrawGroove(viewGraphics, groove, Color.White, new RectangleF(0, 0, viewImage.Width, viewImage.Height));
 								}
-								mapImage = new TreadDepthRatingMapImage(this.Map, viewImage, renderer.SimpleViewUsed);
+								mapImage = new TreadDepthRatingMapImage(this.Map, viewImage, renderer.SimpleViewUsed, controller.InvalidColor);
 							}
                         }
                         // The scale factors link map indices to image pixels for every later
@@ -2014,7 +2014,7 @@ namespace Tirescan.Gui
                         ShowIcon = false,
                         Width = Screen.PrimaryScreen.Bounds.Width / 2,
                         Height = Screen.PrimaryScreen.Bounds.Height / 2,
-                        Text = Path.GetFileNameWithoutExtension(Controller.Instance.Project.FilePath) + " " + Translator.TranslateTirePos(Controller.Instance.Project as TireMapProject, Map)
+                        Text = Path.GetFileNameWithoutExtension(Controller.Instance.Project.FilePath) + " " + Tirescan.Data.Translator.TranslateTirePos(Controller.Instance.Project as TireMapProject, Map)
                     };
                     frm.Show();
                     Cursor = Cursors.WaitCursor;

@@ -24,7 +24,7 @@ namespace Tirescan.Gui
             Core.Controller.Instance.DeviceDisconnected += OnDeviceDisconnected;
         }
 
-        private void OnLoad(object sender, EventArgs e)
+        protected void OnLoad(object sender, EventArgs e)
         {
             // The protected constructor leaves Device null, so a page built that way is disabled.
             if (Device == null)
@@ -58,7 +58,7 @@ namespace Tirescan.Gui
             {
                 var device = Device;
 
-                GuiController.Instance.SetLinkedDevice(null);
+                GuiController.Instance.SetLinkedDevice((Device)null);
                 Core.Controller.Instance.DisconnectDevice(device);
 
                 if (device is IWifiDevice)

@@ -8,6 +8,10 @@ namespace Tirescan.Gui
 {
     public class Win32
     {
+        public const int WM_COPYDATA = 0x004A;
+
+        public const int WM_SYSCOMMAND = 0x0112;
+
         /// <summary>
         /// Sends a message whose lParam points at a CopyDataStruct; the struct is passed by ref so
         /// its field layout is marshalled in declaration order.

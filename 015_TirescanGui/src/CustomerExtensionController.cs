@@ -390,7 +390,7 @@ namespace Tirescan.Gui
 
             // Only ratings that are actually rated count. Visual inspections always become
             // defects; other ratings count only when they have a note.
-            IEnumerable<IRating> notRatedRatings = tire.Rating.GetAllRatings().Where(r => r.RatingLevel != ERatingLevelType.NotRated);
+            IEnumerable<IRating> notRatedRatings = tire.Rating.GetAllRatings().Where(r => r.RatingLevel != ERatingLevel.NotRated);
             if (notRatedRatings.Any())
             {
                 foreach (IRating rating in notRatedRatings)
@@ -411,7 +411,7 @@ namespace Tirescan.Gui
                     {
                         // This level check repeats the filter above, so here only the note
                         // decides.
-                        if (rating.RatingLevel != ERatingLevelType.NotRated && rating.Note.HasInfoText)
+                        if (rating.RatingLevel != ERatingLevel.NotRated && rating.Note.HasInfoText)
                         {
                             ExtAdditionalDefect defect = new ExtAdditionalDefect()
                             {

@@ -369,7 +369,7 @@ namespace Tirescan.Gui
                 return;
             }
 
-            if (tireMapOcrResult is not TireOcrResult tireOcrResult)
+            if (tireMapOcrResult.Result is not TireOcrResult tireOcrResult)
             {
                 return;
             }

@@ -580,7 +580,7 @@ namespace Tirescan.Gui
             if (string.IsNullOrEmpty(text))
                 return null;
 
-            var labels = text.Split(OeLabelSeparators, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var labels = text.Split(OeLabelSeparators).Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
             if (labels.Length == 0)
                 return null;
             return labels;

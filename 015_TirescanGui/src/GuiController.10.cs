@@ -1,15 +1,6 @@
-using CyneRa.AwnMilanix;
-using CyneRa.AwnMilanix.EventArgList;
-using CyneRa.AwnMilanix.Messages;
 using CyneRa.AwnClient;
-using CyneRa.AwnClient.Json;
-using CyneRa.AwnClient.Json.JsonNet;
-using CyneRa.AwnClient.Net;
-using CyneRa.AwnClientControls.Net;
-using CyneRa.AwnClientControls.Net.Interfaces;
 using CyneRa.PelleRio.Exceptions;
 using CyneRa.PelleRio.Interfaces;
-using CyneRa.PelleRio.Tools;
 using LANNELIO;
 using LANNELIO.Database;
 using LANNELIO.Devices;
@@ -35,8 +26,8 @@ using Tirescan.Data;
 using Tirescan.Extension;
 using Tirescan.Forms;
 using Tirescan.Gui.Properties;
-using Tirescan.Gui.Properties.AwnClient;
 using VALMETIX;
+using Controller = Tirescan.Core.Controller;
 
 namespace Tirescan.Gui
 {
@@ -56,7 +47,7 @@ namespace Tirescan.Gui
                 {
                     try
                     {
-                        if (measurementProcess.MeasureStatus < MeasurementProcess.MeasurementStatus.EVALUATING)
+                        if (measurementProcess.MeasureStatus < EMeasureStatus.PostProcessing)
                         {
                             AbortMeasurement(measurementProcess);
                         }
@@ -231,7 +222,7 @@ namespace Tirescan.Gui
                                     // files must stay on disk until the updater finishes.
                                     if (device.ProductName == "RDU2")
                                     {
-                                        SignedBinary signedFW = new SignedBinary(device.ProductType, (int)device.HwVersion, infoLists[0].Version.Major, null, infoLists[0].DataFile, infoLists[0].Channel);
+                                        SignedBinary signedFW = new SignedBinary(device.ProductType, device.HwVersion.Major, infoLists[0].Version.Major, null, infoLists[0].DataFile, infoLists[0].Channel);
                                         signedFW.ExtractFiles();
                                         STMUpdateFW updateRDU2FW = signedFW;
                                         updateRDU2FW.ExtractFiles();
@@ -253,7 +244,7 @@ namespace Tirescan.Gui
                                     }
                                     else
                                     {
-                                        SignedBinary signedFWBsm = new SignedBinary(device.ProductType, (int)device.HwVersion, infoLists[0].Version.Major, infoLists[0].SignedProductFile, null, infoLists[0].Channel);
+                                        SignedBinary signedFWBsm = new SignedBinary(device.ProductType, device.HwVersion.Major, infoLists[0].Version.Major, infoLists[0].SignedProductFile, null, infoLists[0].Channel);
                                         signedFWBsm.ExtractFiles();
                                         BSMUpdateFW updateBSMFW = signedFWBsm;
                                         updateBSMFW.ExtractFiles();

@@ -579,7 +579,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
 
 					// The result XML is passed on only if CreateResultXml actually wrote the file.
 					// Otherwise an empty path is sent.
-					string resultPath = ApplicationPaths.GetTempPath() + "asaresult.xml";
+					string resultPath = ApplicationPaths.GetTempPath(true) + "asaresult.xml";
 					asaApi.CreateResultXml(project, resultMessage, resultPath, Properties.MilanixSettings.Default.AsaExportRimImageToXml, Properties.MilanixSettings.Default.AsaExportVehicleImageToXml, TireScanVersion, usedDevice, serialNumber, (uint)ShownDecimalPlaces, MilanixApi.GetXmlResultLanguage(DisplayLanguage));
 					string resultFilePath = "";
 					if (File.Exists(resultPath))
@@ -599,7 +599,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
 						else
 						{
 							resultProtocolFile = ApplicationPaths.CreateTempfilepath();
-							TsProjectExporter.SavePrintoutTo(project, resultProtocolFile);
+							TsProjectExporter.SavePrintoutTo(project, resultProtocolFile, true);
 						}
 					}
 

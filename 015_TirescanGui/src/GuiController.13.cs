@@ -4,7 +4,6 @@ using LANNELIO.Database;
 using LANNELIO.Devices.Cameras;
 using LANNELIO.Devices;
 using LANNELIO.Print;
-using AwnCollection.Net;
 using FirewallPermission;
 using QRCoder;
 using System;
@@ -71,7 +70,7 @@ namespace Tirescan.Gui
 			{
 				options = TirePictureGalleryOptions.Default;
 			}
-			Logger.Log("Opening photo view for tire " + tire.GetLocationString(displayTraslation: true) + ".");
+			Logger.Log("Opening photo view for tire " + tire.GetLocationString() + ".");
 			using TirePictureGallery tirePictureGallery = new TirePictureGallery();
 			SetGalleryDefaultSettings(tirePictureGallery);
 			tirePictureGallery.Tire = tire;
@@ -89,7 +88,7 @@ namespace Tirescan.Gui
 			}
 			else
 			{
-				tirePictureGallery.Text = string.Format(Strings.CapturedImagesTitles, Translator.TranslateTirePos(tire.VehicleProject, tire));
+				tirePictureGallery.Text = string.Format(Strings.CapturedImagesTitles, Tirescan.Data.Translator.TranslateTirePos(tire.VehicleProject, tire));
 			}
 			if (MainForm != null)
 			{
@@ -106,7 +105,7 @@ namespace Tirescan.Gui
 				{
 					try
 					{
-						tirePictureGallery.Camera = controller.GetTireCameraDevice(openConnection: true)?.TireCamera;
+						tirePictureGallery.Camera = controller.GetTireCameraDevice(true)?.TireCamera;
 					}
 					catch
 					{
@@ -201,7 +200,7 @@ namespace Tirescan.Gui
 				{
 					try
 					{
-						picturePresenter.Camera = controller.GetVehicleCameraDevice(openConnection: true)?.VehicleCamera;
+						picturePresenter.Camera = controller.GetVehicleCameraDevice(true)?.VehicleCamera;
 					}
 					catch
 					{
@@ -312,7 +311,7 @@ namespace Tirescan.Gui
 				}
 				// An unknown season, empty equipment labels, blank additional labels and a rim
 				// type of 0 are not copied, so the destination keeps its own values for these.
-				if (srcTire.Season != TireMapSeason.Unknown)
+				if (srcTire.Season != ETireSeasons.Unknown)
 				{
 					destTire.Season = srcTire.Season;
 				}
@@ -371,7 +370,7 @@ namespace Tirescan.Gui
 		{
 			// The GUI is not focused while fetching the result; a missing result aborts without
 			// showing any dialog.
-			TireMapOcrResult tireOcrResult = controller.GetTireOcrResult(tire, autoFocusGui: false);
+			TireMapOcrResult tireOcrResult = controller.GetTireOcrResult(tire, false);
 			if (tireOcrResult == null)
 			{
 				return DialogResult.Abort;
@@ -427,7 +426,7 @@ namespace Tirescan.Gui
 			// the module is licensed and the tire has no OCR result yet.
 			if (AutoOcrEnabled && OcrModuleLicensed)
 			{
-				TireMapOcrResult tireOcrResult = controller.GetTireOcrResult(tire, autoFocusGui: false);
+				TireMapOcrResult tireOcrResult = controller.GetTireOcrResult(tire, false);
 				if (tireOcrResult == null)
 				{
 					if (AutoOcrMode == AutoOcrCaptureMode.FirstTire)
@@ -483,8 +482,8 @@ namespace Tirescan.Gui
 					return ConfirmOcrPhoto(tire, selectedPhotoIndex);
 				});
 			}
-			using OcrCheckPhotoDlg ocrCheckPhotoDlg = new OcrCheckPhotoDlg(((IEnumerable<TireScanPhoto>)tire.Pictures).Select((Func<TireScanPhoto, Image>)((TireScanPhoto p) => p)).ToArray());
-			ocrCheckPhotoDlg.Text = ocrCheckPhotoDlg.Text + " - " + Translator.TranslateTirePos(tire).ToUpperFirstChar();
+			using OcrCheckPhotoDlg ocrCheckPhotoDlg = new OcrCheckPhotoDlg(((IEnumerable<TireScanPhoto>)tire.Pictures).Select((Func<TireScanPhoto, Image>)((TireScanPhoto p) => (Image)p)).ToArray());
+			ocrCheckPhotoDlg.Text = ocrCheckPhotoDlg.Text + " - " + Tirescan.Data.Translator.TranslateTirePos(tire).ToUpperFirstChar();
 			// The photo dialog is fitted to at most 90% of the main window in each direction, e.g.
 			// 1000x800 allows 900x720.
 			ocrCheckPhotoDlg.SizeToFit((int)Math.Ceiling((double)mainForm.Width * 0.9), (int)Math.Ceiling((double)mainForm.Height * 0.9));
@@ -594,7 +593,7 @@ namespace Tirescan.Gui
 				}
 				// The user sees the result when the verification level always shows it, or when
 				// the recognition rate is judged too low; cancelling there returns false.
-				if (OcrVerificationUserLevel == VerificationUserLevel.ShowResult || OcrVerificationUserLevel == VerificationUserLevel.ShowResultAndVerify || (OcrVerificationUserLevel == VerificationUserLevel.ShowResultIfLowPlausibility && tireMapOcrResult.IsBadRecognitionRate(OcrMinPlausibility, RecognitionRate.Moderate)))
+				if (OcrVerificationUserLevel == VerificationUserLevel.ShowResult || OcrVerificationUserLevel == VerificationUserLevel.ShowResultAndVerify || (OcrVerificationUserLevel == VerificationUserLevel.ShowResultIfLowPlausibility && tireMapOcrResult.Result?.IsBadRecognitionRate(OcrMinPlausibility, RecognitionRate.Moderate) == true))
 				{
 					if (ShowOcrCheckDlg(tireMapOcrResult, overrideOcrFromTire: false, null, overwriting) != DialogResult.OK)
 					{
@@ -651,7 +650,7 @@ namespace Tirescan.Gui
 			case OcrApplySelection.ApplyToAll:
 			{
 				// Reference tires are excluded from the apply-to-all scope.
-				IEnumerable<TireMap> enumerable = controller.GetAllTires(ocrResult.SourceTire?.VehicleProject, includeRefTires: false).OfType<TireMap>();
+				IEnumerable<TireMap> enumerable = controller.GetAllTires(ocrResult.SourceTire?.VehicleProject, false).OfType<TireMap>();
 				if (enumerable != null && enumerable.Any())
 				{
 					list.AddRange(enumerable);

@@ -451,6 +451,12 @@ namespace Tirescan.Gui
         /// In case the tire already has an ocr-3result, the operator may decided if he wants to edit the old one OR overwrite it with a new one
         /// </param>
         /// <returns>true, if OCR is done and its result shall be used, false if any canceling action happened</returns>
+        /// <summary>
+        /// Starts the OCR of a tire from its tire box; see <see cref="GrabPhotoAndShowOcrCheckAsync"/>.
+        /// </summary>
+        public Task<bool> ShowStartOcrDlg(TireMap tire, bool ignoreExistingOcrResult = false, bool forceConfirmPhoto = false, EOcrOverwrite overwriting = EOcrOverwrite.Ask)
+            => GrabPhotoAndShowOcrCheckAsync(tire, ignoreExistingOcrResult, overwriting, forceConfirmPhoto);
+
         public async Task<bool> GrabPhotoAndShowOcrCheckAsync(TireMap tire, bool ignoreExistingOcrResult, EOcrOverwrite overwriting, bool forceConfirmPhoto = false)
         {
             if (!CheckOcrLicenseState(true))
@@ -467,7 +473,7 @@ namespace Tirescan.Gui
             if (!ignoreExistingOcrResult && Controller.Instance.GetTireOcrResult(tire) != null)
             {
                 var answer = ShowMessageBox(
-                    string.Format(Strings.OcrEditOrNew, Translator.TranslateTirePos(tire)),
+                    string.Format(Strings.OcrEditOrNew, Tirescan.Data.Translator.TranslateTirePos(tire)),
                     Strings.OcrAlreadyAvailable,
                     System.Windows.Forms.MessageBoxButtons.YesNoCancel,
                     System.Windows.Forms.MessageBoxIcon.Question,

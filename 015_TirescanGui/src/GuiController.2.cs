@@ -23,7 +23,6 @@ using Tirescan.Core;
 using Tirescan.Barcode;
 using Tirescan.Data;
 using LANNELIO.Devices.Bsm;
-using SecurityPermission = FirewallPermission.SecurityPermission;
 using System.Threading.Tasks;
 using System.Data.Common;
 using System.Collections.Concurrent;
@@ -33,6 +32,7 @@ using System.Windows;
 using static Tirescan.Gui.GuiController;
 using LANNELIO.Database;
 using Settings = Tirescan.Gui.Properties.Settings;
+using System.Windows.Forms.Integration;
 
 
 namespace Tirescan.Gui
@@ -98,7 +98,7 @@ namespace Tirescan.Gui
         /// </summary>
         public void Init()
         {
-            if (this.IsInitialised)
+            if (IsInitialised)
                 return;
 
             ApplicationPaths.GetProgramDataPath(true, true);
@@ -675,7 +675,7 @@ namespace Tirescan.Gui
                 Log("Custom fields requested from VALMETIX device " + e.Client?.Client?.RemoteEndPoint);
                 CustomPropertyCollection customFields = null;
 
-                if (e.CustomPropertyType == CustomPropertyTypes.Project)
+                if (e.CustomPropertyType == ECustomPropertyType.Car)
                 {
                     customFields = ProjectCustomPropertyFields;
                 }

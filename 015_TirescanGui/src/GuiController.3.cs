@@ -17,7 +17,6 @@ using System.Web;
 using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using AwnClientUI2.WPF;
 using LANNELIO;
 using LANNELIO.Database;
 using LANNELIO.Devices;

@@ -687,7 +687,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
 			project.RatingParams = parameterDlg.Parameter;
 			WaitingForm.StartShowDialog(Core.Properties.Strings.AnalyseTires, delegate
 			{
-				controller.RateCompleteVehicle(project);
+				controller.RateCompleteVehicle(project, true);
 			}, MainForm).Wait();
 		}
 		return result;

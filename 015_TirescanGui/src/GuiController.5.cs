@@ -301,7 +301,7 @@ namespace Tirescan.Gui
                             }
                             else
                             {
-                                if (!ConfirmOcrPhoto(e.Photo))
+                                if (!ConfirmOcrPhoto((Image)e.Photo))
                                 {
                                     return null;
                                 }

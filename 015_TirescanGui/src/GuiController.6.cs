@@ -89,9 +89,9 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
                     if (action == FinishAction.Export)
                     {
                         // extended wait feedback
-                        await WaitingForm.StartShowDialog(cancellation: cancellation,
+                        await WaitingForm.StartShowDialog(statusToken: cancellation,
                         #region doAction
-                        doAction: () =>
+                        action: () =>
                         {
                             // Retry loop: the body runs once and the trailing break ends it. Only
                             // the catch branch can repeat it, with continue, when the user picks
@@ -242,7 +242,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
                 else
                 {
                     msg = string.Format(Strings.TiresXYHasUnplausibleValues,
-                        unplausibleTireResults.Select(t => t.GetLocationString(true)).ToArray().WriteEnumeration());
+                        LANNELIO.StringExtensions.WriteEnumeration(unplausibleTireResults.Select(t => t.GetLocationString(true)).ToArray()));
                 }
 
                 MessageBoxButtons buttons;
@@ -475,7 +475,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
                         {
                             missingFields[field] = null;
                         }
-                        else if (field == MandatoryFieldHandler.MANDATORY_INPUT_TIRE_SEASON && tire.Season == ETireSeason.None)
+                        else if (field == MandatoryFieldHandler.MANDATORY_INPUT_TIRE_SEASON && tire.Season == ETireSeasons.None)
                         {
                             using SeasonSelectionDlg dlg = new();
                             if (ShowDialog(dlg) != DialogResult.OK)
@@ -488,7 +488,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
                                 // With OverrideAll, every tire gets the chosen season. Otherwise
                                 // only tires still at None get it, so one answer fills all the
                                 // gaps.
-                                if (t.Season == ETireSeason.None || dlg.OverrideAll)
+                                if (t.Season == ETireSeasons.None || dlg.OverrideAll)
                                 {
                                     t.Season = dlg.TireSeason;
                                 }
@@ -814,7 +814,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
                 {
                     OkText = Strings.ResetSequence
                 };
-                var response = ShowMessageBox(string.Format(Strings.PositionXExistsInSequence, Translator.TranslateTirePos(scanSequence.Project, tirePosition)), "",
+                var response = ShowMessageBox(string.Format(Strings.PositionXExistsInSequence, Tirescan.Data.Translator.TranslateTirePos(scanSequence.Project, tirePosition)), "",
                                MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, buttonTexts);
 
                 if (response != DialogResult.OK)

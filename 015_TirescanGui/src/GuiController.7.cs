@@ -102,7 +102,7 @@ namespace Tirescan.Gui
 			var tireMap = e.Map as BaseTireMap;
 			if (tireMap != null)
 			{
-				CustomerExtension?.OnTireAdded(Translator.TranslateTirePosStandardized(tireMap.GetLocation()));
+				CustomerExtension?.OnTireAdded(LANNELIO.Translator.TranslateTirePosStandardized(tireMap.GetLocation()));
 			}
 			UpdateMapByAppCustomProperties(e.Map, false);
 		}
@@ -811,6 +811,39 @@ namespace Tirescan.Gui
 						string serialNumber = device != null ? device.SerialNumber : "";
 						result = ExportXml(dlg.FileName, new ExportInfo(deviceType, serialNumber), true);
 					}), MainForm);
+					return result;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Saves the printout of the current project as PDF to a file the user picks.
+		/// </summary>
+		public Task<bool> ShowExportPrintoutDlgAsync()
+			=> ShowExportPrintoutDlgAsync("PDF|*.pdf", path => TsProjectExporter.SavePrintoutTo(controller.Project, path, true));
+
+		/// <summary>
+		/// Saves the printout of the current project as HTML (one file per page) to a file the user picks.
+		/// </summary>
+		public Task<bool> ShowExportPrintoutHtmlDlgAsync()
+			=> ShowExportPrintoutDlgAsync("HTML|*.html", path => { controller.SaveHtmlPrintout(path); return System.IO.File.Exists(path); });
+
+		private async Task<bool> ShowExportPrintoutDlgAsync(string filter, Func<string, bool> save)
+		{
+			if (controller.Project == null || !CheckInputs(true))
+			{
+				return false;
+			}
+			using (var dlg = new TsSaveFileDialog())
+			{
+				dlg.Title = Properties.Strings.ExportPrintoutTitle;
+				dlg.FileName = controller.CreateDefaultName();
+				dlg.Filter = filter;
+				if (dlg.ShowDialog(MainForm) == DialogResult.OK)
+				{
+					bool result = false;
+					await WaitingForm.StartShowDialog(Properties.Strings.CreatingPrintout, new Action(() => result = save(dlg.FileName)), MainForm);
 					return result;
 				}
 			}

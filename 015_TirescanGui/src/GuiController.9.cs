@@ -355,7 +355,7 @@ namespace Tirescan.Gui
 			if (e.OpeningProject is LkwProject)
             {
 				// someone loaded a .TireLyzer file -> check if this software version is allowed to load it	
-				if (!CheckForModule(ESoftwareModuleId.TS_Tbr))
+				if (!CheckForModule(ESoftwareModuleId.TS_Tbr, true))
 					e.Abort = true;
 			}
 		}
@@ -416,7 +416,7 @@ namespace Tirescan.Gui
 									else
 									{
 										// abort all measurements of this device (maybe a second measurement on another device is running, we don't cancel it in this case)
-										foreach (MeasurementProcess m in controller.ActiveMeasurements.Where(m => m.SystemComponent == e.Device))
+										foreach (MeasurementProcess m in controller.ActiveMeasurements.Where(m => m.MeasurementDevice == e.Device))
 										{
 											if (m.CanBeCancelledByUser)
 											{
@@ -584,7 +584,7 @@ namespace Tirescan.Gui
 
 						if (IsProjectCompleted)
 						{
-							if (WhatPreventsToFinishProject() != ProjectCompletableError.none)
+							if (WhatPreventsToFinishProject() != EFinishingPrevents.None)
 							{	// no vehicle? driver?... -> ask user if he wants to create a new vehicle, else/no: trigger user prompt for new vehicle without id
 								controller.SignalAttention(device);
 							}
@@ -653,7 +653,7 @@ namespace Tirescan.Gui
 				lock (startButtonLock)
 				{
 					Log("Start button released.");
-					MeasurementProcess[] activeMeasurements = controller.GetActiveMeasurementByDevice(stsDevice);
+					MeasurementProcess[] activeMeasurements = controller.GetActiveMeasurementByDevice(stsDevice).ToArray();
 					foreach (MeasurementProcess activeProcess in activeMeasurements)
 					{
 						// Only measurements in states up to and including Wait are aborted. A

@@ -68,16 +68,16 @@ namespace Tirescan.Gui
             VISUAL_INSPECTION_RIM_DAMAGED_INTERNAL_ID = "RIM_DAMAGED";
 
         /// <summary>
-        /// nameof keeps these element names in step with the member names when they are renamed.
+        /// The element names that TireBox.HighlightElement and TireInfoControl.HighlightElement compare with.
         /// </summary>
         public const string
-           GUI_ELEMENT_TIRE_VIEW = nameof(TireVíew),
-           GUI_ELEMENT_TIRE_DATA_VIEW = nameof(TireDataVíew),
+           GUI_ELEMENT_TIRE_VIEW = "TireVíew",
+           GUI_ELEMENT_TIRE_DATA_VIEW = "TireDataVíew",
            GUI_ELEMENT_TIRE_TREAD_DEPH_VIEW = nameof(TreadDepthView),
-           GUI_ELEMENT_TIRE_SIZE_FIELD = nameof(TireSizeField),
-           GUI_ELEMENT_TIRE_MODEL_FIELD = nameof(TireModelField),
-           GUI_ELEMENT_TIRE_MANUFACTURER_FIELD = nameof(TireManufacturerField),
-           GUI_ELEMENT_TIRE_SEASON_FIELD = nameof(TireSeasonField);
+           GUI_ELEMENT_TIRE_SIZE_FIELD = "TireSizeField",
+           GUI_ELEMENT_TIRE_MODEL_FIELD = "TireModelField",
+           GUI_ELEMENT_TIRE_MANUFACTURER_FIELD = "TireManufacturerField",
+           GUI_ELEMENT_TIRE_SEASON_FIELD = "TireSeasonField";
         #endregion
         #region Fields
         /// <summary>
@@ -484,9 +484,9 @@ namespace Tirescan.Gui
                                     {
                                         switch (deviceName.ToLower()[2])
                                         {
-                                            case 'x': deviceType = nameof(STP); break;
-                                            case 'y': deviceType = nameof(TSS); break;
-                                            case 'h': deviceType = nameof(HDP); break;
+                                            case 'x': deviceType = "STP"; break;
+                                            case 'y': deviceType = "TSS"; break;
+                                            case 'h': deviceType = "HDP"; break;
                                         }
                                     }
 

@@ -10,6 +10,8 @@ using Tirescan.Extension;
 using System.Threading.Tasks;
 using System.Threading;
 using Tirescan.Gui.Properties;
+using Strings = Tirescan.Gui.Properties.Strings;
+using ErrorStrings = LANNELIO.Database.Properties.ErrorStrings;
 
 namespace Tirescan.Gui;
 
@@ -201,7 +203,7 @@ internal sealed class LicenseController
 
           if(!successfulDeactivated)
           {
-            var buttonTexts = ButtonTexts.FromOkCancel(Strings.DeactivateOffline);
+            var buttonTexts = ButtonTexts.FromOkCancel(Strings.DeactivateOffline, null);
             var result = HandleErrors(ErrorStrings.LICENSE_DEACTIVATION_FAILED, buttons: MessageBoxButtons.OKCancel, buttonTexts: buttonTexts);
             // Cancelling leaves the license as it is; the finally block still starts the timer
             // again.
@@ -613,7 +615,7 @@ internal sealed class LicenseController
       value.TotalSeconds > 0)
     {
       defaultLicenseCheckInterval = value;
-      faultyLicenseCheckInterval = defaultLicenseCheckInterval / 3;
+      faultyLicenseCheckInterval = TimeSpan.FromTicks(defaultLicenseCheckInterval.Ticks / 3);
       SetTimerInterval(value);
     }
   }

@@ -5,6 +5,8 @@ using QRCoder;
 using Tirescan.Forms;
 using Tirescan.Gui.Properties;
 using LANNELIO.Database.Properties;
+using Strings = Tirescan.Gui.Properties.Strings;
+using ErrorStrings = Tirescan.Gui.Properties.ErrorStrings;
 
 namespace Tirescan.Gui
 {
@@ -100,7 +102,7 @@ namespace Tirescan.Gui
                 // activation are passed to HandleError.
                 await WaitingForm.StartShowDialog(Strings.ActivatingLicense, async () =>
                 {
-                    result = await licenseController.ActivateLicenseAsync(this.mtxtLicenseKey.Text);
+                    result = await licenseController.ActivateLicenseAsync(this.mtxtLicenseKey.Text, CancellationToken.None);
                 }, GuiController.Instance.MainForm);
                 this.ShowActivatedPrompt(result);
             }

@@ -180,6 +180,11 @@ namespace Tirescan.Gui
                 }
             }
         }
+        /// <summary>
+        /// Whether connecting an outdated BSM device offers its firmware update (GuiController.CheckForDeviceUpdate).
+        /// </summary>
+        public bool UseFWDownloader { get; set; } = true;
+
         public bool ShowHeader
         {
             get { return panelHeader.Visible; }
@@ -369,7 +374,7 @@ namespace Tirescan.Gui
                     }
                 }
 
-                guiController.UpdateTireAutocompleteListAsync();
+                guiController.UpdateTireAutocompleteListAsync(false, false);
 
                 // The badge is refreshed once before subscribing, so it shows the current count
                 // even if no change event ever fires.
@@ -830,7 +835,7 @@ namespace Tirescan.Gui
                     {
                         // After maximizing, OnResizeEnd is raised by hand so that any reaction to
                         // the end of a resize also runs for a maximize.
-                        if(m.WParam == SC_MAXIMIZE)
+                        if(m.WParam.ToInt32() == SC_MAXIMIZE)
                         {
                             this.OnResizeEnd(EventArgs.Empty);
                         }
@@ -1397,7 +1402,7 @@ namespace Tirescan.Gui
                 string path = null;
                 // The dialog may return OK with an empty path; saving happens only when both are
                 // valid.
-                if (guiController.ShowSaveUnderProjectDlg(out path) == DialogResult.OK && !string.IsNullOrEmpty(path))
+                if (guiController.ShowSaveUnderProjectDlg(ref path) == DialogResult.OK && !string.IsNullOrEmpty(path))
                 {
                     await guiController.ShowSaveProjectDlg(path);
                 }
@@ -1413,7 +1418,7 @@ namespace Tirescan.Gui
             {
                 string path = null;
                 // Same as saving, but the dialog always asks for the destination.
-                if (guiController.ShowSaveUnderProjectDlg(out path, alwaysAskAboutPath: true) == DialogResult.OK && !string.IsNullOrEmpty(path))
+                if (guiController.ShowSaveUnderProjectDlg(ref path, explicitUserPath: true) == DialogResult.OK && !string.IsNullOrEmpty(path))
                 {
                     await guiController.ShowSaveProjectDlg(path);
                 }

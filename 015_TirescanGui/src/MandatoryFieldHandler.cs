@@ -498,7 +498,7 @@ public class MandatoryFieldHandler
         }
 
         if (Properties.Settings.Default.MandatoryInputTireSeason
-            && tire.Season == ETireSeason.Undefined)
+            && tire.Season == ETireSeasons.Undefined)
         {
             missingProps.Add(MANDATORY_INPUT_TIRE_SEASON);
         }

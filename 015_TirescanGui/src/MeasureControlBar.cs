@@ -687,7 +687,7 @@ namespace Tirescan.Gui
                 {
                     this.btnParameterset.HideDropdown();
                     string name = e.ClickedItem.Text;
-                    Controller.Instance.SetSelectedParameterset(name);
+                    Controller.Instance.SetSelectedParameterset(name, false);
                 }
                 else
                 {

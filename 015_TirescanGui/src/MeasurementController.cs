@@ -573,7 +573,7 @@ namespace Tirescan.Gui
                         // without a related map.
                         if (!sync.IsEmpty)
                         {
-                            var resultTire = new MapMeasurementInfo(sync);
+                            var resultTire = new MapMeasurementInfo(sync, true, 0);
                             measureProcess.AddMeasuredDataInfo(resultTire);
                             resultTires.Add(resultTire);
                         }

@@ -13,7 +13,7 @@ namespace Tirescan.Gui
     /// Dialog that lists the controller's work orders in a grid and starts the selected one. It
     /// closes with OK only once a start succeeds.
     /// </summary>
-    public class MilanixOrderDlg : Forms.DefaultDialogForm
+    public class MilanixOrderDlg : DefaultDialogForm
     {
         private GuiController controller;
 

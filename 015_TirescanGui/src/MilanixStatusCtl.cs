@@ -20,7 +20,7 @@ namespace Tirescan.Gui
         private IContainer components;
         private Button btnShowAsaOrders;
         private Label lblCurrentOrder;
-        private Timer timerConnecting;
+        private System.Windows.Forms.Timer timerConnecting;
         private Button btnInterruptOrder;
         private Panel panel1;
         private FlowLayoutPanel flowLayoutPanel1;
@@ -284,7 +284,7 @@ namespace Tirescan.Gui
             this.components = new Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(MilanixStatusCtl));
             this.lblCurrentOrder = new Label();
-            this.timerConnecting = new Timer(this.components);
+            this.timerConnecting = new System.Windows.Forms.Timer(this.components);
             this.panel1 = new Panel();
             this.tableLayoutPanel1 = new TableLayoutPanel();
             this.flowLayoutPanel1 = new FlowLayoutPanel();

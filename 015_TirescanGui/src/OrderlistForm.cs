@@ -601,7 +601,7 @@ public class OrderlistForm : DefaultDialogForm
                     if (FormMessageHandler.ShowMessageBox(
                         string.Format(Strings.DeleteOrderX, orderId)
                         , MessageBoxButtons.OKCancel, MessageBoxIcon.Question,
-                            ButtonTexts.FromOkCancel(Strings.Delete)) == DialogResult.OK)
+                            ButtonTexts.FromOkCancel(Strings.Delete, null)) == DialogResult.OK)
                     {
                         // After one successful password check, further deletes in this dialog need
                         // no login. A failed or cancelled check deletes nothing.

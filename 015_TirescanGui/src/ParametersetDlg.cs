@@ -40,7 +40,7 @@ namespace Tirescan.Gui
             this.comboStartSeason.DataSource = new BindingSource(
                 Enum.GetValues(typeof(ETireSeasons))
                     .Cast<ETireSeasons>()
-                    .ToDictionary(season => season, season => Translator.TranslateSeason(season, true))
+                    .ToDictionary(season => season, season => Tirescan.Data.Translator.TranslateSeason(season, true))
                     .OrderBy(s => s.Key), 
                 null);
             this.comboStartSeason.ValueMember = "Key";

@@ -111,8 +111,8 @@ namespace Tirescan.Gui
 			{ 
 				throw new Exception(Properties.ErrorStrings.POST_PROCESSING_PATH_NOT_DEFINED);
 			}
-			ETsProjectExporterError error = TsProjectExporter.CreateExportDirectoryName(project, out var filename);
-			if (error != ETsProjectExporterError.Ok) { return false; }
+			EExportResult error = TsProjectExporter.CreateExportDirectoryName(project, out var filename);
+			if (error != EExportResult.Ok) { return false; }
 
 			filename += TsProjectExporter.TiscExtension;
 			

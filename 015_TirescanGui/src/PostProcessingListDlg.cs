@@ -232,7 +232,7 @@ namespace Tirescan.Gui
                             if (finishProject)
                             {
                                 // commit project without closing show result
-                                var commitSucceed = await GuiController.Instance.FinishProject(closeForm: false);
+                                var commitSucceed = await GuiController.Instance.FinishProject();
 
                                 if (!commitSucceed)
                                 {

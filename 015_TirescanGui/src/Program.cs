@@ -131,13 +131,18 @@ namespace Tirescan.Gui
             Application.SetCompatibleTextRenderingDefault(false);
             System.Threading.Thread.CurrentThread.SetNameIfEmpty("MainThread");
 
-            // A WPF Application object is created so WPF content can be hosted; explicit shutdown
-            // stops it closing with its last window, so it is shut down with the WinForms exit
-            // instead.
-            var wpfApp = new System.Windows.Application();
-            wpfApp.ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
-            Application.ApplicationExit += (s, e) => wpfApp.Shutdown();
-            
+            try
+            {
+                PrepareWpfApp();
+            }
+            catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)
+            {
+                // Runtimes without WPF (Mono) have no System.Windows.Application; the WinForms
+                // program runs without hosting WPF content.
+                Logger.Log(ex, "WPF is not available.", ELogType.Warn);
+            }
+
+
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler((sender, e) =>
             {
                 if (e.ExceptionObject is Exception ex)
@@ -154,6 +159,18 @@ namespace Tirescan.Gui
                      System.Globalization.CultureInfo.CurrentUICulture;
 
             Core.Controller.InitializeLogging();
+        }
+
+        /// <summary>
+        /// A WPF Application object is created so WPF content can be hosted; explicit shutdown
+        /// stops it closing with its last window, so it is shut down with the WinForms exit
+        /// instead.
+        /// </summary>
+        static void PrepareWpfApp()
+        {
+            var wpfApp = new System.Windows.Application();
+            wpfApp.ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
+            Application.ApplicationExit += (s, e) => wpfApp.Shutdown();
         }
 
         /// <summary>Returns false if initialization not successful.</summary>
@@ -373,7 +390,7 @@ namespace Tirescan.Gui
 
             IntPtr handle = process.MainWindowHandle;
             // A zero handle means the process has no main window.
-            if (handle < 1)
+            if (handle.ToInt64() < 1)
                 return false; // not running
 
             ShowWindow(handle, (int)SW.MAXIMIZE);

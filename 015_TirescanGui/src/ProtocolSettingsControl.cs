@@ -66,7 +66,7 @@ namespace Tirescan.Gui
             // generate localized dictionary
             foreach (var printKey in (EPrintKeys[])Enum.GetValues(typeof(EPrintKeys)))
             {
-                protocolListEntriesTransl.Add(printKey, Translator.TranslatePrintKey(printKey));
+                protocolListEntriesTransl.Add(printKey, Tirescan.Core.Translator.TranslatePrintKey(printKey));
             }
 
             // assign data source
@@ -263,7 +263,7 @@ namespace Tirescan.Gui
                             if (protocolListEntries.Any((entry) => entry.PrintKey == dlg.Entry.PrintKey))
                             {
                                 throw new Exception(string.Format(Tirescan.Gui.Properties.ErrorStrings.ENTRY_ALREADY_EXISTS,
-                                    Translator.TranslatePrintKey(dlg.Entry.PrintKey)));
+                                    Tirescan.Core.Translator.TranslatePrintKey(dlg.Entry.PrintKey)));
                             }
 
                             protocolListEntries.Add(dlg.Entry);

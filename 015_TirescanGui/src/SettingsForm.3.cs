@@ -207,7 +207,7 @@ namespace Tirescan.Gui {
                 checkOutLanguageSameDisplayLanguage.CheckedChanged += CheckOutLanguageSameDisplayLanguage_CheckedChanged;
 
                 //Air pressure unit
-                cboAirPressureUnit.DataSource = Enum.GetValues(typeof(EPressureUnits));
+                cboAirPressureUnit.DataSource = Enum.GetValues(typeof(Core.EPressureUnits));
                 cboAirPressureUnit.DataBindings.Add("SelectedItem", Core.Controller.Instance, "UnitPressure", true, DataSourceUpdateMode.OnPropertyChanged);
 
                 //Password

@@ -319,7 +319,7 @@ namespace Tirescan.Gui
 			GuiController.SaveAllSettings();
 
 			// Apply settings after saving them
-			guiController.UpdateFullWindowMode();
+			guiController.UpdateFullWindowMode(true);
 
 			// Runs only when the field list was edited. The cached custom fields are cleared, the
 			// new list is stored as XML in the settings, and the mandatory set is rebuilt.
@@ -403,7 +403,7 @@ namespace Tirescan.Gui
 				// Ask user to restart application
 				if (GuiController.ShowMessageBox(Properties.Strings.RestartRequiredSettings, Properties.Strings.RestartRequiredSettingsTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
 				{
-					GuiController.RestartApplication(skipSavingSettings: false);
+					GuiController.RestartApplication();
 				}
 			}
 		}

@@ -599,7 +599,7 @@ namespace Tirescan.Gui
 
             BeginUpdateLicenses();
             BeginUpdateGui();
-            _ = UpdateOcrUseCouterAsync();
+            UpdateOcrUseCouterAsync();
         }
 
         private void btnShowLicenseKey_Click(object sender, EventArgs e)

@@ -659,7 +659,7 @@ namespace Tirescan.Gui
                 if (controller.GetDevice() == null)
                     throw new InvalidOperationException(Strings.NoDeviceConnected);
                 var device = controller.GetDevice() as ITireCameraLightingDevice ?? throw new InvalidOperationException(ErrorStrings.DEVICE_NOT_SUPPORT_LIGHTING);
-                guiController.ShowLightingSettingsDlg(device, owner: this);
+                guiController.ShowLightingSettingsDlg(device, true, this);
             }
             catch (Exception ex)
             {

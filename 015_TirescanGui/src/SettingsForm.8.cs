@@ -78,10 +78,10 @@ namespace Tirescan.Gui
             this.label69.Name = "label69";
             
             resources.ApplyResources(this.numTempDirCleanUpDuration, "numTempDirCleanUpDuration");
-            this.numTempDirCleanUpDuration.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numTempDirCleanUpDuration.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+            this.numTempDirCleanUpDuration.Maximum = (double)new decimal(new int[] { 99999, 0, 0, 0 });
+            this.numTempDirCleanUpDuration.Minimum = (double)new decimal(new int[] { 1, 0, 0, 0 });
             this.numTempDirCleanUpDuration.Name = "numTempDirCleanUpDuration";
-            this.numTempDirCleanUpDuration.Value = new decimal(new int[] { 0, 0, 0, 0 });
+            this.numTempDirCleanUpDuration.Value = (double)new decimal(new int[] { 0, 0, 0, 0 });
 
             resources.ApplyResources(this.label49, "label49");
             this.flowLayoutPanel4.SetFlowBreak(this.label49, true);

@@ -206,8 +206,8 @@ namespace Tirescan.Gui
             resources.ApplyResources(this.lblCropTireInPhotoPercentage, "lblCropTireInPhotoPercentage");
             this.lblCropTireInPhotoPercentage.Name = "lblCropTireInPhotoPercentage";
             resources.ApplyResources(this.numCropTireInPhotoPercentage, "numCropTireInPhotoPercentage");
-            this.numCropTireInPhotoPercentage.Maximum = new decimal(new int[] { 100, 0, 0, 0});
-            this.numCropTireInPhotoPercentage.Minimum = new decimal(new int[] { 50, 0, 0, 0});
+            this.numCropTireInPhotoPercentage.Maximum = (double)new decimal(new int[] { 100, 0, 0, 0});
+            this.numCropTireInPhotoPercentage.Minimum = (double)new decimal(new int[] { 50, 0, 0, 0});
             this.numCropTireInPhotoPercentage.Name = "numCropTireInPhotoPercentage";
             resources.ApplyResources(this.lblPercentageCropTireInPhotoPercentage, "lblPercentageCropTireInPhotoPercentage");
             this.flowLayoutPanel28.SetFlowBreak(this.lblPercentageCropTireInPhotoPercentage, true);
@@ -219,7 +219,7 @@ namespace Tirescan.Gui
             resources.ApplyResources(this.lblBackgroundColorOpacityPercentage, "lblBackgroundColorOpacityPercentage");
             this.lblBackgroundColorOpacityPercentage.Name = "lblBackgroundColorOpacityPercentage";
             resources.ApplyResources(this.numBackgroundColorOpacityPercentage, "numBackgroundColorOpacityPercentage");
-            this.numBackgroundColorOpacityPercentage.Maximum = new decimal(new int[] { 100, 0, 0, 0});
+            this.numBackgroundColorOpacityPercentage.Maximum = (double)new decimal(new int[] { 100, 0, 0, 0});
             this.numBackgroundColorOpacityPercentage.Name = "numBackgroundColorOpacityPercentage";
             resources.ApplyResources(this.lblPercentageBackgroundColorOpacityPercentage, "lblPercentageBackgroundColorOpacityPercentage");
             this.flowLayoutPanel28.SetFlowBreak(this.lblPercentageBackgroundColorOpacityPercentage, true);
@@ -342,10 +342,10 @@ namespace Tirescan.Gui
             this.lblWebApiPort.Name = "lblWebApiPort";
             resources.ApplyResources(this.numWebApiPort, "numWebApiPort");
             this.numWebApiPort.DecimalPlaces = 0;
-            this.numWebApiPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0});
-            this.numWebApiPort.Minimum = new decimal(new int[] { 1, 0, 0, 0});
+            this.numWebApiPort.Maximum = (double)new decimal(new int[] { 65535, 0, 0, 0});
+            this.numWebApiPort.Minimum = (double)new decimal(new int[] { 1, 0, 0, 0});
             this.numWebApiPort.Name = "numWebApiPort";
-            this.numWebApiPort.Value = new decimal(new int[] { 0, 0, 0, 0});
+            this.numWebApiPort.Value = (double)new decimal(new int[] { 0, 0, 0, 0});
             resources.ApplyResources(this.panel2, "panel2");
             this.panel2.Controls.Add(this.checkWebApiEnabled);
             this.panel2.Controls.Add(this.checkWebApiAllowNetworkAccess);

@@ -251,7 +251,7 @@ namespace Tirescan.Gui
                                 if (e.TirePosition != tire.GetLocation())
                                     Core.Controller.Instance.AssignTirePosToTire(tire, e.TirePosition);
                                 else
-                                    Core.Controller.Instance.AssignTirePosToTire(tire, new TirePosition(ETire.None, ESide.None, e.TirePosition.TwinTirePos, e.TirePosition.VehicleLocation));
+                                    Core.Controller.Instance.AssignTirePosToTire(tire, new TirePosition(0, ESide.None, e.TirePosition.TwinTirePos, e.TirePosition.VehicleLocation));
                             }, GuiController.Instance.MainForm);
 
                             // Update controls
@@ -278,7 +278,7 @@ namespace Tirescan.Gui
             }
             catch (Exception ex)
             {
-                FormMessageHandler.HandleError(ex, ErrorStrings.FAILED_TO_CAPTURE_VEHICLE_IMAGE);
+                FormMessageHandler.HandleError(ex, Core.Properties.ErrorStrings.FAILED_TO_CAPTURE_VEHICLE_IMAGE);
             }
             finally
             {

@@ -261,7 +261,7 @@ namespace Tirescan.Gui
             bool? foundStuds = null;
 
             var labels = item.TireSize
-                .Split(TireSizeLabelSeparators, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                .Split(TireSizeLabelSeparators).Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
             // Token 0 is taken as the size itself. A size text without spaces therefore yields no
             // labels.
             for (int i = 1; i < labels.Length; i++) // skip index 0, which is the tire size
@@ -497,7 +497,7 @@ namespace Tirescan.Gui
                     article.TireSize = tireSize.Trim();
                 }
 
-                var patterns = cells[1].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                var patterns = cells[1].Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
                 article.SearchPatterns = patterns;
 
                 // Runs after the size has been cleaned, so the load and speed tokens are gone
@@ -1143,7 +1143,7 @@ namespace Tirescan.Gui
                 return [];
             }
 
-            List<string> list = new(line.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
+            List<string> list = new(line.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray());
             for (int i = 0; i < list.Count; i++)
             {
                 list[i] = Trim(list[i]) ?? string.Empty;

@@ -469,7 +469,7 @@ namespace Tirescan.Gui {
 
         public static string ConvertSeasonToString(ETireSeasons? season) {
             if (season == null) return null;
-            return Translator.TranslateSeasonShort((ETireSeasons)season);
+            return Tirescan.Data.Translator.TranslateSeasonShort((ETireSeasons)season);
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace Tirescan.Gui {
         /// </summary>
         public async Task FilterListAsync() {
             if (InvokeRequired) {
-                await Invoke(FilterListAsync);
+                await (Task)Invoke(new Func<Task>(FilterListAsync));
                 return;
             }
 

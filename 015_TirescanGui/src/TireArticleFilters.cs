@@ -187,7 +187,7 @@ namespace Tirescan.Gui
 
             // The arrays are compared by their contents, so a filter rebuilt from a copied array
             // still equals the original.
-            return left.AsSpan().SequenceEqual(right, StringComparer.Ordinal);
+            return left.SequenceEqual(right, StringComparer.Ordinal);
         }
 
         public override bool Equals(object obj)

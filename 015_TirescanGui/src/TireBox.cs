@@ -705,7 +705,7 @@ namespace Tirescan.Gui
                 {
                     signImage = Core.Properties.Resources.SignRed_16x16;
                 }
-                else if (tire.Rating.VisualInspections.Any(vi => vi.RatingLevel == VisualInspectionRatingLevel.Information))
+                else if (tire.Rating.VisualInspections.Any(vi => vi.RatingLevel == ERatingLevel.Information))
                 {
                     signImage = Core.Properties.Resources.SignInfo_16x16;
                     text = Strings.InfoAvailable;
@@ -2296,7 +2296,7 @@ namespace Tirescan.Gui
         {
             try
             {
-                GuiController.Instance.ShowOcrCheckDlg(Tire);
+                GuiController.Instance.ShowOcrCheckDlg(Tire, true);
             }
             catch (Exception ex)
             {
@@ -2334,7 +2334,7 @@ namespace Tirescan.Gui
         {
             if (InvokeRequired)
             {
-                return Invoke(new Func<bool>(OpenTireInfoView));
+                return (bool)Invoke(new Func<bool>(OpenTireInfoView));
             }
             if (!CanOpenTireInfoView)
                 return false;
@@ -2345,7 +2345,7 @@ namespace Tirescan.Gui
         {
             if (InvokeRequired)
             {
-                return Invoke(new Func<bool>(OpenTreadDepthView));
+                return (bool)Invoke(new Func<bool>(OpenTreadDepthView));
             }
             if (!CanOpenTreadDepthView)
                 return false;

@@ -242,12 +242,12 @@ namespace Tirescan.Gui
             var rimTypeSource = new Dictionary<ERimType, string>
             {
                 { ERimType.NO_INFO, string.Empty },
-                { ERimType.WHEEL_STEEL, Translator.TranlateRimType(ERimType.WHEEL_STEEL) },
-                { ERimType.WHEEL_ALUMINUM, Translator.TranlateRimType(ERimType.WHEEL_ALUMINUM) },
-                { ERimType.TRUCK_FLANGE_DISC, Translator.TranlateRimType(ERimType.TRUCK_FLANGE_DISC) },
-                { ERimType.TRUCK_FLANGE_SPOKE, Translator.TranlateRimType(ERimType.TRUCK_FLANGE_SPOKE) },
-                { ERimType.TRUCK_DOUBLE_FLANGE_DISC, Translator.TranlateRimType(ERimType.TRUCK_DOUBLE_FLANGE_DISC) },
-                { ERimType.TRUCK_DOUBLE_FLANGE_SPOKE, Translator.TranlateRimType(ERimType.TRUCK_DOUBLE_FLANGE_SPOKE) },
+                { ERimType.WHEEL_STEEL, Tirescan.Data.Translator.TranlateRimType(ERimType.WHEEL_STEEL) },
+                { ERimType.WHEEL_ALUMINUM, Tirescan.Data.Translator.TranlateRimType(ERimType.WHEEL_ALUMINUM) },
+                { ERimType.TRUCK_FLANGE_DISC, Tirescan.Data.Translator.TranlateRimType(ERimType.TRUCK_FLANGE_DISC) },
+                { ERimType.TRUCK_FLANGE_SPOKE, Tirescan.Data.Translator.TranlateRimType(ERimType.TRUCK_FLANGE_SPOKE) },
+                { ERimType.TRUCK_DOUBLE_FLANGE_DISC, Tirescan.Data.Translator.TranlateRimType(ERimType.TRUCK_DOUBLE_FLANGE_DISC) },
+                { ERimType.TRUCK_DOUBLE_FLANGE_SPOKE, Tirescan.Data.Translator.TranlateRimType(ERimType.TRUCK_DOUBLE_FLANGE_SPOKE) },
             };
             cboRimType.DisplayMember = "Value";
             cboRimType.ValueMember = "Key";
@@ -1101,7 +1101,7 @@ namespace Tirescan.Gui
             {
                 using (FindTireDlg dlg = new FindTireDlg())
                 {
-                    dlg.Text += $" - {Strings.Tire} {Translator.TranslateTirePos(Tire)}";
+                    dlg.Text += $" - {Strings.Tire} {Tirescan.Data.Translator.TranslateTirePos(Tire)}";
 
                     dlg.ShowMultipleTireApply = Tire.VehicleProject != null && Tire.VehicleProject.Tires.Length > 1;
                     dlg.AssociatedTire = Tire;
@@ -1531,9 +1531,9 @@ namespace Tirescan.Gui
                 else
                 {
                     if (FormMessageHandler.ShowMessageBox(string.Format(
-                        Strings.ApplyRimTypeToAllTires, Translator.TranlateRimType(selectedRimType)),
+                        Strings.ApplyRimTypeToAllTires, Tirescan.Data.Translator.TranlateRimType(selectedRimType)),
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question,
-                        ButtonTexts.FromYesNo(Strings.ApplyToAll)) == DialogResult.Yes)
+                        ButtonTexts.FromYesNo(Strings.ApplyToAll, null)) == DialogResult.Yes)
                     {
                         foreach (var tire in otherTires)
                         {

@@ -97,16 +97,16 @@ namespace Tirescan.Gui
             // Each tool button is enabled while its step is not yet applied to the selected photo
             // and checked once it is, so a step is applied at most once until it is undone.
             bool hasScanPhoto = SelectedTireScanPhoto != null;
-            tbtnBlurBackground.Enabled = hasScanPhoto && !SelectedTireScanPhoto.GetIsTireAreaBlurred();
-            tbtnCropTire.Enabled = hasScanPhoto && !SelectedTireScanPhoto.GetIsTireAreaCropped();
-            tbtnAddTireMark.Enabled = hasScanPhoto && !SelectedTireScanPhoto.GetIsTireAreaMarked();
+            tbtnBlurBackground.Enabled = hasScanPhoto && !TirePhotoOptions.GetIsTireAreaBlurred(SelectedTireScanPhoto);
+            tbtnCropTire.Enabled = hasScanPhoto && !TirePhotoOptions.GetIsTireAreaCropped(SelectedTireScanPhoto);
+            tbtnAddTireMark.Enabled = hasScanPhoto && !TirePhotoOptions.GetIsTireAreaMarked(SelectedTireScanPhoto);
             // Undo and redo follow the photo's own history; with no photo selected they are
             // disabled.
             tbtnUndo!.Enabled = SelectedTireScanPhoto?.CanUndo ?? false;
             tbtnRedo!.Enabled = SelectedTireScanPhoto?.CanRedo ?? false;
-            tbtnBlurBackground.Checked = hasScanPhoto && SelectedTireScanPhoto.GetIsTireAreaBlurred();
-            tbtnCropTire.Checked = hasScanPhoto && SelectedTireScanPhoto.GetIsTireAreaCropped();
-            tbtnAddTireMark.Checked = hasScanPhoto && SelectedTireScanPhoto.GetIsTireAreaMarked();
+            tbtnBlurBackground.Checked = hasScanPhoto && TirePhotoOptions.GetIsTireAreaBlurred(SelectedTireScanPhoto);
+            tbtnCropTire.Checked = hasScanPhoto && TirePhotoOptions.GetIsTireAreaCropped(SelectedTireScanPhoto);
+            tbtnAddTireMark.Checked = hasScanPhoto && TirePhotoOptions.GetIsTireAreaMarked(SelectedTireScanPhoto);
             // The tooltips show the first entry of each history; null clears them.
             tbtnUndo!.ToolTipText = SelectedTireScanPhoto?.GetUndos()?.FirstOrDefault()?.ProgressDescription;
             tbtnRedo!.ToolTipText = SelectedTireScanPhoto?.GetRedos()?.FirstOrDefault()?.ProgressDescription;

@@ -26,7 +26,7 @@ namespace Tirescan.Gui
 
                     // The readable text is shown only when the position has a vehicle position.
                     // Otherwise the label is cleared.
-                    lblPosStr.Text = value.HasVehiclePos ? Translator.TranslateTirePosStandardized(value) : string.Empty;
+                    lblPosStr.Text = value.HasVehiclePos ? LANNELIO.Translator.TranslateTirePosStandardized(value) : string.Empty;
                     UpdateTirePosControls();
                 }
             }

@@ -324,7 +324,7 @@ namespace Tirescan.Gui
 
 				isNotPlausible = sector.Result?.IsNotPlausible == true;
 
-				lblSectorName.Text = Translator.TranslateSectorName(sector.SectorType);
+				lblSectorName.Text = Tirescan.Core.Translator.TranslateSectorName(sector.SectorType);
 				// With no result the box shows NaN instead of a stale depth from the previous
 				// sector.
 				numDepth.Value = sectorResult != null ? sectorResult.GetRoundedValue((uint)numDepth.DecimalPlaces) : float.NaN;
@@ -879,7 +879,7 @@ namespace Tirescan.Gui
 				DataPoint imgPoint = default;
 				if (stampCalcTime == ticks)
 				{
-					depth = Controller.Instance.MeasureDepthStamp(tire, measureStamp, ref imgPoint);
+					depth = Controller.Instance.MeasureDepthStamp(tire, measureStamp, out imgPoint);
 				}
 			});
 
@@ -1298,7 +1298,7 @@ namespace Tirescan.Gui
 				{
 					using Font drawFont = new Font("Segoe UI", 14, FontStyle.Bold);
 					Point loc = new Point((int)Math.Round(Location.X), (int)Math.Round(Location.Y - Height / 2.0f - 7));
-					g.DrawStringWithBackground(ValueStr + "mm", drawFont, Brushes.White, textMoschBrush, loc.X, loc.Y, 3, true, format: new StringFormat { LineAlignment = StringAlignment.Far, Alignment = StringAlignment.Center });
+					g.DrawStringWithBackground(ValueStr + "mm", drawFont, Brushes.White, textMoschBrush, loc.X, loc.Y, 3, true, stringFormat: new StringFormat { LineAlignment = StringAlignment.Far, Alignment = StringAlignment.Center });
 				}
 			}
 
@@ -1390,7 +1390,7 @@ namespace Tirescan.Gui
 					g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
 					g.InterpolationMode = InterpolationMode.HighQualityBicubic;
 					Point loc = Point.Round(Area.GetMid());
-					var textRect = g.DrawStringWithBackground(Text, font, btnFore, btnBack, loc.X, loc.Y, 5, true, format: new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+					var textRect = g.DrawStringWithBackground(Text, font, btnFore, btnBack, loc.X, loc.Y, 5, true, stringFormat: new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
 
 					GraphicsPath path = new GraphicsPath();
 					// A 20 px wide, 8 px high pointer under the label aims at the groove.

@@ -739,7 +739,7 @@ public partial class TscControlBar : UserControl, IControlBar, IParametersetChan
             {
                 btnParameterset.HideDropdown();
                 string name = e.ClickedItem.Text;
-                Controller.Instance.SetSelectedParameterset(name);
+                Controller.Instance.SetSelectedParameterset(name, false);
             }
             else
             {

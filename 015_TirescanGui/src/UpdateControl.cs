@@ -180,7 +180,7 @@ public partial class UpdateControl : UserControl
             // If closing is refused, execution falls through and the finally still refreshes the
             // GUI.
             if (answer == DialogResult.OK)
-                if (GuiController.CloseApplication(showMessageBoxInCaseUnsavedData: false))
+                if (GuiController.CloseApplication(true))
                     return;
         }
         catch (Exception ex) when (ex.IsOperationCanceledException())

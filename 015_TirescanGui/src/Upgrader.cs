@@ -15,6 +15,7 @@ using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
 using Tirescan.Gui.Properties;
+using LANNELIO;
 
 namespace Tirescan.Gui
 {
@@ -229,9 +230,9 @@ namespace Tirescan.Gui
                         File.Copy(oldRadialForceAutocompleteListFile, TireAutocompleteSourceHandler.LOCAL_FILEPATH_RADIUS);
                         LANNELIO.FileLannelio.TryDelete(oldRadialForceAutocompleteListFile);
                     }
-                    if (File.Exists(oldTyreproAutocompleteListFile) && !File.Exists(TireAutocompleteSourceHandler.LOCAL_FILEPATH_TYREPRO))
+                    if (File.Exists(oldTyreproAutocompleteListFile) && !File.Exists(TireAutocompleteSourceHandler.LOCAL_FILEPATH_CALTAZO))
                     {
-                        File.Copy(oldTyreproAutocompleteListFile, TireAutocompleteSourceHandler.LOCAL_FILEPATH_TYREPRO);
+                        File.Copy(oldTyreproAutocompleteListFile, TireAutocompleteSourceHandler.LOCAL_FILEPATH_CALTAZO);
                         LANNELIO.FileLannelio.TryDelete(oldTyreproAutocompleteListFile);
                     }
                 }

@@ -220,7 +220,7 @@ namespace Tirescan.Gui
                 if(picturesCount > 0)
                 {
                     List<Image> pictures = new List<Image>(project.Pictures.Select(pic => pic.Image));
-                    previewImage = pictures.CreateImageCollectionView(this.pbVehiclePictures.Size);
+                    previewImage = pictures.CreateImageCollectionView(this.pbVehiclePictures.Size, 3);
                 }
             }
 
@@ -729,7 +729,7 @@ namespace Tirescan.Gui
                 this.panelServiceNotes.Enabled = false;
                 if(this.Project != null)
                 {
-                    await Tirescan.Core.Controller.Instance.RateCompleteVehicleAsync(this.Project);
+                    await Tirescan.Core.Controller.Instance.RateCompleteVehicleAsync(this.Project, true);
                 }
             }
             catch(Exception exc)

@@ -736,7 +736,7 @@ namespace Tirescan.Gui
                 // at or above int.MaxValue would make ToInt32 throw on 64-bit, so the upper 32
                 // bits are dropped first by shifting left then arithmetically right, which keeps
                 // the sign of the low 32 bits.
-                if (e.Message.WParam >= int.MaxValue)
+                if (e.Message.WParam.ToInt64() >= int.MaxValue)
                 {
                     // handle overflow by taking advantage of the platform invoke constructor
                     var ptr = new IntPtr((long) e.Message.WParam << 32 >> 32);
@@ -853,7 +853,7 @@ namespace Tirescan.Gui
                     foreach (var tire in Controller.Instance.Project.GetAllMapsAscending().OfType<TireMap>())
                     {
                         Controller.Instance.ClearVisualInspections(tire);
-                        Controller.Instance.ClearTireRating(tire);
+                        Controller.Instance.ClearTireRating(tire, false);
                         Controller.Instance.ClearTirePhotoes(tire);
                     }
                     Controller.Instance.UpdateCurrentScanSequence();

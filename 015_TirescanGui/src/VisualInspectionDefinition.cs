@@ -62,7 +62,7 @@ namespace Tirescan.Gui
         public bool TryCreateVisualInspection(ERatingLevel ratingLevel, bool manually, out VisualInspection createdVisualInspection)
         {
             RatingNote? note;
-            if (ratingLevel == ERatingLevel.Good && InfoEnabled)
+            if (ratingLevel == ERatingLevel.Info && InfoEnabled)
             {
                 note = new RatingNote(InfoText, InfoRecommendation);
             }

@@ -32,6 +32,16 @@ namespace LANNELIODevices008.Tests
             device.Reference();
         }
 
+        /// <summary>
+        /// Starts the drive to the end position and returns once the axis has left home.
+        /// </summary>
+        private Task StartMoveToEnd()
+        {
+            var moving = Task.Run(() => device.GotoEndpos());
+            Assert.True(SpinWait.SpinUntil(() => device.GetPosition() > 0, 5000));
+            return moving;
+        }
+
         [Fact]
         public void DiscoveredDeviceConnectsAndReadsFirmware()
         {
@@ -148,8 +158,7 @@ namespace LANNELIODevices008.Tests
             ConnectReferenced();
             var changed = new ManualResetEventSlim();
             device.EmergencyStopChanged += (s, e) => changed.Set();
-            var moving = Task.Run(() => device.GotoEndpos());
-            SpinWait.SpinUntil(() => device.IsMoving, 2000);
+            var moving = StartMoveToEnd();
 
             server.SetEmergencyStop(true);
 
@@ -195,9 +204,7 @@ namespace LANNELIODevices008.Tests
         public void StopDrivingAbortsTheMove()
         {
             ConnectReferenced();
-            var moving = Task.Run(() => device.GotoEndpos());
-            SpinWait.SpinUntil(() => device.IsMoving, 2000);
-            Thread.Sleep(BsmDeviceServer.PROGRESS_INTERVAL);
+            var moving = StartMoveToEnd();
 
             device.StopDriving();
 
@@ -212,8 +219,7 @@ namespace LANNELIODevices008.Tests
             ConnectReferenced();
             var disconnected = new ManualResetEventSlim();
             device.ConnectionChanged += (s, e) => { if (!device.IsConnected) disconnected.Set(); };
-            var moving = Task.Run(() => device.GotoEndpos());
-            SpinWait.SpinUntil(() => device.IsMoving, 2000);
+            var moving = StartMoveToEnd();
 
             server.DropConnections();
 

@@ -11,6 +11,7 @@ namespace LANNELIO.Database.Properties
         public static string ContactSupport => ResourceManager.GetString("ContactSupport", Culture)!;
         public static string ContactYourNetworkAdmin => ResourceManager.GetString("ContactYourNetworkAdmin", Culture)!;
         public static string LicenseCouldNotDeactivated => ResourceManager.GetString("LicenseCouldNotDeactivated", Culture)!;
+        public static string LicenseDeactivated => ResourceManager.GetString("LicenseDeactivated", Culture)!;
         public static string TryAgain => ResourceManager.GetString("TryAgain", Culture)!;
     }
 }

@@ -6,10 +6,9 @@ namespace LANNELIO.Algorithms.Wrapper
     public static class TireCalc
     {
         /// <summary>
-        /// Replaces the values (Y) of the line by its upper envelope: a morphological closing
-        /// (maximum, then minimum) over <paramref name="window"/> samples, which bridges grooves
-        /// narrower than the window and keeps the shape of the tread. Invalid values are ignored and
-        /// stay invalid.
+        /// Replaces the values (Y) of the line by its upper envelope: the upper convex hull over the
+        /// highest value of every <paramref name="window"/> samples, so grooves and other dips are
+        /// bridged from one tread top to the next. Invalid values are ignored and stay invalid.
         /// </summary>
         public static void Envelope2D(ref PointF[] line, uint window, float invalidValue)
         {
@@ -17,15 +16,51 @@ namespace LANNELIO.Algorithms.Wrapper
             {
                 return;
             }
-            int half = Math.Max(1, (int)window / 2);
-            var values = line.Select(p => p.Y).ToArray();
-            var dilated = SlidingExtreme(values, half, invalidValue, true);
-            var closed = SlidingExtreme(dilated, half, invalidValue, false);
+            // The highest valid point of each step.
+            var tops = new List<PointF>();
+            for (int begin = 0; begin < line.Length; begin += (int)window)
+            {
+                int best = -1;
+                for (int i = begin; i < Math.Min(line.Length, begin + (int)window); i++)
+                {
+                    if (line[i].Y != invalidValue && !float.IsNaN(line[i].Y) && (best < 0 || line[i].Y > line[best].Y))
+                        best = i;
+                }
+                if (best >= 0)
+                    tops.Add(line[best]);
+            }
+            // Upper hull (monotone chain; the points are ordered by X).
+            var hull = new List<PointF>();
+            foreach (var p in tops)
+            {
+                while (hull.Count >= 2 && Cross(hull[hull.Count - 2], hull[hull.Count - 1], p) >= 0)
+                    hull.RemoveAt(hull.Count - 1);
+                hull.Add(p);
+            }
+            int segment = 0;
             for (int i = 0; i < line.Length; i++)
             {
-                line[i].Y = closed[i];
+                if (line[i].Y == invalidValue || float.IsNaN(line[i].Y) || hull.Count == 0)
+                    continue;
+                float x = line[i].X;
+                while (segment + 1 < hull.Count - 1 && hull[segment + 1].X < x)
+                    segment++;
+                float top;
+                if (hull.Count == 1 || x <= hull[0].X)
+                    top = hull[0].Y;
+                else if (x >= hull[hull.Count - 1].X)
+                    top = hull[hull.Count - 1].Y;
+                else
+                {
+                    var a = hull[segment];
+                    var b = hull[segment + 1];
+                    top = a.Y + (x - a.X) * (b.Y - a.Y) / (b.X - a.X);
+                }
+                line[i].Y = Math.Max(top, line[i].Y);
             }
         }
+
+        private static float Cross(PointF o, PointF a, PointF b) => (a.X - o.X) * (b.Y - o.Y) - (a.Y - o.Y) * (b.X - o.X);
 
         /// <summary>
         /// Finds the tread (running surface) in one row of the map: the part around the highest point
@@ -91,30 +126,6 @@ namespace LANNELIO.Algorithms.Wrapper
                 }
                 x = next;
             }
-        }
-
-        private static float[] SlidingExtreme(float[] values, int half, float invalidValue, bool maximum)
-        {
-            var result = new float[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                if (values[i] == invalidValue)
-                {
-                    result[i] = invalidValue;
-                    continue;
-                }
-                float extreme = values[i];
-                for (int j = Math.Max(0, i - half); j <= Math.Min(values.Length - 1, i + half); j++)
-                {
-                    float v = values[j];
-                    if (v != invalidValue && (maximum ? v > extreme : v < extreme))
-                    {
-                        extreme = v;
-                    }
-                }
-                result[i] = extreme;
-            }
-            return result;
         }
     }
 }

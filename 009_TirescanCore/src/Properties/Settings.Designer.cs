@@ -50,7 +50,7 @@ namespace Tirescan.Core.Properties
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Summer")]
         public string CurrentParameterset {
             get {
                 return ((string)(this["CurrentParameterset"]));
@@ -146,7 +146,7 @@ namespace Tirescan.Core.Properties
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("<Parametersets version=\"1.1.0\"><Parameterset name=\"Summer\"><MarginalDepth>4</MarginalDepth><CriticalDepth>3</CriticalDepth><ShoulderMarginalDepth>2</ShoulderMarginalDepth><ShoulderCriticalDepth>1</ShoulderCriticalDepth><DefaultProjectSeason>0</DefaultProjectSeason><ApplicableSeasons><Season>-1</Season><Season>0</Season></ApplicableSeasons></Parameterset><Parameterset name=\"Winter / All season\"><MarginalDepth>5</MarginalDepth><CriticalDepth>4</CriticalDepth><ShoulderMarginalDepth>2.5</ShoulderMarginalDepth><ShoulderCriticalDepth>1.4</ShoulderCriticalDepth><DefaultProjectSeason>1</DefaultProjectSeason><ApplicableSeasons><Season>1</Season><Season>2</Season></ApplicableSeasons></Parameterset></Parametersets>")]
         public string Parametersets {
             get {
                 return ((string)(this["Parametersets"]));

@@ -11,7 +11,7 @@ namespace LANNELIO
         /// </summary>
         /// <param name="uriString">String to be converted</param>
         /// <returns>Escaped string</returns>
-        public static Uri EscapeUserInfo(string uriString)
+        public static Uri EscapeUserInfo(this string uriString)
         {
             // Null or empty input gives null rather than throwing, so callers must handle a null
             // Uri.

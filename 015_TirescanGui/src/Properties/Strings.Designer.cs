@@ -2601,5 +2601,89 @@ namespace Tirescan.Gui.Properties {
                 return ResourceManager.GetString("X_tires", resourceCulture);
             }
         }
+        
+        public static string DeviceIsOutdated {
+            get {
+                return ResourceManager.GetString("DeviceIsOutdated", resourceCulture);
+            }
+        }
+        
+        public static string DeviceIsOutdatedTitle {
+            get {
+                return ResourceManager.GetString("DeviceIsOutdatedTitle", resourceCulture);
+            }
+        }
+        
+        public static string AskToUpdateFirmware {
+            get {
+                return ResourceManager.GetString("AskToUpdateFirmware", resourceCulture);
+            }
+        }
+        
+        public static string LicenseActivated {
+            get {
+                return ResourceManager.GetString("LicenseActivated", resourceCulture);
+            }
+        }
+        
+        public static string LicenseCouldNotActivated {
+            get {
+                return ResourceManager.GetString("LicenseCouldNotActivated", resourceCulture);
+            }
+        }
+        
+        public static string X_DaysRemaining {
+            get {
+                return ResourceManager.GetString("X_DaysRemaining", resourceCulture);
+            }
+        }
+        
+        public static string TreadDepth {
+            get {
+                return ResourceManager.GetString("TreadDepth", resourceCulture);
+            }
+        }
+        
+        public static string ShoulderDepth {
+            get {
+                return ResourceManager.GetString("ShoulderDepth", resourceCulture);
+            }
+        }
+        
+        public static string SaveAsDefault {
+            get {
+                return ResourceManager.GetString("SaveAsDefault", resourceCulture);
+            }
+        }
+        
+        public static string NoEntrySelected {
+            get {
+                return ResourceManager.GetString("NoEntrySelected", resourceCulture);
+            }
+        }
+        
+        public static string ExportUnplausibleTreadValues {
+            get {
+                return ResourceManager.GetString("ExportUnplausibleTreadValues", resourceCulture);
+            }
+        }
+        
+        public static string XmlVehicleServiceRecommendation {
+            get {
+                return ResourceManager.GetString("XmlVehicleServiceRecommendation", resourceCulture);
+            }
+        }
+        
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+        
+        public static string ProjectId {
+            get {
+                return ResourceManager.GetString("ProjectId", resourceCulture);
+            }
+        }
     }
 }

@@ -37,14 +37,14 @@ namespace Tirescan.Data
     }
 
     /// <summary>
-    /// Tire season; stored as integer in project files.
+    /// Tire season; stored as integer in project files and parameter sets (-1 = none).
     /// </summary>
     public enum ETireSeasons
     {
-        None = 0,
-        Summer = 1,
-        Winter = 2,
-        AllSeason = 3,
+        None = -1,
+        Summer = 0,
+        Winter = 1,
+        AllSeason = 2,
 
         Unknown = None,
         Undefined = None,

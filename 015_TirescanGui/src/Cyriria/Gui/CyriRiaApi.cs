@@ -740,7 +740,7 @@ namespace Tirescan.Gui
 
                             // If the measurement dialog reports false, for example when the user
                             // cancels it, the whole command returns false.
-                            if (!await GuiControllerInstance.StartMeasurementDlgAsync(null))
+                            if (!await GuiControllerInstance.StartMeasurementDlgAsync((BaseTireMap)null))
                             {
                                 return false;
                             }
@@ -994,7 +994,7 @@ namespace Tirescan.Gui
                                             case "original_equipment_labels":
                                                 // A comma-separated list, for example " A, ,B "
                                                 // becomes ["A","B"]. A null value clears the labels.
-                                                string[]? labels = ApiExtensions.CastJsonValue<string?>(tirecmdEnumerator.Current.Value, true)?.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToArray();
+                                                string[]? labels = ApiExtensions.CastJsonValue<string?>(tirecmdEnumerator.Current.Value, true)?.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray().ToArray();
                                                 tire.OriginalEquipmentLabels = labels;
                                                 break;
                                             case "additional_labels":

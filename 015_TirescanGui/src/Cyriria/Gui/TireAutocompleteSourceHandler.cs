@@ -421,7 +421,7 @@ namespace Tirescan.Gui
 
             var db = new TireArticleDB();
             // CaltaZo files are read with a semicolon separator.
-            db.ImportCaltaZoCsv(sourceFilePath, ";");
+            db.ImportTyreProCsv(sourceFilePath, ";");
             db.Export(destPath);
 
             SetLocalModifyDate(destPath, modifyDate);

@@ -8,7 +8,7 @@ namespace Tirescan.Extension
         public string ProjectType { get; set; }
         public string ProjectUid { get; set; }
         public string ProjectId { get; set; }
-        public DateTime CreateDate { get; set; }
+        public DateTime? CreateDate { get; set; }
         public string Vin { get; set; }
         public string VehicleManufacturer { get; set; }
         public string VehicleModel { get; set; }

@@ -786,7 +786,7 @@ namespace Tirescan.Milanix
                             continue;
 
                         TirePosition pos = tireMap.GetLocation();
-                        string strPos = Translator.TranslateTirePos(vehicle, tireMap);
+                        string strPos = Data.Translator.TranslateTirePos(vehicle, tireMap);
 
                         writer.WriteStartElement("SECTION"); // Section describes vehicle part -> each tire results 
                         writer.WriteAttributeString("OBJECT", "TIRE_INSPECTION");

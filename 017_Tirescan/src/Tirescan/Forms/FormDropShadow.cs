@@ -26,27 +26,20 @@ namespace Tirescan.Forms
         private static extern int DwmExtendFrameIntoClientArea(IntPtr hWnd, ref MARGINS pMarInset);
 
         /// <summary>
-        /// Applies the shadow now if the form has a handle, otherwise once the handle is created.
+        /// Applies the shadow to the form's window, which is created here if it does not exist yet.
         /// </summary>
         public static void ApplyShadows(Form form)
         {
-            if (form.IsHandleCreated)
-                Apply(form);
-            else
-                form.HandleCreated += (s, e) => Apply(form);
-        }
-
-        private static void Apply(Form form)
-        {
+            IntPtr hwnd = form.Handle;
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
                 return;
 
             try
             {
                 int policy = DWMNCRP_ENABLED;
-                DwmSetWindowAttribute(form.Handle, DWMWA_NCRENDERING_POLICY, ref policy, sizeof(int));
+                DwmSetWindowAttribute(hwnd, DWMWA_NCRENDERING_POLICY, ref policy, sizeof(int));
                 var margins = new MARGINS { Left = 1, Right = 1, Top = 1, Bottom = 1 };
-                DwmExtendFrameIntoClientArea(form.Handle, ref margins);
+                DwmExtendFrameIntoClientArea(hwnd, ref margins);
             }
             catch (DllNotFoundException)
             {

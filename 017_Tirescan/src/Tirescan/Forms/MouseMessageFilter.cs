@@ -4,8 +4,9 @@ using System.Windows.Forms;
 namespace Tirescan.Forms
 {
     /// <summary>
-    /// Catches the mouse wheel messages of the whole application while it exists and raises
-    /// <see cref="MouseScroll"/> for each; the messages are still dispatched as usual.
+    /// Catches the mouse wheel messages of the whole application from <see cref="AddFilter"/> until
+    /// it is disposed and raises <see cref="MouseScroll"/> for each; the messages are still
+    /// dispatched as usual.
     /// </summary>
     public class MouseMessageFilter : IMessageFilter, IDisposable
     {
@@ -13,7 +14,7 @@ namespace Tirescan.Forms
 
         public event MouseMessageEventHandler? MouseScroll;
 
-        public MouseMessageFilter()
+        public void AddFilter()
         {
             Application.AddMessageFilter(this);
         }

@@ -1,0 +1,3 @@
+namespace Tirescan.Barcode;
+
+public delegate void ScannedEventHandler(object sender, ScannedEventArgs e);

@@ -1,0 +1,3 @@
+namespace Tirescan.Milanix;
+
+public delegate void AsaOrderEventHandler(object sender, AsaOrderEventArgs e);
