@@ -96,7 +96,7 @@ namespace Tirescan.Gui
 
             // Builds one measuring-mode item per enum value except MeasureNothing. Each item's
             // Name is the enum name and is later matched and parsed back.
-            foreach (EMeasureType mode in Enum.GetValues(typeof(EMeasureType)).Cast<EMeasureType>())
+            foreach (EMeasureType mode in Enum.GetValues(typeof(EMeasureType)).Cast<EMeasureType>().Distinct())
             {
                 if (mode == EMeasureType.MeasureNothing)
                     continue;

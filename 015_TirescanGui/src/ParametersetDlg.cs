@@ -40,6 +40,7 @@ namespace Tirescan.Gui
             this.comboStartSeason.DataSource = new BindingSource(
                 Enum.GetValues(typeof(ETireSeasons))
                     .Cast<ETireSeasons>()
+                    .Distinct()
                     .ToDictionary(season => season, season => Tirescan.Data.Translator.TranslateSeason(season, true))
                     .OrderBy(s => s.Key), 
                 null);

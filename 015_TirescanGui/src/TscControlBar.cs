@@ -77,7 +77,7 @@ public partial class TscControlBar : UserControl, IControlBar, IParametersetChan
         btnMeasureType.UseVisualStyleBackColor = false;
         // One menu item per measure type except Unknown; the item Name is the enum name, which
         // UpdateMeasureTypeButton and btnMeasureType_SelectedItemChanged rely on.
-        foreach (EMeasureType mode in Enum.GetValues(typeof(EMeasureType)).Cast<EMeasureType>())
+        foreach (EMeasureType mode in Enum.GetValues(typeof(EMeasureType)).Cast<EMeasureType>().Distinct())
         {
             if (mode == EMeasureType.Unknown)
             {

@@ -20,7 +20,7 @@ using LANNELIO.Devices;
 
 namespace BsmDeviceStandIn
 {
-    public class BsmDeviceServer : IDisposable
+    public partial class BsmDeviceServer : IDisposable
     {
         /// <summary>
         /// Time between two IN_PROGRESS replies of a running command.
@@ -256,6 +256,8 @@ namespace BsmDeviceStandIn
             }
             lock (clients)
                 clients.Remove(client);
+            lock (loggedIn)
+                loggedIn.Remove(client);
             client.Close();
         }
 
@@ -291,6 +293,8 @@ namespace BsmDeviceStandIn
             uint type = packet.Type;
             var d = packet.Data;
             void Reply(byte[] data = null) => Send(client, type, EPacketStatus.OK, data);
+            if (HandleUpdateService(client, type, d))
+                return;
 
             switch (type)
             {

@@ -10,6 +10,7 @@ namespace BsmDeviceStandIn
         private const string USAGE = @"BSM device stand-in: plays a BSM measuring device on this machine.
 Options: -product STP1|STP2|TSS|HDP2|HDP3|STS (STP1)  -serial TEXT (SIM0001)  -firmware VERSION (1.18.0.1)
          -hardware VERSION (1.0.0.0)  -address IP (127.0.0.1)  -tcpport N (0 = free port)  -discoveryport N (49152)
+         -image BSM|BSM2 (BSM)  -imageversion VERSION (2.4.0)  -password TEXT (login of user bsm to the update service)
 Commands on standard input: push / release (emergency stop), press / unpress (start button), drop (close connections), quit";
 
         public static int Main(string[] args)
@@ -30,6 +31,9 @@ Commands on standard input: push / release (emergency stop), press / unpress (st
                 Firmware = Option("firmware", "1.18.0.1"),
                 Hardware = Option("hardware", "1.0.0.0"),
             };
+            server.ImageName = Option("image", server.ImageName);
+            server.ImageVersion = Option("imageversion", server.ImageVersion);
+            server.Password = Option("password", server.Password);
             server.Start();
             Console.WriteLine($"{server.Product} {server.Serialnumber} (firmware {server.Firmware}) on {server.Address}: TCP port {server.TcpPort}, discovery UDP port {server.DiscoveryPort}");
 

@@ -10,8 +10,15 @@ internal static class Ui
 {
     public static DialogResult ShowDialog(Form dialog, Action<Form> steps)
     {
-        dialog.Shown += (s, e) => dialog.BeginInvoke(new MethodInvoker(() => steps(dialog)));
-        return dialog.ShowDialog();
+        Exception? failure = null;
+        dialog.Shown += (s, e) => dialog.BeginInvoke(new MethodInvoker(() =>
+        {
+            try { steps(dialog); }
+            catch (Exception ex) { failure = ex; dialog.Dispose(); }
+        }));
+        var result = dialog.ShowDialog();
+        if (failure != null) throw new AggregateException(failure);
+        return result;
     }
 
     /// <summary>
@@ -25,11 +32,15 @@ internal static class Ui
             var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
             if (form == null) return;
             timer.Stop();
-            step(form);
+            try { step(form); }
+            catch (Exception ex) { Failure = ex; form.Dispose(); }
         };
         timer.Start();
         return timer;
     }
+
+    /// <summary>The last exception of a <see cref="WhenOpen"/> step (it closed the form).</summary>
+    public static Exception? Failure { get; set; }
 
     public static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
