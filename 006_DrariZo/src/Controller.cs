@@ -1,5 +1,4 @@
 using LANNELIO;
-using LANNELIO.Api;
 using LANNELIO.Connection;
 using LANNELIO.Database;
 using OwnTimers = System.Timers;
@@ -19,7 +18,6 @@ using System.Security.Cryptography;
 using Tirescan.Core;
 using Tirescan.Forms;
 using Tirescan.Gui;
-using Tirescan.Gui.WinFormsUtil;
 using VALMETIX;
 using DrariZo.License;
 using Newtonsoft.Json.Linq;
@@ -29,11 +27,8 @@ using System.Threading;
 using System.Diagnostics.CodeAnalysis;
 using Tirescan.Data;
 using System.ComponentModel.Design;
-using LANNELIO.Database.LicenseApi;
 using System.Net.Sockets;
-using System.Diagnostics.Metrics;
-using LANNELIO.Database.LicenseApi.Routes;
-using ListViewItem = Tirescan.Gui.WinFormsUtil.UiTreeViewListViewItem;
+using LicenseController = DrariZo.License.LicenseController;
 using System.Dynamic;
 
 namespace DrariZo
@@ -123,10 +118,10 @@ namespace DrariZo
                     s = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Documents", ApplicationPaths.ApplicationName);
                 }
 
-                // The trailing backslash is relied on by callers that append names with '+', such
+                // The trailing separator is relied on by callers that append names with '+', such
                 // as ArchiveFolder + file name.
-                if (!s.EndsWith('\\'))
-                    s += "\\";
+                if (!s.EndsWith(Path.DirectorySeparatorChar))
+                    s += Path.DirectorySeparatorChar;
 
                 return s;
             }
@@ -134,20 +129,20 @@ namespace DrariZo
 
         public static string InboxFolder
         {
-           get { return Path.Combine(AppDocumentFolder, @"Inbox Datasets\"); }
+           get { return Path.Combine(AppDocumentFolder, "Inbox Datasets" + Path.DirectorySeparatorChar); }
         }
 
         public static string ErrorFolder
         {
-            get { return Path.Combine(InboxFolder, @"Errors\"); }
+            get { return Path.Combine(InboxFolder, "Errors" + Path.DirectorySeparatorChar); }
         }
 
         public static string OutboxFolder
         {
-            get { return Path.Combine(AppDocumentFolder, @"Outbox Datasets\"); }
+            get { return Path.Combine(AppDocumentFolder, "Outbox Datasets" + Path.DirectorySeparatorChar); }
         }
 
-        public static string ArchiveFolder { get { return Path.Combine(AppDocumentFolder, @"Archived Datasets\"); } }
+        public static string ArchiveFolder { get { return Path.Combine(AppDocumentFolder, "Archived Datasets" + Path.DirectorySeparatorChar); } }
 
         public static string TeamViewerPath
         {
@@ -513,7 +508,7 @@ namespace DrariZo
             {
                 useFtpExport = false;
 
-                exportPath = Properties.Settings.Default.ExportPath + "\\" + jobID;
+                exportPath = Properties.Settings.Default.ExportPath + Path.DirectorySeparatorChar + jobID;
 
                 string folderSuffix = "";
                 if (!overrideFiles)
@@ -710,7 +705,7 @@ namespace DrariZo
             bool alreadyExist = false;
             // Built from the local export path. It is used only when the local export method is
             // active.
-            string exportDest = Properties.Settings.Default.ExportPath + "\\" + e.RequestedOrder;
+            string exportDest = Properties.Settings.Default.ExportPath + Path.DirectorySeparatorChar + e.RequestedOrder;
 
             try
             {
@@ -925,7 +920,7 @@ namespace DrariZo
                             Log("Error while moving " + filepath + " to error directory: ", ex2, ELogType.ERROR);
                         }
 
-                        HandleErrors(string.Format(Properties.ErrorStrings.DATASET_X_NOT_PROCESSED, realFilename), ELogType.ERROR, ErrorDisplayMethod.SystemTray);
+                        HandleErrors(string.Format(Properties.ErrorStrings.DATASET_X_NOT_PROCESSED, realFilename, ex.GetInnerstException()?.Message), ELogType.ERROR, ErrorDisplayMethod.SystemTray);
                     }
                     
                 } // end foreach
@@ -1262,7 +1257,7 @@ namespace DrariZo
         public static void HandleErrors(string dataSet_ID, Exception ex, ErrorDisplayMethod displayMethod = ErrorDisplayMethod.Both)
         {
             // A WarningException is logged as WARN, anything else as ERROR.
-            HandleErrors(string.Format(Properties.ErrorStrings.ERROR_ON_DATASET_TEXT, dataSet_ID) + "\n" + ex.Message, ex is WarningException ? ELogType.WARN : ELogType.ERROR, displayMethod);
+            HandleErrors(string.Format(Properties.ErrorStrings.ERROR_ON_DATASET_TEXT, dataSet_ID, string.Empty, DateTime.Now) + "\n" + ex.Message, ex is WarningException ? ELogType.WARN : ELogType.ERROR, displayMethod);
         }
 
         public static void HandleErrors(Exception ex, ErrorDisplayMethod displayMethod = ErrorDisplayMethod.Both)

@@ -142,7 +142,7 @@ namespace DrariZo
                         Controller._AppContext = appContext;
                         Controller._Instance!.InitLicense(null);
                         Controller._Instance.UpdateExportMethod();
-                        _ = Controller._Instance.UpdateTireAutocompleteListAsync(false).ContinueWith(task =>
+                        _ = Controller._Instance.UpdateTireAutocompleteListAsync(false, false).ContinueWith(task =>
                         {
                             if (Properties.Settings.Default.AllowAutomaticUpdateAutocompleteList)
                             {
@@ -150,7 +150,7 @@ namespace DrariZo
                             }
                         });
 
-                        Controller._Instance.StartServicesAsync();
+                        Controller._Instance.StartServicesAsync(CancellationToken.None);
                         // At autostart the app stays in the tray unless the export directory is
                         // invalid and needs the user's attention.
                         if (!startWithWindows ||                            

@@ -190,7 +190,7 @@ namespace DrariZo
                 await WaitingForm.StartShowDialog(TeamViewerIsOpening, async () =>
                 {
                     await Controller._Instance.OpenTeamViewerAsync();
-                });
+                }, null);
             }
             catch (Exception ex)
             {

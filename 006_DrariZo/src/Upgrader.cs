@@ -84,7 +84,7 @@ namespace DrariZo
                     if (Directory.Exists(oldProgramDataPath))
                     {
                         Directory.CreateDirectory(newProgramDataPath);
-                        DirectoryExtensions.CopyFilesRecursive(oldProgramDataPath, newProgramDataPath);
+                        DirectoryExtensions.CopyFilesRecursive(oldProgramDataPath, newProgramDataPath, true);
                     }
 
                     var newAppDataPath = ApplicationPaths.GetAppDataPath(false);
@@ -92,7 +92,7 @@ namespace DrariZo
                     if (Directory.Exists(oldAppDataPath))
                     {
                         Directory.CreateDirectory(newAppDataPath);
-                        DirectoryExtensions.CopyFilesRecursive(oldAppDataPath, newAppDataPath);
+                        DirectoryExtensions.CopyFilesRecursive(oldAppDataPath, newAppDataPath, true);
                     }
 
                     // The old Run value is replaced by the newer autostart method, and the value
@@ -115,7 +115,7 @@ namespace DrariZo
                     var oldDocumentFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\VALMETIX Assistant\\";
                     if (Directory.Exists(oldDocumentFolder))
                     {
-                        DirectoryExtensions.CopyFilesRecursive(oldDocumentFolder, AppDocumentFolder);
+                        DirectoryExtensions.CopyFilesRecursive(oldDocumentFolder, AppDocumentFolder, true);
                         // The old folder is deleted after copying, so this step does nothing on a
                         // later run.
                         Directory.Delete(oldDocumentFolder, true);
@@ -135,7 +135,7 @@ namespace DrariZo
                     // as itself when both paths match.
                     if (Directory.Exists(oldDocumentFolder) && !oldDocumentFolder.Equals(AppDocumentFolder))
                     {
-                        DirectoryExtensions.CopyFilesRecursive(oldDocumentFolder, AppDocumentFolder);
+                        DirectoryExtensions.CopyFilesRecursive(oldDocumentFolder, AppDocumentFolder, true);
                         Directory.Delete(oldDocumentFolder, true);
                     }
                 }
@@ -214,7 +214,7 @@ namespace DrariZo
                     if (Directory.Exists(previousDataRoot) && !string.IsNullOrEmpty(newLocalAppDataPath))
                     {
                         Directory.CreateDirectory(newLocalAppDataPath);
-                        DirectoryExtensions.CopyFilesRecursive(previousDataRoot, newLocalAppDataPath);
+                        DirectoryExtensions.CopyFilesRecursive(previousDataRoot, newLocalAppDataPath, true);
                         Logger.Log("Copied previous MSIX package data (AppData, user.config, ProgramData/license).", ELogType.Debug);
                     }
                     else
@@ -290,7 +290,7 @@ namespace DrariZo
                     // newer ones, depending on how CopyFilesRecursive treats existing files.
                     foreach (var upgradeDirectory in possibleUpgradeDirectories)
                     {
-                        DirectoryExtensions.CopyFilesRecursive(upgradeDirectory, currentDirectory);
+                        DirectoryExtensions.CopyFilesRecursive(upgradeDirectory, currentDirectory, true);
                     }
                 }
             }

@@ -276,7 +276,10 @@ namespace Tirescan.Core {
 
 
                     // Prepare tire data
-                    Parallel.For(0, byDirection.Length, i => {
+                    // libgdiplus (Mono) crashes when several threads draw text at once, GDI+ on
+                    // Windows does not.
+                    var parallelOptions = new ParallelOptions { MaxDegreeOfParallelism = Type.GetType("Mono.Runtime") != null ? 1 : -1 };
+                    Parallel.For(0, byDirection.Length, parallelOptions, i => {
                         var map = byDirection[i];
                         if (map == null) {
                             return;

@@ -40,6 +40,7 @@ namespace LANNELIO.Devices.FwUpdate
                 UpdateFileVersion = BsmFwController.GetUpdateFileVersion(value);
                 // Raises the notification the Enabled binding of the update button listens to.
                 OnPropertyChanged();
+                UpdateFileChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -56,6 +57,11 @@ namespace LANNELIO.Devices.FwUpdate
         public bool StartUpdateOnLoad { get; set; }
 
         public event PropertyChangedEventHandler? PropertyChanged;
+
+        /// <summary>
+        /// Mono's bindings listen to this event rather than PropertyChanged.
+        /// </summary>
+        public event EventHandler? UpdateFileChanged;
 
         private List<Control> pages = new List<Control>();
 

@@ -181,6 +181,11 @@ namespace Tirescan.Gui
         /// the user declines, hideUpdatePopup suppresses later offers. async void: exceptions are
         /// caught here and only logged, never shown.
         /// </summary>
+        /// <summary>
+        /// The main window has no status line: the text goes to the log.
+        /// </summary>
+        public void ShowStatusText(string text) => Log(text);
+
         public async void CheckForDeviceUpdate(Device device)
         {
             if (hideUpdatePopup) return;

@@ -103,7 +103,7 @@ namespace CyneRa.AwnClient
     void ReadCollectionList(System.IO.Stream stream)
     {
       // Loading happens under the collection's sync root so readers never see a half-loaded list.
-      lock (savedCollection.SyncRoot())
+      lock (savedCollection.SyncRoot)
       {
         savedCollection.LoadFromStream(stream);
       }
@@ -115,7 +115,7 @@ namespace CyneRa.AwnClient
       // Copy the delegate to a local first, so an unsubscribe on another thread between the null
       // check and the call cannot cause a NullReferenceException. The same pattern is used by the
       // other raisers.
-      System.EventHandler<AwnClientUpdateEventArgs> awncreateorderEventHandler = AwnCreateOrder;
+      AwnClientUpdateEventHandler awncreateorderEventHandler = insertingEvent;
       if (awncreateorderEventHandler == null)
         return;
       awncreateorderEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -124,7 +124,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnCreateDetail(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      System.EventHandler<AwnClientUpdateEventArgs> awncreatedetailEventHandler = AwnCreateDetail;
+      AwnClientUpdateEventHandler awncreatedetailEventHandler = FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB;
       if (awncreatedetailEventHandler == null)
         return;
       awncreatedetailEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -133,7 +133,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnDeleteOrder(CyneRa.PelleRio.Interfaces.IAwnSend send, bool deleted)
     {
-      System.EventHandler<AwnClientDeleteEventArgs> awndeleteorderEventHandler = AwnDeleteOrder;
+      AwnClientDeleteEventHandler awndeleteorderEventHandler = deletingEvent;
       if (awndeleteorderEventHandler == null)
         return;
       awndeleteorderEventHandler(this, new AwnClientDeleteEventArgs(send, deleted));
@@ -142,7 +142,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnReleaseOrder(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      System.EventHandler<AwnClientUpdateEventArgs> awnreleaseorderEventHandler = AwnReleaseOrder;
+      AwnClientUpdateEventHandler awnreleaseorderEventHandler = restartingEvent;
       if (awnreleaseorderEventHandler == null)
         return;
       awnreleaseorderEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -151,7 +151,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnWaitOrder(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      System.EventHandler<AwnClientUpdateEventArgs> awnwaitorderEventHandler = AwnWaitOrder;
+      AwnClientUpdateEventHandler awnwaitorderEventHandler = InterruptingEvent;
       if (awnwaitorderEventHandler == null)
         return;
       awnwaitorderEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -160,7 +160,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnStartOrder(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      System.EventHandler<AwnClientUpdateEventArgs> awnstartorderEventHandler = AwnStartOrder;
+      AwnClientUpdateEventHandler awnstartorderEventHandler = startingEvent;
       if (awnstartorderEventHandler == null)
         return;
       awnstartorderEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -169,7 +169,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnDoneOrder(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      System.EventHandler<AwnClientUpdateEventArgs> awndoneorderEventHandler = AwnDoneOrder;
+      AwnClientUpdateEventHandler awndoneorderEventHandler = finishingEvent;
       if (awndoneorderEventHandler == null)
         return;
       awndoneorderEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -178,7 +178,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnRejectOrder(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      System.EventHandler<AwnClientUpdateEventArgs> awnrejectorderEventHandler = AwnRejectOrder;
+      AwnClientUpdateEventHandler awnrejectorderEventHandler = TerminatingEvent;
       if (awnrejectorderEventHandler == null)
         return;
       awnrejectorderEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -187,7 +187,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnDoorRequestOrder(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      System.EventHandler<AwnClientUpdateEventArgs> awndoorrequestorderEventHandler = AwnDoorRequestOrder;
+      AwnClientUpdateEventHandler awndoorrequestorderEventHandler = UnfinishingEvent;
       if (awndoorrequestorderEventHandler == null)
         return;
       awndoorrequestorderEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));
@@ -196,7 +196,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnDDBaseTable()
     {
-      System.EventHandler ddbasetableEventHandler = DDBaseTable;
+      System.EventHandler ddbasetableEventHandler = connectEvent;
       if (ddbasetableEventHandler == null)
         return;
       ddbasetableEventHandler(this, System.EventArgs.Empty);
@@ -205,7 +205,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnDataChanged()
     {
-      System.EventHandler eventDataChanged = DataChanged;
+      System.EventHandler eventDataChanged = dataChangedEvent;
       if (eventDataChanged != null)
         eventDataChanged(this, System.EventArgs.Empty);
       // Subscribers are notified before the grid is touched. The grid index is synced to
@@ -221,7 +221,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnIcebergUp()
     {
-      System.EventHandler icebergupEventHandler = IcebergUp;
+      System.EventHandler icebergupEventHandler = disconnectEvent;
       if (icebergupEventHandler == null)
         return;
       icebergupEventHandler(this, System.EventArgs.Empty);
@@ -232,7 +232,7 @@ namespace CyneRa.AwnClient
     {
       if (!HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.IDMDBGHABEGNJENGMBFJGOOJFBPHEEFPHEKL(108))
         return;
-      System.EventHandler<AwnClientMessageEventArgs> messageEventHandler = AwnMessage;
+      AwnClientMessageEventHandler messageEventHandler = messageEvent;
       // A subscriber to AwnMessage takes over display completely, and no dialog is shown.
       if (messageEventHandler != null)
       {
@@ -298,7 +298,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void RaiseQueryShown(object state)
     {
-      System.EventHandler<AwnClientQueryEventArgs> queryShownEventHandler = QueryShown;
+      AwnClientQueryEventHandler queryShownEventHandler = queryEvent;
       if (queryShownEventHandler == null)
         return;
       // The state object is always the boxed int posted by PostQueryShown, so the cast cannot fail
@@ -309,7 +309,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnBayAllocations(int count)
     {
-      System.EventHandler<AwnClientQueryEventArgs> awnbayallocationsEventHandler = AwnBayAllocations;
+      AwnClientQueryEventHandler awnbayallocationsEventHandler = querySentEvent;
       if (awnbayallocationsEventHandler == null)
         return;
       awnbayallocationsEventHandler(this, new AwnClientQueryEventArgs(count));

@@ -89,7 +89,7 @@ namespace CyneRa.AwnClient
           ((Collection<IAwnSend>)MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN).Clear();
           ((Collection<IAwnSend>)DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL).Clear();
           JGPPJONPEAGIBFIAELCBPDDJHHMFLAFAFIPI.Dispose();
-          ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GOGCKGIFMIPFGBJDMMMILKDOPCDNFGDFGCLN();
+          ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Dispose();
         }
 
         // Set even when disposing is false, so a later call returns early and skips the managed
@@ -304,10 +304,10 @@ namespace CyneRa.AwnClient
 
       // Handlers are removed before the service is deactivated, so events raised by the
       // deactivation do not reach this client.
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.ConnectEvent -= DMGOEBDHGALAGMEDKGNFHIMNIPEJKGIIHIDO;
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DataWaitingEvent -= ADMGCELBKPLAALDGKEIPAFONIAEOIJEJNNDP;
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DisconnectEvent -= OKNHBEGOAKOEOLLCDJBPPDNBFLCEKPBEOAAK;
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.MessageWaitingEvent -= EMCAJODBNMCNLNNKILPPNJBIJJLOMIJIIEPJ;
+      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.ConnectEvent -= HandleStart;
+      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DataWaitingEvent -= HandleReceive;
+      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DisconnectEvent -= AwnSendServer_Disconnect;
+      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.MessageWaitingEvent -= OnUpdateDataReceived;
 
       KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Active = false;
 

@@ -12,6 +12,13 @@ namespace CyneRa.AwnClient
         readonly bool selected;
         readonly IAwnSend send;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnClientDeleteEventArgs(IAwnSend send, bool selected)
+        {
+            this.send = send;
+            this.selected = selected;
+        }
+
         /// <summary>
         /// Se l'ordinme è selezionato
         /// </summary>

@@ -11,6 +11,12 @@ namespace CyneRa.AwnClient
     {
         readonly IAwnMessage message;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnClientMessageEventArgs(IAwnMessage message)
+        {
+            this.message = message;
+        }
+
         /// <summary>
         /// Messaggio
         /// </summary>

@@ -10,6 +10,12 @@ namespace CyneRa.AwnClient
     {
         readonly int count;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnClientQueryEventArgs(int count)
+        {
+            this.count = count;
+        }
+
         /// <summary>
         /// Numero di messaggi
         /// </summary>

@@ -13,6 +13,14 @@ namespace CyneRa.AwnClient
         readonly IAwnOrder order;
         readonly IAwnSend send;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnClientUpdateEventArgs(IAwnSend send, IAwnOrder order, string fileName)
+        {
+            this.send = send;
+            this.order = order;
+            this.fileName = fileName;
+        }
+
         /// <summary>
         /// Nome File
         /// </summary>

@@ -11,6 +11,11 @@ namespace CyneRa.AwnClient
     [Serializable]
     public class AwnDeleteException : AwnException
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnDeleteException()
+        {
+        }
+
         /// <summary>
         /// Only the message is passed on to the base exception.
         /// </summary>

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Timer = System.Threading.Timer;
 using CyneRa.AwnClient.Interface;
 using CyneRa.AwnCollection;
 using CyneRa.PelleRio;
@@ -26,13 +27,13 @@ namespace CyneRa.AwnClient
 
 		private IHistoryDisplayAdapter displayAdapter;
 
-		private AwnClientLicenseValidator _Validator;
+		private JlMan.JlMan _Validator;
 
 		private bool isDisposed;
 
 		private bool withDisplay;
 
-		private AwnClientLicense license;
+		private Licensing.LicenseInfo license;
 
 		private int acceptedResults;
 
@@ -100,13 +101,13 @@ namespace CyneRa.AwnClient
 					{
 						licenseInfo = Components.GetFormattedString(208);
 					}
-					else if (license.IsLicensed())
+					else if (license.IsStandard())
 					{
-						licenseInfo = Components.GetFormattedString(204) + license.HelpUri();
+						licenseInfo = Components.GetFormattedString(204) + license.GetCustomerName();
 					}
-					else if (license.RemainingDays() > 0)
+					else if (license.GetDaysLeft() > 0)
 					{
-						licenseInfo = Components.GetFormattedString(192) + license.RemainingDays().ToString(CultureInfo.InvariantCulture) + Components.GetFormattedString(196);
+						licenseInfo = Components.GetFormattedString(192) + license.GetDaysLeft().ToString(CultureInfo.InvariantCulture) + Components.GetFormattedString(196);
 					}
 					else
 					{
@@ -153,7 +154,7 @@ namespace CyneRa.AwnClient
 				{
 					// Validation runs only on the switch from inactive to active. Setting the same
 					// value again does nothing beyond storing it.
-					license = AwnLicenseProvider.Validate(typeof(AwnHistoryClient), this);
+					license = Licensing.LicenseValidator.Validate(typeof(AwnHistoryClient), this);
 					ActivateClient();
 				}
 				active = value;
@@ -177,12 +178,12 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return _Validator.ConfigFile();
+				return _Validator.SettingsFile;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				_Validator.SetConfigFile(value);
+				_Validator.SettingsFile = value;
 			}
 		}
 
@@ -256,7 +257,7 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return _Validator.ChunkedLicenseKey();
+				return _Validator.DefaultLicense;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
@@ -265,11 +266,11 @@ namespace CyneRa.AwnClient
 				// characters 0–19. Null throws on Length.
 				if (value.Length <= 20)
 				{
-					_Validator.ChunkedLicenseKey(value);
+					_Validator.DefaultLicense = value;
 				}
 				else
 				{
-					_Validator.ChunkedLicenseKey(value.Substring(0, 20));
+					_Validator.DefaultLicense = value.Substring(0, 20);
 				}
 			}
 		}
@@ -342,12 +343,12 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return _Validator.TransferDir();
+				return _Validator.TempDir;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				_Validator.SetTransferDir(value);
+				_Validator.TempDir = value;
 			}
 		}
 
@@ -370,12 +371,12 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return _Validator.UsesAwnMemoriesInstead();
+				return _Validator.UseMemory;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				_Validator.UseAwnMemoriesInstead(value);
+				_Validator.UseMemory = value;
 			}
 		}
 
@@ -414,6 +415,12 @@ namespace CyneRa.AwnClient
 			Timeout = 5000;
 			usedReference = AwnReferenceId.SELF_TIMESPAN;
 			CreateService();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnHistoryClient(IContainer container) : this()
+		{
+			container.Add(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -481,12 +488,12 @@ namespace CyneRa.AwnClient
 			{
 				// The delete is sent as a single-shot to the service whose DId matches the result
 				// header. If no such service is found, only the local removal happens.
-				AwnClientService awnClientService = _Validator.FindServiceById(((IAwnObject)awnSend).Header.DId);
+				JlMan.Download awnClientService = _Validator.GetDownloadByDId(((IAwnObject)awnSend).Header.DId);
 				if (awnClientService == null)
 				{
 					return;
 				}
-				_Validator.OpenService(awnClientService, AwnRepeat.SingleShot);
+				_Validator.NewUpload(awnClientService, AwnRepeat.SingleShot);
 				awnSend.Operation = AwnOperation.Delete;
 				awnSend.Data = AwnFactory.CreateAwnData(string.Empty);
 				awnClientService.Service.LoginOnActive = true;
@@ -649,8 +656,8 @@ namespace CyneRa.AwnClient
 			// timer starts disabled (-1, -1).
 			SynchronizationContext = SynchronizationContext.Current;
 			Address = string.Empty;
-			AwnClientLicenseValidator awnClientLicenseValidator = new AwnClientLicenseValidator();
-			awnClientLicenseValidator.ChunkedLicenseKey(string.Empty);
+			JlMan.JlMan awnClientLicenseValidator = new JlMan.JlMan();
+			awnClientLicenseValidator.DefaultLicense = string.Empty;
 			_Validator = awnClientLicenseValidator;
 			resultList = new AwnSameRefCollection
 			{
@@ -1027,9 +1034,9 @@ namespace CyneRa.AwnClient
 			else
 			{
 				matchDId = !string.IsNullOrEmpty(searchName) && searchName != Components.GetFormattedString(260);
-				if (serviceIndex >= 0 && serviceIndex < _Validator.ServiceList().Count)
+				if (serviceIndex >= 0 && serviceIndex < _Validator.Downloads.Count)
 				{
-					AwnClientService previousService = _Validator.ServiceList()[serviceIndex] as AwnClientService;
+					JlMan.Download previousService = _Validator.Downloads[serviceIndex] as JlMan.Download;
 					if (previousService != null)
 					{
 						// Unhooks the handlers from the service queried last. StartService adds
@@ -1056,10 +1063,10 @@ namespace CyneRa.AwnClient
 			// Services that are null or in state None are skipped. When searchName is set (and
 			// differs from the fixed string compared above), only services whose DId equals it are
 			// used.
-			for (; index < _Validator.ServiceList().Count; index++)
+			for (; index < _Validator.Downloads.Count; index++)
 			{
-				AwnClientService awnClientService = _Validator.ServiceList()[index] as AwnClientService;
-				if (awnClientService == null || awnClientService.GetState() == AwnClientServiceState.None)
+				JlMan.Download awnClientService = _Validator.Downloads[index] as JlMan.Download;
+				if (awnClientService == null || awnClientService.Kind == JlMan.DownloadKind.None)
 				{
 					continue;
 				}
@@ -1080,9 +1087,9 @@ namespace CyneRa.AwnClient
 		/// service still leads to NextService.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private bool StartService(AwnClientService awnClientService, int index)
+		private bool StartService(JlMan.Download awnClientService, int index)
 		{
-			_Validator.PrepareService(awnClientService, AwnRepeat.SingleShot);
+			_Validator.NewDownload(awnClientService, AwnRepeat.SingleShot);
 			awnClientService.Service.ConnectEvent += service_ConnectEvent;
 			awnClientService.Service.DisconnectEvent += service_DisconnectEvent;
 			awnClientService.Service.DataWaitingEvent += service_DataWaitingEvent;

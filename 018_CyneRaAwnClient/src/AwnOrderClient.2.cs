@@ -59,10 +59,10 @@ public sealed partial class AwnOrderClient
             // The license text is added only when this object exists, which is after the first
             // activation.
             if (BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH != null) {
-                if (!BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.DDOKMAKIDJJBHKJKDJJIINPHECKNMMBCEADP()) {
-                    info = " using license file " + BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.LEFFOCIEEKCCGKKKDDHLNCINJGPHOGDNJIPP();
-                } else if (BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.JECCNAFLBHJCAJCEAPMECAGBAIDDADIOMICC() > 0) {
-                    info = " for customer " + BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.JECCNAFLBHJCAJCEAPMECAGBAIDDADIOMICC().ToString(global::System.Globalization.CultureInfo.InvariantCulture)
+                if (!BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.IsStandard()) {
+                    info = " using license file " + BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.GetCustomerName();
+                } else if (BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.GetDaysLeft() > 0) {
+                    info = " for customer " + BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH.GetDaysLeft().ToString(global::System.Globalization.CultureInfo.InvariantCulture)
                         + ", ";
                 }
             }
@@ -102,7 +102,7 @@ public sealed partial class AwnOrderClient
                     // This object is assigned on every activation before anything else runs, and
                     // the About text reads from it.
                     BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH
-                        = global::JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK.ILOAFCDFFHMJDCMDJIIELDJNLJADJNDJOAMO.ODLJGOAOEOGDPONBHPMHEJDHJICCNMBJOILE(typeof(AwnOrderClient), this);
+                        = Licensing.LicenseValidator.Validate(typeof(AwnOrderClient), this);
                     AIFOCCNDHJIGMAMDLFIEHHNJFIHEKPKNOCMA();
                     // Monitoring is started only if MonitorConnection is set; MonitorConnection
                     // can also start it later while Active is true.
@@ -127,11 +127,11 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Category("Behavior")]
     public string ConfigFile {
         get {
-            return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.FGALCFBCAKPDOEKNKOFPNHCMBANOCKEKEIPA();
+            return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.SettingsFile;
         }
 
         set {
-            ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.KGIJMLDGNLABNDNJKHHDAFOOMPKJMCANBHGM(value);
+            ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.SettingsFile = value;
         }
     }
 
@@ -220,15 +220,15 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Description("milanix license string for customer order service")]
     public string License {
         get {
-            return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.EJIDGNPLGFOHPFCJEMLEOJEOGKNJEJGNKBDI();
+            return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DefaultLicense;
         }
         set {
             // Longer values are cut to the first 20 characters; for example a 25 character string
             // keeps only characters 0 to 19. A null value throws here.
             if (value.Length > 20) {
-                ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.FHNAKKIKFDFBKCNIAKCODLIOLNKPLJDCKGCC(value.Substring(0, 20));
+                ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DefaultLicense = value.Substring(0, 20);
             } else {
-                ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.FHNAKKIKFDFBKCNIAKCODLIOLNKPLJDCKGCC(value);
+                ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DefaultLicense = value;
             }
         }
     }

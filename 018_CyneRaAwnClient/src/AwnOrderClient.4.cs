@@ -219,10 +219,10 @@ namespace CyneRa.AwnClient
             {
                 // An empty service id is replaced by the DId of the first service whose kind is 1
                 // or 2. The loop stops at that first match.
-                foreach (JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK.GOCGODCBKMBOAJEGOKAFKLBNAPGJCPAANHJJ service in ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.CILKNNELJHIBOBAOLNGHGGGLJBFONABKKHNP())
+                foreach (JlMan.Download service in ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Downloads)
                 {
-                    if (service.NPPHCJLKJJMKEBFICEMJIOMPGHOGIGBINDEN() == (JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK.ALHLFIHPNHIHMKFHGDLNMPFPENIBIGKDEBCP)2
-                        || service.NPPHCJLKJJMKEBFICEMJIOMPGHOGIGBINDEN() == (JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK.ALHLFIHPNHIHMKFHGDLNMPFPENIBIGKDEBCP)1)
+                    if (service.Kind == (JlMan.DownloadKind)2
+                        || service.Kind == (JlMan.DownloadKind)1)
                     {
                         serviceId = service.Service.DId;
                         break;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using Timer = System.Threading.Timer;
 using CyneRa.AwnClient.Interface;
 using CyneRa.AwnCollection;
 using CyneRa.PelleRio;
@@ -116,22 +117,22 @@ namespace CyneRa.AwnClient
 		}
 		private void InitClient()
 		{
-			Connection.Open(true, SynchronizationContext);
+			Connection.Initialize(true, SynchronizationContext);
 			if (AdapterGrid != null)
 			{
 				AdapterGrid.OwnDLoc = Connection.DLoc;
 			}
-			AwnSendServer = Connection.CreateSender(Connection.ResolveAddress(Connection.GetDefaultAddress()), AwnRepeat.Once);
+			AwnSendServer = Connection.NewDownload(Connection.GetDownloadByDId(Connection.MainDId), AwnRepeat.Once);
 			AwnSendServer.Address = DataNamespace;
 			// Broadcasts are used only when no data namespace is set.
 			AwnSendServer.UseBroadcasts = string.IsNullOrEmpty(AwnSendServer.Address);
-			AwnSendServer.ConnectEvent += AwnSendServer_Connect;
-			AwnSendServer.DataWaitingEvent += AwnSendServer_DataWaiting;
+			AwnSendServer.ConnectEvent += HandleStart;
+			AwnSendServer.DataWaitingEvent += HandleReceive;
 			AwnSendServer.DisconnectEvent += AwnSendServer_Disconnect;
 			if (AwnSendServerForAdapter != null)
 			{
 				// Message events are wired only when an adapter sender exists at setup time.
-				AwnSendServer.MessageWaitingEvent += AwnSendServer_MessageWaiting;
+				AwnSendServer.MessageWaitingEvent += OnUpdateDataReceived;
 			}
 			AwnSendServer.Active = true;
 			LoadSettings();
@@ -143,17 +144,17 @@ namespace CyneRa.AwnClient
 			{
 				// Created stopped and started by Change, so the callback cannot run before the
 				// field is assigned. Repeat calls keep the first timer.
-				timeCheckUpdates = new Timer(TimeCheckUpdatesCallback, null, Timeout.Infinite, Timeout.Infinite);
+				timeCheckUpdates = new Timer(TimeCheckUpdatesCallback, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 				timeCheckUpdates.Change(TimerInterval, TimerInterval);
 			}
 		}
 		private void StopClient()
 		{
 			// The send timer is paused, not disposed, so the client can be restarted.
-			timeProcessSends.Change(Timeout.Infinite, Timeout.Infinite);
+			timeProcessSends.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 			connected = false;
 			dataWaiting = false;
-			ReleaseServer(serverHandle);
+			DisconnectService();
 		}
 		#region "Implementation"
 		private void InitObjects()
@@ -162,12 +163,12 @@ namespace CyneRa.AwnClient
 			// Captured here so that later callbacks can be posted back to the thread that created
 			// the component.
 			SynchronizationContext = System.Threading.SynchronizationContext.Current;
-			Connection = new AwnOrderConnection();
+			Connection = new JlMan.JlMan();
 			OrderSendCollection = new AwnSameRefCollection();
 			BaseSendCollection = new AwnSameRefCollection();
 			ArchiveSendCollection = new AwnSameRefCollection();
 			CurrentSendCollection = OrderSendCollection;
-			timeProcessSends = new Timer(TimeProcessSendsCallback, null, Timeout.Infinite, Timeout.Infinite);
+			timeProcessSends = new Timer(OnResponseTimer, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 			LastOrderIndex = -1;
 		}
 		/// <summary>

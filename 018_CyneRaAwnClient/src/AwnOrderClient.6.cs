@@ -79,7 +79,7 @@ namespace CyneRa.AwnClient
             var df = eo.OrderDId;
             // Linear scan; an order counts as extension when any pool entry's service header has
             // the same DId.
-            foreach (AwnPackagePool.Entry x in ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetEntries()) {
+            foreach (JlMan.Download x in ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Downloads) {
                 if (x.Service.Header.DId == df) {
                     q = true;
                     break;
@@ -309,7 +309,7 @@ namespace CyneRa.AwnClient
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddGlobalPackage(IAwnReference e, int u, string v, string w, string x, string y)
         {
-            AwnPackagePool.Entry z = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Find(v);
+            JlMan.Download z = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetDownloadByDId(v);
             // An unknown package name adds nothing, not even the expanded entry.
             if (z == null)
             {
@@ -317,11 +317,11 @@ namespace CyneRa.AwnClient
             }
             AtAddPackage(e, u, z, w, x);
 
-            string aa = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.ExpandPackageName(v);
+            string aa = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetPostableOLoc(v);
             // When the expanded name has no entry, the pool's fallback for the base entry is used;
             // if both are null only the base package is added.
-            AwnPackagePool.Entry ab = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Find(aa)
-                ?? ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetFallback(z);
+            JlMan.Download ab = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetDownloadByDId(aa)
+                ?? ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.CloneDownload(z);
             if (ab != null)
             {
                 // The expanded entry shares the reference, column and value with the base package

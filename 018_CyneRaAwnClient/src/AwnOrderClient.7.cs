@@ -21,9 +21,9 @@ namespace CyneRa.AwnClient
 
             // Removing before the conditional add keeps at most one handler from this client on
             // the event, so repeated calls never stack duplicate callbacks.
-            oSubClient.Service.MessageWaitingEvent -= new EventHandler(this.Service_MessageWaitingEvent);
+            oSubClient.Service.MessageWaitingEvent -= new EventHandler(this.OnUpdateDataReceived);
             if (this.FCIPBHKDGMMALCNMHJDDJNHMCOMHHENHLBNA != null)
-                oSubClient.Service.MessageWaitingEvent += new EventHandler(this.Service_MessageWaitingEvent);
+                oSubClient.Service.MessageWaitingEvent += new EventHandler(this.OnUpdateDataReceived);
 
             oSubClient.Service.LoginOnActive = true;
             oSubClient.Service.DisableOnLogout = true;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Timer = System.Threading.Timer;
 using CyneRa.AwnClient.Interface;
 using CyneRa.AwnCollection;
 using CyneRa.PelleRio;
@@ -200,7 +201,7 @@ namespace CyneRa.AwnClient
         /// </summary>
         private volatile bool stopRequested;
 
-        private IOrderDisplayAdapter displayAdapter;
+        private IOrderDisplayAdapter DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO;
 
         private string serverName;
 
@@ -226,7 +227,7 @@ namespace CyneRa.AwnClient
         /// </summary>
         private Timer reconnectTimer;
 
-        private bool disposed;
+        private bool LDEILFALBCFJAKLHGHFMFFEOJPCKLMGADOEC;
 
         private bool designMode;
 
@@ -234,7 +235,7 @@ namespace CyneRa.AwnClient
 
         private bool readOnly;
 
-        private AwnService service;
+        private AwnService KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG;
 
         private AwnSameRefCollection deletedOrders;
 
@@ -281,7 +282,7 @@ namespace CyneRa.AwnClient
 
         private AwnClientUpdateEventHandler updatedEvent;
 
-        private AwnClientUpdateEventHandler updatingEvent;
+        private AwnClientUpdateEventHandler FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB;
 
         private bool showMessages;
 
@@ -291,7 +292,7 @@ namespace CyneRa.AwnClient
 
         private bool initialized;
 
-        private SynchronizationContext syncContext;
+        private SynchronizationContext NOKDBCPLLLPNIENEKOHKOJBEPCDCGLKEKGDI;
 
         private int clientId;
 

@@ -11,6 +11,12 @@ namespace CyneRa.AwnClient
     public class AwnWrongStateException : AwnException
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnWrongStateException(string strMessage)
+            : base(strMessage)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public AwnWrongStateException(string strMessage, Exception inenrEx)
             : base(strMessage, inenrEx)
         {

@@ -8,6 +8,12 @@ namespace CyneRa.AwnClient
     [Serializable]
     public class AwnInvalidIndexException : AwnException
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnInvalidIndexException(string message) : base(message)
+        {
+            RuntimeGuard.Instance.Run();
+        }
+
         /// <summary>
         /// NoInlining keeps each constructor as its own method rather than merged into callers.
         /// </summary>

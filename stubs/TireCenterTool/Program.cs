@@ -4,6 +4,11 @@
 // it finds: {"filename":..., "tires":[{"x","y","ro","ri","outer_box":[l,t,r,b],"aspect_ratio"}]},
 // x/y being the tire center as offset from the image center. Images it cannot read go to
 // --failed-folder. The tire is found as the largest dark (rubber) region after an Otsu threshold.
+// It also stands in for "tire_center_finder.exe" (LANNELIO.Devices.TireCenterFinder, TSC station):
+// "-i IMAGE [-edt N] [-dis SIZE -mins PERCENT]" prints {"filename","x","y","r"} of the tire in IMAGE
+// (x/y its centre as offset from the image centre, r its outer radius), found on a copy of at most
+// SIZE px per side (default 200) and at least PERCENT % of the image height wide; without a tire
+// only "filename" is printed. -edt (edge threshold) is accepted; the Otsu threshold replaces it.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -18,6 +23,9 @@ namespace TireCenterTool
     {
         private static int Main(string[] args)
         {
+            string image = Arg(args, "-i");
+            if (image != null)
+                return PrintCenter(image, int.Parse(Arg(args, "-dis") ?? "200"), int.Parse(Arg(args, "-mins") ?? "0"));
             string input = Arg(args, "--input-folder"), output = Arg(args, "--output-folder"), failed = Arg(args, "--failed-folder");
             bool copyImage = args.Contains("--copy-image");
             if (input == null || output == null)
@@ -96,11 +104,40 @@ namespace TireCenterTool
             File.Move(temp, Path.Combine(output, name + ".json"));
         }
 
+        /// <summary>Prints the tire_center_finder.exe answer for one image.</summary>
+        private static int PrintCenter(string file, int size, int minPercent)
+        {
+            string json = "{\"filename\":\"" + Path.GetFileName(file).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+            using (var bitmap = new Bitmap(file))
+            {
+                var box = Locate(bitmap, size);
+                if (box != null && box[3] - box[1] >= bitmap.Height * minPercent / 100)
+                    json += string.Format(CultureInfo.InvariantCulture, ",\"x\":{0},\"y\":{1},\"r\":{2}",
+                        (box[0] + box[2]) / 2 - bitmap.Width / 2, (box[1] + box[3]) / 2 - bitmap.Height / 2, Math.Max(box[2] - box[0], box[3] - box[1]) / 2);
+            }
+            Console.WriteLine(json + "}");
+            return 0;
+        }
+
         /// <summary>JSON of the tire found in the image, or an empty string.</summary>
         private static string FindTire(Bitmap image)
         {
-            // Work on a copy of at most 200 px per side.
-            double scale = Math.Min(1.0, 200.0 / Math.Max(image.Width, image.Height));
+            var box = Locate(image, 200);
+            if (box == null)
+                return "";
+            int left = box[0], top = box[1], right = box[2], bottom = box[3];
+            int cx = (left + right) / 2 - image.Width / 2, cy = (top + bottom) / 2 - image.Height / 2;
+            int ro = Math.Max(right - left, bottom - top) / 2;
+            double aspect = (double)(right - left) / Math.Max(1, bottom - top);
+            return string.Format(CultureInfo.InvariantCulture, "{{\"x\":{0},\"y\":{1},\"ro\":{2},\"outer_box\":[{3},{4},{5},{6}],\"aspect_ratio\":{7:0.###}}}",
+                cx, cy, ro, left, top, right, bottom, aspect);
+        }
+
+        /// <summary>Bounding box [left, top, right, bottom] of the tire in the image, or null.</summary>
+        private static int[] Locate(Bitmap image, int size)
+        {
+            // Work on a copy of at most size px per side.
+            double scale = Math.Min(1.0, (double)size / Math.Max(image.Width, image.Height));
             int w = Math.Max(1, (int)(image.Width * scale)), h = Math.Max(1, (int)(image.Height * scale));
             var gray = new byte[w * h];
             using (var small = new Bitmap(w, h))
@@ -151,14 +188,9 @@ namespace TireCenterTool
             }
             // A region below 1 % of the image is no tire.
             if (best == 0 || bestCount < gray.Length / 100)
-                return "";
-            int left = (int)Math.Round(box[0] / scale), top = (int)Math.Round(box[1] / scale);
-            int right = Math.Min(image.Width, (int)Math.Round(box[2] / scale)), bottom = Math.Min(image.Height, (int)Math.Round(box[3] / scale));
-            int cx = (left + right) / 2 - image.Width / 2, cy = (top + bottom) / 2 - image.Height / 2;
-            int ro = Math.Max(right - left, bottom - top) / 2;
-            double aspect = (double)(right - left) / Math.Max(1, bottom - top);
-            return string.Format(CultureInfo.InvariantCulture, "{{\"x\":{0},\"y\":{1},\"ro\":{2},\"outer_box\":[{3},{4},{5},{6}],\"aspect_ratio\":{7:0.###}}}",
-                cx, cy, ro, left, top, right, bottom, aspect);
+                return null;
+            return new[] { (int)Math.Round(box[0] / scale), (int)Math.Round(box[1] / scale),
+                Math.Min(image.Width, (int)Math.Round(box[2] / scale)), Math.Min(image.Height, (int)Math.Round(box[3] / scale)) };
         }
 
         private static int Otsu(byte[] gray)

@@ -77,7 +77,7 @@ public class DialogTests
             var grid = Ui.Find<DataGridView>(form, "gridTable");
             grid.CurrentCell = grid.Rows[0].Cells[1];
             grid.BeginEdit(true);
-            grid.CurrentCell.Value = "Tyre";
+            grid.EditingControl.Text = "Tyre";
             grid.EndEdit();
             // Enter moves on to the next row, which commits the edited one.
             grid.CurrentCell = grid.Rows[1].Cells[0];
@@ -99,8 +99,9 @@ public class DialogTests
             var grid = Ui.Find<DataGridView>(form, "gridTable");
             grid.CurrentCell = grid.Rows[0].Cells[1];
             grid.BeginEdit(true);
-            grid.CurrentCell.Value = "Tyre";
+            grid.EditingControl.Text = "Tyre";
             grid.EndEdit();
+            grid.CurrentCell = grid.Rows[1].Cells[0];
             dlg.ButtonCancel.PerformClick();
         });
 

@@ -15,6 +15,7 @@ public class PrintoutTests : IDisposable
         car.Tires[2].Manufacturer = "Maxrun";
         controller.RateCompleteVehicle(car, false, true);
         controller.Project = car;
+        controller.ProtocolShowTireManufacturer = true;
     }
 
     public void Dispose() => controller.Project = null;
@@ -38,9 +39,11 @@ public class PrintoutTests : IDisposable
         controller.SaveHtmlPrintout(path);
 
         string first = File.ReadAllText(path), tires = File.ReadAllText(Path.Combine(dir, "printout_page2.html"));
-        Assert.Contains("AB 123", first);
+        Assert.Contains("<td>License plate</td><td>AB 123</td>", first);
+        // Four tire boxes; the worn tire is rated critical and shows its manufacturer.
+        Assert.Equal(4, tires.Split(new[] { "font-weight:bold" }, StringSplitOptions.None).Length - 1);
         Assert.Contains("Maxrun", tires);
-        Assert.Equal(4, tires.Split(new[] { "<img" }, StringSplitOptions.None).Length - 1 - tires.Split(new[] { "height:14px" }, StringSplitOptions.None).Length + 1);
+        Assert.Contains(">Critical</span>", tires);
     }
 
     [Fact]

@@ -27,6 +27,16 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         private AwnSend? _send;
         private Thread? _thread;
 
+        /// <summary>Starts the receive thread on the stream.</summary>
+        internal AwnStreamReceiver(AwnService service, Stream stream, AwnDebug debug)
+        {
+            _service = service;
+            _stream = stream;
+            _debug = debug;
+            _m_active = true;
+            StartReceiveThread();
+        }
+
         internal bool IsActive
         {
             get
@@ -113,7 +123,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         {
             _debug.WriteLine("[3] PelleRio: Receive Exception " + e.Message);
             IsActive = false;
-            _service?.NMEHCAPDJKKEKDHKCDEBMDMJBEFFKMNLDJHN();
+            _service?.HandleDisconnect();
         }
 
         private void OnIOException(IOException e)
@@ -126,7 +136,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             IsActive = false;
             if (_service != null && wasActive)
             {
-                _service.NMEHCAPDJKKEKDHKCDEBMDMJBEFFKMNLDJHN();
+                _service.HandleDisconnect();
             }
         }
 
@@ -134,14 +144,14 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         {
             _debug.WriteLine("[5] PelleRio: Send NotSupportedException: " + e.Message);
             IsActive = false;
-            _service?.NMEHCAPDJKKEKDHKCDEBMDMJBEFFKMNLDJHN();
+            _service?.HandleDisconnect();
         }
 
         private void OnSocketException(SocketException e)
         {
             _debug.WriteLine("[6] PelleRio: RecieveMethod SocketException:" + e.Message);
             IsActive = false;
-            _service?.NMEHCAPDJKKEKDHKCDEBMDMJBEFFKMNLDJHN();
+            _service?.HandleDisconnect();
         }
 
         private void HandleHeader()
@@ -185,7 +195,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                 case AwnReferenceId.Install:
                     // File payloads start a chunked transfer and are forwarded only when it
                     // completes. Other data types are forwarded at once.
-                    if (_send.KBFLHNBBHEEOFIAHBAMEKAJNFGMAAJGOKIED() == AwnDataType.File)
+                    if (_send.DataType == AwnDataType.File)
                     {
                         BeginFileReceive();
                         return;
@@ -227,7 +237,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 
         private void ReceiveDataStream()
         {
-            NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK dataStream = new NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK
+            DataChunk dataStream = new DataChunk
             {
                 Header = _header!
             };
@@ -248,13 +258,13 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                 // but still acknowledged, and completion still forwards the send.
                 if (_fileStream != null)
                 {
-                    dataStream.NIMFEHKNODJEKOAEGDLDMEAJELPNBGGLAHLF(_fileStream);
+                    dataStream.WriteData(_fileStream);
                     _fileStream.Flush();
                 }
 
                 // Any chunk other than End gets a ready packet so the peer sends the next one. The
                 // End chunk is not acknowledged here.
-                if (dataStream.PIECAIHCFAMKGGKHEPMCPDHNGHDKBEIMMENC() == NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK.AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB.End)
+                if (dataStream.GetCompression() == AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB.End)
                 {
                     CompleteFileReceive();
                 }
@@ -368,7 +378,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                         {
                             _m_active = false;
                             _debug.WriteLine("[19] PelleRio: RecieveMethod : Header.Load failed ");
-                            _service?.NMEHCAPDJKKEKDHKCDEBMDMJBEFFKMNLDJHN();
+                            _service?.HandleDisconnect();
                         }
                         else
                         {
@@ -436,7 +446,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             // each send.
             if (_ready == null)
             {
-                _ready = new AwnReady(_service.HBMIBINIDIENNIAKHKGOLFPBJHHDFHFGHPOL())
+                _ready = new AwnReady(_service.Ready)
                 {
                     Repeat = AwnRepeat.Last,
                     RepeatSince = (DateTime)new AwnDateTime(AwnDateTimeType.NotUsed)
@@ -514,7 +524,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 
         private void ForwardMessage()
         {
-            _service.PEPCIIOPDHONPFJJCCOMPGOCOBKODJJKJCHP(_message!);
+            _service.OnMessage(_message!);
         }
     }
 }

@@ -4,12 +4,11 @@ using System.IO;
 using CyneRa.PelleRio;
 using System.ComponentModel;
 using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
-using FJPCCEPAGOOEFKAJFKCLLJKKABOMDLKCAIEJ;
-using CoreCompat.Portable.Licensing;
+using CyneRa.PelleRio.Internal;
 
 namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 {
-    internal sealed partial class NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL : AwnObject, IJAOLDNEAHKOONIOGBHGEEMCPBNHDJOMEDBK.BGKAKLGFNAKFODLKPPLEHFHKEOLKCKCEIACN
+    internal sealed partial class NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL : AwnObject, IAwnObjectCore
     {
         readonly byte[] actionData;
         readonly byte[] extraData;
@@ -81,7 +80,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override object Clone()
         {
-            return new NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL((IJAOLDNEAHKOONIOGBHGEEMCPBNHDJOMEDBK.BGKAKLGFNAKFODLKPPLEHFHKEOLKCKCEIACN)this);
+            return new NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL((IAwnObjectCore)this);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool LoadFromStream(System.IO.Stream stream, bool includeHeader)

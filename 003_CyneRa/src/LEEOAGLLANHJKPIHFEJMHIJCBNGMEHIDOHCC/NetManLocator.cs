@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using PelleRio.Net.Internal;
 
 namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 {
@@ -291,7 +292,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         void OnServerChanged()
         { 
             serverChanged?.Invoke(this, 
-                        new BBDNMHNOLBBNCFPOAHPLECGOOHIGHHILLPKB(serverName, serverAddress)); 
+                        new ServerFoundEventArgs(serverName, serverAddress)); 
         }
 
         /// <summary>

@@ -25,6 +25,14 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 		private ManualResetEvent signal;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal ObjectQueue(AwnDebug debug)
+		{
+			this.debug = debug;
+			queue = new Queue();
+			signal = new ManualResetEvent(false);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal int GetCount()
 		{
 			return queue.Count;

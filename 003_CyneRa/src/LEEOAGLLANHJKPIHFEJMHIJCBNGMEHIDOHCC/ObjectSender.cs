@@ -26,6 +26,18 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 
 		private Thread thread;
 
+		/// <summary>Starts the sender thread on the stream.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal ObjectSender(AwnService service, Stream stream, ObjectQueue queue, AwnDebug debug)
+		{
+			this.service = service;
+			this.stream = stream;
+			this.queue = queue;
+			this.debug = debug;
+			running = true;
+			StartThread();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal bool IsRunning()
 		{
@@ -97,7 +109,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 							{
 								// Writing happens before this check, so the logoff or announce
 								// message itself is always sent before the service is stopped.
-								if ((actionObject.BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN() == AwnAction.Logoff && service.DisableOnLogout) || (actionObject.BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN() == AwnAction.Announce && service.IOJAIJBJKDEDKJOPPDILFDCEPCNOHAPCHLEI()))
+								if ((actionObject.BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN() == AwnAction.Logoff && service.DisableOnLogout) || (actionObject.BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN() == AwnAction.Announce && service.ConnectOnActive()))
 								{
 									debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(904));
 									running = false;
@@ -115,7 +127,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 							debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(676) + ex2.Message);
 							// On an IO failure the item is dropped and sending stops only when
 							// this service check is true; otherwise the same item is tried again.
-							if (service.IOJAIJBJKDEDKJOPPDILFDCEPCNOHAPCHLEI())
+							if (service.ConnectOnActive())
 							{
 								running = false;
 								service.Active = false;
@@ -131,7 +143,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 						catch (Exception ex4)
 						{
 							debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(916) + ex4.Message);
-							if (service.IOJAIJBJKDEDKJOPPDILFDCEPCNOHAPCHLEI())
+							if (service.ConnectOnActive())
 							{
 								running = false;
 								service.Active = false;

@@ -75,7 +75,7 @@ internal sealed partial class LicenseController
 
         // Checks every 12 hours. The timer is created stopped and only runs once activation or a
         // check starts it.
-        this.licenseCheckTimer = new(TimeSpan.FromHours(12));
+        this.licenseCheckTimer = new(TimeSpan.FromHours(12).TotalMilliseconds);
         this.licenseCheckTimer.Elapsed += this.OnLicenseCheckTimer_Elapsed;
     }
 
@@ -204,7 +204,7 @@ internal sealed partial class LicenseController
                 // Cancel returns false and leaves the licence and its file unchanged.
                 if (successfulDeactivated == false)
                 {
-                    var btnTxt = ButtonTexts.FromOkCancel(Strings.DeactivateOffline);
+                    var btnTxt = ButtonTexts.FromOkCancel(Strings.DeactivateOffline, null);
                     var dialogResult = HandleErrors(
                         ErrorStrings.LICENSE_DEACTIVATION_FAILED,
                         Controller.ApplicationName,
@@ -459,7 +459,7 @@ internal sealed partial class LicenseController
             // threads are marshalled there and repeated.
             if (parent != null && parent.InvokeRequired && !parent.IsDisposed)
             {
-                return parent.Invoke(() => this.ShowLicenseDlg(parent));
+                return (bool)parent.Invoke(() => this.ShowLicenseDlg(parent));
             }
 
             using var licDlg = new LicenseDlg();
@@ -482,7 +482,7 @@ internal sealed partial class LicenseController
         if (Controller._Instance.MainPage.InvokeRequired)
         {
             // The dialog must be shown on the main page's UI thread.
-            return Controller._Instance.MainPage.Invoke(this.ShowLicenseOfflineDeactivationDlg);
+            return (bool)Controller._Instance.MainPage.Invoke(this.ShowLicenseOfflineDeactivationDlg);
         }
 
         using var offlineDeacDlg = new LicenseOfflineDeactivationDlg();
@@ -612,7 +612,7 @@ internal sealed partial class LicenseController
             // The handler is detached from the old timer before it is replaced, so that timer can
             // no longer trigger checks.
             this.licenseCheckTimer.Elapsed -= this.OnLicenseCheckTimer_Elapsed;
-            this.licenseCheckTimer = new(value);
+            this.licenseCheckTimer = new(value.TotalMilliseconds);
             this.licenseCheckTimer.Elapsed += this.OnLicenseCheckTimer_Elapsed;
 
             this.StartCheckLicenseTimer();

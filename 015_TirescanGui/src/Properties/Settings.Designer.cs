@@ -423,7 +423,7 @@ namespace Tirescan.Gui.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("128, 0, 0, 0")]
+        [global::System.Configuration.DefaultSettingValueAttribute("128, 255, 255, 255")]
         public global::System.Drawing.Color BlurWheelBackgroundTint {
             get {
                 return ((global::System.Drawing.Color)(this["BlurWheelBackgroundTint"]));

@@ -2685,5 +2685,17 @@ namespace Tirescan.Gui.Properties {
                 return ResourceManager.GetString("ProjectId", resourceCulture);
             }
         }
+        
+        public static string NetworkDeviceSearchStart {
+            get {
+                return ResourceManager.GetString("NetworkDeviceSearchStart", resourceCulture);
+            }
+        }
+        
+        public static string NetworkDeviceSearchEnd {
+            get {
+                return ResourceManager.GetString("NetworkDeviceSearchEnd", resourceCulture);
+            }
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK
     {
         private bool disposed;
         private readonly AwnService service;
-        private readonly ALHLFIHPNHIHMKFHGDLNMPFPENIBIGKDEBCP MDbClient;
+        private readonly CyneRa.JlMan.DownloadKind MDbClient;
 
         public AwnService Service
         {
@@ -17,7 +17,7 @@ namespace JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK
                 return this.service;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]public ALHLFIHPNHIHMKFHGDLNMPFPENIBIGKDEBCP GetMDbClient()
+        [MethodImpl(MethodImplOptions.NoInlining)]public CyneRa.JlMan.DownloadKind GetMDbClient()
         {
             return this.MDbClient;
         }

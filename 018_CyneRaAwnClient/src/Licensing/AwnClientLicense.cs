@@ -21,6 +21,16 @@ namespace CyneRa.AwnClient.Licensing
         readonly int version;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        internal LicenseInfo(string customerName, bool isStandard, bool isExpired, int daysLeft, int version)
+        {
+            this.customerName = customerName;
+            this.isStandard = isStandard;
+            this.isExpired = isExpired;
+            this.daysLeft = daysLeft;
+            this.version = version;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         internal string GetCustomerName()
         {
             return customerName;

@@ -263,6 +263,7 @@ namespace CyneRa.AwnClient.ViewModel
         }
     }
 }
+#if ILLICENSEMODULE_COPY // ILLicenseModule is built once, in 003 (CyneRa.PelleRio)
 internal class ILLicenseModule
 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -271,3 +272,4 @@ internal class ILLicenseModule
         IIPMHHJKJOOBHIPNBBAKIKLBJOEHIBIJJDGA.CKMIOCHGNDDMAMLJAGIMLLBECNBKFOGGMLBM.SLV0fFIsptsZtjvFft17();
     }
 }
+#endif

@@ -26,6 +26,14 @@ namespace CyneRa.PelleRio
 
         private bool _enabled;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal AwnDebug(bool enabled, int ownerId, AwnService service)
+        {
+            _enabled = enabled;
+            _ownerId = ownerId;
+            _service = service;
+        }
+
         /// <summary>
         /// True, if debug messages are enabled.
         /// </summary>

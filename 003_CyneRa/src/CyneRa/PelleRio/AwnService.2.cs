@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Net;
 using CyneRa.PelleRio.Exceptions;
 using CyneRa.PelleRio.Interfaces;
+using PelleRio.Net.Internal;
 
 namespace CyneRa.PelleRio
 {
@@ -29,52 +30,52 @@ namespace CyneRa.PelleRio
             {
                 // No manager address resolved yet means broadcast lookup, so an empty string is
                 // reported rather than null.
-                if (GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD == null) return string.Empty;
-                return GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD.ToString();
+                if (address == null) return string.Empty;
+                return address.ToString();
             }
             set
             {
                 // While the service is active the address cannot change; the assignment is
                 // silently ignored.
-                if (IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC) { return; }
+                if (started) { return; }
                 // An empty value falls back to broadcast lookup: the address is cleared,
                 // broadcasts are forced on and the state becomes Broadcast.
                 if (string.IsNullOrEmpty(value))
                 {
-                    GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD = null;
-                    BPPKIIINCDJDOMNELFKEHCBPBCGNNIMDCJFD = true;
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.Broadcast;
+                    address = null;
+                    _broadcastMode = true;
+                    state = AwnServiceState.Broadcast;
                     return;
                 }
                 else
                 {
                     try
                     {
-                        PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine("Address: " + value);
+                        debug.WriteLine("Address: " + value);
                         // A literal IP address is tried first; only when parsing throws is the
                         // value treated as a host name and resolved through DNS.
                         try
                         {
-                            GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD = IPAddress.Parse(value);
+                            address = IPAddress.Parse(value);
                         }
                         catch (Exception)
                         {
                             IPHostEntry hostEntry = Dns.GetHostEntry(value);
                             // Only the first resolved address is used. An empty address list
                             // throws here and lands in the outer handler.
-                            GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD = hostEntry.AddressList[0];
+                            address = hostEntry.AddressList[0];
                         }
                         // A usable address moves the state from Broadcast to NotConnected.
-                        MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.NotConnected;
+                        state = AwnServiceState.NotConnected;
                     }
                     catch (Exception e)
                     {
                         // Any parse or DNS failure is logged and reverts to broadcast mode instead
                         // of propagating to the caller.
-                        PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(e.Message);
-                        GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD = null;
-                        BPPKIIINCDJDOMNELFKEHCBPBCGNNIMDCJFD = true;
-                        MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.Broadcast;
+                        debug.WriteLine(e.Message);
+                        address = null;
+                        _broadcastMode = true;
+                        state = AwnServiceState.Broadcast;
                     }
                 }
             }
@@ -98,12 +99,12 @@ namespace CyneRa.PelleRio
         [Description("service identifier")]
         public string DId
         {
-            get { return CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DId; }
+            get { return header.DId; }
             set
             {
                 // The identifier is kept in two headers, so both must be updated together or
                 // outgoing messages would carry a stale DId.
-                CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DId = value;
+                header.DId = value;
                 MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId = value;
             }
         }
@@ -115,11 +116,11 @@ namespace CyneRa.PelleRio
         [Description("service location")]
         public string DLoc
         {
-            get { return CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DLoc; }
+            get { return header.DLoc; }
             set
             {
                 // Same dual update as DId: both header copies must agree on the location.
-                CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DLoc = value;
+                header.DLoc = value;
                 MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc = value;
             }
         }
@@ -254,27 +255,27 @@ namespace CyneRa.PelleRio
             get
             {
                 // Reads take the component lock so the flag is seen consistently across threads.
-                lock (this) { return IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC; }
+                lock (this) { return started; }
             }
             set
             {
                 // In the designer or while the second flag is set, only the flag is stored and no
                 // service is started or stopped.
-                if (DesignMode || FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC)
+                if (DesignMode || initializing)
                 {
                     lock (this)
                     {
-                        IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC = value;
+                        started = value;
                     }
                     return;
                 }
                 // Only a real transition acts: setting true while active, or false while inactive,
                 // does nothing.
-                if (IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC)
+                if (started)
                 {
                     if (!value)
                     {
-                        PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine("Active = false");
+                        debug.WriteLine("Active = false");
                         StopService();
                     }
                 }
@@ -282,8 +283,8 @@ namespace CyneRa.PelleRio
                 {
                     // The license is validated before the service starts, so a failing validation
                     // stops StartService from being reached.
-                    LAAHBOPODPHONFEEICPPKIAKMHNAKKHAIHIJ = AwnLicenseManager.Validate(typeof(AwnService), this);
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine("Active = true");
+                    license = LicenseValidator.Validate(typeof(AwnService), this);
+                    debug.WriteLine("Active = true");
                     StartService();
                 }
             }
@@ -299,11 +300,11 @@ namespace CyneRa.PelleRio
             {
                 // The connection-lost flag overrides any state ordered below ConnectionLost;
                 // states at or above it are reported unchanged.
-                if (NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP && MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF < AwnServiceState.ConnectionLost)
+                if (_loggedIn && state < AwnServiceState.ConnectionLost)
                 {
                     return AwnServiceState.ConnectionLost;
                 }
-                return MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF;
+                return state;
             }
         }
 
@@ -316,7 +317,7 @@ namespace CyneRa.PelleRio
         {
             // A new header is built on every read, so changes to the returned object do not alter
             // this service's header.
-            get { return new AwnHeader(CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI); }
+            get { return new AwnHeader(header); }
         }
 
         /// <summary>
@@ -342,8 +343,8 @@ namespace CyneRa.PelleRio
         [DefaultValue(false)]
         public bool Debug
         {
-            get { return PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.Enabled; }
-            set { PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.Enabled = value; }
+            get { return debug.Enabled; }
+            set { debug.Enabled = value; }
         }
 
         /// <summary>
@@ -354,12 +355,12 @@ namespace CyneRa.PelleRio
         [DefaultValue(false)]
         public bool UseBroadcasts
         {
-            get { return BPPKIIINCDJDOMNELFKEHCBPBCGNNIMDCJFD; }
+            get { return _broadcastMode; }
             set
             {
                 // Broadcasts cannot be switched off while no manager address is set, since there
                 // would be no other way to find one.
-                BPPKIIINCDJDOMNELFKEHCBPBCGNNIMDCJFD = value || GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD == null;
+                _broadcastMode = value || address == null;
             }
         }
 
@@ -391,10 +392,10 @@ namespace CyneRa.PelleRio
             {
                 // Reading consumes the pending message: a second read returns null until a new
                 // message arrives.
-                if (LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL != null)
+                if (this.message != null)
                 {
-                    AwnMessage m = LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL;
-                    LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL = null;
+                    AwnMessage m = this.message;
+                    this.message = null;
                     return m;
                 }
                 else return null;
@@ -460,10 +461,10 @@ namespace CyneRa.PelleRio
         {
             // Like Message, this hands the pending data over once and clears it; null means
             // nothing has arrived.
-            if (KFEGOHGBBEFIECCEDIMBNCMICODIGKJNODOF != null)
+            if (this.send != null)
             {
-                AwnSend send = KFEGOHGBBEFIECCEDIMBNCMICODIGKJNODOF;
-                KFEGOHGBBEFIECCEDIMBNCMICODIGKJNODOF = null;
+                AwnSend send = this.send;
+                this.send = null;
                 if (shouldAnnounce)
                 {
                     // Announcing readiness asks for the latest data from now on; otherwise the
@@ -472,10 +473,10 @@ namespace CyneRa.PelleRio
                 }
                 else
                 {
-                    DFHPKMCLEJMBJOOGALFPNGGKLCMPNOCFOKJA = false;
+                    readySent = false;
                 }
                 // After data is taken the service returns to LoggedIn.
-                ChangeServiceState(AwnServiceState.LoggedIn);
+                SetServiceState(AwnServiceState.LoggedIn);
                 return send;
             }
             return null;
@@ -524,16 +525,16 @@ namespace CyneRa.PelleRio
                 // when the send then throws.
                 send.Header = header;
             }
-            if (Active) PushMessage(send);
+            if (Active) SendObject(send);
             else
             {
                 throw new AwnNotActiveException();
             }
             // The cast requires the argument to be an AwnSend; any other IAwnSend implementation
             // throws InvalidCastException here.
-            if (((AwnSend)send).GetDataType() == AwnDataType.File)
+            if (((AwnSend)send).DataType == AwnDataType.File)
             {
-                NewInstall(send);
+                SendMsg(send);
             }
         }
 
@@ -550,7 +551,7 @@ namespace CyneRa.PelleRio
         {
             send.Header = Header;
             send.Header.DLoc = toLocation;
-            // The time is reset to the default AwnDateTime rather than the current time.
+            // The time is set to now (a new AwnDateTime).
             send.Header.Time = new AwnDateTime();
             send.Header.Id = AwnHeaderId.SendId;
             // Passed as a response so the header built above is not overwritten by the

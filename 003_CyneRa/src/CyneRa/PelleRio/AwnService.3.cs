@@ -6,6 +6,8 @@ using System.Runtime.CompilerServices;
 
 using CyneRa.PelleRio.Interfaces;
 using CyneRa.PelleRio.Exceptions;
+using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using PelleRio.Net.Internal;
 
 namespace CyneRa.PelleRio
 {
@@ -17,9 +19,9 @@ namespace CyneRa.PelleRio
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void DelayedSend(IAwnSend e)
     {
-      // While the service is inactive, messages are held in delayedQueue instead of being sent.
+      // While the service is inactive, messages are held in messageQueue instead of being sent.
       if (!Active)
-        delayedQueue.Enqueue(e);
+        messageQueue.Enqueue(e);
       else
         Send(e);
     }
@@ -28,10 +30,10 @@ namespace CyneRa.PelleRio
     public int ObjectsInBuffer(bool queued)
     {
       // Without queued, the count is 1 or 0, depending on whether one message is waiting in
-      // pendingSend.
+      // this.send.
       if (queued)
-        return sendWorker.Count();
-      else if (pendingSend != null)
+        return sendWorker.GetCount();
+      else if (this.send != null)
         return 1;
       else return 0;
     }
@@ -48,7 +50,7 @@ namespace CyneRa.PelleRio
       AwnHeader newHeader;
 
       newMsg = new AwnSend();
-      newHeader = new AwnHeader(defaultHeader);
+      newHeader = new AwnHeader(header);
 
       // Only Id1 through Id5, Config and Config2 may be queried. Any other id throws before the
       // message is built.
@@ -99,10 +101,10 @@ namespace CyneRa.PelleRio
       // the earlier repeat values in place.
       if (!readySent || force)
       {
-        readyMessage.Header.Time = new AwnDateTime(DateTime.Now);
-        readyMessage.Repeat = repeat;
-        readyMessage.RepeatSince = (DateTime)repeatSince;
-        AdMetaData(readyMessage);
+        ready.Header.Time = new AwnDateTime(DateTime.Now);
+        ready.Repeat = repeat;
+        ready.RepeatSince = (DateTime)repeatSince;
+        SendObject(ready);
 
         readySent = true;
       }
@@ -148,11 +150,11 @@ namespace CyneRa.PelleRio
             Active = false;
 
           if (link != null)
-            link.VersionReceived -= new AwnLink.VersionHandler(OnVersionReceived);
+            link.ServerChanged -= new ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN(OnVersionReceived);
 
           // Pending work is cleared before the worker stops, so queued messages are discarded.
           sendWorker.Clear();
-          sendWorker.Stop();
+          sendWorker.Close();
         }
 
         disposed = true;
@@ -169,17 +171,17 @@ namespace CyneRa.PelleRio
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal void OnConnectFailed()
     {
-      PostState(AwnServiceState.ConnectionLost);
+      OnServiceState(AwnServiceState.ConnectionLost);
     }
 
     /// <summary>
-    /// Wird dieser Prozedur von Außen aufgerufen (aus der Applikation), ist ein neuer und zu sendender PelleRio.AwnSend in pendingSend hinterlegt, so daß der nächste SENDE-Vorgang dazu führt, diesen ausgehenden Block zu verschicken.
+    /// Wird dieser Prozedur von Außen aufgerufen (aus der Applikation), ist ein neuer und zu sendender PelleRio.AwnSend in this.send hinterlegt, so daß der nächste SENDE-Vorgang dazu führt, diesen ausgehenden Block zu verschicken.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal void QueueSend(AwnSend msg)
     {
-      pendingSend = msg;
-      PostState(AwnServiceState.DataWaiting);
+      this.send = msg;
+      OnServiceState(AwnServiceState.DataWaiting);
     }
 
     /// <summary>
@@ -189,12 +191,12 @@ namespace CyneRa.PelleRio
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal void OnMessage(AwnMessage msg)
     {
-      // lastMessage is stored before deactivation and before the event, so handlers can read it.
-      lastMessage = msg;
+      // this.message is stored before deactivation and before the event, so handlers can read it.
+      this.message = msg;
 
       if (msg.Severity == AwnMessageSeverity.Fatal)
       {
-        AwnLog.WriteLine("Fatal message received");
+        debug.WriteLine("Fatal message received");
 
         // An illegal deactivation is only logged, so RaiseMessage still reports the fatal message.
         try
@@ -203,11 +205,11 @@ namespace CyneRa.PelleRio
         }
         catch (AwnIllegalServiceException e)
         {
-          AwnLog.WriteLine(e.Message);
+          debug.WriteLine(e.Message);
         }
       }
 
-      RaiseMessage(this);
+      OnError(this);
     }
 
     /// <summary>
@@ -218,7 +220,7 @@ namespace CyneRa.PelleRio
     {
       IPEndPoint ep;
 
-      AwnLog.WriteLine("IP address is invalid: " + Address);
+      debug.WriteLine("IP address is invalid: " + Address);
       // The port is fixed at 23232. IPAddress.Parse throws on a malformed Address.
       ep = new IPEndPoint(IPAddress.Parse(Address), 23232);
 
@@ -245,7 +247,7 @@ namespace CyneRa.PelleRio
         }
         catch (SocketException e)
         {
-          AwnLog.WriteLine(e.ToString());
+          debug.WriteLine(e.ToString());
         }
       }
     }
@@ -254,7 +256,7 @@ namespace CyneRa.PelleRio
     /// <para>Diese Prozedur reagiert auf die Versionsmeldung der Gegenstelle</para>
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void OnVersionReceived(object sender, AwnLink.VersionEventArgs e)
+    private void OnVersionReceived(object sender, ServerFoundEventArgs e)
     {
       if (!Active)
       {
@@ -270,7 +272,7 @@ namespace CyneRa.PelleRio
       // is accepted, but a two-digit major version such as "10.0" also counts as below '3'.
       if (e.Version[0] < '3')
       {
-        AwnLog.WriteLine("Not yet implemented feature ( Wrong Version " + e.Version);
+        debug.WriteLine("Not yet implemented feature ( Wrong Version " + e.Version);
 
         AwnMessage message = new AwnMessage();
         message.Severity = AwnMessageSeverity.Fatal;
@@ -281,31 +283,31 @@ namespace CyneRa.PelleRio
         // The peer is disconnected only after OnMessage, so the fatal message is recorded and the
         // service deactivated first. Returning here keeps peerInfo from being set for a rejected
         // peer.
-        link.Disconnect();
+        link.Shutdown();
 
         return;
       }
       else
       {
-        peerInfo = e.GetPeerInfo();
+        peerInfo = e.Address;
       }
 
       // This state is posted only after a version check passes while the service is active and in
       // Broadcast state.
-      PostState(AwnServiceState.NotConnected);
-      AwnLog.WriteLine("Connection established: " + DId, true);
+      OnServiceState(AwnServiceState.NotConnected);
+      debug.WriteLine("Connection established: " + DId, true);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SwitchState(AwnServiceState newState)
     {
-      AwnLog.WriteLine("  NI->" + StateToString(newState));
+      debug.WriteLine("  NI->" + StateString(newState));
 
       // Every requested state except NotConnected is logged and ignored. Only NotConnected drives
       // the stop, broadcast or connect logic below.
       if (newState != AwnServiceState.NotConnected)
       {
-        AwnLog.WriteLine(" // NICHT AUSFÜHREN - " + StateToString(state) + " (" + (Active ? "active" : "inactive") + ") // " + StateToString(newState));
+        debug.WriteLine(" // NICHT AUSFÜHREN - " + StateString(state) + " (" + (Active ? "active" : "inactive") + ") // " + StateString(newState));
         return;
       }
 
@@ -317,7 +319,7 @@ namespace CyneRa.PelleRio
         CloseSocket();
         ResetQueues();
         state = AwnServiceState.NotConnected;
-        AwnLog.WriteLine("  stopped -> " + StateToString(state));
+        debug.WriteLine("  stopped -> " + StateString(state));
         return;
       }
 
@@ -325,23 +327,23 @@ namespace CyneRa.PelleRio
       // broadcast is sent, the state stays unchanged, and Connected is not entered yet.
       if (UseBroadcasts)
       {
-        if (link.HasPeer())
+        if (link.IsConnected())
         {
           state = AwnServiceState.NotConnected;
-          peerInfo = link.GetPeerInfo();
+          peerInfo = link.GetServerAddress();
         }
         else
-          link.SendBroadcast();
+          link.Start();
       }
       else
         state = AwnServiceState.NotConnected;
 
-      AwnLog.WriteLine("  -> " + StateToString(state));
+      debug.WriteLine("  -> " + StateString(state));
 
       // This is reached only when the state above was set to NotConnected, either without
       // broadcasts or once a peer is known.
       if (state == AwnServiceState.NotConnected)
-        EnterState(AwnServiceState.Connected);
+        SetServiceState(AwnServiceState.Connected);
     }
   }
 }

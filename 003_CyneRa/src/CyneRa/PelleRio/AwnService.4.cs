@@ -6,10 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 using CyneRa.PelleRio.Interfaces;
-using CyneRa.PelleRio.Helpers;
 using CyneRa.PelleRio.Exceptions;
-
-using CyneRa.PelleRio.AwnTurnstile;
 
 namespace CyneRa.PelleRio
 {
@@ -18,40 +15,40 @@ namespace CyneRa.PelleRio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnStateChanged_Connected(AwnServiceState e)
         {
-            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} Connected recv " + e.ToString());
+            debug.WriteLine($"{nameof(AwnService)} Connected recv " + e.ToString());
             switch (e)
             {
                 case AwnServiceState.NotConnected:
                     // The flag is set only when the first flag is clear and ConnectOnActive
                     // returns false; with the first flag set, ConnectOnActive is not called at
                     // all.
-                    if (!NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP && !ConnectOnActive())
+                    if (!_loggedIn && !ConnectOnActive())
                     {
                         OOMGPJJJDOILEBNKMCNOIBMALMGLFMBLGDOL = true;
                     }
                     // The order is channel off, then state NotConnected, then log, then deinit, so
                     // the log shows the new state before teardown starts.
                     AwnSetChannel(false);
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.NotConnected;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    state = AwnServiceState.NotConnected;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     AwnDeinit();
                     break;
                 case AwnServiceState.ConnectionLost:
                     // The state is not changed here, so this log line shows the old state;
                     // AwnReInit runs after the log line.
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     AwnReInit();
                     break;
                 case AwnServiceState.LoggedIn:
                     // Process_LoggedIn runs before the state becomes LoggedIn, so it still sees
                     // Connected as the current state.
                     Process_LoggedIn();
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.LoggedIn;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    state = AwnServiceState.LoggedIn;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     break;
                 default:
                     // Events with no case leave the state unchanged and are only logged.
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} In State " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString() + " not handled: " + e.ToString());
+                    debug.WriteLine($"{nameof(AwnService)} In State " + state.ToString() + " not handled: " + e.ToString());
                     break;
             }
         }
@@ -59,29 +56,29 @@ namespace CyneRa.PelleRio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnStateChanged_DataWaiting(AwnServiceState e)
         {
-            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} DataWaiting recv " + e.ToString());
+            debug.WriteLine($"{nameof(AwnService)} DataWaiting recv " + e.ToString());
             switch (e)
             {
                 case AwnServiceState.Connected:
                     // Process_Connected runs before the state is set, so it still sees the
                     // previous state.
                     Process_Connected();
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.Connected;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    state = AwnServiceState.Connected;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     break;
                 case AwnServiceState.LoggedIn:
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.LoggedIn;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    state = AwnServiceState.LoggedIn;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     break;
                 case AwnServiceState.ConnectionLost:
                     // As in the other handlers, ConnectionLost does not set the state before the
                     // log line; AwnReInit runs first and the log shows whatever state it leaves
                     // behind.
                     AwnReInit();
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     break;
                 default:
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} In State " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString() + " not handled: " + e.ToString());
+                    debug.WriteLine($"{nameof(AwnService)} In State " + state.ToString() + " not handled: " + e.ToString());
                     break;
             }
         }
@@ -89,28 +86,28 @@ namespace CyneRa.PelleRio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnStateChanged_LoggedIn(AwnServiceState e)
         {
-            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} LoggedIn recv " + e.ToString());
+            debug.WriteLine($"{nameof(AwnService)} LoggedIn recv " + e.ToString());
             switch (e)
             {
                 case AwnServiceState.DataWaiting:
                     // Both flags change around the switch to DataWaiting: one is cleared before
                     // the state change and one is set after the log line.
-                    DFHPKMCLEJMBJOOGALFPNGGKLCMPNOCFOKJA = false;
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.DataWaiting;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
-                    AJKKPFDHDANGHABHKPKPGLGOJJBDMDBELFLN = true;
+                    readySent = false;
+                    state = AwnServiceState.DataWaiting;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
+                    dataWaiting = true;
                     break;
                 case AwnServiceState.ConnectionLost:
                     AwnReInit();
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     break;
                 case AwnServiceState.Connected:
                     Process_Connected();
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.Connected;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    state = AwnServiceState.Connected;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     break;
                 default:
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} In State " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString() + " not handled: " + e.ToString());
+                    debug.WriteLine($"{nameof(AwnService)} In State " + state.ToString() + " not handled: " + e.ToString());
                     break;
             }
         }
@@ -118,12 +115,12 @@ namespace CyneRa.PelleRio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnStateChanged_NotConnected(AwnServiceState e)
         {
-            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NotConnected recv " + e.ToString());
+            debug.WriteLine($"{nameof(AwnService)} NotConnected recv " + e.ToString());
             // While inactive, every event in NotConnected is logged and ignored, including a
             // repeat NotConnected, so no deinit or connect happens.
             if (!Active)
             {
-                PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} Inactive, State " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString() + " not handled: " + e.ToString());
+                debug.WriteLine($"{nameof(AwnService)} Inactive, State " + state.ToString() + " not handled: " + e.ToString());
                 return;
             }
             switch (e)
@@ -132,21 +129,21 @@ namespace CyneRa.PelleRio
                     AwnDeinit();
                     break;
                 case AwnServiceState.Connected:
-                    BKNJEKAICGNLGLNPECJKFLCCPGEDLDFHIPMM.Connect();
-                    if (NEJLCHOIKGJLMJNKPIPFBMDAJMHBFEGPDEOF == null)
+                    link.Stop();
+                    if (socket == null)
                     {
-                        Socket_Create();
+                        Connect();
                         // With no socket yet, the state stays NotConnected and nothing after this
                         // runs; the socket is created first and the Connected event is handled
                         // again later.
                         return;
                     }
-                    Connection_Established();
+                    StartThreads();
                     // The state must be Connected before the LoginCycle call below, because that
                     // nested dispatch switches on the current state.
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.Connected;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
-                    if (HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP || NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP)
+                    state = AwnServiceState.Connected;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
+                    if (HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP || _loggedIn)
                     {
                         if (!ConnectOnActive())
                         {
@@ -162,7 +159,7 @@ namespace CyneRa.PelleRio
                     // can differ from the check above it.
                     if (ConnectOnActive())
                     {
-                        Connection_Connect();
+                        Reannounce();
                     }
                     else
                     {
@@ -170,17 +167,17 @@ namespace CyneRa.PelleRio
                     }
                     break;
                 case AwnServiceState.Broadcast:
-                    MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.Broadcast;
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} NewState " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString());
+                    state = AwnServiceState.Broadcast;
+                    debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
                     // The state becomes Broadcast whether or not the flag is set; the flag only
                     // decides if Broadcast is sent.
-                    if (BPPKIIINCDJDOMNELFKEHCBPBCGNNIMDCJFD)
+                    if (_broadcastMode)
                     {
-                        BKNJEKAICGNLGLNPECJKFLCCPGEDLDFHIPMM.Broadcast();
+                        link.Start();
                     }
                     break;
                 default:
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} In State " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString() + " not handled: " + e.ToString());
+                    debug.WriteLine($"{nameof(AwnService)} In State " + state.ToString() + " not handled: " + e.ToString());
                     break;
             }
         }
@@ -198,10 +195,10 @@ namespace CyneRa.PelleRio
                 // Events are routed by the current state, not by the event, so the same event can
                 // mean different work or nothing at all. In ConnectionLost every event is only
                 // logged and dropped.
-                switch (MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF)
+                switch (state)
                 {
                     case AwnServiceState.ConnectionLost:
-                        PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} ConnectionLost recv " + e.ToString());
+                        debug.WriteLine($"{nameof(AwnService)} ConnectionLost recv " + e.ToString());
                         break;
                     case AwnServiceState.Broadcast:
                         OnStateChanged_Broadcast(e);
@@ -219,7 +216,7 @@ namespace CyneRa.PelleRio
                         OnStateChanged_NotConnected(e);
                         break;
                     default:
-                        PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine($"{nameof(AwnService)} Unknown State " + MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF.ToString() + " for " + e.ToString());
+                        debug.WriteLine($"{nameof(AwnService)} Unknown State " + state.ToString() + " for " + e.ToString());
                         break;
                 }
             }

@@ -8,12 +8,11 @@ using System.Timers;
 using System.Threading;
 using System.Collections;
 using CyneRa.PelleRio.Exceptions;
-using CyneRa.PelleRio.Utils;
 using Timer = System.Timers.Timer;
 using static System.String;
-using AwnDebug = CyneRa.PelleRio.Utils.AwnDebug;
 #endregion REFS
 using CyneRa.PelleRio.Interfaces;
+using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
 
 // ReSharper disable SpecifyACultureInStringConversionExplicitly
 // ReSharper disable InconsistentNaming
@@ -41,12 +40,12 @@ namespace CyneRa.PelleRio
 		{
 			// Each check throws on the first empty setting, so only one missing setting is
 			// reported at a time.
-			if (_header.DId.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(240));
-			if (_header.DLoc.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(244));
-			if (_options.GetServerAddress().Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(1088));
+			if (header.DId.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(240));
+			if (header.DLoc.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(244));
+			if (Address.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(1088));
 			// Rejects the one combination in which received data is neither saved nor created.
-			if (_options.DIQuality == AwnDIQuality.NoSave && _options.DOQuality == AwnDOQuality.NoCreate) throw new AwnIllegalServiceException(Strings.GetMessage(1092));
-			if (_options.License.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(1096));
+			if (MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DIQuality == AwnDIQuality.NoSave && MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DOQuality == AwnDOQuality.NoCreate) throw new AwnIllegalServiceException(Strings.GetMessage(1092));
+			if (MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.License.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(1096));
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -54,12 +53,12 @@ namespace CyneRa.PelleRio
 		{
 			try
 			{
-				if (_socket != null)
+				if (socket != null)
 				{
 					// Shutdown throws on a socket that never connected; that exception is ignored
 					// so the field is still cleared below.
-					_socket.Shutdown(SocketShutdown.Both);
-					_socket.Close();
+					socket.Shutdown(SocketShutdown.Both);
+					socket.Close();
 				}
 			}
 			catch (IOException)
@@ -68,7 +67,7 @@ namespace CyneRa.PelleRio
 			catch (SocketException)
 			{
 			}
-			_socket = null;
+			socket = null;
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -98,19 +97,19 @@ namespace CyneRa.PelleRio
 			try
 			{
 				vSocket.EndConnect(vResult);
-				_debug.WriteLine(Strings.GetMessage(1100));
+				debug.WriteLine(Strings.GetMessage(1100));
 				OnServiceState(AwnServiceState.Connected);
 			}
 			catch (Exception vException)
 			{
-				_debug.WriteLine(Strings.GetMessage(1104));
-				_debug.WriteLine(vException.Message);
+				debug.WriteLine(Strings.GetMessage(1104));
+				debug.WriteLine(vException.Message);
 				CloseSocket();
 				// In broadcast mode a failed connect drops the endpoint and switches to Broadcast
 				// instead of reporting an error.
 				if (_broadcastMode)
 				{
-					_endPoint = null;
+					address = null;
 					OnServiceState(AwnServiceState.Broadcast);
 				}
 				else
@@ -130,8 +129,8 @@ namespace CyneRa.PelleRio
 				Severity = AwnMessageSeverity.Fatal,
 				Number = 0
 			};
-			_lastMessage = vAwnMessage;
-			OnMessages(this);
+			this.message = vAwnMessage;
+			OnError(this);
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -139,7 +138,7 @@ namespace CyneRa.PelleRio
 		{
 			// The connection is reset before the fatal message is raised, so message handlers
 			// already see the reset state.
-			ResetConnection();
+			HandleDisconnect();
 			RaiseFatal(Strings.GetMessage(1108));
 		}
 
@@ -157,7 +156,7 @@ namespace CyneRa.PelleRio
 				}
 				catch (Exception vException)
 				{
-					_debug.WriteLine(Strings.GetMessage(1112) + vException);
+					debug.WriteLine(Strings.GetMessage(1112) + vException);
 				}
 				// Queued sends go out only after Connected has been raised, even when a Connected
 				// handler throws.
@@ -172,7 +171,7 @@ namespace CyneRa.PelleRio
 				}
 				catch (Exception vException)
 				{
-					_debug.WriteLine(Strings.GetMessage(1116) + vException);
+					debug.WriteLine(Strings.GetMessage(1116) + vException);
 				}
 			}
 			if (_dataPending)
@@ -184,7 +183,7 @@ namespace CyneRa.PelleRio
 				}
 				catch (Exception vException)
 				{
-					_debug.WriteLine(Strings.GetMessage(1120) + vException);
+					debug.WriteLine(Strings.GetMessage(1120) + vException);
 				}
 			}
 			if (_messagesPending)
@@ -192,26 +191,26 @@ namespace CyneRa.PelleRio
 				_messagesPending = false;
 				try
 				{
-					OnMessages(this);
+					OnError(this);
 				}
 				catch (Exception vException)
 				{
-					_debug.WriteLine(Strings.GetMessage(1124) + vException);
+					debug.WriteLine(Strings.GetMessage(1124) + vException);
 				}
 			}
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-		private void HandleDisconnect()
+		internal void HandleDisconnect()
 		{
 			_statePending = true;
 			// The state is set directly here, and in broadcast mode it is moved on to Broadcast
 			// before the locks are released.
-			_state = AwnServiceState.NotConnected;
+			state = AwnServiceState.NotConnected;
 			if (_broadcastMode)
 			{
-				_endPoint = null;
-				UpdateServiceState(AwnServiceState.Broadcast);
+				address = null;
+				SetServiceState(AwnServiceState.Broadcast);
 			}
 			ReleaseLocks();
 		}
@@ -220,14 +219,14 @@ namespace CyneRa.PelleRio
 		private void FlushSendQueue()
 		{
 			// With nothing queued there is no login or logout.
-			if (_sendQueue.Count <= 0) return;
+			if (messageQueue.Count <= 0) return;
 			if (_loggedIn == false)
 			{
 				Login();
 			}
-			while (_sendQueue.Count > 0)
+			while (messageQueue.Count > 0)
 			{
-				AwnSend vSend = _sendQueue.Dequeue() as AwnSend;
+				AwnSend vSend = messageQueue.Dequeue() as AwnSend;
 				Send(vSend);
 			}
 			// The queue is drained inside one login session, then the session is always closed
@@ -241,20 +240,20 @@ namespace CyneRa.PelleRio
 		{
 			// The instance counter is advanced for every service created, so each debug writer
 			// gets its own number.
-			AwnDebug vAwnDebug = new AwnDebug(false, ++_instanceCounter, this);
-			_header = new AwnHeader();
-			_ready = new AwnReady();
-			_options = new AwnTransport.Options();
-			_defaultOptions = new AwnTransport.Options();
+			AwnDebug vAwnDebug = new AwnDebug(false, ++instanceCount, this);
+			header = new AwnHeader();
+			ready = new AwnReady();
+			MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP = new NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL();
+			MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND = new NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL();
 			_syncLock = new AwnTransport.SyncLock(vAwnDebug);
 			// A new service starts in broadcast mode and in the Broadcast state until it connects.
 			_broadcastMode = true;
 			_receiver = AwnTransport.Factory.CreateReceiver(vAwnDebug);
 			_receiver.Received += new AwnTransport.ReceiveHandler(OnReceived);
 			TempDir = null;
-			_debug = vAwnDebug;
-			_state = AwnServiceState.Broadcast;
-			_sendQueue = new Queue();
+			debug = vAwnDebug;
+			state = AwnServiceState.Broadcast;
+			messageQueue = new Queue();
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -282,7 +281,7 @@ namespace CyneRa.PelleRio
         [MethodImpl(MethodImplOptions.NoInlining)]
 		private void InvokeConnected(object obj)
 		{
-			_connectedHandler?.Invoke(obj, EventArgs.Empty);
+			ConnectEvent?.Invoke(obj, EventArgs.Empty);
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -303,8 +302,8 @@ namespace CyneRa.PelleRio
         [MethodImpl(MethodImplOptions.NoInlining)]
 		private void InvokeDataReceived(object vSender)
 		{
-			if (_dataReceivedHandler != null)
-				_dataReceivedHandler(vSender, System.EventArgs.Empty);
+			if (DataWaitingEvent != null)
+				DataWaitingEvent(vSender, System.EventArgs.Empty);
 		}
         #endregion (PRI)(CON) Control
 		#endregion METHODS

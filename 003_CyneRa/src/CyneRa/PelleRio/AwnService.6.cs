@@ -10,29 +10,6 @@ namespace CyneRa.PelleRio
     public sealed partial class AwnService : Component, ISupportInitialize, IAwnService
     {
         #region Private Methods
-        private void OnConnected(object e)
-        {
-            // With no synchronization context, the event is raised on the calling thread.
-            // Otherwise it is posted, so handlers run on the caller's context.
-            if (SynchronizationContext == null)
-            {
-                RaiseConnected(e);
-                return;
-            }
-            try
-            {
-                SynchronizationContext.Post(new SendOrPostCallback(RaiseConnected), e);
-            }
-            catch (ObjectDisposedException)
-            {
-            }
-        }
-
-        private void RaiseConnected(object e)
-        {
-            ICDAMKPICIKBPMMHMCKLIJPFMKPPKNBENKIA?.Invoke(e, EventArgs.Empty);
-        }
-
         private void OnError(object e)
         {
             // Same dispatch rule as OnConnected: run directly without a context, post otherwise,
@@ -60,9 +37,9 @@ namespace CyneRa.PelleRio
             }
             // A subscribed handler replaces the message box completely; the box appears only when
             // no handler is attached.
-            if (NAPBKOJFDKNDPLJPIGEOIMPKNFPKOPKDLKDP != null)
+            if (MessageWaitingEvent != null)
             {
-                NAPBKOJFDKNDPLJPIGEOIMPKNFPKOPKDLKDP.Invoke(e, EventArgs.Empty);
+                MessageWaitingEvent.Invoke(e, EventArgs.Empty);
                 return;
             }
             uint type;
@@ -70,7 +47,7 @@ namespace CyneRa.PelleRio
             // The icon value depends on severity: 16 (stop) for Error and Fatal, 48 (exclamation)
             // for Warning, and 64 (information) for everything else. Error and Fatal share an icon
             // and differ only by caption.
-            switch (LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL.Severity)
+            switch (this.message.Severity)
             {
                 case AwnMessageSeverity.Error:
                     strCaption = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1128);
@@ -100,21 +77,21 @@ namespace CyneRa.PelleRio
                 string strMessage =
                     strCaption + 
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1144) + 
-                    LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL.Number.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
-                    HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1148) + LOOMBIDJNKOFPOCIBHOPBMJFHELLLGJOIFDL.Text;
-                JIPKDEMEINABJFCFKMFJAPHKEIIMMDMPPIOH(0, strMessage, strCaption, type);
+                    this.message.Number.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
+                    HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1148) + this.message.Text;
+                ShowMessageBox(0, strMessage, strCaption, type);
             }
             #endregion
         }
 
-        private void Announce()
+        private void Reannounce()
         {
             MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Time = new AwnDateTime(DateTime.Now);
             MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Announce);
             SendObject(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP);
         }
 
-        private void Login()
+        private void Process_LoggedIn()
         {
             // When this check succeeds, login is skipped entirely: nothing is sent and the
             // logged-in flag stays unchanged.
@@ -127,7 +104,7 @@ namespace CyneRa.PelleRio
             SendObject(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP);
             // Set only after the send call returns. If SendObject throws, the flag stays false and
             // none of the state below is copied.
-            NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP = true;
+            _loggedIn = true;
             // Copies the login settings into the object that Logoff later sends, so the logoff
             // message carries the same qualities, license, priority, repeat and header identity.
             MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.DIQuality = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DIQuality;
@@ -141,15 +118,15 @@ namespace CyneRa.PelleRio
             MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.DLoc = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc;
             MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Id = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Id;
             MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Version = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Version;
-            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.DId = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId;
-            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.DLoc = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc;
+            ready.Header.DId = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId;
+            ready.Header.DLoc = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc;
             // This object takes its destination and version from the login header, but its Id is
             // always ReadyId rather than the login Id.
-            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.Id = AwnHeaderId.ReadyId;
-            KGCCDONEOBAFMHOIDCHGDINDCPODBFJOBMEN.Header.Version = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Version;
+            ready.Header.Id = AwnHeaderId.ReadyId;
+            ready.Header.Version = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Version;
         }
 
-        private void Logoff()
+        private void Process_Connected()
         {
             MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Time = new AwnDateTime(DateTime.Now);
             MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Logoff);
@@ -157,7 +134,7 @@ namespace CyneRa.PelleRio
             // handed to the sender.
             SendObject((AwnObject)MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Clone());
             // Cleared after sending, so the flag still reads true while the logoff is being sent.
-            NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP = false;
+            _loggedIn = false;
         }
 
         private void SendMsg(IAwnSend e)
@@ -170,7 +147,7 @@ namespace CyneRa.PelleRio
             }
             else if (e.Data is AwnMemory)
             {
-                KIEMBENHDEFFGHIPEKLCHIAKLLGINLFMNFIJ(e);
+                OnReceivedMessage(e);
             }
             else
             {
@@ -181,7 +158,7 @@ namespace CyneRa.PelleRio
         private void SendObject(IAwnObject e)
         {
             // When there is no sender, the object is silently discarded.
-            HOLMDNCFJONDBEBEOGBGPNAJLCJFDMABPKDD?.JCFBDOAIGBHLDOOAMIIHDONMNCEAEALFOHPJ(e);
+            sendWorker?.Enqueue(e);
         }
         #endregion Private Methods
 
@@ -208,29 +185,29 @@ namespace CyneRa.PelleRio
                     {
                         // Each block gets a new object whose destination comes from the current
                         // settings.
-                        LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK memory = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK { Header = { DId = CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DId, DLoc = CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DLoc } };
+                        LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.DataChunk memory = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.DataChunk { Header = { DId = header.DId, DLoc = header.DLoc } };
                         // Only blocks that load successfully are logged and sent. A failed load is
                         // logged with the file's full path.
-                        if (memory.MKKOLOKAEIDAFJKKIHDOFIHBNNCKNEBOEFFP(fileStream))
+                        if (memory.ReadChunk(fileStream))
                         {
-                            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(900) + memory);
+                            debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(900) + memory);
                             SendObject(memory);
                         }
                         else
                         {
-                            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1156) + fileInfo.FullName);
+                            debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1156) + fileInfo.FullName);
                         }
                     }
                     fileStream.Close();
                 }
                 catch (IOException ex)
                 {
-                    PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1160) + ex.Message);
+                    debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1160) + ex.Message);
                 }
             }
             catch (FileNotFoundException exception)
             {
-                PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1164) + exception.Message);
+                debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1164) + exception.Message);
             }
         }
         #endregion

@@ -4,6 +4,8 @@ using System.Net.Sockets;
 using System.ComponentModel;
 using CyneRa.PelleRio.Interfaces;
 using System.Runtime.CompilerServices;
+using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using PelleRio.Net.Internal;
 
 namespace CyneRa.PelleRio
 {
@@ -29,31 +31,31 @@ namespace CyneRa.PelleRio
                     {
                         // Each message is stamped with this device's id and location before
                         // parsing.
-                        var h = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.NPFAPFAFIJBLLGGDNEDDPCCMAGEIHFAIFFMK()
+                        var h = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.DataChunk()
                         {
                             Header =
                             {
-                                DId = CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DId,
-                                DLoc = CIGHALLAEHOIACIAFOEALIGBEEIKPKBFJLHI.DLoc
+                                DId = header.DId,
+                                DLoc = header.DLoc
                             }
                         };
                         // Only a message that parses is dispatched; a message that fails to parse
                         // is logged and the loop goes on.
-                        if (h.MKKOLOKAEIDAFJKKIHDOFIHBNNCKNEBOEFFP(ms))
+                        if (h.ReadChunk(ms))
                         {
-                            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(900) + h);
-                            DHGGHALBNLBKPDMMGCAEPAALNNKLFPGABPAL(h);
+                            debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(900) + h);
+                            SendObject(h);
                         }
                         else
                         {
-                            PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1168) + h);
+                            debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1168) + h);
                         }
                     }
                 }
             }
             catch (System.IO.IOException ex)
             {
-                PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1160) + ex.Message);
+                debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1160) + ex.Message);
             }
         }
 
@@ -64,49 +66,53 @@ namespace CyneRa.PelleRio
             {
                 // The stream is created with ownsSocket false, so closing it leaves the socket
                 // open.
-                NetworkStream ns = new NetworkStream(NEJLCHOIKGJLMJNKPIPFBMDAJMHBFEGPDEOF, System.IO.FileAccess.ReadWrite, false);
+                NetworkStream ns = new NetworkStream(socket, System.IO.FileAccess.ReadWrite, false);
                 // The send worker is created only when this check is false; otherwise it stays
                 // null.
-                EBHFFOJMFJKGBGNKDKKFNAPKADFDDAHKEAGP = (!IOJAIJBJKDEDKJOPPDILFDCEPCNOHAPCHLEI() ? new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.ANCNIPOGEDBIENEINDEGBLHJMDNOIJMJNMJK(this, ns, PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ) : null);
-                GKLIDOGKOFBAABHAKHLGPCGIDLGCFKNPKIOB = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.DDBKJGKBOIAJMLCOPICJCPFMCIGMOEHABLCD(this, ns, HOLMDNCFJONDBEBEOGBGPNAJLCJFDMABPKDD, PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ);
+                receiver = (!ConnectOnActive() ? new AwnStreamReceiver(this, ns, debug) : null);
+                transmitter = new ObjectSender(this, ns, sendWorker, debug);
             }
             catch (System.IO.IOException e)
             {
-                PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(e.Message);
+                debug.WriteLine(e.Message);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void LoginState()
+        private void StartService()
         {
             if (!HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.IDMDBGHABEGNJENGMBFJGOOJFBPHEEFPHEKL(232))
             {
                 return;
             }
+            // EndInit starts a service that was set Active while initializing: the licence is
+            // checked here too.
+            if (license == null)
+                license = LicenseValidator.Validate(typeof(AwnService), this);
             bool success = true;
             // The restart timer path applies only under these two conditions; when the device id
             // does not match, login fails and nothing below runs.
-            if (!LAAHBOPODPHONFEEICPPKIAKMHNAKKHAIHIJ.DDOKMAKIDJJBHKJKDJJIINPHECKNMMBCEADP() && LAAHBOPODPHONFEEICPPKIAKMHNAKKHAIHIJ.FFDDGDNPMJNFNNOOLINNPHDBPNMMKLAFBBBE())
+            if (!license.IsStandard && !license.IsExpired)
             {
                 if (DId.StartsWith(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1172)))
                 {
-                    if (PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA == null)
+                    if (timer == null)
                     {
                         // System.Timers.Timer takes milliseconds, so 960000 means 16 minutes; the
                         // handler is attached only once, when the timer is first created.
-                        PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA = new System.Timers.Timer(960000D);
-                        PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA.Elapsed += DNIJPAJODPIKPOCGPPHIFBGPGFNDKDJFNIJJ;
+                        timer = new System.Timers.Timer(960000D);
+                        timer.Elapsed += OnTimeoutElapsed;
                     }
                     // Stop before Start restarts the full interval on every login, and with
                     // AutoReset off the timer fires once per arm.
-                    PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA.Stop();
-                    PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA.AutoReset = false;
-                    PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA.Start();
+                    timer.Stop();
+                    timer.AutoReset = false;
+                    timer.Start();
                 }
                 else
                 {
                     success = false;
-                    MLAMBNFFFJGNEEMHFGJHHBPJAIJMIEACFEMF(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1176));
+                    RaiseFatal(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1176));
                 }
             }
             if (!success)
@@ -117,19 +123,19 @@ namespace CyneRa.PelleRio
             // CloseSession takes, so the two never see a half-updated session.
             lock (this)
             {
-                IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC = true;
+                started = true;
                 HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP = EPCOLFNCANAHHNEGPJLPDOIKFDADHEMHNNJC;
-                PEKMLGNLCBOBKIGPKHHHANCAOHNJCGANLKCJ.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1180));
+                debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1180));
             }
             // This runs after the lock is released, so it does not hold the lock while it works.
             FIFIEDIHMOEDGHALDFHEEBJDFELMLBIMKHPA();
             if (string.IsNullOrEmpty(Address))
             {
-                MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF = AwnServiceState.Broadcast;
+                state = AwnServiceState.Broadcast;
             }
             // Without a server address the state is forced to Broadcast, and the service reports
             // Connected; otherwise it reports ConnectionLost until the connection is confirmed.
-            IOMGOHFMEHDHJBIDCIFKHKCMEJMHJCEGAIJD(MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF == AwnServiceState.Broadcast ? AwnServiceState.Connected : AwnServiceState.ConnectionLost);
+            IOMGOHFMEHDHJBIDCIFKHKCMEJMHJCEGAIJD(state == AwnServiceState.Broadcast ? AwnServiceState.Connected : AwnServiceState.ConnectionLost);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -155,27 +161,27 @@ namespace CyneRa.PelleRio
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void CloseSession()
+        private void StopService()
         {
             lock (this)
             {
                 // DisableOnLogout is held and cleared so that Logout called here does not act on
                 // it, then it is restored for later logouts.
                 bool disable = DisableOnLogout;
-                if (PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA != null)
+                if (timer != null)
                 {
-                    PEGOMAHPFPGICDFOHOFOKGHDBBIICKEGDGMA.Stop();
+                    timer.Stop();
                 }
                 DisableOnLogout = false;
                 // Logout runs only when the flag is set and the state is ConnectionLost or later
                 // in the enum order, so reordering AwnServiceState changes which states log out
                 // here.
-                if (NEBDGJMDIDKBPLJNHJEBKIAABPHMINFNGCCP && MHDNLFGBAGGBJGFKFDBPIGADJDAMLCNLIHAF >= AwnServiceState.ConnectionLost)
+                if (_loggedIn && state >= AwnServiceState.ConnectionLost)
                 {
                     Logout();
                 }
                 DisableOnLogout = disable;
-                IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC = false;
+                started = false;
             }
             // The state change is raised outside the lock.
             IOMGOHFMEHDHJBIDCIFKHKCMEJMHJCEGAIJD(AwnServiceState.NotConnected);

@@ -10,6 +10,10 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using CyneRa.PelleRio.Interfaces;
 using CyneRa.PelleRio.Internal;
+using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using AwnLicense = PelleRio.Net.Internal.LicenseInfo;
+using AwnReceiver = LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.AwnStreamReceiver;
+using AwnTransmitter = LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.ObjectSender;
 
 namespace CyneRa.PelleRio
 {
@@ -86,15 +90,13 @@ namespace CyneRa.PelleRio
                 // trial checks are skipped.
                 if (license != null)
                 {
-                    if (license.IsLicensed())
+                    if (license.IsStandard)
                     {
                         text = Strings.Get(948) + license.Customer;
                     }
-                    else if (license.TrialDaysLeft() > 0)
+                    else if (license.DaysRemaining > 0)
                     {
-                        // TrialDaysLeft is called a second time here, so the number shown can
-                        // differ from the one just tested if the count changes in between.
-                        text = Strings.Get(936) + license.TrialDaysLeft().ToString(CultureInfo.InvariantCulture) + Strings.Get(940);
+                        text = Strings.Get(936) + license.DaysRemaining.ToString(CultureInfo.InvariantCulture) + Strings.Get(940);
                     }
                     else
                     {

@@ -33,6 +33,18 @@ namespace CyneRa.AwnClient
     /// Derived classes fill m_ArrayList here. It is called with the list's lock held and the array
     /// freshly emptied.
     /// </summary>
+    /// <summary>
+    /// Creates the icon tables, one slot per ImageConstants index. The icons themselves stay
+    /// blank: LoadBitmaps finds them only through hidden resource names.
+    /// </summary>
+    [MethodImpl( MethodImplOptions.NoInlining )]
+    protected AwnDisplayAdapterBase2()
+    {
+      m_SmallBitmaps = new Bitmap[ 12 ];
+      m_MediumBitmaps = new Bitmap[ 12 ];
+      m_LargeBitmaps = new Bitmap[ 12 ];
+    }
+
     protected abstract void BuildArray();
     protected abstract void InitDataGridView();
     /// <summary>

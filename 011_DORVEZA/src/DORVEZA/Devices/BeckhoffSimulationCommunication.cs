@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using TwinCAT;
 using TwinCAT.Ads;
 
@@ -17,9 +19,29 @@ namespace DORVEZA.Devices
         private bool isConnected;
         public override bool IsConnected => isConnected;
         /// <summary>
-        /// Holds every written or read value by name and acts as the simulated PLC memory.
+        /// Holds every written or read value by name and acts as the simulated PLC memory. It starts
+        /// as a station at rest: doors closed, gripper open and up, both lifts down at their waiting
+        /// position, a stack of tires on the left pallet and an empty pallet on the right.
         /// </summary>
-        private Dictionary<string, object> ioStates = new();
+        private Dictionary<string, object> ioStates = new()
+        {
+            ["MAIN.xTuerschalterLinks"] = true,
+            ["MAIN.xTuerschalterRechts"] = true,
+            ["MAIN.EM01_Main.s_xGreiferoffen_HW"] = true,
+            ["MAIN.EM01_Main.s_xGreiferoben_hw"] = true,
+            ["MAIN.xLsL4_Stapelbestueckt"] = true,
+            ["MAIN.xLsR4_Stapelbestueckt"] = true,
+            ["MAIN.xLsR1_StapelLeer"] = true,
+            ["MAIN.xLsL2_WartePosition"] = true,
+            ["MAIN.xLsR2_WartePosition"] = true,
+            ["MAIN.xRL3_Liftunten"] = true,
+            ["MAIN.xRR3_Liftunten"] = true,
+        };
+        private object LOCK_ioStates = new object();
+        /// <summary>
+        /// Set when the software wrote the gripper correction of the left side during a process.
+        /// </summary>
+        private bool gripperCorrectionReceived;
         /// <summary>
         /// Names registered for notification; cycle time and data size are ignored.
         /// </summary>
@@ -92,9 +114,11 @@ namespace DORVEZA.Devices
                 throw new Exception("ADS client not connected");
             // The value is stored before the event, so handlers that read it back see the new
             // value.
-            ioStates[spsVariable] = value;
+            lock (LOCK_ioStates)
+                ioStates[spsVariable] = value;
             if(ioNotificationList.Contains(spsVariable))
                 RaiseNotificationsEvent(new SPSNotificationEventArgs(spsVariable, BitConverter.GetBytes(value)));
+            AnswerCommand(spsVariable, value);
         }
         /// <summary>
         /// This method can be used to change/set PLC variables of type FLOAT (REAL)
@@ -103,6 +127,12 @@ namespace DORVEZA.Devices
         /// <param name="value">value to change SPS variable to</param>
         public override void SetVariable(string spsVariable, float value)
         {
+            if (IsConnected == false)
+                throw new Exception("ADS client not connected");
+            lock (LOCK_ioStates)
+                ioStates[spsVariable] = value;
+            if (spsVariable == "MAIN.iDORVEZALiftkorrekturLinks")
+                gripperCorrectionReceived = true;
         }
         /// <summary>
         /// This method will read the SPS/PLC variable.
@@ -116,13 +146,16 @@ namespace DORVEZA.Devices
             if (IsConnected == false)
                 throw new Exception("ADS client not connected");
 
-            // An unknown variable is created with default(T), so the first read of a bool gives
-            // false.
-            if(ioStates.ContainsKey(spsVariable) == false)
-                ioStates.Add(spsVariable, default(T));
-            // Throws InvalidCastException if the stored value was written as a different type than
-            // T.
-            return (T)ioStates[spsVariable];
+            lock (LOCK_ioStates)
+            {
+                // An unknown variable is created with default(T), so the first read of a bool gives
+                // false.
+                if(ioStates.ContainsKey(spsVariable) == false)
+                    ioStates.Add(spsVariable, default(T));
+                // Throws InvalidCastException if the stored value was written as a different type
+                // than T.
+                return (T)ioStates[spsVariable];
+            }
         }
 
         /// <summary>
@@ -141,5 +174,104 @@ namespace DORVEZA.Devices
             ioNotificationList.Add(spsVariable);
         }
         #endregion PUBLIC METHODS
+
+        #region SIMULATED MACHINE
+        /// <summary>
+        /// Time the simulated gripper needs to carry a tire past the line sensor.
+        /// </summary>
+        private const int CARRY_TIRE_MS = 1500;
+
+        /// <summary>
+        /// The simulated machine's answers to the commands of the software: the start button of the
+        /// panel, the gripper and the lifts reach the commanded state at once, and a process
+        /// release runs one tire through the station (see <see cref="RunProcess"/>).
+        /// </summary>
+        private void AnswerCommand(string spsVariable, bool value)
+        {
+            switch (spsVariable)
+            {
+                case "MAIN.Starttaster":
+                    SetVariable("MAIN.xStartTasterGn", value);
+                    break;
+                case "MAIN.xGreiferOeffnen":
+                    SetVariable("MAIN.EM01_Main.s_xGreiferoffen_HW", value);
+                    SetVariable("MAIN.EM01_Main.s_xGreiferleer_hw", !value);
+                    break;
+                case "MAIN.xLiftLinksHoch" when value:
+                case "MAIN.xLiftLinksRunter" when value:
+                    SetVariable("MAIN.xRL2_Liftoben", spsVariable == "MAIN.xLiftLinksHoch");
+                    SetVariable("MAIN.xRL3_Liftunten", spsVariable == "MAIN.xLiftLinksRunter");
+                    break;
+                case "MAIN.xLiftRechtsHoch" when value:
+                case "MAIN.xLiftRechtsRunter" when value:
+                    SetVariable("MAIN.xRR2_Liftoben", spsVariable == "MAIN.xLiftRechtsHoch");
+                    SetVariable("MAIN.xRR3_Liftunten", spsVariable == "MAIN.xLiftRechtsRunter");
+                    break;
+                case "MAIN.xLiftLinksWartePos" when value:
+                case "MAIN.xLiftLinksAbholPos" when value:
+                    SetVariable("MAIN.xRL3_Liftunten", false);
+                    SetVariable("MAIN.xLsL2_WartePosition", spsVariable == "MAIN.xLiftLinksWartePos");
+                    SetVariable("MAIN.xLsL3_Abholposition", spsVariable == "MAIN.xLiftLinksAbholPos");
+                    break;
+                case "MAIN.xLiftRechtsWartePos" when value:
+                case "MAIN.xLiftRechtsAbholPos" when value:
+                    SetVariable("MAIN.xRR3_Liftunten", false);
+                    SetVariable("MAIN.xLsR2_WartePosition", spsVariable == "MAIN.xLiftRechtsWartePos");
+                    SetVariable("MAIN.xLsR3_Abholposition", spsVariable == "MAIN.xLiftRechtsAbholPos");
+                    break;
+                case "MAIN.xDORVEZAFreigabeProzess":
+                    // Without manual mode and with the safety circuit closed the release starts the
+                    // process; withdrawing it resets the process signals.
+                    if (value == false)
+                    {
+                        foreach (var signal in new[] { "MAIN.xProzesslaeuft", "MAIN.xTriggerKameraLinks", "MAIN.xReifenfoerdern", "MAIN.xProzessbeendet" })
+                            SetVariable(signal, false);
+                    }
+                    else if (ReadVariable<bool>("MAIN.xHandbetrieb") == false && ReadVariable<bool>("MAIN.xSicherheitunterbrochen") == false)
+                    {
+                        Task.Run(RunProcess);
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// One tire through the station: the process runs, the tire reaches the left camera, and once
+        /// the photo is done and the gripper correction is written the gripper carries the tire past
+        /// the sensor; then the process is finished. It stops when the release is withdrawn, the
+        /// safety circuit opens or the link is closed.
+        /// </summary>
+        private void RunProcess()
+        {
+            bool running() => IsConnected && ReadVariable<bool>("MAIN.xDORVEZAFreigabeProzess") && !ReadVariable<bool>("MAIN.xSicherheitunterbrochen");
+            try
+            {
+                gripperCorrectionReceived = false;
+                SetVariable("MAIN.xProzesslaeuft", true);
+                Thread.Sleep(200);
+                if (!running())
+                    return;
+                SetVariable("MAIN.xTriggerKameraLinks", true);
+                while (!(ReadVariable<bool>("MAIN.xDORVEZAKameraBildfertig") && gripperCorrectionReceived))
+                {
+                    if (!running())
+                        return;
+                    Thread.Sleep(10);
+                }
+                SetVariable("MAIN.xReifenfoerdern", true);
+                Thread.Sleep(CARRY_TIRE_MS);
+                if (!running())
+                    return;
+                SetVariable("MAIN.xReifenfoerdern", false);
+                Thread.Sleep(300);
+                if (running())
+                    SetVariable("MAIN.xProzessbeendet", true);
+            }
+            catch (Exception)
+            {
+                // link closed while the process ran
+            }
+        }
+        #endregion SIMULATED MACHINE
     }
 }

@@ -334,12 +334,15 @@ namespace DORVEZA.Devices
         private int _imageDetectionScale;
         private byte _minimumTireSizePercent;
         private int _correctionValueThreshold;
-        private string _sensorIP;
-        private int _sensorPort;
+        /// <summary>
+        /// Default address of the station's line sensor
+        /// </summary>
+        private string _sensorIP = "192.168.0.10";
+        private int _sensorPort = 32001;
 
         /// <summary>
-        /// Only this field and the string and offset fields have defaults; the others start at
-        /// zero, false or null when missing from the XML.
+        /// Only this field, the sensor address and the string and offset fields have defaults; the
+        /// others start at zero, false or null when missing from the XML.
         /// </summary>
         private int _cameraTriggerDelayMs = 500;
         #region PUBLIC METHODS

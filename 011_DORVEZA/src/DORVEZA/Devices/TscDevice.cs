@@ -854,7 +854,8 @@ namespace DORVEZA.Devices
             spsCommunication.NotificationsEvent += OnSpsNotification;
             Sensor = new WSensor
             {
-                SensorIp = "192.168.0.10",
+                SensorIp = Config.SensorIP,
+                SensorPort = Config.SensorPort,
                 MeasureDataFlipType = MeasureDataFlipRotation.ReverseY | MeasureDataFlipRotation.ReverseX,
             };
         }
@@ -1760,7 +1761,7 @@ namespace DORVEZA.Devices
                 }
                 else if (TireCamera == TireCameraLeft)
                 {
-                    centerOffset = Config.TireCameraRightCenterOffset;
+                    centerOffset = Config.TireCameraLeftCenterOffset;
                     mmPerPixel = Config.TireCameraLeftPixelToMM;
                     correctionValue = -((result.TireCenterOffset.X - centerOffset.X) * mmPerPixel);
                 }
@@ -2165,7 +2166,7 @@ namespace DORVEZA.Devices
         private void StartSensorMeasureTask(int reserveCaptures)
         {
             var sensor = Sensor;
-            if (sensorGrabTask != null)
+            if (this.sensorGrabTask != null)
             {
                 StopSensorMeasureTask();
             }
@@ -2980,6 +2981,8 @@ namespace DORVEZA.Devices
                 // Gripper way per encoder impulse. For example, 100 mm per rotation and 1000
                 // impulses per rotation give 0.1 mm per step.
                 WSensor.EncoderStepWidth = (float)(Config.GripperWayPerRotation / Config.GripperEncoderImpulsesPerRotation);
+                WSensor.SensorIp = Config.SensorIP;
+                WSensor.SensorPort = Config.SensorPort;
             }
         }
 

@@ -18,6 +18,20 @@ namespace CyneRa.AwnCollection
         ByOrderDescription,
         ByPlannedStartDate,
         ByResult,
-        ByResultText
+        ByResultText,
+        DateDescending,
+
+        // Other spellings the callers use for the keys above.
+        Entry = ByDId,
+        ServiceId = ByDId,
+        DateTime = ByDate,
+        DateTimeDescending = DateDescending,
+        Pos = ByPosition,
+        State = ByState,
+        LicensePlate = ByLicensePlate,
+        VehicleLicensePlate = ByLicensePlate,
+        Order = ByOrder,
+        OrderTxt = ByOrderDescription,
+        Result = ByResultText
     }
 }

@@ -15,6 +15,12 @@ namespace CyneRa.AwnCollection
 		readonly AwnCollectionSortKey _sortKey;
 		bool _sortUp;
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnComparer(AwnCollectionSortKey sortKey)
+		{
+			_sortKey = sortKey;
+		}
+
 		public bool SortUp
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -56,6 +62,8 @@ namespace CyneRa.AwnCollection
 					return CompareByResult(x, y);
 				case AwnCollectionSortKey.ByResultText:
 					return CompareByResultText(x, y);
+				case AwnCollectionSortKey.DateDescending:
+					return -CompareByDate(x, y);
 				// Unlisted keys sort by reference.
 				default:
 					return CompareByReference(x, y);

@@ -73,6 +73,27 @@ namespace CyneRa.AwnCollection
         }
 
         #endregion
+        #region Constructors
+
+        /// <summary>
+        /// Creates an empty collection; the first accepted item fixes its order.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnOrderItemsCollection() : this(null)
+        {
+        }
+
+        /// <summary>
+        /// Creates an empty collection for the given order (also used as a search key).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AwnOrderItemsCollection(string order)
+        {
+            __comparer = new AwnComparer(AwnCollectionSortKey.ByPosition);
+            __pharmacyOrder = order;
+        }
+
+        #endregion
         #region Public Methods
 
         /// <summary>
@@ -477,6 +498,19 @@ namespace CyneRa.AwnCollection
 
         #endregion
         #region Private Methods
+
+        /// <summary>
+        /// Releases the order of a collection left without items and vehicle, so it can take another.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RefreshOrder()
+        {
+            if (Count == 0 && !HasVehicle && Order != null)
+            {
+                Order = null;
+                OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Order"));
+            }
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SuppressMessage("ReSharper", "HeuristicUnreachableCode")]

@@ -156,7 +156,7 @@ namespace CyneRa.AwnCollection
             {
                 // An item equal by the comparer is replaced in place, and the old item is passed
                 // to InternalRemove before its slot is overwritten.
-                InternalRemove(base[oldIndex]);
+                ReleaseFile(base[oldIndex]);
                 base[oldIndex] = item;
             }
             else

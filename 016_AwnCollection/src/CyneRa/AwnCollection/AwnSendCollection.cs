@@ -29,7 +29,7 @@ namespace CyneRa.AwnCollection
             {
                 // The existing item is handed to InternalRemove before its slot is overwritten,
                 // and the position is kept.
-                InternalRemove(base[index]);
+                ReleaseFile(base[index]);
                 base[index] = q;
             }
             else

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 using CyneRa.PelleRio;
-using CyneRa.PelleRio.Header;
 using CyneRa.PelleRio.Interfaces;
 
 namespace CyneRa.AwnCollection
@@ -20,6 +19,32 @@ namespace CyneRa.AwnCollection
 		private readonly bool _matchingOrder;
 		private readonly string _ownDestination;
 		private readonly bool _isOwnOrder;
+
+		#endregion
+
+		#region Constructors
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnSendContainer(IAwnSend send, string ownDLoc) : this(send, ownDLoc, false, false)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnSendContainer(IAwnSend send, string ownDLoc, bool matchingOrder, bool hasVehicle)
+		{
+			_awnSend = send;
+			_awnOrder = send.Data as IAwnOrder;
+			_ownDestination = ownDLoc;
+			_matchingOrder = matchingOrder;
+			_hasVehicle = hasVehicle;
+			_isOwnOrder = _awnOrder != null && _awnOrder.OrderRealDLoc == ownDLoc;
+			((INotifyPropertyChanged)_awnSend).PropertyChanged += OnPropertyChanged;
+			((INotifyPropertyChanged)_awnSend.Reference).PropertyChanged += OnPropertyChanged;
+			if (_awnOrder != null)
+			{
+				((INotifyPropertyChanged)_awnOrder).PropertyChanged += OnPropertyChanged;
+			}
+		}
 
 		#endregion
 

@@ -42,9 +42,6 @@ namespace CyneRa.PelleRio.Exceptions
 		{
 		}
 	}
-	/// <summary>
-	/// The subclasses declare no parameterless constructor, so a message is always required.
-	/// </summary>
 	[Serializable]
 	public class AwnIllegalBlobSizeException : AwnException
 	{
@@ -67,6 +64,11 @@ namespace CyneRa.PelleRio.Exceptions
 	public class AwnIllegalDataSizeException : AwnException
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalDataSizeException(int size) : base("Illegal data size: " + size)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalDataSizeException(string e) : base(e)
 		{
 		}
@@ -85,6 +87,11 @@ namespace CyneRa.PelleRio.Exceptions
 	public class AwnIllegalDataTypeException : AwnException
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalDataTypeException(char type) : base("Illegal data type: " + (int)type)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalDataTypeException(string e) : base(e)
 		{
 		}
@@ -102,10 +109,11 @@ namespace CyneRa.PelleRio.Exceptions
 	[Serializable]
 	public class AwnIllegalDateTimeException : AwnException
 	{
-		/// <summary>
-		/// This type has no public constructor. Only a derived class or deserialization can create
-		/// an instance.
-		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalDateTimeException(string e, Exception r) : base("Illegal date and time: " + e, r)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected AwnIllegalDateTimeException(SerializationInfo e, StreamingContext r) : base(e, r)
 		{
@@ -114,6 +122,11 @@ namespace CyneRa.PelleRio.Exceptions
 	[Serializable]
 	public class AwnIllegalHeaderException : AwnException
 	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalHeaderException(char id) : base("Illegal header id: " + (int)id)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalHeaderException(string e) : base(e)
 		{
@@ -133,6 +146,11 @@ namespace CyneRa.PelleRio.Exceptions
 	public class AwnIllegalNumberException : AwnException
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalNumberException(int number) : base("Illegal number: " + number)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalNumberException(string e) : base(e)
 		{
 		}
@@ -151,6 +169,11 @@ namespace CyneRa.PelleRio.Exceptions
 	public class AwnIllegalOperationException : AwnException
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalOperationException(char operation) : base("Illegal operation: " + (int)operation)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalOperationException(string e) : base(e)
 		{
 		}
@@ -168,10 +191,13 @@ namespace CyneRa.PelleRio.Exceptions
 	[Serializable]
 	public class AwnIllegalOrderStateException : AwnException
 	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalOrderStateException(string e) : base(e)
+		{
+		}
+
 		/// <summary>
-		/// This is the only public constructor here, so a caller must pass both a message and an
-		/// inner exception. Passing null for the inner exception gives the same result as having no
-		/// cause.
+		/// Passing null for the inner exception gives the same result as having no cause.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalOrderStateException(string e, Exception r) : base(e, r)
@@ -186,6 +212,11 @@ namespace CyneRa.PelleRio.Exceptions
 	[Serializable]
 	public class AwnIllegalQueryException : AwnException
 	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalQueryException()
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalQueryException(string e) : base(e)
 		{
@@ -205,6 +236,11 @@ namespace CyneRa.PelleRio.Exceptions
 	public class AwnIllegalRefException : AwnException
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalRefException(char id) : base("Illegal reference id: " + (int)id)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalRefException(string e) : base(e)
 		{
 		}
@@ -222,10 +258,11 @@ namespace CyneRa.PelleRio.Exceptions
 	[Serializable]
 	public class AwnIllegalServiceException : AwnException
 	{
-		/// <summary>
-		/// As with the order-state error, callers must use the form that takes a message and an
-		/// inner exception.
-		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnIllegalServiceException(string e) : base(e)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnIllegalServiceException(string e, Exception r) : base(e, r)
 		{
@@ -239,6 +276,11 @@ namespace CyneRa.PelleRio.Exceptions
 	[Serializable]
 	public class AwnNotActiveException : AwnException
 	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AwnNotActiveException()
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AwnNotActiveException(string e) : base(e)
 		{

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using PelleRio.Net.Internal;
 
 namespace CyneRa.PelleRio.Internal
 {
@@ -9,5 +9,5 @@ namespace CyneRa.PelleRio.Internal
     /// </summary>
     internal delegate void AwnFilterEventHandler(
         object sender, 
-        BBDNMHNOLBBNCFPOAHPLECGOOHIGHHILLPKB e);
+        ServerFoundEventArgs e);
 }

@@ -17,6 +17,13 @@ namespace PelleRio.Net.Internal {
         private readonly bool standard;
         private readonly bool expired;
         private readonly int version;
+        internal LicenseInfo(string customer, bool standard, bool expired, int daysRemaining, int version) {
+            this.customer = customer;
+            this.standard = standard;
+            this.expired = expired;
+            this.daysRemaining = daysRemaining;
+            this.version = version;
+        }
         internal string Customer {
             get {
                 return customer;

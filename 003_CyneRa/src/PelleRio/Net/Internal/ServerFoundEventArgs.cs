@@ -8,6 +8,11 @@ namespace PelleRio.Net.Internal {
     internal sealed class ServerFoundEventArgs : EventArgs {
         private readonly IPAddress address;
         private readonly string version;
+        /// <param name="version">What the network manager answered about itself.</param>
+        internal ServerFoundEventArgs(string version, IPAddress address) {
+            this.version = version;
+            this.address = address;
+        }
         internal IPAddress Address {
             get {
                 return address;

@@ -1,0 +1,101 @@
+using System.Reflection;
+using DrariZo.License;
+using Settings = DrariZo.Properties.Settings;
+
+namespace DrariZo.Tests;
+
+/// <summary>The tray menu and the settings page it opens (under Xvfb).</summary>
+public class TrayTests
+{
+    private static T Field<T>(object owner, string name) =>
+        (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(owner)!;
+
+    /// <summary>Runs <paramref name="steps"/> on an STA thread, as the tray's UI thread.</summary>
+    private static void OnUiThread(Action steps)
+    {
+        Exception? failure = null;
+        var thread = new Thread(() =>
+        {
+            try { steps(); }
+            catch (Exception ex) { failure = ex; }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        Assert.True(thread.Join(60000), "UI steps did not end in time.");
+        if (failure != null)
+            throw new Exception("UI steps failed: " + failure.Message, failure);
+    }
+
+    [Fact]
+    public void TrayMenuItemsFollowTheExportSettingsAndTheLicence()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            using var context = new RENTELIOAssistantContext();
+            Controller._AppContext = context;
+            var menu = Field<NotifyIcon>(context, "trayIcon").ContextMenuStrip;
+            Assert.Equal(new[] { "btnOpenSettings", "btnOpenExportPath", "btnOpenTeamViewer", "btnCloseApp" },
+                menu.Items.OfType<ToolStripMenuItem>().Select(item => item.Name));
+
+            // "Open export folder" is offered for a local export to a set folder only.
+            menu.Show(0, 0);
+            Assert.True(menu.Items["btnOpenExportPath"].Enabled);
+            menu.Close();
+            Settings.Default.ChoosenExportMethod = Controller.FTP_EXPORT;
+            menu.Show(0, 0);
+            Assert.False(menu.Items["btnOpenExportPath"].Enabled);
+            menu.Close();
+
+            // Without a licence (module 1100) the settings page stays closed.
+            menu.Items["btnOpenSettings"].PerformClick();
+            Assert.Null(app.Controller.MainPage);
+
+            menu.Items["btnCloseApp"].PerformClick();
+            Assert.True(app.Controller.IsAppClosing);
+            Controller._AppContext = null;
+        });
+    }
+
+    [Fact]
+    public void SettingsPageSavesTheExportSettingsAndOpensItsDialogs()
+    {
+        using var app = new Assistant();
+        var newExportFolder = Path.Combine(app.Root, "other export");
+        OnUiThread(() =>
+        {
+            app.Controller.OpenMainPage(); // what the tray's Settings item does once the licence is valid
+            var page = app.Controller.MainPage!;
+            Application.DoEvents();
+            Assert.True(page.Visible);
+
+            Field<TextBox>(page, "txtExportPath").Text = newExportFolder;
+            Field<CheckBox>(page, "chkPdf").Checked = false;
+            Field<RadioButton>(page, "rbSftp").Checked = true;
+            Field<TextBox>(page, "txtSftpPath").Text = "sftp://127.0.0.1:2222/in";
+            page.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == Properties.Strings.Save).PerformClick();
+            Application.DoEvents();
+
+            Assert.Equal(newExportFolder, Settings.Default.ExportPath);
+            Assert.False(Settings.Default.AutoExportPdf);
+            Assert.Equal(Controller.SFTP_EXPORT, Settings.Default.ChoosenExportMethod);
+            Assert.IsType<LANNELIO.Database.SftpConnection>(app.Controller.ftp);
+
+            // The dialogs the page hosts load their layouts.
+            foreach (Form dialog in new Form[] { new DialogVisualInspection(), new ProtocolSettingsForm(), new HandleLicenseDialog(), new LicenseDlg() })
+            {
+                using (dialog)
+                {
+                    dialog.Show(page);
+                    Application.DoEvents();
+                    Assert.All(dialog.Controls.Cast<Control>(), c => Assert.True(c.Width > 0 && c.Height > 0, dialog.Name + "." + c.Name));
+                    dialog.Close();
+                }
+            }
+
+            page.Close();
+            Application.DoEvents();
+            Assert.Null(app.Controller.MainPage);
+        });
+    }
+}

@@ -1,0 +1,86 @@
+using Tirescan.Gui;
+
+// WinForms tests share one application (GuiController and Controller are singletons): no parallel runs.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TirescanGui.Tests;
+
+/// <summary>
+/// Starts the program as Program.PrepareTireScanApp does, behind its licence check (no licence is
+/// made: the tests begin after the gate), and runs UI steps on an STA thread with a message loop.
+/// </summary>
+internal static class TestApp
+{
+    private static readonly object sync = new();
+
+    public static GuiController Gui => GuiController.Instance;
+
+    public static void Start()
+    {
+        lock (sync)
+        {
+            if (GuiController.IsInitialised)
+                return;
+            Program.PrepareApp();
+            GuiController.UpdateLanguage();
+            GuiController.CreateInstance();
+            GuiController.Instance.Init();
+        }
+    }
+
+    /// <summary>
+    /// Opens the main window as Program.Main does and runs <paramref name="steps"/> on the UI thread
+    /// once it is shown; the window is closed afterwards. Exceptions of the steps fail the test.
+    /// </summary>
+    public static void RunMainWindow(Func<MainForm, Task> steps, int timeoutMs = 60000)
+    {
+        Exception failure = null;
+        var thread = new Thread(() =>
+        {
+            try
+            {
+                Start();
+                var form = new MainForm(Array.Empty<string>());
+                Gui.MainForm = form;
+                form.Shown += async (s, e) =>
+                {
+                    try
+                    {
+                        await steps(form);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                    }
+                    finally
+                    {
+                        form.Close();
+                    }
+                };
+                Application.Run(form);
+            }
+            catch (Exception ex)
+            {
+                failure ??= ex;
+            }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        Assert.True(thread.Join(timeoutMs), "The main window did not close in time.");
+        if (failure != null)
+            throw new Exception("UI steps failed: " + failure.Message, failure);
+    }
+
+    /// <summary>Waits on the UI thread (keeping the message loop running) until the condition holds.</summary>
+    public static async Task WaitUntil(Func<bool> condition, int timeoutMs = 20000)
+    {
+        var end = DateTime.Now.AddMilliseconds(timeoutMs);
+        while (!condition())
+        {
+            Assert.True(DateTime.Now < end, "Condition not met in time.");
+            await Task.Delay(50);
+        }
+    }
+
+    public static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+}
