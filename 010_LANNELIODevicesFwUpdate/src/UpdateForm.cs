@@ -98,7 +98,8 @@ namespace LANNELIO.Devices.FwUpdate
             // to it until Dispose unsubscribes.
             controller.MainForm = this;
             controller.FwVersionChanged += OnFwVersionChanged;
-            var binding = new Binding("Enabled", this, nameof(UpdateFile));
+            // One way: the button state must not be written back into UpdateFile.
+            var binding = new Binding("Enabled", this, nameof(UpdateFile), true, DataSourceUpdateMode.Never);
             // An empty or null path turns into false, so the update button stays disabled until a
             // file is chosen.
             binding.Format += BindingConverters.ConvertEmptyStringToFalse;

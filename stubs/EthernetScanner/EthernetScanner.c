@@ -200,7 +200,7 @@ int EthernetScanner_GetXZIExtended(void *handle, double *x, double *z, int *inte
     pthread_mutex_lock(&s->lock);
     s->delivered++;
     s->pic_count++;
-    s->encoder += 4 * (s->trigger_step + 1);
+    s->encoder += s->trigger_step + 1; /* the sensor triggers every (step + 1) encoder counts */
     for (int i = 0; i < WIDTH; i++) {
         double px = (i - WIDTH / 2 + 0.5) * MM_PER_PIXEL;
         if (x != NULL)

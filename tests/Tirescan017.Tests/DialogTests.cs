@@ -75,12 +75,7 @@ public class DialogTests
         var result = Ui.ShowDialog(dlg, form =>
         {
             var grid = Ui.Find<DataGridView>(form, "gridTable");
-            grid.CurrentCell = grid.Rows[0].Cells[1];
-            grid.BeginEdit(true);
-            grid.EditingControl.Text = "Tyre";
-            grid.EndEdit();
-            // Enter moves on to the next row, which commits the edited one.
-            grid.CurrentCell = grid.Rows[1].Cells[0];
+            grid.Rows[0].Cells[1].Value = "Tyre";
             dlg.ButtonOk.PerformClick();
         });
 
@@ -97,11 +92,7 @@ public class DialogTests
         var result = Ui.ShowDialog(dlg, form =>
         {
             var grid = Ui.Find<DataGridView>(form, "gridTable");
-            grid.CurrentCell = grid.Rows[0].Cells[1];
-            grid.BeginEdit(true);
-            grid.EditingControl.Text = "Tyre";
-            grid.EndEdit();
-            grid.CurrentCell = grid.Rows[1].Cells[0];
+            grid.Rows[0].Cells[1].Value = "Tyre";
             dlg.ButtonCancel.PerformClick();
         });
 

@@ -25,5 +25,9 @@ namespace CyneRa.PelleRio
 		/// Indicates insert new record into history database and feed query into Awn logic, send system update when resulting signal changed, create new record set in database otherwise.
 		/// </summary>
 		InsertAndQuery = 0x0033,
+		// The names below are the callers' (018, 015).
+		Compressed = 0x0034,
+		Optimized = 0x0035,
+		Medium = 0x0036,
 	}
 }

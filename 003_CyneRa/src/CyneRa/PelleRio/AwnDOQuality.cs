@@ -21,5 +21,8 @@ namespace CyneRa.PelleRio
 		/// Indicates create new record set in database and feed records created by admin application into Awn logic.
 		/// </summary>
 		CreateAndQuery = 0x0032,
+		// The names below are the callers' (018, 015).
+		Compressed = 0x0033,
+		Low = 0x0034,
 	}
 }

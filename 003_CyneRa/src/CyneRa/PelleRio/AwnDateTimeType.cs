@@ -23,5 +23,9 @@ namespace CyneRa.PelleRio
 		/// The DateTimeValue member has been set.
 		/// </summary>
 		Normal = 3,
+		// The names below are the callers' (018, 015).
+		Now = Normal,
+		Empty = TimeQueryAll,
+		MinValue = TimeQueryAll,
 	}
 }

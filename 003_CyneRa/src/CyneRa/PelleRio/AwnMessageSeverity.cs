@@ -65,5 +65,9 @@ namespace CyneRa.PelleRio
 		/// Indicates user-defined severity.
 		/// </summary>
 		User9 = 0x0039,
+		// The names below are the callers' (015).
+		None = Undefined,
+		Critical = Fatal,
+		Blocking = Fatal,
 	}
 }

@@ -29,5 +29,18 @@ namespace CyneRa.PelleRio
 		/// Indicates query database operation.
 		/// </summary>
 		Query = 0x0051,
+		// The names below are the callers' (016, 018, 015). Those that are set on a send are
+		// operations the Operation setter accepts.
+		Add = Insert,
+		Modify = Update,
+		Discard = Delete,
+		End = UpdateEnd,
+		Info = Update,
+		UpdateOrder = Update,
+		OrderCancel = Delete,
+		Result = Insert,
+		Data = Insert,
+		Notify = 0x004E,
+		Edit = 0x0043,
 	}
 }

@@ -37,5 +37,24 @@ namespace CyneRa.PelleRio
 		/// Indicates unfinished. Used for querying only, which may be one of the following states: [New, Active, Finished, Terminated, Interrupted].
 		/// </summary>
 		Unfinished = 0x0021,
+		// The names below are the callers' (016, 018, 007, 015). Those that are set on an order
+		// are states the OrderState setter accepts.
+		Started = Active,
+		InExecution = Active,
+		Success = Finished,
+		Abort = Terminated,
+		Canceled = Terminated,
+		Planned = New,
+		Asigned = New,
+		Discard = Invalid,
+		NoActive = 0x004E,
+		Failed = Unfinished,
+		TimedOut = 0x004F,
+		Slot = 0x0053,
+		FinalStatePreload = 0x0050,
+		Rejected = 0x0052,
+		ExternalReject = 0x0058,
+		Concluded = 0x0043,
+		ConcludedExternal = 0x0044,
 	}
 }

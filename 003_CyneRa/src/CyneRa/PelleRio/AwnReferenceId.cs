@@ -61,5 +61,27 @@ namespace CyneRa.PelleRio
 		/// Indicates video stream.
 		/// </summary>
 		LiveStream = 0x004C,
+		// The names below are the callers' (016, 018, 007, 015). Those that a reference is set to
+		// are kinds the Id setter and DoSimpleQuery accept.
+		Id1 = VehicleType,
+		Id5 = Order,
+		NoRef = Invalid,
+		Vehicle = LicensePlate,
+		IdInt64_Time = TimeSync,
+		IdStr_DLoc = Remote,
+		StateReference = Order,
+		ReferenceModify = LicensePlate,
+		OrderSelect1 = VehicleType,
+		OrderSelect3 = Order,
+		EventIdTimeName = Order,
+		Pharmacy = LicensePlate,
+		PharmacyOrder = Order,
+		Awn2Vehicle = LicensePlate,
+		Awn3Vehicle = VehicleIdentificationNumber,
+		OrderPdfFile = Order,
+		OrderProtocol = Order,
+		SELF_TIMESPAN = Config,
+		SELF_TIMESPAN_REVERSE = Config2,
+		SELF_ALL = Config,
 	}
 }

@@ -21,5 +21,11 @@ namespace CyneRa.PelleRio
 		/// Indicates all since.
 		/// </summary>
 		AllSince = 0x0032,
+		// The names below are the callers' (018).
+		None = Nothing,
+		SingleShot = Nothing,
+		Once = Nothing,
+		Repeat = Last,
+		ContinuousRepeat = Last,
 	}
 }

@@ -41,5 +41,20 @@ namespace CyneRa.PelleRio
 		/// Indicates timeout.
 		/// </summary>
 		Timeout = 0x0037,
+		// The names below are the callers' (016, 018, 007, 015).
+		None = Default,
+		Ok = OK,
+		Okay = OK,
+		Marginal = Warning,
+		Critical = Danger,
+		NotOk = Bad,
+		Error = Bad,
+		Intended = Aborted,
+		Action = 0x0038,
+		NoIntended = 0x0039,
+		RemoteSuccess = 0x0041,
+		Discontinued = 0x0042,
+		OkayPlate = 0x0043,
+		DiscontinuedPlate = 0x0044,
 	}
 }

@@ -1,0 +1,158 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CyneRa.PelleRio;
+using CyneRa.PelleRio.Exceptions;
+using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+
+namespace CyneRa.Tests
+{
+    /// <summary>
+    /// Frames go over a loopback TCP connection into the service's stream receiver, as
+    /// AwnService.StartThreads joins it to the socket; the service hands the parsed send on.
+    /// </summary>
+    public class AwnTransferTests
+    {
+        private static AwnSend ReceiveOverTcp(AwnService service, Action<Stream> writeFrames)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (TcpClient peer = new TcpClient())
+                {
+                    peer.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                    Socket socket = listener.AcceptSocket();
+                    new AwnStreamReceiver(service, new NetworkStream(socket, true), new AwnDebug(false, 1, service));
+                    NetworkStream stream = peer.GetStream();
+                    writeFrames(stream);
+                    stream.Flush();
+                    for (int i = 0; i < 100; i++)
+                    {
+                        AwnSend received = service.Receive(false);
+                        if (received != null)
+                            return received;
+                        Thread.Sleep(50);
+                    }
+                    return null;
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        private static AwnSend NewSend(AwnReferenceId id, string reference, IAwnDataSource data)
+        {
+            AwnSend send = new AwnSend { Header = new AwnHeader { DId = "AWNTPTI000", DLoc = "BAY1" } };
+            send.Reference.SetIdAndReference(id, reference);
+            send.Operation = AwnOperation.Insert;
+            send.Pos = 3;
+            send.Result = "done";
+            send.Data = data.Create();
+            return send;
+        }
+
+        private interface IAwnDataSource
+        {
+            CyneRa.PelleRio.Interfaces.IAwnData Create();
+        }
+
+        private sealed class Source : IAwnDataSource
+        {
+            public Func<CyneRa.PelleRio.Interfaces.IAwnData> Make;
+            public CyneRa.PelleRio.Interfaces.IAwnData Create() => Make();
+        }
+
+        [Fact]
+        public void OrderRecordWrittenBySendIsReadBackByTheReceiver()
+        {
+            AwnOrder order = new AwnOrder
+            {
+                OrderDId = "A-4711",
+                CustomerLastName = "Müller",
+                VehicleLicensePlate = "KA-XY 123",
+                OrderComment = "rear axle",
+                OrderRealStart = new AwnDateTime(new DateTime(2024, 5, 6, 9, 30, 0)),
+            };
+            order.OrderState = AwnOrderState.Active;
+            AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", new Source { Make = () => order });
+            AwnService service = new AwnService();
+
+            AwnSend received = ReceiveOverTcp(service, stream => send.SaveToStream(stream, true));
+
+            Assert.NotNull(received);
+            Assert.Equal("AWNTPTI000", received.Header.DId);
+            Assert.Equal("BAY1", received.Header.DLoc);
+            Assert.Equal(AwnHeaderId.SendId, received.Header.Id);
+            Assert.Equal(AwnReferenceId.Order, received.Reference.Id);
+            Assert.Equal("A-4711", received.Reference.Order);
+            Assert.Equal(AwnOperation.Insert, received.Operation);
+            Assert.Equal(3, received.Pos);
+            Assert.Equal("done", received.Result);
+            AwnOrder back = Assert.IsType<AwnOrder>(received.Data);
+            Assert.Equal("A-4711", back.OrderDId);
+            Assert.Equal("Müller", back.CustomerLastName);
+            Assert.Equal("KA-XY 123", back.VehicleLicensePlate);
+            Assert.Equal("rear axle", back.OrderComment);
+            Assert.Equal(AwnOrderState.Active, back.OrderState);
+            Assert.Equal(new DateTime(2024, 5, 6, 9, 30, 0), back.OrderRealStart.Time);
+        }
+
+        [Fact]
+        public void FileSentInChunksIsReassembled()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "CyneRaTests-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // Two full chunks (4006 bytes) and a shorter last one.
+                byte[] content = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
+                string source = Path.Combine(dir, "report.pdf");
+                File.WriteAllBytes(source, content);
+                AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", new Source { Make = () => new AwnFile(source) });
+                AwnService service = new AwnService { TempDir = dir };
+
+                AwnSend received = ReceiveOverTcp(service, stream =>
+                {
+                    send.SaveToStream(stream, true);
+                    // The chunk loop of AwnService.SendFile.
+                    using (FileStream file = File.OpenRead(source))
+                    {
+                        while (file.Position < file.Length)
+                        {
+                            DataChunk chunk = new DataChunk();
+                            Assert.True(chunk.ReadChunk(file));
+                            chunk.SaveToStream(stream, true);
+                        }
+                    }
+                });
+
+                Assert.NotNull(received);
+                AwnFile file2 = Assert.IsType<AwnFile>(received.Data);
+                Assert.NotEqual(source, file2.FileName);
+                Assert.StartsWith(dir, file2.FileName);
+                Assert.Equal(content, File.ReadAllBytes(file2.FileName));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void LicenceGateRefusesActive()
+        {
+            AwnService service = new AwnService { DId = "AWNTPTI000", DLoc = "BAY1", Address = "127.0.0.1" };
+
+            Assert.ThrowsAny<Exception>(() => service.Active = true);
+            Assert.False(service.Active);
+            Assert.ThrowsAny<Exception>(() => service.Announce());
+            Assert.False(service.Active);
+            // Behind the gate nothing can be sent.
+            Assert.Throws<AwnNotActiveException>(() => service.Send(new AwnSend { Header = new AwnHeader() }));
+            Assert.Throws<AwnNotActiveException>(() => service.Login());
+        }
+    }
+}
