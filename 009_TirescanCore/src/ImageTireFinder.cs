@@ -120,7 +120,10 @@ namespace Tirescan.Core
 						using (var imageForDetection = (Image)image.Clone())
 						{
 							Directory.CreateDirectory(Path.GetDirectoryName(inputFile) ?? string.Empty);
-							imageForDetection.Save(inputFile, ImageFormat.Jpeg);
+							// Written through a file stream: GDI+ under Mono opens file names
+							// itself and does not map the backslashes of the temp path.
+							using (var inputStream = File.Create(inputFile))
+								imageForDetection.Save(inputStream, ImageFormat.Jpeg);
 
 							if (toolStartTask != null)
 							{

@@ -55,7 +55,7 @@ public class WSensor : ILineSensor {
     /// <summary>
     /// The colors for the sensors user led.
     /// </summary>
-    public enum UserLEDColor { Off = 0, Red = 1, Green = 2, Orange = 3 }
+    public enum UserLEDColor { Off = 0, Red = 1, Green = 2, Orange = 3, None = Off, On = Green, Object = Orange }
 
     /// <summary>
     /// How the trigger source is selected within the sensor.

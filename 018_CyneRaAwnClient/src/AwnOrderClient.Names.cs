@@ -176,8 +176,6 @@ namespace CyneRa.AwnClient
 
         private void BGFCIAONMHKBJAMEOFKCGJMFJEJCEANBGBBE() { StopTimer(); }
 
-        private bool OGKFFEKPDODBCILKPNEKILJGDPMCGPIKJEGE(int index) { return HandlelSignalizer(index); }
-
         private bool NPKODKMDEJENNMHHHGLIGMPCPOGLIINLKLJA(int index) { return IsIndexInvalid(index); }
 
         private bool JPJIKAFKFJCPKGEHMJMIDCHOICJHJHGFLAGB() { return IsServiceInactive(); }
@@ -265,6 +263,15 @@ namespace CyneRa.AwnClient
             {
                 handler(this, new AwnClientUpdateEventArgs(send, order, text));
             }
+        }
+
+        /// <summary>
+        /// The check before an entry of the shown list is selected: only an order can be.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool OGKFFEKPDODBCILKPNEKILJGDPMCGPIKJEGE(int index)
+        {
+            return EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index].Data is AwnOrder;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

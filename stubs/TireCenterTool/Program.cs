@@ -27,7 +27,7 @@ namespace TireCenterTool
             if (image != null)
                 return PrintCenter(image, int.Parse(Arg(args, "-dis") ?? "200"), int.Parse(Arg(args, "-mins") ?? "0"));
             string input = Arg(args, "--input-folder"), output = Arg(args, "--output-folder"), failed = Arg(args, "--failed-folder");
-            bool copyImage = args.Contains("--copy-image");
+            bool copyImage = Array.IndexOf(args, "--copy-image") >= 0;
             if (input == null || output == null)
             {
                 Console.Error.WriteLine("usage: tire-center-tool --input-folder DIR --output-folder DIR [--failed-folder DIR] [--copy-image]");

@@ -43,26 +43,15 @@ namespace CyneRa.Tests
             }
         }
 
-        private static AwnSend NewSend(AwnReferenceId id, string reference, IAwnDataSource data)
+        private static AwnSend NewSend(AwnReferenceId id, string reference, CyneRa.PelleRio.Interfaces.IAwnData data)
         {
             AwnSend send = new AwnSend { Header = new AwnHeader { DId = "AWNTPTI000", DLoc = "BAY1" } };
             send.Reference.SetIdAndReference(id, reference);
             send.Operation = AwnOperation.Insert;
             send.Pos = 3;
             send.Result = "done";
-            send.Data = data.Create();
+            send.Data = data;
             return send;
-        }
-
-        private interface IAwnDataSource
-        {
-            CyneRa.PelleRio.Interfaces.IAwnData Create();
-        }
-
-        private sealed class Source : IAwnDataSource
-        {
-            public Func<CyneRa.PelleRio.Interfaces.IAwnData> Make;
-            public CyneRa.PelleRio.Interfaces.IAwnData Create() => Make();
         }
 
         [Fact]
@@ -77,7 +66,7 @@ namespace CyneRa.Tests
                 OrderRealStart = new AwnDateTime(new DateTime(2024, 5, 6, 9, 30, 0)),
             };
             order.OrderState = AwnOrderState.Active;
-            AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", new Source { Make = () => order });
+            AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", order);
             AwnService service = new AwnService();
 
             AwnSend received = ReceiveOverTcp(service, stream => send.SaveToStream(stream, true));
@@ -111,7 +100,7 @@ namespace CyneRa.Tests
                 byte[] content = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
                 string source = Path.Combine(dir, "report.pdf");
                 File.WriteAllBytes(source, content);
-                AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", new Source { Make = () => new AwnFile(source) });
+                AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", new AwnFile(source));
                 AwnService service = new AwnService { TempDir = dir };
 
                 AwnSend received = ReceiveOverTcp(service, stream =>
@@ -146,13 +135,50 @@ namespace CyneRa.Tests
         {
             AwnService service = new AwnService { DId = "AWNTPTI000", DLoc = "BAY1", Address = "127.0.0.1" };
 
-            Assert.ThrowsAny<Exception>(() => service.Active = true);
+            // No licence is embedded anywhere: the check throws before the service starts.
+            Exception refused = Record.Exception(() => service.Active = true);
+            Assert.NotNull(refused);
+            Assert.Contains("LicenseValidator.Validate", refused.StackTrace);
             Assert.False(service.Active);
             Assert.ThrowsAny<Exception>(() => service.Announce());
             Assert.False(service.Active);
             // Behind the gate nothing can be sent.
-            Assert.Throws<AwnNotActiveException>(() => service.Send(new AwnSend { Header = new AwnHeader() }));
+            Assert.Throws<AwnNotActiveException>(() => service.Send(new AwnSend()));
             Assert.Throws<AwnNotActiveException>(() => service.Login());
+            Assert.Throws<AwnNotActiveException>(() => service.DoSimpleQuery(AwnReferenceId.Order, "A-4711", new AwnDateTime(), 0));
+            Assert.Throws<AwnIllegalQueryException>(() => service.DoSimpleQuery(AwnReferenceId.Echo, "K1", new AwnDateTime(), 0));
+        }
+
+        [Fact]
+        public void EchoIsAnsweredAsDelete()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (TcpClient peer = new TcpClient())
+                {
+                    peer.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                    AwnService service = new AwnService();
+                    new AwnStreamReceiver(service, new NetworkStream(listener.AcceptSocket(), true), new AwnDebug(false, 1, service));
+                    AwnSend echo = NewSend(AwnReferenceId.Echo, null, new AwnData("ping"));
+                    NetworkStream stream = peer.GetStream();
+                    stream.ReadTimeout = 5000;
+                    echo.SaveToStream(stream, true);
+
+                    AwnSend answer = new AwnSend();
+                    Assert.True(answer.LoadFromStream(stream, true));
+                    Assert.Equal(AwnReferenceId.Echo, answer.Reference.Id);
+                    Assert.Equal(AwnOperation.Delete, answer.Operation);
+                    Assert.Equal("ping", answer.Data.Data);
+                    // The echo itself is not handed to the application.
+                    Assert.Null(service.Receive(false));
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }

@@ -136,14 +136,12 @@ namespace DORVEZA.Tests
         }
 
         [Fact]
-        public void MeasurementOnTheStartButtonReturnsTheTreadProfileAndCentersTheGripper()
+        public async Task MeasurementOnTheStartButtonReturnsTheTreadProfileAndCentersTheGripper()
         {
             var device = Station.Connect();
             try
             {
-                var measurement = MeasureOnStartButton(device);
-                Assert.True(measurement.Wait(30000));
-                Assert.True(measurement.Result);
+                Assert.True(await MeasureOnStartButton(device).WaitAsync(TimeSpan.FromSeconds(30)));
 
                 Assert.NotNull(device.GetLastTirePhoto());
                 // Tire 60 px right of the image centre, left camera centre at +20 px, 0.5 mm/px:
@@ -180,7 +178,7 @@ namespace DORVEZA.Tests
         }
 
         [Fact]
-        public void EmergencyStopCancelsTheRunningMeasurement()
+        public async Task EmergencyStopCancelsTheRunningMeasurement()
         {
             var device = Station.Connect();
             try
@@ -191,8 +189,7 @@ namespace DORVEZA.Tests
                 Assert.True(Station.Until(() => device.ReadSpsVariable("MAIN.xReifenfoerdern"), 20000));
                 device.ForceInput("MAIN.xSicherheitunterbrochen", true);
 
-                Assert.True(measurement.Wait(20000));
-                Assert.False(measurement.Result);
+                Assert.False(await measurement.WaitAsync(TimeSpan.FromSeconds(20)));
                 Assert.True(device.IsEmergencyStopPushed);
                 Assert.Equal(1, stops);
                 Assert.False(device.IsMeasuring);
@@ -203,7 +200,7 @@ namespace DORVEZA.Tests
         }
 
         [Fact]
-        public void MeasurementNeedsTheStartButtonAndTimesOutWhenTheMachineDoesNotRun()
+        public async Task MeasurementNeedsTheStartButtonAndTimesOutWhenTheMachineDoesNotRun()
         {
             var device = Station.Connect();
             try
@@ -212,9 +209,8 @@ namespace DORVEZA.Tests
 
                 // In manual mode the machine does not answer the process release.
                 device.SetManualMode(true);
-                var measurement = MeasureOnStartButton(device);
-                var error = Assert.Throws<AggregateException>(() => measurement.Wait(30000));
-                Assert.IsType<TimeoutException>(error.InnerException);
+                var error = await Assert.ThrowsAsync<TimeoutException>(() => MeasureOnStartButton(device).WaitAsync(TimeSpan.FromSeconds(30)));
+                Assert.Equal(ErrorStrings.PROCESS_TIMEOUT, error.Message);
                 Assert.False(device.IsMeasuring);
             }
             finally { device.Disconnect(); }

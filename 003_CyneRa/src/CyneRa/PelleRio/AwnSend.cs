@@ -340,9 +340,9 @@ namespace CyneRa.PelleRio
 			if (dataLength < 0)
 				return false;
 
-			// On seekable streams a length larger than the remaining bytes is rejected up front;
-			// on non-seekable streams this check is skipped.
-			if (stream.CanSeek && dataLength > stream.Length - stream.Position)
+			// On seekable streams a length larger than the remaining bytes (two a char) is rejected
+			// up front; on non-seekable streams this check is skipped.
+			if (stream.CanSeek && dataLength * 2L > stream.Length - stream.Position)
 				return false;
 
 			// Without a header read and with an empty DId there is nothing to choose a payload

@@ -173,10 +173,11 @@ namespace CyneRa.PelleRio
 
     public sealed partial class AwnSend
     {
-        /// <summary>The header stays null until one is set (AwnObject).</summary>
+        /// <summary>A send with a new header, so that it can load a whole frame (016's saved lists).</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AwnSend()
         {
+            Header = new AwnHeader();
             _operation = new byte[AwnLen.BytesPerChar];
             _pos = new byte[8];
             _result = new byte[AwnLen.LengthInfo];

@@ -1,5 +1,4 @@
 using CyneRa.AwnClient;
-using CyneRa.AwnClient.Data;
 using CyneRa.PelleRio;
 using CyneRa.PelleRio.Interfaces;
 using CyneRa.AwnCollection;
@@ -18,6 +17,7 @@ using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Gui.Properties;
 using AsaStrings = Tirescan.Gui.Properties.AsaStrings;
+using Strings = Tirescan.Gui.Properties.Strings;
 
 
 namespace Tirescan.Milanix

@@ -27,6 +27,9 @@ namespace Tirescan.Forms
             this.pbCycle.Visible = ProgressCycleEnabled;
             this.progressBar.Visible = ProgressBarEnabled;
             FormDropShadow.ApplyShadows(this);
+            // btnAbort_Click sets the result once the task has stopped. Mono closes a modal form
+            // as soon as a clicked button carries a DialogResult, before its Click handler runs.
+            this.btnAbort.DialogResult = DialogResult.None;
             this.lblText.DataBindings.Add(nameof(Text), this, nameof(Text));
             this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
             Text = string.Empty;
