@@ -162,29 +162,4 @@ namespace Tirescan.Core
         DepthValueAndRectangle,
         DrawWhiteOnwhite
     }
-
-    /// <summary>
-    /// Which hardware makes the client id: the levels of <see cref="Controller.CreateUniqueHardwareId"/>
-    /// and the id versions told apart by their prefix ("#", "2#", "3#").
-    /// </summary>
-    public enum UniquenessLevel
-    {
-        Unknown,
-        Low,
-        Medium,
-        High,
-        Highest,
-        HDD,
-        MAC,
-        BOARD,
-        BIOS,
-        ThisMachine,
-        ExterneHardwareID,
-        TirescanDatabaseInstanceId,
-        Unique = Highest,
-        Moderate = Medium,
-        v2_0_Hex_128 = Medium,
-        v2_1_Hex_128 = High,
-        v2_2_Hex_512 = Highest
-    }
 }

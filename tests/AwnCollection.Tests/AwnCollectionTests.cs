@@ -1,11 +1,12 @@
 using CyneRa.AwnCollection;
 using CyneRa.PelleRio;
+using CyneRa.PelleRio.Interfaces;
 
 namespace AwnCollection.Tests
 {
     public class AwnCollectionTests
     {
-        private static AwnSend Send(AwnReferenceId id, string order, int pos, int minute, IAwnDataFactory data = null, AwnOperation operation = AwnOperation.Insert)
+        private static AwnSend Send(AwnReferenceId id, string order, int pos, int minute, IAwnData data = null, AwnOperation operation = AwnOperation.Insert)
         {
             AwnSend send = new AwnSend { Header = new AwnHeader { DId = "AWNTPTI000", Time = new AwnDateTime(new DateTime(2024, 5, 6, 9, minute, 0)) } };
             send.Reference.Id = id;
@@ -13,24 +14,8 @@ namespace AwnCollection.Tests
             send.Reference.LicensePlate = "KA-XY " + pos;
             send.Pos = pos;
             send.Operation = operation;
-            send.Data = data == null ? (CyneRa.PelleRio.Interfaces.IAwnData)new AwnOrder { OrderText = order + "/" + pos } : data.Create();
+            send.Data = data ?? new AwnOrder { OrderText = order + "/" + pos };
             return send;
-        }
-
-        /// <summary>Makes the data of a send other than an order.</summary>
-        public interface IAwnDataFactory
-        {
-            CyneRa.PelleRio.Interfaces.IAwnData Create();
-        }
-
-        private sealed class Vehicle : IAwnDataFactory
-        {
-            public CyneRa.PelleRio.Interfaces.IAwnData Create() => new AwnVehicle();
-        }
-
-        private sealed class PlainData : IAwnDataFactory
-        {
-            public CyneRa.PelleRio.Interfaces.IAwnData Create() => new AwnData("0123");
         }
 
         [Fact]
@@ -88,10 +73,10 @@ namespace AwnCollection.Tests
         public void OrdersCollectionGroupsSendsByOrderAndSavesThem()
         {
             AwnOrdersCollection orders = new AwnOrdersCollection();
-            orders.AddSend(Send(AwnReferenceId.LicensePlate, "B200", 1, 1));
-            orders.AddSend(Send(AwnReferenceId.LicensePlate, "A100", 2, 2));
-            orders.AddSend(Send(AwnReferenceId.LicensePlate, "A100", 1, 3));
-            orders.AddSend(Send(AwnReferenceId.LicensePlate, "A100", 0, 4, new Vehicle()));
+            orders.AddSend(Send(AwnReferenceId.Awn3Vehicle, "B200", 1, 1));
+            orders.AddSend(Send(AwnReferenceId.Awn3Vehicle, "A100", 2, 2));
+            orders.AddSend(Send(AwnReferenceId.Awn3Vehicle, "A100", 1, 3));
+            orders.AddSend(Send(AwnReferenceId.Awn2Vehicle, "A100", 0, 4, new AwnVehicle()));
             Assert.Equal(new[] { "A100", "B200" }, orders.Select(o => o.Order));
             Assert.Equal(new[] { 1, 2 }, orders[0].Select(s => s.Pos));
             Assert.True(orders[0].HasVehicle);
@@ -112,7 +97,7 @@ namespace AwnCollection.Tests
             }
 
             // Removing the last send of an order drops the order.
-            orders.RemoveSend(Send(AwnReferenceId.LicensePlate, "B200", 1, 1));
+            orders.RemoveSend(Send(AwnReferenceId.Awn3Vehicle, "B200", 1, 1));
             Assert.Equal(new[] { "A100" }, orders.Select(o => o.Order));
         }
 
@@ -125,7 +110,7 @@ namespace AwnCollection.Tests
             Assert.Throws<ArgumentNullException>(() => list.Add(null));
 
             AwnOrdersCollection orders = new AwnOrdersCollection();
-            Assert.Throws<ArgumentException>(() => orders.AddSend(Send(AwnReferenceId.LicensePlate, "A100", 1, 1, new PlainData())));
+            Assert.Throws<ArgumentException>(() => orders.AddSend(Send(AwnReferenceId.Awn3Vehicle, "A100", 1, 1, new AwnData("0123"))));
             Assert.Throws<ArgumentException>(() => orders.AddSend(Send(AwnReferenceId.Customer, "A100", 1, 1)));
             Assert.Throws<ArgumentNullException>(() => orders.AddSend(null));
 

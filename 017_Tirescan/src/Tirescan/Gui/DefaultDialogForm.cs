@@ -7,6 +7,11 @@ namespace Tirescan.Gui
     /// </summary>
     public class DefaultDialogForm : DefaultDialog
     {
+        /// <summary>
+        /// Set by dialogs that keep their own layout when the program runs in touch mode.
+        /// </summary>
+        [System.ComponentModel.DefaultValue(false)]
+        public bool IgnoreTouchMode { get; set; }
     }
 
     /// <summary>
