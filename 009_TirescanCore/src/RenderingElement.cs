@@ -19,7 +19,7 @@ namespace Tirescan.Core
         public void Draw(Graphics graphics);
     }
 
-    public interface IClickableRenderingElement
+    public interface IClickableRenderingElement : IRenderingElement
     {
         bool ContainsPoint(Point point);
     }

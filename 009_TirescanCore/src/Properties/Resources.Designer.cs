@@ -226,5 +226,79 @@ namespace Tirescan.Core.Properties
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
-    }
+            
+        public static string ACTIVE_GREEN {
+            get {
+                return ResourceManager.GetString("ACTIVE_GREEN", resourceCulture);
+            }
+        }
+        
+        public static string DORVEZA_BLUE {
+            get {
+                return ResourceManager.GetString("DORVEZA_BLUE", resourceCulture);
+            }
+        }
+        
+        public static string DORVEZA_SIGNATURE_BLUE {
+            get {
+                return ResourceManager.GetString("DORVEZA_SIGNATURE_BLUE", resourceCulture);
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignInfo_16x16 {
+            get {
+                object obj = ResourceManager.GetObject("SignInfo_16x16", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignInfo_24x24 {
+            get {
+                object obj = ResourceManager.GetObject("SignInfo_24x24", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignOk_16x16 {
+            get {
+                object obj = ResourceManager.GetObject("SignOk_16x16", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignOk_24x24 {
+            get {
+                object obj = ResourceManager.GetObject("SignOk_24x24", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignRed_16x16 {
+            get {
+                object obj = ResourceManager.GetObject("SignRed_16x16", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignRed_24x24 {
+            get {
+                object obj = ResourceManager.GetObject("SignRed_24x24", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignUnknown_16x16 {
+            get {
+                object obj = ResourceManager.GetObject("SignUnknown_16x16", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap SignYellow_24x24 {
+            get {
+                object obj = ResourceManager.GetObject("SignYellow_24x24", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+}
 }

@@ -311,5 +311,40 @@ namespace Tirescan.Core.Properties
                 this["VehicleWebcamResolution"] = value;
             }
         }
-    }
+            
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Collections.Specialized.StringCollection DefaultCustomInfos {
+            get {
+                return ((global::System.Collections.Specialized.StringCollection)(this["DefaultCustomInfos"]));
+            }
+            set {
+                this["DefaultCustomInfos"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("100")]
+        public float MinTireWidth {
+            get {
+                return ((float)(this["MinTireWidth"]));
+            }
+            set {
+                this["MinTireWidth"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("8080")]
+        public int WebApiPort {
+            get {
+                return ((int)(this["WebApiPort"]));
+            }
+            set {
+                this["WebApiPort"] = value;
+            }
+        }
+}
 }

@@ -433,5 +433,59 @@ namespace Tirescan.Core.Properties
                 return ResourceManager.GetString("WinterTires", resourceCulture);
             }
         }
-    }
+            
+        public static string AnalyseTire {
+            get {
+                return ResourceManager.GetString("AnalyseTire", resourceCulture);
+            }
+        }
+        
+        public static string AnalyseTires {
+            get {
+                return ResourceManager.GetString("AnalyseTires", resourceCulture);
+            }
+        }
+        
+        public static string BlurringBackground {
+            get {
+                return ResourceManager.GetString("BlurringBackground", resourceCulture);
+            }
+        }
+        
+        public static string Contour {
+            get {
+                return ResourceManager.GetString("Contour", resourceCulture);
+            }
+        }
+        
+        public static string GrabbingRimImage {
+            get {
+                return ResourceManager.GetString("GrabbingRimImage", resourceCulture);
+            }
+        }
+        
+        public static string GrabbingVehicleImage {
+            get {
+                return ResourceManager.GetString("GrabbingVehicleImage", resourceCulture);
+            }
+        }
+        
+        public static string RimImage {
+            get {
+                return ResourceManager.GetString("RimImage", resourceCulture);
+            }
+        }
+        
+        public static string SearchingTireInImage {
+            get {
+                return ResourceManager.GetString("SearchingTireInImage", resourceCulture);
+            }
+        }
+        
+        public static string VehicleImage {
+            get {
+                return ResourceManager.GetString("VehicleImage", resourceCulture);
+            }
+        }
+}
 }

@@ -34,15 +34,23 @@ namespace CyneRa.AwnClient
     /// freshly emptied.
     /// </summary>
     /// <summary>
-    /// Creates the icon tables, one slot per ImageConstants index. The icons themselves stay
-    /// blank: LoadBitmaps finds them only through hidden resource names.
+    /// Creates the icon tables, one slot per ImageConstants index, with blank placeholders:
+    /// LoadBitmaps finds the icons only through hidden resource names.
     /// </summary>
     [MethodImpl( MethodImplOptions.NoInlining )]
     protected AwnDisplayAdapterBase2()
     {
-      m_SmallBitmaps = new Bitmap[ 12 ];
-      m_MediumBitmaps = new Bitmap[ 12 ];
-      m_LargeBitmaps = new Bitmap[ 12 ];
+      m_SmallBitmaps = BlankBitmaps( 16 );
+      m_MediumBitmaps = BlankBitmaps( 24 );
+      m_LargeBitmaps = BlankBitmaps( 32 );
+    }
+
+    private static Bitmap[] BlankBitmaps( int size )
+    {
+      Bitmap[] bitmaps = new Bitmap[ 12 ];
+      for( int i = 0; i < bitmaps.Length; i++ )
+        bitmaps[ i ] = new Bitmap( size, size );
+      return bitmaps;
     }
 
     protected abstract void BuildArray();
