@@ -851,7 +851,7 @@ namespace Tirescan.Gui
 			if (others == null)
 				others = new List<Window>();
 
-			foreach (var obj in OpenWindows)
+			foreach (Window obj in OpenWindows)
 			{
                 if (!others.Contains(obj))
 					others.Add(obj);

@@ -274,7 +274,8 @@ namespace Tirescan.Gui
             }
         }
         public List<Form> OpenForms { get; } = new List<Form>();
-        public List<Window> OpenWindows { get; } = new List<Window>();
+        // Typed object so the class loads where WPF is missing (Mono); the entries are WPF windows.
+        public List<object> OpenWindows { get; } = new List<object>();
 
         public bool IsViewerMode
         {

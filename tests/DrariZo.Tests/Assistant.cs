@@ -26,6 +26,7 @@ internal sealed class Assistant : IDisposable
     public Assistant(int exportMethod = Controller.LOCAL_EXPORT, string remotePath = "")
     {
         var settings = Settings.Default;
+        settings.Reset(); // the defaults, whatever a settings page test saved
         settings.LocalFilesPath = Path.Combine(Root, "documents");
         settings.ExportPath = ExportFolder;
         settings.ChoosenExportMethod = exportMethod;
@@ -38,6 +39,9 @@ internal sealed class Assistant : IDisposable
 
         if (!settingsInitialised)
         {
+            // Under the test host there is no entry assembly; the program's paths then point at its exe.
+            typeof(LANNELIO.ApplicationPaths).GetField("exePath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+                .SetValue(null, typeof(Controller).Assembly.Location);
             Tirescan.Gui.GuiController.InitTireScanSettings();
             settingsInitialised = true;
         }

@@ -387,7 +387,7 @@ namespace Tirescan.Gui.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Control+F1")]
         public string BarcodeReaderPrefix {
             get {
                 return ((string)(this["BarcodeReaderPrefix"]));
@@ -399,7 +399,7 @@ namespace Tirescan.Gui.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Enter")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Shift+Control+F1")]
         public string BarcodeReaderSuffix {
             get {
                 return ((string)(this["BarcodeReaderSuffix"]));

@@ -254,7 +254,10 @@ namespace Tirescan.Milanix
         /// </summary>
         ~MilanixApi()
         {
-            Dispose();
+            // While the runtime shuts down no threads can be started, which disposing the order
+            // client needs (Mono stops the process with a fatal error).
+            if (!Environment.HasShutdownStarted)
+                Dispose();
         }
 
         public void Dispose()
