@@ -1164,7 +1164,7 @@ namespace DrariZo
 
                         Directory.CreateDirectory(InboxFolder);
                         var dataSet_Id = projectID;
-                        string newFilename = InboxFolder + dataSet_Id + "_" + Path.GetFileName(savePath);
+                        string newFilename = InboxFolder + dataSet_Id + "_" + uniqueFilename + ".json";
 
                         // Shares movingFileLock with the inbox listing and the error retries, so a
                         // file never appears in the inbox while a listing is in progress.

@@ -99,7 +99,20 @@ namespace Tirescan.Gui
 
         public bool IsAnyDialogOpen()
         {
-            return(GetAllOpenDialogs().Length > 0 || GetAllOpenWindows().Length > 0);
+            return(GetAllOpenDialogs().Length > 0 || IsAnyWindowOpen());
+        }
+
+        private bool IsAnyWindowOpen()
+        {
+            try
+            {
+                return GetAllOpenWindows().Length > 0;
+            }
+            catch (FileNotFoundException)
+            {
+                // No WPF (Mono): no WPF window can be open.
+                return false;
+            }
         }
 
         public T[] GetOpenedDialogs<T>() where T : Form

@@ -892,6 +892,18 @@ namespace Tirescan.Gui
 				}
 			}
 
+			try
+			{
+				CloseWindows(filterByTitle);
+			}
+			catch (FileNotFoundException)
+			{
+				// No WPF (Mono): there are no WPF windows to close.
+			}
+		}
+
+		private void CloseWindows(string filterByTitle)
+		{
 			foreach (var allLowerWindows in GetAllOpenWindows())
 			{
 				// An empty title matches every WPF window here, but it matches no WinForms dialog

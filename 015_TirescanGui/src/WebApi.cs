@@ -54,7 +54,8 @@ namespace Tirescan.Gui
             if (IsRunning)
                 throw new Exception("API server is already running");
 
-            if (!IsUrlReserved())
+            // URL reservations (netsh http urlacl) belong to Windows' http.sys; elsewhere HttpListener needs none.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && !IsUrlReserved())
                 ReserveUrl();
 
             if (!listener.Prefixes.Contains(url))

@@ -86,7 +86,7 @@ public class InboxTests
         }
 
         var received = Assert.Single(Directory.GetFiles(Controller.InboxFolder, "*.json"));
-        Assert.StartsWith("CAR-5_", Path.GetFileName(received));
+        Assert.Matches("^CAR-5_[0-9a-f-]{36}\\.json$", Path.GetFileName(received));
         Assert.Equal(Assistant.Dataset("CAR-5"), File.ReadAllText(received));
     }
 }

@@ -3,7 +3,7 @@ namespace Tirescan.Gui.Properties {
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.14.0.0")]
-    internal sealed class GuiSettings : global::System.Configuration.ApplicationSettingsBase {
+    internal sealed partial class GuiSettings : global::System.Configuration.ApplicationSettingsBase {
         
         private static GuiSettings defaultInstance = ((GuiSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new GuiSettings())));
         
