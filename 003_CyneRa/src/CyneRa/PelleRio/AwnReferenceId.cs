@@ -77,7 +77,7 @@ namespace CyneRa.PelleRio
 		Pharmacy = LicensePlate,
 		PharmacyOrder = Order,
 		Awn2Vehicle = LicensePlate,
-		Awn3Vehicle = VehicleIdentificationNumber,
+		Awn3Vehicle = Order,
 		OrderPdfFile = Order,
 		OrderProtocol = Order,
 		SELF_TIMESPAN = Config,
