@@ -120,10 +120,7 @@ namespace Tirescan.Core
 						using (var imageForDetection = (Image)image.Clone())
 						{
 							Directory.CreateDirectory(Path.GetDirectoryName(inputFile) ?? string.Empty);
-							// Written through a file stream: GDI+ under Mono opens file names
-							// itself and does not map the backslashes of the temp path.
-							using (var inputStream = File.Create(inputFile))
-								imageForDetection.Save(inputStream, ImageFormat.Jpeg);
+							imageForDetection.Save(inputFile, ImageFormat.Jpeg);
 
 							if (toolStartTask != null)
 							{

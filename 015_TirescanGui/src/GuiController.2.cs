@@ -852,57 +852,5 @@ namespace Tirescan.Gui
 
             return result;
         }
-
-        /// <summary>
-        /// Shows the dialog.
-        /// </summary>
-        /// <param name="window">The WPF window.</param>
-        /// <param name="parent">The parent.</param>
-        public bool? ShowDialog(Window window, Form parent = null)
-        {
-            ArgumentNullException.ThrowIfNull(window, nameof(window));
-
-            OpenWindows.Add(window);
-            window.Closed += (s, e) =>
-            {
-                OpenWindows.Remove(window);
-            };
-
-            if (parent == null)
-                parent = MainForm;
-
-            if (parent != null)
-            {
-                new WindowInteropHelper(window).Owner = parent.Handle;
-            }
-
-            return window.ShowDialog();
-        }
-
-        /// <summary>
-        /// Shows the window.
-        /// </summary>
-        /// <param name="window">The WPF window.</param>
-        /// <param name="parent">The parent.</param>
-        public void ShowWindow(Window window, Window parent = null)
-        {
-            if (window == null) return;
-
-            OpenWindows.Add(window);
-            window.Closed += (_, _) => { OpenWindows.Remove(window); };
-
-            ElementHost.EnableModelessKeyboardInterop(window);
-
-            if (parent != null)
-            {
-                window.Owner = parent;
-            }
-            else if (MainForm != null)
-            {
-                new WindowInteropHelper(window).Owner = MainForm.Handle;
-            }
-
-            window.Show();
-        }
     }
 }

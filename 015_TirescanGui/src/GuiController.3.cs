@@ -106,7 +106,7 @@ namespace Tirescan.Gui
         {
             try
             {
-                return GetAllOpenWindows().Length > 0;
+                return this.GetAllOpenWindows().Length > 0;
             }
             catch (FileNotFoundException)
             {
@@ -120,9 +120,6 @@ namespace Tirescan.Gui
 
         public T[] GetOpenedForms<T>() where T : Form
             => OpenForms.OfType<T>().ToArray();
-
-        public T[] GetOpenedWindows<T>() where T : System.Windows.Window
-            => OpenWindows.OfType<T>().ToArray();
 
         public bool IsDialogShown<T>() where T : Form
             => OpenForms.OfType<T>().Any();

@@ -653,7 +653,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
 		{
 			// The password is encrypted with the fixed key and compared to the stored encrypted
 			// value.
-			pwCorrect = Settings.Default.AppPasswordEncrypted.Equals(ServerEncryption.EncryptTwoWay(ea.EnteredPassword, "<settings-password-key>"));
+			pwCorrect = Settings.Default.AppPasswordEncrypted.Equals(ServerEncryption.EncryptTwoWay(ea.EnteredPassword, "<ENCRYPTION_KEY>"));
 			ea.IsPasswordCorrect = pwCorrect;
 		};
 		// A cancelled dialog returns false even if a correct password was checked before.

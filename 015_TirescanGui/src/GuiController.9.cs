@@ -843,22 +843,6 @@ namespace Tirescan.Gui
 			return allOpenMsg.ToArray();
 		}
 
-		public Window[] GetAllOpenWindows()
-		{
-			// Current is null when no WPF Application exists. In that case only the windows
-			// tracked here are returned.
-			var others = System.Windows.Application.Current?.Windows.OfType<Window>().ToList();
-			if (others == null)
-				others = new List<Window>();
-
-			foreach (Window obj in OpenWindows)
-			{
-                if (!others.Contains(obj))
-					others.Add(obj);
-            }
-			return others.ToArray();
-		}
-
 		public void CloseDialogs(string filterByTitle = null)
 		{
 			/* When a message box should be closed from an outside source close it in a special way.
@@ -904,7 +888,7 @@ namespace Tirescan.Gui
 
 		private void CloseWindows(string filterByTitle)
 		{
-			foreach (var allLowerWindows in GetAllOpenWindows())
+			foreach (var allLowerWindows in this.GetAllOpenWindows())
 			{
 				// An empty title matches every WPF window here, but it matches no WinForms dialog
 				// above unless the dialog's text is empty.

@@ -172,8 +172,8 @@ namespace Tirescan.Gui
 
 			// This check runs after the box is added so the docked picture box has its laid-out
 			// size. Previews larger than it are zoomed down, and smaller ones stay centred at
-			// their natural size.
-			if (image.Width > pictureBox.Width || image.Height > pictureBox.Height)
+			// their natural size. A layout without a preview (empty size) has no image.
+			if (image != null && (image.Width > pictureBox.Width || image.Height > pictureBox.Height))
 			{
 				pictureBox.SizeMode = PictureBoxSizeMode.Zoom;
 			}

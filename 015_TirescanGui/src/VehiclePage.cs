@@ -584,14 +584,15 @@ namespace Tirescan.Gui
 
             // The ID writes back to the project only on validation, while the other fields update
             // on every change. The empty-string and DateTime.Now arguments are the values stored
-            // when the field is null.
+            // when the field is null. The date writes back on validation: Mono's binding writes the
+            // shown DateTime.Now back into an empty date when it binds, which touched every new project.
             this.txtId.DataBindings.Add("Text", this.bindSrcProject, "Id", true, DataSourceUpdateMode.OnValidation, "");
             this.txtVin.DataBindings.Add("Text", this.bindSrcProject, "VIN", true, DataSourceUpdateMode.OnPropertyChanged, "");
             this.txtVehicleManufacturer.DataBindings.Add("Text", this.bindSrcProject, "VehicleManufacturer", true, DataSourceUpdateMode.OnPropertyChanged, "");
             this.txtVehicleModel.DataBindings.Add("Text", this.bindSrcProject, "VehicleModel", true, DataSourceUpdateMode.OnPropertyChanged, "");
             this.txtLicensePlate.DataBindings.Add("Text", this.bindSrcProject, "LicensePlate", true, DataSourceUpdateMode.OnPropertyChanged, "");
             this.numMileage.DataBindings.Add("Value", this.bindSrcProject, "Mileage", true, DataSourceUpdateMode.OnPropertyChanged, "");
-            this.dtCreateDate.DataBindings.Add("Value", this.bindSrcProject, "Date", true, DataSourceUpdateMode.OnPropertyChanged, DateTime.Now);
+            this.dtCreateDate.DataBindings.Add("Value", this.bindSrcProject, "Date", true, DataSourceUpdateMode.OnValidation, DateTime.Now);
             this.txtComment.DataBindings.Add("Text", this.bindSrcProject, "Comment", true, DataSourceUpdateMode.OnPropertyChanged, "");
 
             // isLoaded is set only after the bindings exist. Before that point every Update method

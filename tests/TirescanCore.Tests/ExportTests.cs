@@ -32,6 +32,15 @@ public class ExportTests
     }
 
     [Fact]
+    public void Unknown_xml_version_is_refused()
+    {
+        var settings = controller.CreateDefaultExportXmlSettings();
+        settings.ExportMajorVersion = 9;
+
+        Assert.Throws<NotSupportedException>(() => controller.ExportXmlFile(TestData.CreateMeasuredCar(6), Path.Combine(dir, "export.xml"), new ExportInfo(), settings));
+    }
+
+    [Fact]
     public void Stl_export_writes_the_surface_as_triangles()
     {
         var tire = new TireMap();

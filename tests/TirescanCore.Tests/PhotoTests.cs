@@ -30,12 +30,15 @@ public class PhotoTests
         return controller.CreateTireScanPhoto(image, "tire");
     }
 
+    /// <summary>The program searches off the UI thread (WaitingForm), as here.</summary>
+    private ImageTireFinderResult FindTire(TireScanPhoto photo) => Task.Run(() => controller.FindTireInImage(photo, CancellationToken.None)).Result;
+
     [Fact]
     public void Tire_is_found_and_cropped()
     {
         var photo = TirePhoto();
 
-        var result = controller.FindTireInImage(photo, CancellationToken.None);
+        var result = FindTire(photo);
         Assert.True(result.IsValid);
         var area = result.TireImageArea;
         Assert.InRange(area.TireCenter.X, 410, 430);
@@ -70,7 +73,7 @@ public class PhotoTests
         using (var graphics = Graphics.FromImage(photo.Image))
             graphics.Clear(Color.White);
 
-        var result = controller.FindTireInImage(photo, CancellationToken.None);
+        var result = FindTire(photo);
 
         Assert.False(result.TireFound);
         Assert.Throws<NoTireFoundInImageException>(() => result.ThrowErrorIfNoTireFound());

@@ -21,6 +21,10 @@ internal static class TestApp
         {
             if (GuiController.IsInitialised)
                 return;
+            // The program's folder is that of its exe (the entry assembly when it runs); the test
+            // host has none, so it is pointed at TirescanGui.exe beside the tests.
+            typeof(LANNELIO.ApplicationPaths).GetField("exePath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, typeof(Program).Assembly.Location);
             Program.PrepareApp();
             GuiController.UpdateLanguage();
             GuiController.CreateInstance();
@@ -30,7 +34,7 @@ internal static class TestApp
 
     /// <summary>
     /// Opens the main window as Program.Main does and runs <paramref name="steps"/> on the UI thread
-    /// once it is shown; the window is closed afterwards. Exceptions of the steps fail the test.
+    /// once it is shown; the program is closed afterwards (unsaved changes discarded). Exceptions of the steps fail the test.
     /// </summary>
     public static void RunMainWindow(Func<MainForm, Task> steps, int timeoutMs = 60000)
     {
@@ -54,7 +58,17 @@ internal static class TestApp
                     }
                     finally
                     {
-                        form.Close();
+                        // Closed as the program closes itself; the question whether to save the
+                        // project is answered with No, as a user discarding it would.
+                        var answerNo = new System.Windows.Forms.Timer { Interval = 100 };
+                        answerNo.Tick += (_, _) =>
+                        {
+                            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.Modal).ToArray())
+                                dialog.DialogResult = DialogResult.No;
+                        };
+                        answerNo.Start();
+                        GuiController.CloseApplication(true);
+                        answerNo.Dispose();
                     }
                 };
                 Application.Run(form);
@@ -68,7 +82,7 @@ internal static class TestApp
         thread.Start();
         Assert.True(thread.Join(timeoutMs), "The main window did not close in time.");
         if (failure != null)
-            throw new Exception("UI steps failed: " + failure.Message, failure);
+            throw new Exception("UI steps failed: " + failure, failure);
     }
 
     /// <summary>Waits on the UI thread (keeping the message loop running) until the condition holds.</summary>

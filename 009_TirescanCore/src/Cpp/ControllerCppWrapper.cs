@@ -44,7 +44,7 @@ namespace Tirescan.Core.Cpp
             for (uint k = 0; k < outputLength; k++)
             {
                 float p = rasterBegin + k * raster;
-                while (s + 1 < xs.Count && xs[s + 1] < p)
+                while (s + 1 < xs.Count && xs[s + 1] <= p)
                 {
                     s++;
                 }

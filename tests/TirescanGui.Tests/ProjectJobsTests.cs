@@ -1,0 +1,209 @@
+using System.Reflection;
+using LANNELIO;
+using Tirescan.Core;
+using Tirescan.Data;
+using Tirescan.Forms;
+using Tirescan.Gui;
+using Settings = Tirescan.Gui.Properties.Settings;
+
+namespace TirescanGui.Tests;
+
+/// <summary>
+/// The project jobs of the main window (issue 14): each runs from the main window's buttons and keys, as a user
+/// runs it, and its modal dialogs are answered as a user answers them.
+/// </summary>
+public class ProjectJobsTests
+{
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "ProjectJobsTests", Guid.NewGuid().ToString("N"));
+
+    public ProjectJobsTests()
+    {
+        Directory.CreateDirectory(dir);
+        // Under the test host there is no entry assembly; the program's paths then point at the program.
+        typeof(ApplicationPaths).GetField("exePath", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, typeof(GuiController).Assembly.Location);
+        // Each job starts from the program's default settings (other tests save theirs, e.g. a linked device).
+        Settings.Default.Reset();
+        Tirescan.Gui.Properties.GuiSettings.Default.Reset();
+    }
+
+    [Fact]
+    public void NewProjectOfEachTypeFromTheControlBar() => Run(async (form, dialogs) =>
+    {
+        var bar = form.ControlBar;
+        TireLayout chosen = null;
+        dialogs.Then<LkwLayoutDlg>(dlg =>
+        {
+            TestApp.All(dlg).OfType<System.Windows.Forms.Button>().Last().PerformClick();
+            chosen = dlg.SelectedLayout;
+        });
+
+        Choose(Field<ToolStripItem>(bar, "itemSingleTire"));
+        await dialogs.Until(() => Controller.Instance.Project is SingleTireProject);
+        Choose(Field<ToolStripItem>(bar, "itemCustomProject"));
+        await dialogs.Until(() => Controller.Instance.Project is CustomTireProject);
+        Choose(Field<ToolStripItem>(bar, "itemLkw"));
+        await dialogs.Until(() => Controller.Instance.Project is LkwProject);
+        Assert.Equal(chosen.TiresCount, ((LkwProject)Controller.Instance.Project).Tires.Length);
+        Choose(Field<ToolStripItem>(bar, "itemPkw"));
+        await dialogs.Until(() => Controller.Instance.Project is PkwProject4W);
+        Assert.Contains(TestApp.All(form), c => c is VehicleView && c.Visible);
+    });
+
+    [Fact]
+    public void SaveAndSaveAsWithTheirKeys()
+    {
+        string tisc = Path.Combine(dir, "saved.tisc"), tiscz = Path.Combine(dir, "saved as.tiscz");
+        Run(async (form, dialogs) =>
+        {
+            var car = (PkwProject4W)Controller.Instance.Project;
+            car.LicensePlate = "SV 14";
+            dialogs.Then<Form>(dlg => ChooseFile(dlg, tisc)).Then<Form>(dlg => ChooseFile(dlg, tiscz));
+
+            Press(form, Keys.Control | Keys.S);
+            await dialogs.Until(() => File.Exists(tisc) && car.FilePath == tisc);
+            Assert.Equal("saved", car.Id);
+            // Saving again writes to the project's file without asking.
+            File.Delete(tisc);
+            Press(form, Keys.Control | Keys.S);
+            await dialogs.Until(() => File.Exists(tisc));
+            Press(form, Keys.Control | Keys.Shift | Keys.S);
+            await dialogs.Until(() => File.Exists(tiscz));
+
+            var reopened = Controller.Instance.OpenProjectFromGuf(tiscz);
+            Assert.Equal("SV 14", ((PkwProject4W)reopened).LicensePlate);
+        });
+    }
+
+    [Fact]
+    public void OpenProjectFilesWithCtrlO()
+    {
+        string tisc = Path.Combine(dir, "truck.tisc"), tiscz = Path.Combine(dir, "car.tiscz");
+        var layout = new TireLayout();
+        layout.AddAxles(new[] { new Axle(1, EAxleTireType.Single, EAxleSides.Both, EVehicleSegment.Vehicle), new Axle(2, EAxleTireType.Dual, EAxleSides.Both, EVehicleSegment.Trailer) });
+        Run(async (form, dialogs) =>
+        {
+            Assert.True(TsProjectExporter.SaveProjectTo(new LkwProject(layout) { Id = "truck", LicensePlate = "OP 1" }, tisc, false));
+            Assert.True(TsProjectExporter.SaveProjectTo(new PkwProject4W { Id = "car", LicensePlate = "OP 2" }, tiscz, false));
+            dialogs.Then<Form>(dlg => ChooseFile(dlg, tisc)).Then<Form>(dlg => ChooseFile(dlg, tiscz));
+
+            Press(form, Keys.Control | Keys.O);
+            await dialogs.Until(() => Controller.Instance.Project is LkwProject { LicensePlate: "OP 1" });
+            Press(form, Keys.Control | Keys.O);
+            await dialogs.Until(() => Controller.Instance.Project is PkwProject4W { LicensePlate: "OP 2" });
+            Assert.Contains("car.tiscz", form.Text);
+        });
+    }
+
+    /// <summary>
+    /// Runs the job in the main window with its dialogs answered; when the window closes afterwards, its question
+    /// to save the project is answered No.
+    /// </summary>
+    private static void Run(Func<MainForm, Dialogs, Task> job) => TestApp.RunMainWindow(async form =>
+    {
+        var dialogs = new Dialogs();
+        try
+        {
+            await TestApp.WaitUntil(() => form.ControlBar != null && Controller.Instance.Project != null);
+            await job(form, dialogs);
+            dialogs.AssertAllAnswered();
+        }
+        finally
+        {
+            dialogs.Closing = true;
+        }
+    });
+
+    private static T Field<T>(object owner, string name)
+        => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)!.GetValue(owner);
+
+    /// <summary>Chooses the item from its drop-down menu, as a click on it does.</summary>
+    private static void Choose(ToolStripItem item)
+        => typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(item.Owner, new object[] { new ToolStripItemClickedEventArgs(item) });
+
+    /// <summary>Presses a key combination in the window, as the keyboard does (its shortcuts).</summary>
+    private static void Press(Form form, Keys keys)
+    {
+        var msg = Message.Create(form.Handle, 0x100, (IntPtr)(keys & Keys.KeyCode), IntPtr.Zero);
+        var args = new object[] { msg, keys };
+        typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, args);
+    }
+
+    /// <summary>Types the path into Mono's open/save file dialog and presses its Open/Save button.</summary>
+    private static void ChooseFile(Form dialogForm, string path)
+    {
+        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+        var dialog = dialogForm.GetType().GetField("owner", flags)!.GetValue(dialogForm);
+        Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+        Field<System.Windows.Forms.Button>(dialog, "openSaveButton").PerformClick();
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs of a job in their order (the waiting dialog excepted); a dialog that comes
+    /// unexpected is cancelled and noted. Message box texts are collected.
+    /// </summary>
+    private sealed class Dialogs : IDisposable
+    {
+        private readonly Queue<Func<Form, bool>> answers = new();
+        private readonly HashSet<Form> seen = new();
+        private readonly System.Windows.Forms.Timer timer = new() { Interval = 100 };
+        private readonly List<string> unexpected = new();
+
+        public List<string> Messages { get; } = new();
+
+        public bool Closing { get; set; }
+
+        public Dialogs()
+        {
+            seen.UnionWith(Application.OpenForms.Cast<Form>());
+            timer.Tick += (s, e) => Answer();
+            timer.Start();
+        }
+
+        public Dialogs Then<T>(Action<T> answer) where T : Form
+        {
+            answers.Enqueue(form =>
+            {
+                if (form is not T dialog)
+                    return false;
+                answer(dialog);
+                return true;
+            });
+            return this;
+        }
+
+        public void AssertAllAnswered()
+        {
+            Assert.Empty(unexpected);
+            Assert.Empty(answers);
+        }
+
+        /// <summary>Waits until the condition holds; fails at once when an unexpected dialog came.</summary>
+        public Task Until(Func<bool> condition) => TestApp.WaitUntil(() =>
+        {
+            Assert.True(unexpected.Count == 0, string.Join("\n", unexpected));
+            return condition();
+        });
+
+        private void Answer()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (form is WaitingForm || !form.Visible || !seen.Add(form))
+                    continue;
+                if (form is BigMessageBox box)
+                    Messages.Add(box.Message);
+                if (Closing)
+                    form.DialogResult = DialogResult.No;
+                else if (answers.Count > 0 && answers.Peek()(form))
+                    answers.Dequeue();
+                else
+                {
+                    unexpected.Add(form.GetType().Name + ": " + (form is BigMessageBox b ? b.Message : form.Text));
+                    form.DialogResult = DialogResult.Cancel;
+                }
+            }
+        }
+
+        public void Dispose() => timer.Dispose();
+    }
+}
