@@ -124,13 +124,20 @@ public class ApplicationPaths
         var info = Directory.CreateDirectory(path);
         if (info != null)
         {
-            var security = new DirectorySecurity();
-            // Only well-known SIDs that need no domain SID work here, since none is passed.
-            SecurityIdentifier MySID = new SecurityIdentifier(sid, null);
-            // The inheritance flags pass the rule on to files and subfolders created later.
-            FileSystemAccessRule Acl = new FileSystemAccessRule(MySID, rights, inheritPermissions ? InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit : InheritanceFlags.None, PropagationFlags.None, AccessControlType.Allow);
-            security.AddAccessRule(Acl);
-            info.SetAccessControl(security);
+            try
+            {
+                var security = new DirectorySecurity();
+                // Only well-known SIDs that need no domain SID work here, since none is passed.
+                SecurityIdentifier MySID = new SecurityIdentifier(sid, null);
+                // The inheritance flags pass the rule on to files and subfolders created later.
+                FileSystemAccessRule Acl = new FileSystemAccessRule(MySID, rights, inheritPermissions ? InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit : InheritanceFlags.None, PropagationFlags.None, AccessControlType.Allow);
+                security.AddAccessRule(Acl);
+                info.SetAccessControl(security);
+            }
+            catch (Exception e) when (e is PlatformNotSupportedException || e is NotImplementedException)
+            {
+                // Folder ACLs are Windows only; elsewhere the folder keeps the system's permissions.
+            }
         }
     }
 

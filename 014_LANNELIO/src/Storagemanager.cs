@@ -23,7 +23,7 @@ namespace LANNELIO
             {
                 // A null pattern becomes an empty string, which Directory.GetDirectories matches
                 // against nothing, so without a pattern no directory is deleted.
-                string[] directories = GetDirsOlderThan(directory, time, searchPattern ?? string.Empty, searchOption);
+                string[] directories = GetDirsOlderThan(directory, time, searchPattern ?? "*", searchOption);
                 foreach (string dir in directories)
                 {
                     // Recursive delete removes the whole tree even if files inside are newer than
@@ -47,7 +47,7 @@ namespace LANNELIO
             {
                 // Same null handling as for directories: with no pattern the empty string matches
                 // no file, so nothing is deleted.
-                string[] files = GetFilesOlderThan(directory, time, searchPattern ?? string.Empty, searchOption);
+                string[] files = GetFilesOlderThan(directory, time, searchPattern ?? "*", searchOption);
                 foreach (string file in files)
                 {
                     File.Delete(file);
@@ -71,7 +71,7 @@ namespace LANNELIO
             {
                 // Throws if the path vanishes between the existence check and the listing, or on
                 // access errors; nothing here catches that.
-                string[] directories = Directory.GetDirectories(path, searchPattern ?? string.Empty, searchOption);
+                string[] directories = Directory.GetDirectories(path, searchPattern ?? "*", searchOption);
                 foreach (string dir in directories)
                 {
                     // File.GetLastWriteTime also works on directories; a directory's write time
@@ -103,7 +103,7 @@ namespace LANNELIO
 
             if (Directory.Exists(path))
             {
-                string[] files = Directory.GetFiles(path, searchPattern ?? string.Empty, searchOption);
+                string[] files = Directory.GetFiles(path, searchPattern ?? "*", searchOption);
                 foreach (string file in files)
                 {
                     DateTime lastTime = File.GetLastWriteTime(file);

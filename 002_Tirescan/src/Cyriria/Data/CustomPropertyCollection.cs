@@ -118,7 +118,7 @@ namespace Tirescan.Data
 			{
 				if (list.Count > 0)
 				{
-					foreach (KeyValuePair<string, CustomPropertyBase> item in list)
+					foreach (KeyValuePair<string, CustomPropertyBase> item in list.ToList())
 						RemoveIntern(item.Key);
 
 					CollectionChanged?.Invoke(this, new CustomPropertyCollectionChangedEventArgs(false));
