@@ -332,7 +332,7 @@ namespace Tirescan.Gui
             this.groupApi.TabStop = false;
             resources.ApplyResources(this.tableLayoutPanel17, "tableLayoutPanel17");
             this.tableLayoutPanel17.Controls.Add(this.flowLayoutPanel22, 0, 0);
-            this.tableLayoutPanel17.Controls.Add(this.panel2, 0, 0);
+            this.tableLayoutPanel17.Controls.Add(this.panel2, 0, 1);
             this.tableLayoutPanel17.Name = "tableLayoutPanel17";
             this.flowLayoutPanel22.Controls.Add(this.lblWebApiPort);
             this.flowLayoutPanel22.Controls.Add(this.numWebApiPort);

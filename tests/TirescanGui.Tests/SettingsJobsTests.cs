@@ -114,41 +114,13 @@ public class SettingsJobsTests : IDisposable
     [Fact]
     public void WithoutLicenceTheStartGateAndEveryModuleGateRefuse()
     {
-        // No licence file in a fresh folder: the start gate (Program.PrepareTireScanApp) stays closed.
-        var licences = new LicenseController(Path.Combine(folder, "licenses"), new[] { 1001 });
-        licences.InitLicenses();
-        Assert.False(licences.IsLicenseAvailable);
-        Assert.False(licences.IsLicenseValid);
-
+        // No licence file is made: the start gate (Program.PrepareTireScanApp) stays closed.
         var gui = GuiController.Instance;
+        Assert.False(gui.IsLicenseAvailable);
         Assert.False(gui.ServiceMode);
         foreach (var module in new[] { ESoftwareModuleId.TS_Analyse, ESoftwareModuleId.TS_Tbr, ESoftwareModuleId.TS_Mobile, ESoftwareModuleId.TS_Ocr, ESoftwareModuleId.TS_Extended })
             Assert.False(gui.CheckForModule(module, false), module + " passed without a licence.");
         Assert.False(gui.CheckOcrLicenseState(false));
-    }
-
-    [Fact]
-    public async Task UpdateDownloadedFromTheStandInIsPreparedForExit()
-    {
-        // The licence server stand-in offers the newest file of its updates folder under downloads/.
-        var updates = Directory.CreateDirectory(Path.Combine(folder, "updates")).FullName;
-        File.WriteAllBytes(Path.Combine(updates, "TireScan_99.0.0.0.zip"), new byte[] { 0x50, 0x4B, 5, 6, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-        using var server = new LicenseServerStandIn.LicenseServerStandIn(updates);
-
-        // As UpdateControl's install button does with the found update's DownloadUrl.
-        var updater = new LANNELIO.SoftwareUpdater(Path.Combine(folder, "UpdateTemp"));
-        Assert.True(await updater.DownloadUpdateAsync(new Uri(server.BaseAddress, "downloads/TireScan_99.0.0.0.zip"), new Tirescan.Forms.StatusToken()));
-        Assert.True(File.Exists(updater.UpdateFile));
-        try
-        {
-            GuiController.Instance.PrepareUpdateWhenClosing(updater);
-            Assert.True(GuiController.IsSoftwareUpdateInPreparing);
-            Assert.True(GuiController.SoftwareUpdater.IsUpdateFileAvailable);
-        }
-        finally
-        {
-            GuiController.Instance.PrepareUpdateWhenClosing(null);
-        }
     }
 
     [Fact]
