@@ -733,8 +733,9 @@ namespace Tirescan.Gui
 		{
 			// Fixed-size tabs share the control's height. Example: 600 px and 4 tabs gives 600 / 4
 			// - 2 = 148 px each. With no tab pages this divides by zero in floating point and the
-			// int cast gives an undefined width.
-			this.tabControl.ItemSize = new Size((int)(this.tabControl.Height / (float)this.tabControl.TabPages.Count) - 2, this.tabControl.ItemSize.Height);
+			// int cast gives an undefined width. A control not laid out yet (height below 2) gets
+			// width 0, as a negative item size is refused.
+			this.tabControl.ItemSize = new Size(Math.Max(0, (int)(this.tabControl.Height / (float)this.tabControl.TabPages.Count) - 2), this.tabControl.ItemSize.Height);
 		}
 		#endregion
 		#region Button Handling

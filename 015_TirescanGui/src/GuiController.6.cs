@@ -758,8 +758,8 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
                 }
             }
 
-            // Adding the rebuilt clones happens before the removal pass below, which tests each
-            // destination item with sourceCollection.Contains.
+            // Adding the rebuilt clones happens before the removal pass below, which keeps each
+            // destination item whose name the source holds (the clones are other objects).
             destinationCollection.AddRange(clearedClonedCollection);
 
             // remove all not needed  custom properties
@@ -768,7 +768,7 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
             {
                 // ToArray takes a snapshot so items can be removed while the collection is being
                 // walked.
-                var propsToRemove = destinationCollection.Where(cp => !sourceCollection.Contains(cp)).ToArray();
+                var propsToRemove = destinationCollection.Where(cp => !sourceCollection.Exists(cp.Name)).ToArray();
                 foreach (var propToRemove in propsToRemove)
                 {
                     destinationCollection.Remove(propToRemove);
