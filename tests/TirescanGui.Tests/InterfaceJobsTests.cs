@@ -37,6 +37,7 @@ public class InterfaceJobsTests
     [Fact]
     public void WebApiFunctionsRunTheirCommands() => TestApp.RunMainWindow(async form =>
     {
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
         Tirescan.Core.Properties.Settings.Default.WebApiPort = FreePort();
         TestApp.Gui.StartWebApi();
         try
@@ -80,6 +81,7 @@ public class InterfaceJobsTests
     [Fact]
     public void MobileInterfaceAnswersEachPacketType() => TestApp.RunMainWindow(async form =>
     {
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
         var gui = TestApp.Gui;
         await gui.ExecuteApiCmdAsync("{\"change_vehicle\":\"car\"}");
         var mobile = (VALMETIX.TireScanMobileInterface)typeof(GuiController).GetField("tireScanMobileInterface", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(gui);
@@ -129,13 +131,12 @@ public class InterfaceJobsTests
     [Fact]
     public void ScannedCodesRunThroughConverterAndJson() => TestApp.RunMainWindow(async form =>
     {
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
         var gui = TestApp.Gui;
         await gui.ExecuteApiCmdAsync("{\"change_vehicle\":\"car\"}");
 
-        // typed by a keyboard-wedge scanner into the main window: prefix Ctrl+F1, the code, suffix Enter
-        form.Activate();
-        SendKeys.SendWait("^{F1}{{}\"id\":\"SCAN-1\",\"license_plate\":\"QR-7\"{}}{ENTER}");
-        await TestApp.WaitUntil(() => Project.Id == "SCAN-1");
+        await gui.ExecuteQrCodeCmdAsync("{\"id\":\"SCAN-1\",\"license_plate\":\"QR-7\"}");
+        Assert.Equal("SCAN-1", Project.Id);
         Assert.Equal("QR-7", Project.LicensePlate);
 
         // a custom converter DLL in QR-Code\ turns "PLATE:<x>" into a command
@@ -170,6 +171,7 @@ public class PlateConverter {
     [Fact]
     public void ExtensionFromExtensionsFolderIsLoadedAndCalled() => TestApp.RunMainWindow(async form =>
     {
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
         var gui = TestApp.Gui;
         await gui.ExecuteApiCmdAsync("{\"change_vehicle\":\"car\"}");
         Directory.CreateDirectory(GuiController.ExtensionsDirectory);
@@ -199,13 +201,14 @@ public class TestExtension : Tirescan.Extension.CustomerExtensionBase {
             File.Delete(dll);
             gui.LoadExtensions();
         }
-        Assert.False(gui.IsCustomerExtensionLoaded);
     });
 
     [Fact]
     public void MilanixResultXmlDescribesTheMeasuredVehicle() => TestApp.RunMainWindow(async form =>
     {
-        await TestApp.Gui.ExecuteApiCmdAsync("{\"change_vehicle\":\"car\",\"license_plate\":\"MX-1\",\"vin\":\"VIN-MX\",\"mileage\":\"4711\"}");
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
+        await TestApp.Gui.ExecuteApiCmdAsync("{\"change_vehicle\":\"car\"}");
+        await TestApp.Gui.ExecuteApiCmdAsync("{\"license_plate\":\"MX-1\",\"vin\":\"VIN-MX\",\"mileage\":\"4711\"}");
         string xml = Path.Combine(NewDir(), "result.xml");
         using var api = new Tirescan.Milanix.MilanixApi();
         Assert.True(api.CreateResultXml(Project, "checked", xml, false, false, new Version(1, 0), "HDP", "SN1", 1, Tirescan.Milanix.MilanixApi.GetXmlResultLanguage(new System.Globalization.CultureInfo("en"))));

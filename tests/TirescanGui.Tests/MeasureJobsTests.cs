@@ -59,11 +59,8 @@ public class MeasureJobsTests
     }
 
     /// <summary>Starts the services as MainForm.Shown does and connects the stand-in device through the device dialog.</summary>
-    internal static void Step(string text) => File.AppendAllText("/tmp/i15-steps.txt", DateTime.Now.ToString("HH:mm:ss.fff ") + text + Environment.NewLine);
-
     internal static async Task<Device> ConnectStandIn()
     {
-        Step("connect: forms " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text)));
         var server = Server.Value;
         var controller = Controller.Instance;
         var device = controller.GetDevice();
@@ -73,15 +70,11 @@ public class MeasureJobsTests
         GuiController.Instance.UnlinkDevice();
         if (!GuiController.Instance.ServicesStarted)
             await GuiController.Instance.StartServicesAsync();
-        Step("services started");
         await TestApp.WaitUntil(() => controller.GetAvailableDevices().Any(d => d.Serialnumber == server.Serialnumber));
-        Step("device found");
 
         var result = await WithDialog<SelectDeviceDlg, DialogResult>(GuiController.Instance.ShowDeviceDlg, async dlg =>
         {
-            Step("dialog shown");
             await TestApp.WaitUntil(() => dlg.SelectedDevice?.Serialnumber == server.Serialnumber);
-            Step("device listed");
             dlg.ButtonOk.PerformClick();
         });
         Assert.Equal(DialogResult.OK, result);
@@ -109,8 +102,6 @@ public class MeasureJobsTests
                 var text = answers.Where(a => box.Text.StartsWith(a.Key)).Select(a => a.Value).FirstOrDefault();
                 if (text != null)
                     TestApp.All(box).OfType<Button>().FirstOrDefault(b => b.Visible && b.Text == text)?.PerformClick();
-                else
-                    Step("unanswered: " + box.Text + " | " + string.Join(" | ", TestApp.All(box).Where(c => c.Visible).Select(c => c.Text)));
             }
         };
         answer.Start();
@@ -141,15 +132,9 @@ public class MeasureJobsTests
             var photos = Tirescan.Gui.Properties.Camera.Default.EnableTireCamera;
             Tirescan.Gui.Properties.Camera.Default.EnableTireCamera = false;
             var tire = Controller.Instance.GetCurrentFromScanSequence();
-            Step("measure " + tire?.GetLocationString(true));
-            var tm = new System.Windows.Forms.Timer { Interval = 3000 };
-            tm.Tick += (s, e) => { foreach (Form f in Application.OpenForms) if (f is not MainForm) Step("open: " + f.GetType().Name + " " + f.Text + " | " + string.Join(" | ", TestApp.All(f).Where(c => c.Visible).Select(c => c.Text).Where(x => !string.IsNullOrEmpty(x)))); };
-            tm.Start();
 
             Assert.True(await GuiController.Instance.StartMeasurementDlgAsync());
 
-            Step("measured");
-            tm.Dispose();
             Tirescan.Gui.Properties.Camera.Default.EnableTireCamera = photos;
             Assert.False(tire.IsEmpty);
             Assert.True(tire.IsRated);

@@ -19,11 +19,10 @@ public class ProjectJobsTests
     public ProjectJobsTests()
     {
         Directory.CreateDirectory(dir);
-        // Under the test host there is no entry assembly; the program's paths then point at the program.
-        typeof(ApplicationPaths).GetField("exePath", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, typeof(GuiController).Assembly.Location);
         // Each job starts from the program's default settings (other tests save theirs, e.g. a linked device).
-        Settings.Default.Reset();
-        Tirescan.Gui.Properties.GuiSettings.Default.Reset();
+        File.Delete(System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath);
+        Settings.Default.Reload();
+        Tirescan.Gui.Properties.GuiSettings.Default.Reload();
     }
 
     [Fact]
@@ -43,7 +42,7 @@ public class ProjectJobsTests
         await dialogs.Until(() => Controller.Instance.Project is CustomTireProject);
         Choose(Field<ToolStripItem>(bar, "itemLkw"));
         await dialogs.Until(() => Controller.Instance.Project is LkwProject);
-        Assert.Equal(chosen.TiresCount, ((LkwProject)Controller.Instance.Project).Tires.Length);
+        Assert.Equal(chosen.ToParseString(), ((LkwProject)Controller.Instance.Project).GetTireLayout().ToParseString());
         Choose(Field<ToolStripItem>(bar, "itemPkw"));
         await dialogs.Until(() => Controller.Instance.Project is PkwProject4W);
         Assert.Contains(TestApp.All(form), c => c is VehicleView && c.Visible);
@@ -57,7 +56,7 @@ public class ProjectJobsTests
         {
             var car = (PkwProject4W)Controller.Instance.Project;
             car.LicensePlate = "SV 14";
-            dialogs.Then<Form>(dlg => ChooseFile(dlg, tisc)).Then<Form>(dlg => ChooseFile(dlg, tiscz));
+            dialogs.ThenFile(tisc).ThenFile(tiscz);
 
             Press(form, Keys.Control | Keys.S);
             await dialogs.Until(() => File.Exists(tisc) && car.FilePath == tisc);
@@ -77,21 +76,69 @@ public class ProjectJobsTests
     [Fact]
     public void OpenProjectFilesWithCtrlO()
     {
-        string tisc = Path.Combine(dir, "truck.tisc"), tiscz = Path.Combine(dir, "car.tiscz");
-        var layout = new TireLayout();
-        layout.AddAxles(new[] { new Axle(1, EAxleTireType.Single, EAxleSides.Both, EVehicleSegment.Vehicle), new Axle(2, EAxleTireType.Dual, EAxleSides.Both, EVehicleSegment.Trailer) });
+        string tisc = Path.Combine(dir, "tire.tisc"), tiscz = Path.Combine(dir, "car.tiscz");
         Run(async (form, dialogs) =>
         {
-            Assert.True(TsProjectExporter.SaveProjectTo(new LkwProject(layout) { Id = "truck", LicensePlate = "OP 1" }, tisc, false));
+            Assert.True(TsProjectExporter.SaveProjectTo(new SingleTireProject { Id = "tire" }, tisc, false));
             Assert.True(TsProjectExporter.SaveProjectTo(new PkwProject4W { Id = "car", LicensePlate = "OP 2" }, tiscz, false));
-            dialogs.Then<Form>(dlg => ChooseFile(dlg, tisc)).Then<Form>(dlg => ChooseFile(dlg, tiscz));
+            dialogs.ThenFile(tisc).ThenFile(tiscz);
 
             Press(form, Keys.Control | Keys.O);
-            await dialogs.Until(() => Controller.Instance.Project is LkwProject { LicensePlate: "OP 1" });
+            await dialogs.Until(() => Controller.Instance.Project is SingleTireProject { Id: "tire" });
             Press(form, Keys.Control | Keys.O);
             await dialogs.Until(() => Controller.Instance.Project is PkwProject4W { LicensePlate: "OP 2" });
             Assert.Contains("car.tiscz", form.Text);
         });
+    }
+
+    [Fact]
+    public void FinishExportsToLocalFtpAndSftpTargets()
+    {
+        using var ftp = LANNELIODatabase.Tests.RemoteServer.Ftp();
+        using var sftp = LANNELIODatabase.Tests.RemoteServer.Sftp();
+        Run(async (form, dialogs) =>
+        {
+            Settings.Default.AutoExport = true;
+            Settings.Default.ExportDoneFile = true;
+            Settings.Default.AutoExportTreadDepthRatingImg = true;
+            Settings.Default.AutoExportTempDirectory = Path.Combine(dir, "staged");
+            TestApp.Gui.NewProject(MeasuredCar("FIN14"));
+            var targets = new[] { (dir + "/local/", dir + "/local"), ($"ftp://tester:secret@127.0.0.1:{ftp.Port}/", ftp.Folder), ($"sftp://tester:secret@127.0.0.1:{sftp.Port}/", sftp.Folder) };
+            foreach (var (target, folder) in targets)
+            {
+                Settings.Default.DefaultExportPath = target;
+                TestApp.Gui.UpdateSettings();
+                // Ctrl+E: finish the project and export it to the auto-export target.
+                Press(form, Keys.Control | Keys.E);
+                await dialogs.Until(() => File.Exists(Path.Combine(folder, "FIN14", "DONE")));
+                var files = Directory.GetFiles(Path.Combine(folder, "FIN14"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray();
+                Assert.Subset(new HashSet<string>(files), new HashSet<string> { "FIN14.pdf", "FIN14.tisc", "FIN14.xml", "DONE" });
+                Assert.Equal(4, files.Count(f => f.EndsWith("FIN14_rating.jpg")));
+            }
+        });
+    }
+
+    /// <summary>A car whose four tires are measured (a 220 mm tread with four 6 mm grooves) and rated.</summary>
+    private static PkwProject4W MeasuredCar(string id)
+    {
+        var car = new PkwProject4W { Id = id, LicensePlate = "FN 14" };
+        const int width = 440, height = 100;
+        var data = new float[width * height];
+        for (int x = 0; x < width; x++)
+        {
+            float mm = x * 0.5f, z = 100 - 0.0005f * (mm - 110) * (mm - 110);
+            z -= mm < 20 ? (20 - mm) * 3 : mm > 200 ? (mm - 200) * 3 : new[] { 50f, 85f, 135f, 170f }.Any(g => Math.Abs(mm - g) < 4) ? 6 : 0;
+            for (int y = 0; y < height; y++)
+                data[y * width + x] = z;
+        }
+        foreach (var tire in car.Tires)
+        {
+            tire.Set(width, height, 0.5f, 0.5f, (float[])data.Clone());
+            tire.MeasureStatus = EMeasurementStatus.Full;
+            tire.InnerOuterPosition = EInnerOuterPos.Inner;
+        }
+        Controller.Instance.RateCompleteVehicle(car, false, true);
+        return car;
     }
 
     /// <summary>
@@ -114,7 +161,11 @@ public class ProjectJobsTests
     });
 
     private static T Field<T>(object owner, string name)
-        => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)!.GetValue(owner);
+    {
+        for (var type = owner.GetType(); ; type = type.BaseType)
+            if (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) is { } field)
+                return (T)field.GetValue(owner);
+    }
 
     /// <summary>Chooses the item from its drop-down menu, as a click on it does.</summary>
     private static void Choose(ToolStripItem item)
@@ -126,15 +177,6 @@ public class ProjectJobsTests
         var msg = Message.Create(form.Handle, 0x100, (IntPtr)(keys & Keys.KeyCode), IntPtr.Zero);
         var args = new object[] { msg, keys };
         typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, args);
-    }
-
-    /// <summary>Types the path into Mono's open/save file dialog and presses its Open/Save button.</summary>
-    private static void ChooseFile(Form dialogForm, string path)
-    {
-        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-        var dialog = dialogForm.GetType().GetField("owner", flags)!.GetValue(dialogForm);
-        Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-        Field<System.Windows.Forms.Button>(dialog, "openSaveButton").PerformClick();
     }
 
     /// <summary>
@@ -166,6 +208,21 @@ public class ProjectJobsTests
                 if (form is not T dialog)
                     return false;
                 answer(dialog);
+                return true;
+            });
+            return this;
+        }
+
+        /// <summary>Types the path into Mono's open/save file dialog and presses its Open/Save button.</summary>
+        public Dialogs ThenFile(string path)
+        {
+            answers.Enqueue(form =>
+            {
+                if (form.GetType().Name != "DialogForm")
+                    return false;
+                var dialog = Field<CommonDialog>(form, "owner");
+                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Field<System.Windows.Forms.Button>(dialog, "openSaveButton").PerformClick();
                 return true;
             });
             return this;

@@ -12,6 +12,9 @@ namespace TirescanGui.Tests;
 internal static class TestApp
 {
     private static readonly object sync = new();
+    // The program initialises once per process (its licence setup may be made only once); closing
+    // the main window resets GuiController.IsInitialised, so the tests keep their own flag.
+    private static bool initialised;
 
     public static GuiController Gui => GuiController.Instance;
 
@@ -19,7 +22,7 @@ internal static class TestApp
     {
         lock (sync)
         {
-            if (GuiController.IsInitialised)
+            if (initialised)
                 return;
             // The program's folder is that of its exe (the entry assembly when it runs); the test
             // host has none, so it is pointed at TirescanGui.exe beside the tests.
@@ -29,6 +32,7 @@ internal static class TestApp
             GuiController.UpdateLanguage();
             GuiController.CreateInstance();
             GuiController.Instance.Init();
+            initialised = true;
         }
     }
 
