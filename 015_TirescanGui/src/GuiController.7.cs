@@ -770,9 +770,9 @@ namespace Tirescan.Gui
 								var result = EExportResult.Aborted;
 								await WaitingForm.StartShowDialog(cancellation, new Action(() =>
 								{
-									// The folder and directory name are joined with a backslash,
-									// so the export lands in a new subfolder of the chosen folder.
-									result = ExportFiles(fileDialog.SelectedPath + "\\" + directoryName, exportInfo, cancellation);
+									// The folder and directory name are joined, so the export lands
+									// in a new subfolder of the chosen folder.
+									result = ExportFiles(Path.Combine(fileDialog.SelectedPath, directoryName), exportInfo, cancellation);
 								}), MainForm);
 								return result;
 							}

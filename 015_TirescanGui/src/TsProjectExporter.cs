@@ -80,6 +80,12 @@ public class TsProjectExporter
     private int _exportVersion;
 
     /// <summary>
+    /// The tire tasks render their images one at a time: Mono's GDI+ (libgdiplus) corrupts its memory when
+    /// several threads draw at once.
+    /// </summary>
+    private static readonly object renderLock = new();
+
+    /// <summary>
     /// Gets or sets whether the export was already initiated and the user confirmed to overwrite the previous export.
     /// </summary>
     public bool ExportAlreadyInitiated { get; set; }
@@ -242,7 +248,7 @@ public class TsProjectExporter
                         if (vimage.IsSaved)
                             continue;
 
-                        var absolutePicturePath = localDirectory + "\\" + vehicleImageRelPath;
+                        var absolutePicturePath = localDirectory + vehicleImageRelPath;
                         if (!ExportSingleFileTo(
                             absolutePicturePath,
                             () => Exporter.ExportImage(
@@ -312,7 +318,7 @@ public class TsProjectExporter
                             string tireDir;
                             if (tirePos.IsSpareTire)
                             {
-                                tireDir = $"SpareTire{baseTire.GetSpareTireNumber()}\\";
+                                tireDir = $"SpareTire{baseTire.GetSpareTireNumber()}{Path.DirectorySeparatorChar}";
                             }
                             else if (tirePos.IsValidTirePos)
                             {
@@ -323,7 +329,7 @@ public class TsProjectExporter
                                 var tireIdx = project.GetIndexOf(baseTire);
                                 if (tireIdx < 0)
                                     throw new Exception("No tire position found.");
-                                tireDir = "Tire" + (tireIdx + 1) + "\\";
+                                tireDir = "Tire" + (tireIdx + 1) + Path.DirectorySeparatorChar;
                             }
 
                             var absTireDir = localDirectory + tireDir;
@@ -389,9 +395,9 @@ public class TsProjectExporter
                                 var absoluteFilepath = localDirectory + ratingFilenameRelPath;
                                 if (!ExportSingleFileTo(
                                     absoluteFilepath,
-                                    () => exported =
+                                    () => { lock (renderLock) exported =
                                         controller.ExportTreadRatingImage(absoluteFilepath, baseTire,
-                                            ImageFormat.Jpeg, settings.TreadDepthImageShowInnerOuterSides),
+                                            ImageFormat.Jpeg, settings.TreadDepthImageShowInnerOuterSides); },
                                     settings.AllowRetry))
                                 {
                                     statusToken.Cancel();
@@ -416,8 +422,8 @@ public class TsProjectExporter
                                 var absoluteFilepath = localDirectory + falseColorFilenameRelPath;
                                 if (!ExportSingleFileTo(
                                     absoluteFilepath,
-                                    () => exported = controller.ExportMapColorImage(absoluteFilepath,
-                                        (RasteredMap)baseTire, ImageFormat.Jpeg),
+                                    () => { lock (renderLock) exported = controller.ExportMapColorImage(absoluteFilepath,
+                                        (RasteredMap)baseTire, ImageFormat.Jpeg); },
                                     settings.AllowRetry))
                                 {
                                     statusToken.Cancel();
@@ -1135,7 +1141,7 @@ public class TsProjectExporter
 
         var extension = Path.GetExtension(baseFilepath);
         var filename = Path.GetFileNameWithoutExtension(baseFilepath);
-        var dirPath = Path.GetDirectoryName(baseFilepath) + "\\";
+        var dirPath = Path.GetDirectoryName(baseFilepath) + Path.DirectorySeparatorChar;
 
         var index = 1;
         foreach (var map in maps ?? new IBaseMap[0])
@@ -1265,9 +1271,9 @@ public class TsProjectExporter
         // Version 1 uses "Axis 1 - Left". Versions below 1 throw, so callers must pass the
         // resolved ExportVersion.
         if (exportVersion >= 2)
-            subdir = "Axle" + tirePos.Axle + axle + twin + "\\";
+            subdir = "Axle" + tirePos.Axle + axle + twin + Path.DirectorySeparatorChar;
         else if (exportVersion == 1)
-            subdir = "Axis " + tirePos.Axle + " - " + axle + twin + "\\";
+            subdir = "Axis " + tirePos.Axle + " - " + axle + twin + Path.DirectorySeparatorChar;
         else
             throw new Exception("Unknown export version.");
         return subdir;

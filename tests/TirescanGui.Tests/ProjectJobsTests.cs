@@ -118,6 +118,67 @@ public class ProjectJobsTests
         });
     }
 
+    [Fact]
+    public void ManualExportAndMultiProjectExportAssistant()
+    {
+        string manual = Path.Combine(dir, "manual"), source = Path.Combine(dir, "projects"), target = Path.Combine(dir, "exported");
+        Run(async (form, dialogs) =>
+        {
+            TestApp.Gui.NewProject(MeasuredCar("MAN14"));
+            dialogs.Then<ExportFilesSelectionDlg>(dlg =>
+            {
+                dlg.EnableProjectFile = dlg.EnableXml = dlg.EnableProtocol = dlg.EnableRatingImage = true;
+                dlg.DialogResult = DialogResult.OK;
+            }).ThenFolder(manual);
+            // Ctrl+Shift+E: the files chosen in the dialog go to a folder of the project in the chosen folder.
+            Press(form, Keys.Control | Keys.Shift | Keys.E);
+            await dialogs.Until(() => File.Exists(Path.Combine(manual, "MAN14", "MAN14.xml")));
+            Assert.True(File.Exists(Path.Combine(manual, "MAN14", "MAN14.pdf")) && File.Exists(Path.Combine(manual, "MAN14", "MAN14.tisc")));
+
+            // The assistant exports every project file of a folder.
+            Directory.CreateDirectory(source);
+            foreach (var id in new[] { "A1", "B2" })
+                Assert.True(TsProjectExporter.SaveProjectTo(MeasuredCar(id), Path.Combine(source, id + ".tisc"), false));
+            dialogs.ThenFolder(source).Then<ExportFilesSelectionDlg>(dlg => dlg.DialogResult = DialogResult.OK).ThenFolder(target)
+                .Then<BigMessageBox>(box => box.DialogResult = DialogResult.OK);
+            Field<ToolStripItem>(form, "btnStartMultiProjectExport").PerformClick();
+            await dialogs.Until(() => dialogs.Messages.Count == 1);
+            Assert.True(File.Exists(Path.Combine(target, "A1", "A1.pdf")) && File.Exists(Path.Combine(target, "B2", "DONE")));
+        });
+    }
+
+    [Fact]
+    public void ExportXmlAndTheTireExports()
+    {
+        string File(string name) => Path.Combine(dir, name);
+        Run(async (form, dialogs) =>
+        {
+            TestApp.Gui.NewProject(MeasuredCar("XML14"));
+            dialogs.ThenFile(File("car.xml"));
+            Field<ToolStripItem>(form, "cbtnExportXml").PerformClick();
+            await dialogs.Until(() => System.IO.File.Exists(File("car.xml")));
+            Assert.Contains("XML14", System.IO.File.ReadAllText(File("car.xml")));
+
+            // The export menu of a tire box; each export offers to open the file written (No).
+            var box = TestApp.All(form).OfType<TireBox>().First(b => b.Tire != null);
+            var exports = new (string Item, string File, Action<Dialogs> Dialog)[]
+            {
+                ("cbtnExportTreadDepthImage", "rating.jpg", null), ("cbtnExportFalseColorImage", "falsecolor.png", null),
+                ("cbtnExportRawData", "raw.csv", null), ("cbtnExportEnvelope", "envelope.csv", null),
+                ("cbtnExportToStl", "tire.stl", d => d.Then<ExportStlDlg>(dlg => dlg.ButtonOk.PerformClick())),
+                ("cbtnExportToMap", "tire.tst", d => d.Then<TstExportDlg>(dlg => dlg.ButtonOk.PerformClick())),
+            };
+            foreach (var export in exports)
+            {
+                export.Dialog?.Invoke(dialogs);
+                dialogs.ThenFile(File(export.File)).Then<BigMessageBox>(b => b.DialogResult = DialogResult.No);
+                Field<ToolStripItem>(box, export.Item).PerformClick();
+                await dialogs.Until(() => dialogs.Pending == 0);
+                Assert.True(new FileInfo(File(export.File)).Length > 0, export.File);
+            }
+        });
+    }
+
     /// <summary>A car whose four tires are measured (a 220 mm tread with four 6 mm grooves) and rated.</summary>
     private static PkwProject4W MeasuredCar(string id)
     {
@@ -152,6 +213,7 @@ public class ProjectJobsTests
         {
             await TestApp.WaitUntil(() => form.ControlBar != null && Controller.Instance.Project != null);
             await job(form, dialogs);
+            await dialogs.Until(() => dialogs.Pending == 0);
             dialogs.AssertAllAnswered();
         }
         finally
@@ -227,6 +289,23 @@ public class ProjectJobsTests
             });
             return this;
         }
+
+        /// <summary>Chooses the folder in Mono's folder browser dialog and presses its OK button.</summary>
+        public Dialogs ThenFolder(string path)
+        {
+            Directory.CreateDirectory(path);
+            answers.Enqueue(form =>
+            {
+                if (Field<CommonDialog>(form, "owner") is not FolderBrowserDialog dialog)
+                    return false;
+                dialog.SelectedPath = path;
+                Field<System.Windows.Forms.Button>(dialog, "okButton").PerformClick();
+                return true;
+            });
+            return this;
+        }
+
+        public int Pending => answers.Count;
 
         public void AssertAllAnswered()
         {
