@@ -948,6 +948,9 @@ public static class LicenseServer
         {
             Logger.Log(ex, "Failed to get BIOS SN.", ELogType.Error);
         }
+        // Off Windows WMI gives nothing: the machine's id (systemd) stands for its serial.
+        if (string.IsNullOrEmpty(serialNumber) && Environment.OSVersion.Platform == PlatformID.Unix && File.Exists("/etc/machine-id"))
+            serialNumber = File.ReadAllText("/etc/machine-id").Trim();
 
         return serialNumber;
     }

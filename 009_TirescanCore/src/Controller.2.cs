@@ -459,8 +459,7 @@ namespace Tirescan.Core
                     // The first page keeps the given name. Later pages get "_page" plus a 1-based
                     // number, for example report.html, report_page2.html, report_page3.html.
                     var pageExtension = i > 0 ? "_page" + (i + 1) : "";
-                    // Uses a hard-coded backslash separator, which matches the Windows target.
-                    var filePath = dir + "\\" + filename + pageExtension + extension;
+                    var filePath = Path.Combine(dir, filename + pageExtension + extension);
                     protocol.SaveHTML(i, filePath);
                 }
             }

@@ -47,7 +47,7 @@ public class ApplicationPaths
     {
         // The process id gives each running instance its own folder, so DeleteTempPath only
         // removes this process's files.
-        string path = Path.GetTempPath() + CompanyName + @"\" + ApplicationName + @"\Process_" + Process.GetCurrentProcess().Id + @"\";
+        string path = Path.Combine(Path.GetTempPath(), CompanyName ?? string.Empty, ApplicationName ?? string.Empty, "Process_" + Process.GetCurrentProcess().Id) + Path.DirectorySeparatorChar;
         if (createIfNotExists && !Directory.Exists(path))
         {
             Directory.CreateDirectory(path);

@@ -50,6 +50,7 @@ namespace Tirescan.Gui
         protected DevicePageBsm()
         {
             this.InitializeComponent();
+            this.numMeasureCounter.Validated += this.numMeasureCounter_Validated;
 
             var list = new System.Collections.Generic.List<ToolStripItem>();
             // Items are copied into a list first because adding a ToolStripItem to another
@@ -59,6 +60,8 @@ namespace Tirescan.Gui
             {
                 list.Add(item);
             }
+            // Mono keeps the items in their old strip too, and its Dispose would dispose them.
+            this.toolStripReplace.Items.Clear();
             this.toolStrip.Items.AddRange(list.ToArray());
             // After the move toolStripReplace holds no items, so only the empty strip is disposed
             // and the moved buttons live on in the inherited toolStrip.

@@ -22,7 +22,7 @@ namespace Tirescan.Gui
 {
     public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
     {
-        public static readonly string ORDER_LIST_DIR = ApplicationPaths.GetProgramDataPath(false, true) + @"Orderlist\";
+        public static readonly string ORDER_LIST_DIR = Path.Combine(ApplicationPaths.GetProgramDataPath(false, true), "Orderlist") + Path.DirectorySeparatorChar;
 
 
         public enum EOcrOverwrite { Ask, OverwriteAll, NotOverwrite };

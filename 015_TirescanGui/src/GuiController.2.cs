@@ -122,7 +122,7 @@ namespace Tirescan.Gui
                 string savedPath = ApplicationPaths.GetProgramDataPath(false, true) + "TranslationTable.csv";
                 if (!Path.Exists(savedPath))
                 {
-                    File.Copy(ApplicationPaths.GetProgramPath() + "\\Files\\TranslationTable.csv", savedPath);
+                    File.Copy(Path.Combine(ApplicationPaths.GetProgramPath(), "Files", "TranslationTable.csv"), savedPath);
                 }
 
                 Log("Reading translation table.");

@@ -712,7 +712,7 @@ namespace Tirescan.Gui
 
         public bool IsCustomQrConverterLoaded => qrConverter != null;
 
-        public static string CustomQrConverterDirectory => ApplicationPaths.GetProgramPath() + "\\QR-Code\\";
+        public static string CustomQrConverterDirectory => Path.Combine(ApplicationPaths.GetProgramPath(), "QR-Code") + Path.DirectorySeparatorChar;
 
         public static string CustomQrConverterLocation => CustomQrConverterDirectory + "CustomQrCodeConverter.dll";
 
@@ -720,7 +720,7 @@ namespace Tirescan.Gui
 
         public bool IsCustomerExtensionLoaded => CustomerExtension != null;
 
-        public static string ExtensionsDirectory => ApplicationPaths.GetProgramPath() + "\\Extensions\\";
+        public static string ExtensionsDirectory => Path.Combine(ApplicationPaths.GetProgramPath(), "Extensions") + Path.DirectorySeparatorChar;
 
         public static Version TireScanVersion { get => typeof(GuiController).Assembly.GetName().Version; }
         public static string TireScanInformationalVersion { 

@@ -192,6 +192,8 @@ namespace Tirescan.Gui
                 Binding binding = new Binding("Enabled", GuiController.Instance, "LastMeasurement");
                 binding.Format += BindingConverters.ConvertNullToFalse;
                 this.btnRepeat.DataBindings.Add(binding);
+                // Mono's bindings ignore PropertyChanged: the value is read again on the event of its own.
+                GuiController.Instance.LastMeasurementObjectChanged += (s, a) => this.BeginInvoke(new MethodInvoker(binding.ReadValue));
 
 
                 this.btnPostProcessing.DataBindings.Add("Visible", Tirescan.Gui.Properties.Settings.Default, nameof(Tirescan.Gui.Properties.Settings.Default.PostProcessingEnabled));

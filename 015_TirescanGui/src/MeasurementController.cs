@@ -423,6 +423,8 @@ namespace Tirescan.Gui
                             throw new WarningException(Core.Properties.ErrorStrings.LEAST_ONE_TIRE_NOT_FOUND + System.Environment.NewLine + Strings.RepeatMeasurement);
                     }
                 }
+
+                measureProcess.MeasureStatus = EMeasureStatus.Successful;
             }
             catch (Exception e) when (e.IsOperationCanceledException())
             {
@@ -449,9 +451,8 @@ namespace Tirescan.Gui
                 if (device is ITireCameraDevice deviceTireCamera)
                     deviceTireCamera.TirePhotoTriggerRequest -= OnTirePhotoTriggerRequest;
 
-                // Sets the final status only when the process did not finish itself. measureOk is
-                // never set to true here, so the outcome is FailedIncomplete, or Canceled on
-                // cancellation.
+                // Sets the final status only when the process did not finish (Successful above):
+                // FailedIncomplete, or Canceled on cancellation.
                 if (!measureProcess.Finished)
                 {
                     if (measureOk)

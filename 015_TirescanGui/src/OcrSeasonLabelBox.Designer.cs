@@ -72,6 +72,7 @@ namespace Tirescan.Gui
             // tableContent
             // 
             resources.ApplyResources(this.tableContent, "tableContent");
+            this.tableContent.ColumnCount = 2;
             this.tableContent.Controls.Add(this.panelHead, 0, 0);
             this.tableContent.Controls.Add(this.pbPhoto, 0, 2);
             this.panelContent.SetEnableShadow(this.tableContent, true);
@@ -81,6 +82,7 @@ namespace Tirescan.Gui
             // panelHead
             // 
             resources.ApplyResources(this.panelHead, "panelHead");
+            this.panelHead.ColumnCount = 3;
             this.tableContent.SetColumnSpan(this.panelHead, 2);
             this.panelHead.Controls.Add(this.tableLayoutPanel1, 1, 1);
             this.panelHead.Controls.Add(this.panelStatus, 2, 0);

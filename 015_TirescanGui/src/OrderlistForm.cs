@@ -324,7 +324,7 @@ public class OrderlistForm : DefaultDialogForm
             this.btnDeleteSelectedOrder.Enabled = list.Length != 0;
 
             // Orders are shown oldest first by TimeStamp.
-            orderlist_bindingSource.DataSource = list.Length == 0 ? list : list.OrderBy(o => o.TimeStamp);
+            orderlist_bindingSource.DataSource = list.Length == 0 ? list : list.OrderBy(o => o.TimeStamp).ToArray();
             orderlist_bindingSource.ResetBindings(false);
 
             if (prevSelId != SelectedOrderId)
@@ -738,6 +738,7 @@ public class OrderlistForm : DefaultDialogForm
         this.col_licenseplate = new DataGridViewTextBoxColumn();
         this.col_vin = new DataGridViewTextBoxColumn();
         this.orderlist_bindingSource = new BindingSource(this.components);
+        this.orderlist_bindingSource.DataSource = typeof(VALMETIX.Order); // typed from the start: Mono maps the grid columns once, when it is bound
         this.lblNoOrder = new Label();
         this.toolStrip1 = new ToolStrip();
         this.toolStripLabel1 = new ToolStripLabel();

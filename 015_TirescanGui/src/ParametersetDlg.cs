@@ -42,7 +42,7 @@ namespace Tirescan.Gui
                     .Cast<ETireSeasons>()
                     .Distinct()
                     .ToDictionary(season => season, season => Tirescan.Data.Translator.TranslateSeason(season, true))
-                    .OrderBy(s => s.Key), 
+                    .OrderBy(s => s.Key).ToList(), 
                 null);
             this.comboStartSeason.ValueMember = "Key";
             this.comboStartSeason.DisplayMember = "Value";

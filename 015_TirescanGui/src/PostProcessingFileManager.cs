@@ -118,7 +118,7 @@ namespace Tirescan.Gui
 			
 			// Saved as a .tisc file named after the export directory name; the final true argument
 			// is passed through to SaveProjectTo.
-			if (!TsProjectExporter.SaveProjectTo(project, this.PostProcessingPath + "\\" + filename, true))
+			if (!TsProjectExporter.SaveProjectTo(project, Path.Combine(this.PostProcessingPath, filename), true))
 			{
 				return false;
 			}

@@ -294,7 +294,7 @@ namespace Tirescan.Gui
                 // removal goes through the binding source to the collection.
                 foreach(DataGridViewRow row in gridPrintoutEntries.SelectedRows)
                 {
-                    gridPrintoutEntries.Rows.RemoveAt(row.Index);
+                    bindSourcePrintOutEntries.RemoveAt(row.Index);
                 }
             }
         }

@@ -520,7 +520,7 @@ namespace Tirescan.Gui {
                         ea.Value = guiController.GetMilanixDLoc();
                     }
                 };
-                txtMilanixDloc.DataBindings.Add("Enabled", Properties.MilanixSettings.Default, "AsaEnabled", false, DataSourceUpdateMode.OnPropertyChanged).Format += BindingConverters.NegateBoolConvert;
+                txtMilanixDloc.DataBindings.Add("Enabled", Properties.MilanixSettings.Default, "AsaEnabled", false, DataSourceUpdateMode.Never).Format += BindingConverters.NegateBoolConvert;
 
                 //Web Api settings
                 numWebApiPort.DataBindings.Add("Value", Core.Properties.Settings.Default, "WebApiPort", false, DataSourceUpdateMode.OnPropertyChanged);

@@ -192,7 +192,8 @@ namespace Tirescan.Gui
 		/// <summary>
 		/// The background is dark grey only when there is scan data, and transparent otherwise. The
 		/// image itself is always rendered on a transparent background. Returns null when either
-		/// dimension is zero or negative, but backColor is still set.
+		/// dimension is zero or negative, but backColor is still set. The tire boxes render on worker
+		/// threads one at a time: Mono's GDI+ (libgdiplus) crashes when several threads draw text at once.
 		/// </summary>
 		public static Core.MapImage CreateTreadImage(BaseTireMap tire, Size size, out Color backColor)
 		{
@@ -201,6 +202,7 @@ namespace Tirescan.Gui
 			else
 				backColor = Color.Transparent;
 
+			lock (renderLock)
 			return size.Width > 0 && size.Height > 0 ? Core.Controller.Instance.RenderTireRatingImage(
 																		   tire,
 																		   size,
@@ -210,5 +212,7 @@ namespace Tirescan.Gui
 																		   true,
 																		   Core.UnplausibleDisplaySyle.BasedOnModuleAndSettings) : null;
 		}
+
+		private static readonly object renderLock = new object();
 	}
 }

@@ -53,7 +53,8 @@ namespace BsmDeviceStandIn
         private readonly Dictionary<uint, byte[]> values = new Dictionary<uint, byte[]>();
         private readonly Dictionary<uint, uint> setters = new Dictionary<uint, uint>();
         private readonly bool[] outputs = new bool[PINS];
-        private CancellationTokenSource activity;
+        // The axis (reference, moves, measurement) and the tire camera work side by side.
+        private CancellationTokenSource activity, cameraActivity;
         private bool stopMeasure, grabbing;
         private byte[] lastPhoto, measureData;
         private int measureCount;
@@ -551,8 +552,8 @@ namespace BsmDeviceStandIn
         }
 
         /// <summary>
-        /// Claims the device for one activity; null (after an ERROR reply) if another runs or the
-        /// emergency stop is pushed.
+        /// Claims the axis or the tire camera for one activity; null (after an ERROR reply) if another
+        /// runs on it or the emergency stop is pushed.
         /// </summary>
         private CancellationTokenSource Begin(Socket client, uint type, bool axis)
         {
@@ -560,10 +561,12 @@ namespace BsmDeviceStandIn
             {
                 if (axis && EmergencyStopPushed)
                     Fail(client, type, "Emergency stop is pushed");
-                else if (activity != null)
+                else if ((axis ? activity : cameraActivity) != null)
                     Fail(client, type, "Device is busy");
-                else
+                else if (axis)
                     return activity = new CancellationTokenSource();
+                else
+                    return cameraActivity = new CancellationTokenSource();
             }
             return null;
         }
@@ -574,6 +577,8 @@ namespace BsmDeviceStandIn
             {
                 if (activity == finished)
                     activity = null;
+                if (cameraActivity == finished)
+                    cameraActivity = null;
             }
         }
 
@@ -616,20 +621,23 @@ namespace BsmDeviceStandIn
 
         /// <summary>
         /// A tread scan as LLSensor reads it: 20-byte data format header (width, height,
-        /// "X=f;Y=f;Z=a;"), X and Y as raster steps, Z as one height per point: four grooves of
-        /// 8 mm in the first measurement, 0.5 mm less in each further one, as the tread wears.
+        /// "X=f;Y=f;Z=a;"), X and Y as raster steps, Z as one height per point: a slightly crowned
+        /// tread between steep flanks with four 8 mm wide grooves, 8 mm deep in the first
+        /// measurement, 0.5 mm less in each further one, as the tread wears.
         /// </summary>
         public static byte[] CreateProfile(int measurement, int width = 160, int height = 120)
         {
             const float step = 1f;
             var depth = Math.Max(1f, 8.5f - 0.5f * measurement);
             var z = new float[width * height];
+            float edge = 0.09f * width, middle = width / 2f;
             for (var y = 0; y < height; y++)
             {
                 for (var x = 0; x < width; x++)
                 {
-                    var inGroove = new[] { 0.2f, 0.4f, 0.6f, 0.8f }.Any(g => Math.Abs(x - g * width) < 5);
-                    z[y * width + x] = inGroove ? -depth : 0f;
+                    var outside = Math.Max(edge - x, x - (width - edge));
+                    var inGroove = new[] { 0.23f, 0.39f, 0.61f, 0.77f }.Any(g => Math.Abs(x - g * width) < 4);
+                    z[y * width + x] = -0.0005f * (x - middle) * (x - middle) - (outside > 0 ? 3 * outside : inGroove ? depth : 0f);
                 }
             }
 

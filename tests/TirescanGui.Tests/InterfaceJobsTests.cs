@@ -7,6 +7,7 @@ using LANNELIO.Connection;
 using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Gui;
+using Tirescan.Gui.Properties;
 
 namespace TirescanGui.Tests;
 
@@ -39,6 +40,7 @@ public class InterfaceJobsTests
     {
         await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
         Tirescan.Core.Properties.Settings.Default.WebApiPort = FreePort();
+        var exportSettings = (Settings.Default.AutoExport, Settings.Default.DefaultExportPath);
         TestApp.Gui.StartWebApi();
         try
         {
@@ -67,14 +69,35 @@ public class InterfaceJobsTests
             Assert.Equal("W-1", Project.Id);
             Assert.Equal("<status>OK</status>", await Get("LoadParameterSet?name=" + Controller.Instance.GetAllParametersets().First().Name));
 
+            // Save: the auto-export to its folder. NewVehicle first finishes the unmeasured vehicle (confirmed by the user)
+            Settings.Default.AutoExport = true;
+            Settings.Default.DefaultExportPath = Path.Combine(dir, "auto");
+            Assert.Equal("<status>OK</status>", await Get("Save"));
+            Assert.True(File.Exists(Path.Combine(dir, "auto", "W-1", "W-1.xml")));
+            string previous = Project.Uid;
+            var box = Answer(DialogResult.OK);
+            Assert.Equal("<status>OK</status>", await Get("NewVehicle"));
+            Assert.Equal(Strings.MeasurementNotFinished, await box);
+            Assert.NotEqual(previous, Project.Uid);
+            await Get("SetId?id=W-3");
+            Assert.Equal("<status>OK</status>", await Get("SaveTo?directory=" + Uri.EscapeDataString(Path.Combine(dir, "to"))));
+            Assert.True(File.Exists(Path.Combine(dir, "to", "W-3.xml")));
+            // StartMeasurement without a device: the program offers the device page; declined, the call is aborted
+            box = Answer(DialogResult.Cancel);
+            Assert.Equal("<status>Aborted</status>", await Get("StartMeasurement"));
+            Assert.Equal(ErrorStrings.NO_DEVICE_CONNECTED_OPEN_PAGE, await box);
+            // CloseApp (close_app -> GuiController.CloseApplication) would close the shared main window: not called here.
+
             Assert.Contains("SetLicensePlate", await Get("Help"));
             Assert.Equal("<error>Invalid function call for /NoSuchFunction: Function not found</error>", await Get("NoSuchFunction"));
+            int mileage = Project.Mileage;
             Assert.StartsWith("<error>Invalid function call for /SetMileage?mileage=many", await Get("SetMileage?mileage=many"));
-            Assert.Equal(1234, Project.Mileage);
+            Assert.Equal(mileage, Project.Mileage);
         }
         finally
         {
             TestApp.Gui.StopWebApi();
+            (Settings.Default.AutoExport, Settings.Default.DefaultExportPath) = exportSettings;
         }
     });
 
@@ -87,43 +110,52 @@ public class InterfaceJobsTests
         var mobile = (VALMETIX.TireScanMobileInterface)typeof(GuiController).GetField("tireScanMobileInterface", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(gui);
         mobile.TcpPort = FreePort();
         mobile.start(); // where UpdateValmetixServerAsync starts it once the TS_Mobile module is licensed
-        Tirescan.Gui.Properties.Settings.Default.AutoShowUpOrderList = false;
+        bool showOrderList = Settings.Default.AutoShowUpOrderList;
+        Settings.Default.AutoShowUpOrderList = true; // a received order opens the order list
         try
         {
             using var client = new TcpClient("127.0.0.1", mobile.TcpPort);
             var stream = client.GetStream();
-            StreamPacket Ask(uint type, string data)
+            async Task<StreamPacket> Ask(uint type, string data) // read off the UI thread: the server hands work to it
             {
                 var bytes = new StreamPacket(type, EPacketStatus.REQUEST, Encoding.UTF8.GetBytes(data)).ToBytes();
                 stream.Write(bytes, 0, bytes.Length);
-                var answer = StreamPacket.Read(stream);
+                var answer = await Task.Run(() => StreamPacket.Read(stream));
                 Assert.Equal(type, answer.Type);
                 return answer;
             }
 
             string orderId = "M-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.Equal(new byte[] { 0 }, Ask(300, orderId).Data);
-            Assert.Equal(EPacketStatus.REQUEST_ANSWER_OK, Ask(100, "{\"id\":\"" + orderId + "\",\"license_plate\":\"MOB-1\"}").Status);
-            await TestApp.WaitUntil(() => gui.GetOrderInfoList().Any(o => o.ID == orderId));
+            Assert.Equal(new byte[] { 0 }, (await Ask(300, orderId)).Data);
+            Assert.Equal(EPacketStatus.REQUEST_ANSWER_OK, (await Ask(100, "{\"id\":\"" + orderId + "\",\"license_plate\":\"MOB-1\"}")).Status);
+            OrderlistForm list = null;
+            await TestApp.WaitUntil(() => (list = Application.OpenForms.OfType<OrderlistForm>().FirstOrDefault(f => f.Visible)) != null && list.SelectedOrderId == orderId);
             Assert.Equal("MOB-1", gui.GetOrderInfoList().Single(o => o.ID == orderId).Licenseplate);
-            Assert.Equal(new byte[] { 1 }, Ask(300, orderId).Data);
-
-            Assert.Contains("<root", Encoding.UTF8.GetString(Ask(200, "").Data));
-            Assert.Equal(8, Ask(400, "").Data.Length);
-            Assert.Equal(EPacketStatus.REQUEST_ANSWER_OK, Ask(401, "").Status);
-            Assert.StartsWith("<", Encoding.UTF8.GetString(Ask(500, "").Data).TrimStart('\uFEFF')); // the car's custom fields (XML)
-            Assert.StartsWith("<", Encoding.UTF8.GetString(Ask(501, "").Data).TrimStart('\uFEFF'));
-
-            Ask(101, "{\"id\":\"QR-MOBILE\"}");
-            await TestApp.WaitUntil(() => Project.Id == "QR-MOBILE");
-
+            Assert.Equal(new byte[] { 1 }, (await Ask(300, orderId)).Data);
             var order = gui.GetOrderInfoList().Single(o => o.ID == orderId);
-            gui.DeleteOrder(order);
+
+            // the user deletes the received order in the dialog
+            var box = Answer(DialogResult.OK);
+            ((ToolStripButton)typeof(OrderlistForm).GetField("btnDeleteSelectedOrder", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(list)).PerformClick();
+            Assert.Equal(string.Format(Tirescan.Gui.Properties.Strings.DeleteOrderX, orderId), await box);
             Assert.DoesNotContain(gui.GetOrderInfoList(), o => o.ID == orderId);
             Assert.False(Directory.Exists(order.OrderDirectroy));
+            Assert.Equal(new byte[] { 0 }, (await Ask(300, orderId)).Data);
+            list.DialogResult = DialogResult.Cancel;
+            await TestApp.WaitUntil(() => !list.Visible);
+
+            Assert.Contains("<root", Encoding.UTF8.GetString((await Ask(200, "")).Data));
+            Assert.Equal(8, (await Ask(400, "")).Data.Length);
+            Assert.Equal(EPacketStatus.REQUEST_ANSWER_OK, (await Ask(401, "")).Status);
+            Assert.StartsWith("<", Encoding.UTF8.GetString((await Ask(500, "")).Data).TrimStart('\uFEFF')); // the car's custom fields (XML)
+            Assert.StartsWith("<", Encoding.UTF8.GetString((await Ask(501, "")).Data).TrimStart('\uFEFF'));
+
+            await Ask(101, "{\"id\":\"QR-MOBILE\"}");
+            await TestApp.WaitUntil(() => Project.Id == "QR-MOBILE");
         }
         finally
         {
+            Settings.Default.AutoShowUpOrderList = showOrderList;
             mobile.stop();
         }
     });
@@ -135,10 +167,12 @@ public class InterfaceJobsTests
         var gui = TestApp.Gui;
         await gui.ExecuteApiCmdAsync("{\"change_vehicle\":\"car\"}");
 
-        await gui.ExecuteQrCodeCmdAsync("{\"id\":\"SCAN-1\",\"license_plate\":\"QR-7\"}");
-        Assert.Equal("SCAN-1", Project.Id);
+        // typed as a keyboard-wedge scanner types: prefix Ctrl+F1, the code, suffix Shift+Ctrl+F1 (the default keys)
+        await Type(form, "{\"id\":\"SCAN-1\",\"license_plate\":\"QR-7\"}");
+        await TestApp.WaitUntil(() => Project.Id == "SCAN-1");
         Assert.Equal("QR-7", Project.LicensePlate);
 
+        bool alwaysFormatted = gui.QrIsAlwaysFormatted;
         // a custom converter DLL in QR-Code\ turns "PLATE:<x>" into a command
         Directory.CreateDirectory(GuiController.CustomQrConverterDirectory);
         Compile(GuiController.CustomQrConverterLocation, @"
@@ -155,14 +189,16 @@ public class PlateConverter {
             await gui.ExecuteQrCodeCmdAsync("PLATE:CONV-9");
             Assert.Equal("CONV-9", Project.LicensePlate);
 
-            // text that neither the converter nor JSON takes: refused when codes are always formatted
+            // typed text that neither the converter nor JSON takes: refused with a message when codes are always formatted
             gui.QrIsAlwaysFormatted = true;
-            await Assert.ThrowsAnyAsync<Exception>(() => gui.ExecuteQrCodeCmdAsync("plain text"));
-            Assert.Equal("SCAN-1", Project.Id);
+            var box = Answer(DialogResult.OK);
+            await Type(form, "plain text");
+            Assert.NotEmpty(await box); // the parse error, shown under the barcode error title
+            Assert.Equal(("SCAN-1", "CONV-9"), (Project.Id, Project.LicensePlate));
         }
         finally
         {
-            gui.QrIsAlwaysFormatted = false;
+            gui.QrIsAlwaysFormatted = alwaysFormatted;
             File.Delete(GuiController.CustomQrConverterLocation);
             gui.LoadCustomerQrInterface();
         }
@@ -219,6 +255,31 @@ public class TestExtension : Tirescan.Extension.CustomerExtensionBase {
         Assert.ThrowsAny<Exception>(() => api.Connect());
         Assert.False(api.IsConnected);
     });
+
+    /// <summary>Waits for the program's next message box, answers it as a user would and returns its text.</summary>
+    private static async Task<string> Answer(DialogResult answer)
+    {
+        Tirescan.Forms.BigMessageBox box = null;
+        await TestApp.WaitUntil(() => (box = Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().FirstOrDefault(b => b.Visible)) != null);
+        box.DialogResult = answer;
+        return box.Message;
+    }
+
+    /// <summary>Types into the main window through the X server (xdotool), as a keyboard-wedge scanner does.</summary>
+    private static async Task Type(Form form, string code)
+    {
+        async Task Xdotool(params string[] args)
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("xdotool", string.Join(" ", args.Select(a => "\"" + a.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""))) { UseShellExecute = false };
+            using var process = System.Diagnostics.Process.Start(start);
+            await Task.Run(process.WaitForExit);
+            Assert.Equal(0, process.ExitCode);
+        }
+        await Xdotool("windowfocus", "--sync", form.Handle.ToString());
+        await Xdotool("key", "ctrl+F1");
+        await Xdotool("type", "--delay", "10", code);
+        await Xdotool("key", "shift+ctrl+F1");
+    }
 
     /// <summary>Builds a small plug-in assembly as a customer would, against the program's own SDK.</summary>
     private static void Compile(string dllPath, string source)

@@ -2,6 +2,7 @@ using System.Net;
 using BsmDeviceStandIn;
 using LANNELIO.Devices;
 using Tirescan.Core;
+using Tirescan.Data;
 using Tirescan.Gui;
 using BsmSettings = LANNELIO.Devices.Bsm.Properties.Settings;
 
@@ -84,29 +85,65 @@ public class MeasureJobsTests
     }
 
     /// <summary>
-    /// Runs the job in the main window. Questions of the program are answered as a user would: the reference run
-    /// is started when asked, and the measured project is not saved when the window closes.
+    /// Runs the job in the main window. Questions of the program are answered as a user would (the reference run
+    /// is started when asked, the emergency stop acknowledged); any other message box fails the job. At the end
+    /// the device is disconnected and unlinked.
     /// </summary>
     private static void RunJob(Func<MainForm, Task> steps) => TestApp.RunMainWindow(async form =>
     {
         var answers = new Dictionary<string, string>
         {
-            [Tirescan.Gui.Properties.Strings.SaveUnsavedProjectTitle] = "No",
             [Tirescan.Gui.Properties.Strings.StartReferenceQuestionTitle.Split('{')[0]] = "OK",
+            [Tirescan.Gui.Properties.Strings.EmergencyStopTitle] = Tirescan.Gui.Properties.Strings.Acknowledge,
+            ["Reset measurement counter"] = "OK",
         };
-        var answer = new System.Windows.Forms.Timer { Interval = 200 };
+        using var answer = new System.Windows.Forms.Timer { Interval = 200 };
         answer.Tick += (s, e) =>
         {
-            foreach (var box in Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().ToList())
+            foreach (var box in Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().Where(b => b.Visible).ToList())
             {
                 var text = answers.Where(a => box.Text.StartsWith(a.Key)).Select(a => a.Value).FirstOrDefault();
-                if (text != null)
-                    TestApp.All(box).OfType<Button>().FirstOrDefault(b => b.Visible && b.Text == text)?.PerformClick();
+                if (text == null)
+                    Unexpected.Add(box.Text + ": " + box.Message);
+                var button = TestApp.All(box).OfType<Button>().FirstOrDefault(b => b.Visible && b.Text == text);
+                if (button != null)
+                    button.PerformClick();
+                else
+                    box.DialogResult = DialogResult.Cancel;
             }
         };
         answer.Start();
-        await steps(form);
-    }, 120000);
+        Unexpected.Clear();
+        try
+        {
+            await steps(form);
+        }
+        finally
+        {
+            GuiController.Instance.UnlinkDevice();
+            // Disconnecting waits for the connection to close, which the UI thread must not block.
+            await Task.Run(Controller.Instance.DisconnectDevice);
+        }
+    }, 180000);
+
+    private static readonly List<string> Unexpected = new();
+
+    /// <summary>Waits until the condition holds and no measurement runs; fails at once on an unexpected message.</summary>
+    private static Task Until(Func<bool> condition) => TestApp.WaitUntil(() =>
+    {
+        Assert.True(Unexpected.Count == 0, string.Join("\n", Unexpected));
+        return !GuiController.Instance.IsMeasuring && condition();
+    }, 60000);
+
+    /// <summary>Clicks the button in the window once the user could (it is enabled).</summary>
+    private static async Task Click(Control window, string name)
+    {
+        var button = TestApp.All(window).OfType<Button>().Single(b => b.Name == name && b.Visible);
+        await TestApp.WaitUntil(() => button.Enabled);
+        // Clicked from the message loop, as a user's click comes (not from inside this step).
+        button.BeginInvoke(new Action(button.PerformClick));
+        await Task.Delay(500);
+    }
 
     [Fact]
     public void Job1_DeviceFoundListedAndConnected()
@@ -123,21 +160,114 @@ public class MeasureJobsTests
     }
 
     [Fact]
-    public void Job2_MeasureButtonScansAndRatesTheTire()
+    public void Job2_StartButtonMeasureRepeatNextVehicleAndDiscard()
+    {
+        var exports = Path.Combine(Path.GetTempPath(), "MeasureJobsTests", Guid.NewGuid().ToString("N"));
+        RunJob(async form =>
+        {
+            var settings = Tirescan.Gui.Properties.Settings.Default;
+            var (autoExport, exportPath) = (settings.AutoExport, settings.DefaultExportPath);
+            try
+            {
+                await ConnectStandIn();
+                settings.AutoExport = true;
+                settings.DefaultExportPath = exports;
+                GuiController.Instance.UpdateSettings();
+                GuiController.Instance.NewProject(new SingleTireProject { Id = "M15" });
+                var tire = ((SingleTireProject)Controller.Instance.Project).Tire;
+                Assert.True(Tirescan.Gui.Properties.Camera.Default.EnableTireCamera);
+
+                // The device's start button measures the tire: scan, tire photo taken during the scan, rating.
+                Server.Value.SetStartButton(true);
+                Server.Value.SetStartButton(false);
+                await Until(() => tire.IsRated);
+                Assert.NotEmpty(tire.Pictures);
+                var depth = Controller.Instance.MeasureAllDepth(tire).Max();
+
+                // Repeat: the same tire again (the stand-in's tread is 0.5 mm less deep in each scan).
+                await Click(form, "btnRepeat");
+                await Until(() => tire.IsRated && Controller.Instance.MeasureAllDepth(tire).Max() < depth);
+
+                // Next vehicle: the finished tire is exported and a new project begins, measured with the Measure button.
+                await Click(form, "btnNewVehicle");
+                await Until(() => Controller.Instance.Project is SingleTireProject next && next.Tire != tire);
+                Assert.NotEmpty(Directory.GetFiles(exports, "M15*", SearchOption.AllDirectories));
+                var second = ((SingleTireProject)Controller.Instance.Project).Tire;
+                await Click(form, "btnMeasure");
+                await Until(() => second.IsRated);
+
+                // Discard: the measured project is dropped for a new one, nothing more is exported.
+                var exported = Directory.GetFiles(exports, "*", SearchOption.AllDirectories).Length;
+                await Click(form, "btnDiscard");
+                await Until(() => ((SingleTireProject)Controller.Instance.Project).Tire is { IsEmpty: true });
+                Assert.Equal(exported, Directory.GetFiles(exports, "*", SearchOption.AllDirectories).Length);
+            }
+            finally
+            {
+                (settings.AutoExport, settings.DefaultExportPath) = (autoExport, exportPath);
+                GuiController.Instance.UpdateSettings();
+            }
+        });
+    }
+
+    [Fact]
+    public void Job2_EmergencyStopDuringAScanAbortsIt()
     {
         RunJob(async form =>
         {
-            var device = await ConnectStandIn();
-            // The stand-in refuses a tire photo while it measures ("Device is busy", NEEDS.md): scan only.
-            var photos = Tirescan.Gui.Properties.Camera.Default.EnableTireCamera;
-            Tirescan.Gui.Properties.Camera.Default.EnableTireCamera = false;
-            var tire = Controller.Instance.GetCurrentFromScanSequence();
+            await ConnectStandIn();
+            GuiController.Instance.NewProject(new SingleTireProject());
+            var tire = ((SingleTireProject)Controller.Instance.Project).Tire;
 
-            Assert.True(await GuiController.Instance.StartMeasurementDlgAsync());
+            await Click(form, "btnMeasure");
+            await TestApp.WaitUntil(() => Controller.Instance.IsMeasurementActive);
+            Server.Value.SetEmergencyStop(true);
+            Server.Value.SetEmergencyStop(false);
 
-            Tirescan.Gui.Properties.Camera.Default.EnableTireCamera = photos;
-            Assert.False(tire.IsEmpty);
-            Assert.True(tire.IsRated);
+            await Until(() => GuiController.Instance.LastMeasurement?.IsCancellationRequested == true);
+            Assert.True(tire.IsEmpty);
+        });
+    }
+
+    [Fact]
+    public void Job4_DevicePageRunsTheAxisTestsResetsAndOpensTheFirmwareUpdate()
+    {
+        RunJob(async form =>
+        {
+            var device = (BaseBsmDevice)await ConnectStandIn();
+            var server = Server.Value;
+            device.SetMeasurementCounter(7);
+            await WithDialog<DeviceSettingsDlg, DialogResult>(GuiController.Instance.ShowDeviceDlg, async dlg =>
+            {
+                var page = TestApp.All(dlg).OfType<DevicePageBsm>().Single();
+                T Find<T>(string name) where T : Control => TestApp.All(page).OfType<T>().Single(c => c.Name == name);
+
+                await Click(page, "btnStartReference");
+                await Until(() => server.IsReferenced && Find<CheckBox>("checkIsReferenced").Checked);
+                await Click(page, "btnGotoEnd");
+                await TestApp.WaitUntil(() => server.Position == 400);
+                await Click(page, "btnGotoHome");
+                await TestApp.WaitUntil(() => server.Position == 10);
+                Find<Tirescan.Forms.NumericTextBox>("numDriveToPos").Value = 120;
+                await Click(page, "btnDriveAbs");
+                await TestApp.WaitUntil(() => server.Position == 120);
+
+                // The laser box shows what the device reports after each switch.
+                var laser = Find<CheckBox>("checkLaser");
+                laser.Checked = false;
+                laser.Checked = true;
+                Assert.True(laser.Checked);
+                await Click(page, "btnTestBeep");
+                await Click(page, "btnResetMeasurementCounter");
+                await TestApp.WaitUntil(() => device.GetMeasurementCounter() == 0);
+
+                // The firmware update closes the device dialog and opens the update form of part 010 in this process.
+                var update = TestApp.All(page).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripItem>()).Single(i => i.Name == "tbtnUpdateFw");
+                page.BeginInvoke(new Action(update.PerformClick));
+                await TestApp.WaitUntil(() => Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.GetType().Namespace == "LANNELIO.Devices.FwUpdate"));
+                Assert.Empty(Unexpected);
+                Application.OpenForms.Cast<Form>().First(f => f.GetType().Namespace == "LANNELIO.Devices.FwUpdate").Close();
+            });
         });
     }
 }

@@ -1,12 +1,12 @@
+using LANNELIO.Database;
+using LANNELIODatabase.Tests;
 using Tirescan.Core;
+using Tirescan.Forms;
 using Tirescan.Gui;
 
 namespace TirescanGui.Tests;
 
-/// <summary>
-/// Issue 17 jobs that run without the started main window (the main window's start under Mono is
-/// still being finished): tire articles and autocomplete.
-/// </summary>
+/// <summary>Issue 17 jobs 1-3 in the main window: the settings dialog, the licence and the software update.</summary>
 public class SettingsJobsTests : IDisposable
 {
     private readonly string folder = Path.Combine(Path.GetTempPath(), "issue17-" + Guid.NewGuid().ToString("N"));
@@ -15,141 +15,243 @@ public class SettingsJobsTests : IDisposable
 
     public void Dispose() => Directory.Delete(folder, true);
 
-    [Fact]
-    public async Task TireArticlesExportImportAndFeedTheAutocomplete()
+    /// <summary>
+    /// Answers the next <typeparamref name="T"/> that opens (a modal dialog of the program) as a user would:
+    /// <paramref name="act"/> runs on it in the dialog's message loop; the task ends when it has run.
+    /// </summary>
+    private static Task OnDialog<T>(Func<T, Task> act) where T : Form
     {
-        // An own article list (the settings' "Own" source), exported again as the article DB does.
-        var source = Path.Combine(folder, "articles.csv");
-        File.WriteAllLines(source, new[]
+        var done = new TaskCompletionSource<bool>();
+        var before = Application.OpenForms.OfType<T>().ToList();
+        var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += async (s, e) =>
         {
-            "ID;Manufacturer;Model;TireSize;LoadIndex;SpeedIndex",
-            "A1;Contour;Winter One;205/55 R16;91;H",
-            "A2;Contour;Summer Two;225/45 R17;94;W",
-            "B1;Rolling;Road;205/55 R16;91;V",
-        });
-        var db = new TireArticleDB();
-        db.ImportCsv(source, true);
-        var file = Path.Combine(folder, TireAutocompleteSourceHandler.TIRE_AUTOCOMPLETE_LIST_FILENAME);
-        db.Export(file);
-
-        var reread = new TireArticleDB();
-        Assert.Equal(3, reread.ImportCsv(file, true).ArticleCount);
-        Assert.Equal("225/45 R17", reread.Items.Single(a => a.ID == "A2").TireSize);
-
-        // The article list the settings' autocomplete source points at feeds the tire info fields.
-        var handler = new TireAutocompleteSourceHandler();
-        Assert.Equal(3, handler.ReadTireAutocompleteList(file).ArticleCount);
-        Assert.True(handler.AnyTireAutocompleteSourceAvailable);
-        Assert.Equal(new[] { "Contour", "Rolling" }, handler.TireAutocompleteSource.Manufacturers);
-        Assert.Equal(new[] { "Summer Two", "Winter One" }, await handler.TireAutocompleteSource.FilterModelsAsync("Contour"));
-    }
-
-    [Fact]
-    public void LanguageChangeSetsDisplayAndOutputLanguage()
-    {
-        var settings = Tirescan.Gui.Properties.Settings.Default;
-        var (language, output, identical) = (settings.Language, settings.OutputLanguage, settings.OutputLanguageIdenticalWithDisplayLanguage);
-        try
-        {
-            // As the settings' view tab stores them: display German, printouts in French.
-            settings.Language = "de";
-            settings.OutputLanguage = "fr";
-            settings.OutputLanguageIdenticalWithDisplayLanguage = false;
-            GuiController.UpdateLanguage();
-            Assert.Equal("de", Controller.DisplayLanguage.Name);
-            Assert.Equal("fr", Controller.OutputLanguage.Name);
-
-            settings.OutputLanguageIdenticalWithDisplayLanguage = true;
-            GuiController.UpdateLanguage();
-            Assert.Equal("de", Controller.OutputLanguage.Name);
-        }
-        finally
-        {
-            (settings.Language, settings.OutputLanguage, settings.OutputLanguageIdenticalWithDisplayLanguage) = (language, output, identical);
-            GuiController.UpdateLanguage();
-        }
-    }
-
-    [Fact]
-    public void VisualInspectionDefinedInSettingsIsStoredAndRatesATire()
-    {
-        var settings = Tirescan.Gui.Properties.Settings.Default;
-        var stored = settings.VisualInspectionList;
-        try
-        {
-            // Defined in the settings' visual inspection list; SettingsForm.SaveSettings hands the list on.
-            using var ctl = new VisualInspectionsSettingsCtl
+            var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !before.Contains(f));
+            if (dialog == null)
+                return;
+            timer.Dispose();
+            try
             {
-                VisualInspections = new[]
+                await act(dialog);
+                done.TrySetResult(true);
+            }
+            catch (Exception ex)
+            {
+                done.TrySetException(ex);
+                dialog.Close();
+            }
+        };
+        timer.Start();
+        return done.Task;
+    }
+
+    private static Task OnDialog<T>(Action<T> act) where T : Form => OnDialog<T>(d => { act(d); return Task.CompletedTask; });
+
+    private static T Find<T>(Control root, string name) where T : Control => TestApp.All(root).OfType<T>().Single(c => c.Name == name);
+
+    /// <summary>Points the licence client at the stand-in (its LicenseServerAddress setting) until disposed.</summary>
+    private sealed class LicenseServerAddress : IDisposable
+    {
+        private readonly object previous = LANNELIO.Database.Properties.Settings.Default["LicenseServerAddress"];
+
+        public LicenseServerAddress(Uri address) => Apply(address.ToString());
+
+        public void Dispose() => Apply(previous);
+
+        // Setting UseTestDb rebuilds the client, which takes the address; set twice, it stays as it was.
+        private static void Apply(object address)
+        {
+            LANNELIO.Database.Properties.Settings.Default["LicenseServerAddress"] = address;
+            LicenseServer.UseTestDb = !LicenseServer.UseTestDb;
+            LicenseServer.UseTestDb = !LicenseServer.UseTestDb;
+        }
+    }
+
+    [Fact]
+    public void SettingsDialogBehindTheOperatorPasswordShowsAndSavesEveryTab()
+    {
+        var gui = Tirescan.Gui.Properties.Settings.Default;
+        var authentifications = Tirescan.Gui.Properties.Authentifications.Default;
+        // On each tab a user changes one setting: a check box or option is toggled.
+        var changes = new (string Tab, string Control, System.Configuration.ApplicationSettingsBase Settings, string Name)[]
+        {
+            ("tabView", "checkAutoUpdateSearchEnabled", gui, "AutoUpdateSearchEnabled"),
+            ("tabExports", "checkCheckFilesAfterExport", gui, "CheckFileSizesAfterExport"),
+            ("tabMeasurement", "checkAllowVehicleRecommendations", gui, "AllowVehicleRecommendations"),
+            ("tabInputs", "checkDotOnlyAllowNumbers", gui, "DotOnlyUseWeekCode"),
+            ("tabPrint", "checkProtocolTireComment", gui, "ProtocolShowTireComments"),
+            ("tabOcr", "checkOcrAllowApplyToAll", gui, "OcrAllowApplyAll"),
+            ("tabPhotoes", "checkTirePhotoesCropWheel", gui, "CropWheelInImage"),
+            ("tabQrCode", "checkBarcodeUseExport", gui, "QrAdditionExportProject"),
+            ("tabPageInterface", "radioChooseOwnMachineName", Tirescan.Gui.Properties.VALMETIX.Default, "UseOwnServerAlias"),
+            // tabParameter is left out: under Mono the process dies (SIGSEGV) when its first-visit warning box closes.
+        };
+        var kept = changes.Select(c => (c.Settings, c.Name))
+            .Concat(new (System.Configuration.ApplicationSettingsBase, string)[] { (gui, "AppPasswordEncrypted"), (gui, "DefaultExportPath"), (authentifications, "ExportFtpUser"), (authentifications, "ExportFtpPwEncrypted") })
+            .Select(k => (k.Item1, k.Item2, Value: k.Item1[k.Item2])).ToList();
+        using var ftp = RemoteServer.Ftp();
+        TestApp.RunMainWindow(async form =>
+        {
+            try
+            {
+                // The operator password as the view tab's "change password" stores it.
+                gui.AppPasswordEncrypted = ServerEncryption.EncryptTwoWay("operator", "<ENCRYPTION_KEY>");
+                string ftpTest = null;
+                var user = OnDialog<LoginDlg>(async login =>
                 {
-                    new VisualInspectionDefinition
+                    var inSettings = OnDialog<SettingsForm>(async dialog =>
                     {
-                        Enabled = true, InternID = "Sidewall cut", DisplayName = new Tirescan.Data.FixText("Sidewall cut"),
-                        CriticalEnabled = true, CriticalBtnText = new Tirescan.Data.FixText("Cut"),
-                        CriticalText = new Tirescan.Data.FixText("Cut; in the sidewall"), CriticalRecommendation = new Tirescan.Data.FixText("Replace the tire"),
-                    },
-                },
-            };
-            GuiController.Instance.VisualInspectionDefinitions = ctl.VisualInspections.ToArray();
-            Assert.Single(settings.VisualInspectionList);
+                        var tabs = Find<TabControl>(dialog, "tabControl");
+                        foreach (var (tab, name, settings, setting) in changes)
+                        {
+                            tabs.SelectedTab = Find<TabPage>(dialog, tab);
+                            var control = Find<Control>(dialog, name);
+                            if (control is CheckBox box)
+                            {
+                                Assert.Equal(settings[setting], box.Checked);
+                                box.Checked = !box.Checked;
+                            }
+                            else if (control is RadioButton radio)
+                            {
+                                Assert.Equal(settings[setting], radio.Checked);
+                                radio.Checked = !radio.Checked;
+                            }
+                            if (tab == "tabExports")
+                            {
+                                // Exports over FTP: the test button creates and removes a folder on the server.
+                                Find<ComboBox>(dialog, "cboExportDestType").SelectedIndex = 1;
+                                Find<TextBox>(dialog, "txtDefaultSavePath").Text = $"ftp://127.0.0.1:{ftp.Port}";
+                                Find<TextBox>(dialog, "txtExportUsername").Text = "tester";
+                                Find<TextBox>(dialog, "txtExportPassword").Text = "secret";
+                                var answered = OnDialog<BigMessageBox>(b => { ftpTest = b.Message; b.DialogResult = DialogResult.OK; });
+                                Find<Button>(dialog, "btnTestFtpConnection").PerformClick();
+                                await answered;
+                            }
+                        }
+                        Find<Button>(dialog, "btnOk").PerformClick();
+                    });
+                    // Once with a wrong password: the dialog stays and says so.
+                    login.EnteredPassword = "wrong";
+                    Find<Button>(login, "btnLogin").PerformClick();
+                    Assert.True(login.Visible && Find<Label>(login, "lblWrongPassword").Visible);
+                    login.EnteredPassword = "operator";
+                    Find<Button>(login, "btnLogin").PerformClick();
+                    await inSettings;
+                });
+                Assert.Equal(DialogResult.OK, GuiController.Instance.ShowSettingsDlg());
+                await user;
 
-            // The next start reads the stored list back (GuiController.Init -> LoadVisualInspections).
-            typeof(GuiController).GetMethod("LoadVisualInspections", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!
-                .Invoke(GuiController.Instance, null);
-            var definition = GuiController.Instance.FindMatchingVisualInspectionDefinition("Sidewall cut");
-            Assert.NotNull(definition);
-            Assert.Equal("Cut; in the sidewall", (string)definition.CriticalText);
-
-            // Recorded on a tire as critical; the marginal level is not enabled for it.
-            Assert.True(definition.TryCreateVisualInspection(Tirescan.Data.ERatingLevel.Bad, true, out var inspection));
-            Assert.NotNull(inspection);
-            Assert.False(definition.TryCreateVisualInspection(Tirescan.Data.ERatingLevel.Marginal, true, out _));
-        }
-        finally
-        {
-            settings.VisualInspectionList = stored;
-        }
+                Assert.Equal(Tirescan.Gui.Properties.Strings.TestSuccessful, ftpTest);
+                Assert.Equal($"ftp://127.0.0.1:{ftp.Port}", gui.DefaultExportPath);
+                foreach (var (settings, name, before) in kept.Take(changes.Length))
+                    Assert.True(Equals(!(bool)before, settings[name]), name + " was not saved.");
+            }
+            finally
+            {
+                foreach (var (settings, name, before) in kept)
+                    settings[name] = before;
+                GuiController.SaveAllSettings();
+            }
+        }, 120000);
     }
 
     [Fact]
-    public void WithoutLicenceTheStartGateAndEveryModuleGateRefuse()
+    public void LicenceKeyIsRefusedByTheServerAndEveryModuleGateStaysShut()
     {
-        // No licence file is made: the start gate (Program.PrepareTireScanApp) stays closed.
-        var gui = GuiController.Instance;
-        Assert.False(gui.IsLicenseAvailable);
-        Assert.False(gui.ServiceMode);
-        foreach (var module in new[] { ESoftwareModuleId.TS_Analyse, ESoftwareModuleId.TS_Tbr, ESoftwareModuleId.TS_Mobile, ESoftwareModuleId.TS_Ocr, ESoftwareModuleId.TS_Extended })
-            Assert.False(gui.CheckForModule(module, false), module + " passed without a licence.");
-        Assert.False(gui.CheckOcrLicenseState(false));
+        using var server = new LicenseServerStandIn.LicenseServerStandIn();
+        TestApp.RunMainWindow(async form =>
+        {
+            using var address = new LicenseServerAddress(server.BaseAddress);
+            var gui = GuiController.Instance;
+
+            // The licence dialog (as the settings' "add licence" button opens it): a key is activated online.
+            string refusal = null;
+            var user = OnDialog<LicenseDlg>(async dlg =>
+            {
+                var refused = OnDialog<BigMessageBox>(box =>
+                {
+                    refusal = box.Message;
+                    box.DialogResult = DialogResult.OK;
+                });
+                dlg.LicenseKey = "TS-1234-5678";
+                Find<Button>(dlg, "btnActivate").PerformClick();
+                await refused;
+                // It stays open so the key can be corrected; the user gives up.
+                Assert.True(dlg.Visible);
+                dlg.DialogResult = DialogResult.Cancel;
+            });
+            Assert.False(gui.ShowLicenseDlg());
+            await user;
+            Assert.Contains(LANNELIO.Database.Properties.ErrorStrings.KEY_INVALID, refusal);
+            Assert.False(gui.IsLicenseAvailable);
+
+            // Without a licence there is nothing to deactivate: no server call, and the offline dialog has no key and no QR code.
+            Assert.False(await gui.DeactivateLicenseAsync());
+            string notDeactivated = null;
+            var offline = OnDialog<LicenseOfflineDeactivationDlg>(async dlg =>
+            {
+                Assert.Equal("", Find<MaskedTextBox>(dlg, "mtxtRegistrationKey").Text);
+                Assert.Null(Find<PictureBox>(dlg, "pbQrRegCode").Image);
+                var refused = OnDialog<BigMessageBox>(box =>
+                {
+                    notDeactivated = box.Message;
+                    box.DialogResult = DialogResult.OK;
+                });
+                Find<Button>(dlg, "btnDeactivate").PerformClick();
+                await refused;
+                Assert.True(dlg.Visible);
+                dlg.DialogResult = DialogResult.Cancel;
+            });
+            Assert.False(gui.ShowLicenseOfflineDeactivationDlg());
+            await offline;
+            Assert.Equal(LANNELIO.Database.Properties.Strings.LicenseCouldNotDeactivated, notDeactivated);
+
+            // The module gates refuse what they gate.
+            Assert.False(gui.ServiceMode);
+            foreach (var module in new[] { ESoftwareModuleId.TS_Analyse, ESoftwareModuleId.TS_Tbr, ESoftwareModuleId.TS_Mobile, ESoftwareModuleId.TS_Ocr, ESoftwareModuleId.TS_Extended })
+                Assert.False(gui.CheckForModule(module, false), module + " passed without a licence.");
+            Assert.False(gui.CheckOcrLicenseState(false));
+        });
     }
 
     [Fact]
-    public void CustomProjectFieldDefinedInSettingsIsFilledOnTheProject()
+    public void UpdateFoundInTheSupportDialogIsDownloadedAndPreparedForExit()
     {
-        var gui = GuiController.Instance;
-        var fields = gui.ProjectCustomPropertyFields;
-        try
+        // The licence server stand-in offers the newest file of its updates folder under downloads/.
+        var newer = new Version(GuiController.TireScanVersion.Major + 1, 0, 0, 0);
+        var updates = Directory.CreateDirectory(Path.Combine(folder, "updates")).FullName;
+        File.WriteAllBytes(Path.Combine(updates, $"TireScan_{newer}.zip"), new byte[] { 0x50, 0x4B, 5, 6, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+        using var server = new LicenseServerStandIn.LicenseServerStandIn(updates);
+        TestApp.RunMainWindow(async form =>
         {
-            // Defined in the settings' custom field list (SettingsForm hands it to the controller).
-            fields.Add(new Tirescan.Data.CustomTextProperty("Order number"));
-            var project = new Tirescan.Data.PkwProject4W();
-            project.CustomProperties.Add(new Tirescan.Data.CustomTextProperty("Order number", "4711"));
+            using var address = new LicenseServerAddress(server.BaseAddress);
+            try
+            {
+                var user = OnDialog<SupportDlg>(async dlg =>
+                {
+                    // The dialog searches at once; the found update is offered for installing.
+                    var control = TestApp.All(dlg).OfType<UpdateControl>().Single();
+                    var result = Find<Label>(control, "lblUpdateResult");
+                    await TestApp.WaitUntil(() => Find<Button>(control, "btnInstallUpdate").Visible);
+                    Assert.Equal(string.Format(Tirescan.Gui.Properties.Strings.NewUpdateXAvailable, newer), result.Text);
 
-            // A project opened or created takes the app's fields (GuiController.10.cs) and keeps its values.
-            gui.UpdateProjectByAppCustomProperties(project);
-            Assert.Equal("4711", project.CustomProperties.GetByName("Order number").StringValue);
-
-            // The project's field list (vehicle page) shows the field for input once loaded.
-            using var form = new Form();
-            var list = new CustomPropertyListCtl { CustomPropertyProvider = new CustomPropertyProvider(project) };
-            form.Controls.Add(list);
-            form.Show();
-            Application.DoEvents();
-            Assert.True(list.HasCustomProperties);
-        }
-        finally
-        {
-            fields.RemoveByName("Order number");
-        }
+                    // Installed: downloaded, then the question "install now?" is answered with "later".
+                    var later = OnDialog<BigMessageBox>(box => box.DialogResult = DialogResult.Cancel);
+                    control.InstallUpdate();
+                    await later;
+                    await TestApp.WaitUntil(() => result.Text == Tirescan.Gui.Properties.Strings.UpdateWillInstalledWhenAppClosed);
+                    dlg.Close();
+                });
+                GuiController.Instance.ShowSearchUpdateDialog();
+                await user;
+                Assert.True(GuiController.IsSoftwareUpdateInPreparing);
+                Assert.True(File.Exists(GuiController.SoftwareUpdater.UpdateFile));
+            }
+            finally
+            {
+                GuiController.SoftwareUpdater?.CleanUpUpdate(true);
+                GuiController.Instance.PrepareUpdateWhenClosing(null);
+            }
+        });
     }
 }

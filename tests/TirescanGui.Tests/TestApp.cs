@@ -12,81 +12,107 @@ namespace TirescanGui.Tests;
 internal static class TestApp
 {
     private static readonly object sync = new();
-    // The program initialises once per process (its licence setup may be made only once); closing
-    // the main window resets GuiController.IsInitialised, so the tests keep their own flag.
-    private static bool initialised;
+    private static MainForm window;
 
     public static GuiController Gui => GuiController.Instance;
 
-    public static void Start()
+    /// <summary>
+    /// Opens the main window as Program.Main does, once per test process: the program starts only once in a
+    /// process (its licence setup is made once; closing the main window disposes GuiController and the core
+    /// Controller). The window is closed as the program closes itself when the test process ends.
+    /// </summary>
+    private static MainForm Window()
     {
         lock (sync)
         {
-            if (initialised)
-                return;
-            // The program's folder is that of its exe (the entry assembly when it runs); the test
-            // host has none, so it is pointed at TirescanGui.exe beside the tests.
-            typeof(LANNELIO.ApplicationPaths).GetField("exePath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                .SetValue(null, typeof(Program).Assembly.Location);
-            Program.PrepareApp();
-            GuiController.UpdateLanguage();
-            GuiController.CreateInstance();
-            GuiController.Instance.Init();
-            initialised = true;
+            if (window != null)
+                return window;
+            MainForm form = null;
+            Exception failure = null;
+            var shown = new ManualResetEventSlim();
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    // The program's folder is that of its exe (the entry assembly when it runs); the test
+                    // host has none, so it is pointed at TirescanGui.exe beside the tests.
+                    typeof(LANNELIO.ApplicationPaths).GetField("exePath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                        .SetValue(null, new Uri(typeof(Program).Assembly.CodeBase).LocalPath);
+                    // The licence and update calls of the start go to this machine (nothing listens on port 9).
+                    LANNELIO.Database.Properties.Settings.Default["LicenseServerAddress"] = "http://127.0.0.1:9/";
+                    Program.PrepareApp();
+                    GuiController.UpdateLanguage();
+                    GuiController.CreateInstance();
+                    GuiController.Instance.Init();
+                    form = new MainForm(Array.Empty<string>());
+                    Gui.MainForm = form;
+                    form.Shown += (s, e) => shown.Set();
+                    Application.Run(form);
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                    shown.Set();
+                }
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(shown.Wait(120000), "The main window did not open in time.");
+            if (failure != null)
+                throw new Exception("The main window did not open: " + failure, failure);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Close(form, thread);
+            return window = form;
         }
     }
 
+    // Closed as the program closes itself; the question whether to save the project is answered
+    // with No, as a user discarding it would.
+    private static void Close(MainForm form, Thread thread)
+    {
+        form.BeginInvoke(new Action(() =>
+        {
+            var answerNo = new System.Windows.Forms.Timer { Interval = 100 };
+            answerNo.Tick += (_, _) =>
+            {
+                foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.Modal).ToArray())
+                    dialog.DialogResult = DialogResult.No;
+            };
+            answerNo.Start();
+            GuiController.CloseApplication(true);
+        }));
+        thread.Join(20000);
+    }
+
     /// <summary>
-    /// Opens the main window as Program.Main does and runs <paramref name="steps"/> on the UI thread
-    /// once it is shown; the program is closed afterwards (unsaved changes discarded). Exceptions of the steps fail the test.
+    /// Runs <paramref name="steps"/> on the UI thread of the main window (opened at the first call) and waits
+    /// for them. Exceptions of the steps fail the test.
     /// </summary>
     public static void RunMainWindow(Func<MainForm, Task> steps, int timeoutMs = 60000)
     {
-        Exception failure = null;
-        var thread = new Thread(() =>
+        var form = Window();
+        var done = new TaskCompletionSource<bool>();
+        form.BeginInvoke(new Action(async () =>
         {
             try
             {
-                Start();
-                var form = new MainForm(Array.Empty<string>());
-                Gui.MainForm = form;
-                form.Shown += async (s, e) =>
-                {
-                    try
-                    {
-                        await steps(form);
-                    }
-                    catch (Exception ex)
-                    {
-                        failure = ex;
-                    }
-                    finally
-                    {
-                        // Closed as the program closes itself; the question whether to save the
-                        // project is answered with No, as a user discarding it would.
-                        var answerNo = new System.Windows.Forms.Timer { Interval = 100 };
-                        answerNo.Tick += (_, _) =>
-                        {
-                            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.Modal).ToArray())
-                                dialog.DialogResult = DialogResult.No;
-                        };
-                        answerNo.Start();
-                        GuiController.CloseApplication(true);
-                        answerNo.Dispose();
-                    }
-                };
-                Application.Run(form);
+                await steps(form);
+                done.SetResult(true);
             }
             catch (Exception ex)
             {
-                failure ??= ex;
+                done.SetException(ex);
             }
-        });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        Assert.True(thread.Join(timeoutMs), "The main window did not close in time.");
-        if (failure != null)
-            throw new Exception("UI steps failed: " + failure, failure);
+        }));
+        if (!done.Task.Wait(timeoutMs))
+        {
+            // Windows the steps left open are closed, so that the next test finds the main window alone.
+            form.Invoke(new Action(() =>
+            {
+                foreach (var open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray())
+                    open.Close();
+            }));
+            Assert.Fail("The steps in the main window did not end in time.");
+        }
     }
 
     /// <summary>Waits on the UI thread (keeping the message loop running) until the condition holds.</summary>

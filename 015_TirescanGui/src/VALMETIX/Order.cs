@@ -38,9 +38,9 @@ namespace VALMETIX
             if (!IsSingleFolderName(order.ID))
                 throw new InvalidOperationException("Order ID is not a valid folder name: " + order.ID);
 
-            // The trailing backslash is needed because file paths are later built by appending the
+            // The trailing separator is needed because file paths are later built by appending the
             // timestamp directly to this string.
-            order.OrderDirectroy = orderDirectory + @"\" + order.ID + @"\";
+            order.OrderDirectroy = Path.Combine(orderDirectory, order.ID) + Path.DirectorySeparatorChar;
 
             Directory.CreateDirectory(order.OrderDirectroy);
 

@@ -217,7 +217,7 @@ namespace Tirescan.Milanix
         {
             // ConfigFile is static and is set by each new instance. PrepareHistoryClient reads it,
             // so it only gets a real path once an instance has been created.
-            ConfigFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\milanix\MilanixServices.xml";
+            ConfigFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "milanix", "MilanixServices.xml");
 
             client = new AwnOrderClient();
             client.License = asa;
