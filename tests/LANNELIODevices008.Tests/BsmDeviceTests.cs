@@ -105,9 +105,9 @@ namespace LANNELIODevices008.Tests
             Assert.Equal(120, grid.Height);
             Assert.Equal(1f, grid.X[1, 0] - grid.X[0, 0]);
             Assert.Equal(1f, grid.Y[0, 1] - grid.Y[0, 0]);
-            // The tread surface and the bottom of the grooves (8 mm tread depth).
+            // The top of the crowned tread, and the bottom of a groove 8 mm below the crown there (which lies 0.97 mm lower).
             Assert.Equal(0f, grid.Z[80, 10]);
-            Assert.Equal(-8f, grid.Z[32, 10]);
+            Assert.Equal(-8.968f, grid.Z[36, 10], 3);
             Assert.Equal(1, device.GetMeasurementCounter());
         }
 

@@ -38,8 +38,8 @@ public class PrintoutTests : IDisposable
         string path = Path.Combine(dir, "printout.html");
         controller.SaveHtmlPrintout(path);
 
-        // The program names the pages "<folder>\<name>_page<n>.html", a Windows path.
-        string first = File.ReadAllText(dir + "\\printout.html"), tires = File.ReadAllText(dir + "\\printout_page2.html");
+        // The program names the pages "<name>.html", "<name>_page<n>.html" in the chosen folder.
+        string first = File.ReadAllText(path), tires = File.ReadAllText(Path.Combine(dir, "printout_page2.html"));
         Assert.Contains("<td>License plate</td><td>AB 123</td>", first);
         // Four tire boxes; the worn tire is rated critical and shows its manufacturer.
         Assert.Equal(4, tires.Split(new[] { "font-weight:bold" }, StringSplitOptions.None).Length - 1);
