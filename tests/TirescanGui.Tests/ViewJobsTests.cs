@@ -1,5 +1,4 @@
 using System.Reflection;
-using LANNELIO.Database;
 using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
