@@ -646,7 +646,7 @@ namespace Tirescan.Core
             if (imgCreator.Image != null)
             {
                 // The preview PNG is saved next to the mapping file with the same base name.
-                string imgFile = Path.GetDirectoryName(path) + "\\" + Path.GetFileNameWithoutExtension(path) + ".png";
+                string imgFile = Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + ".png");
                 imgCreator.Image.Save(imgFile, ImageFormat.Png);
             }
         }

@@ -284,7 +284,7 @@ namespace Tirescan.Core
             }
             // The trailing separator makes the result a directory path; for example, a local
             // directory "C:\\Exports" with name "V1" gives "C:\\Exports\\V1\\".
-            return Path.GetFullPath(this.LocalDirectory + "\\" + this.DirectoryName + "\\");
+            return Path.GetFullPath(Path.Combine(this.LocalDirectory, this.DirectoryName) + Path.DirectorySeparatorChar);
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace Tirescan.Core
             {
                 return "";
             }
-            // Built with a backslash separator, as in GetLocalPath.
+            // Built with a backslash separator.
             return Path.GetFullPath(this.RemoteDirectory + "\\" + this.DirectoryName + "\\");
         }
 

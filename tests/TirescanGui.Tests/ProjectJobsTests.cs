@@ -203,6 +203,8 @@ public class ProjectJobsTests
                 await dialogs.Until(() => dialogs.Pending == 0);
                 Assert.True(new FileInfo(File(export.File)).Length > 0, export.File);
             }
+            // The TST export saves its preview image beside the mapping file.
+            Assert.True(System.IO.File.Exists(File("tire.png")));
         });
     }
 

@@ -60,7 +60,12 @@ internal static class TestApp
             Assert.True(shown.Wait(120000), "The main window did not open in time.");
             if (failure != null)
                 throw new Exception("The main window did not open: " + failure, failure);
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => Close(form, thread);
+            // xunit runs .NET Framework tests in an AppDomain of their own and unloads it at the end, where ProcessExit
+            // does not come: unclosed, the window's GuiController is finalized after the UI thread is aborted, and its
+            // Dispose waits for that thread forever (the test host never exits).
+            EventHandler close = (s, e) => Close(form, thread);
+            AppDomain.CurrentDomain.ProcessExit += close;
+            AppDomain.CurrentDomain.DomainUnload += close;
             return window = form;
         }
     }
@@ -69,6 +74,8 @@ internal static class TestApp
     // with No, as a user discarding it would.
     private static void Close(MainForm form, Thread thread)
     {
+        if (!thread.IsAlive)
+            return;
         form.BeginInvoke(new Action(() =>
         {
             var answerNo = new System.Windows.Forms.Timer { Interval = 100 };
