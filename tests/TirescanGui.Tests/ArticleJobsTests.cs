@@ -108,6 +108,22 @@ public class ArticleJobsTests : IDisposable
             Assert.True(definition.TryCreateVisualInspection(Tirescan.Data.ERatingLevel.Bad, true, out var inspection));
             Assert.NotNull(inspection);
             Assert.False(definition.TryCreateVisualInspection(Tirescan.Data.ERatingLevel.Marginal, true, out _));
+
+            // Seen in the tire's rating and on the printout (as the tire box's inspection button records it).
+            var printout = Path.Combine(folder, "printout.html");
+            TestApp.RunMainWindow(form =>
+            {
+                var car = new PkwProject4W();
+                TestApp.Gui.NewProject(car);
+                Controller.Instance.SetVisualInspection(car.Tires[0], inspection);
+                Assert.Equal(Tirescan.Data.ERatingLevel.Bad, car.Tires[0].Rating.GeneralRatingLevel);
+                Controller.Instance.SaveHtmlPrintout(printout);
+                return Task.CompletedTask;
+            });
+            // The first page recommends, a later page lists the finding.
+            var pages = Directory.GetFiles(folder, "printout*.html").OrderBy(f => f).Select(File.ReadAllText).ToArray();
+            Assert.Contains("Replace the tire", pages[0]);
+            Assert.Contains(pages.Skip(1), page => page.Contains("Cut; in the sidewall"));
         }
         finally
         {
@@ -211,7 +227,7 @@ public class ArticleJobsTests : IDisposable
         });
     }
 
-    [Fact(Skip = "Passes alone (4 of 5 runs); in a run with the other tests of this class its steps sometimes do not end (issue 17 job 5, see /work/coord/issue17b.md)")]
+    [Fact]
     public void TirePhotoIsReadByOcrCheckedCorrectedAndAppliedToTheAxle()
     {
         using var server = new OcrServerStandIn.OcrServerStandIn(new Dictionary<string, int> { ["token-1"] = 10 });
@@ -276,7 +292,7 @@ public class ArticleJobsTests : IDisposable
         });
     }
 
-    [Fact(Skip = "Its steps stopped ending at 15:55 after SettingsForm changed (issue 17 job 7, see /work/coord/issue17b.md)")]
+    [Fact]
     public void CustomProjectFieldAddedInTheSettingsIsFilledAndSavedWithTheProject()
     {
         var settings = Settings.Default;

@@ -87,7 +87,7 @@ public class SettingsJobsTests : IDisposable
             // tabParameter is left out: under Mono the process dies (SIGSEGV) when its first-visit warning box closes.
         };
         var kept = changes.Select(c => (c.Settings, c.Name))
-            .Concat(new (System.Configuration.ApplicationSettingsBase, string)[] { (gui, "AppPasswordEncrypted"), (gui, "DefaultExportPath"), (authentifications, "ExportFtpUser"), (authentifications, "ExportFtpPwEncrypted") })
+            .Concat(new (System.Configuration.ApplicationSettingsBase, string)[] { (gui, "AppPasswordEncrypted"), (gui, "AutoExport"), (gui, "DefaultExportPath"), (authentifications, "ExportFtpUser"), (authentifications, "ExportFtpPwEncrypted") })
             .Select(k => (k.Item1, k.Item2, Value: k.Item1[k.Item2])).ToList();
         using var ftp = RemoteServer.Ftp();
         TestApp.RunMainWindow(async form =>
@@ -118,7 +118,9 @@ public class SettingsJobsTests : IDisposable
                             }
                             if (tab == "tabExports")
                             {
-                                // Exports over FTP: the test button creates and removes a folder on the server.
+                                // Exports over FTP (its fields are open with automatic export ticked): the test button
+                                // creates and removes a folder on the server.
+                                Find<CheckGroupBox>(dialog, "checkgbAutoExport").Checked = true;
                                 Find<ComboBox>(dialog, "cboExportDestType").SelectedIndex = 1;
                                 Find<TextBox>(dialog, "txtDefaultSavePath").Text = $"ftp://127.0.0.1:{ftp.Port}";
                                 Find<TextBox>(dialog, "txtExportUsername").Text = "tester";
@@ -138,8 +140,9 @@ public class SettingsJobsTests : IDisposable
                     Find<Button>(login, "btnLogin").PerformClick();
                     await inSettings;
                 });
-                Assert.Equal(DialogResult.OK, GuiController.Instance.ShowSettingsDlg());
+                var result = GuiController.Instance.ShowSettingsDlg();
                 await user;
+                Assert.Equal(DialogResult.OK, result);
 
                 Assert.Equal(Tirescan.Gui.Properties.Strings.TestSuccessful, ftpTest);
                 Assert.Equal($"ftp://127.0.0.1:{ftp.Port}", gui.DefaultExportPath);
