@@ -382,6 +382,7 @@ public class OrderlistForm : DefaultDialogForm
         {
             if (row.Cells[col_id.Name].Value as string == orderId)
             {
+                datagridview_orderlist.ClearSelection();
                 row.Selected = true;
                 datagridview_orderlist.FirstDisplayedScrollingRowIndex = row.Index;
                 break;

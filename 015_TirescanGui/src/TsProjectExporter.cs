@@ -915,7 +915,8 @@ public class TsProjectExporter
         if (string.IsNullOrEmpty(remotePath))
             throw new ArgumentNullException(nameof(remotePath));
 
-        var copyToFile = Path.Combine(remotePath, fileExport.TargetRelativePath);
+        // An element never written (such as the DONE file when it is off) has no relative path and is skipped below.
+        var copyToFile = Path.Combine(remotePath, fileExport.TargetRelativePath ?? "");
         var sourceFile = fileExport.ExportedLocalFilePath;
         if (!string.IsNullOrEmpty(sourceFile) && !string.IsNullOrEmpty(copyToFile))
         {

@@ -74,10 +74,20 @@ public class InterfaceJobsTests
             Settings.Default.DefaultExportPath = Path.Combine(dir, "auto");
             Assert.Equal("<status>OK</status>", await Get("Save"));
             Assert.True(File.Exists(Path.Combine(dir, "auto", "W-1", "W-1.xml")));
+            await Get("SetComment?comment=changed%20after%20saving"); // a saved vehicle is finished until it changes again
             string previous = Project.Uid;
             var box = Answer(DialogResult.OK);
-            Assert.Equal("<status>OK</status>", await Get("NewVehicle"));
+            var newVehicle = Get("NewVehicle");
             Assert.Equal(Strings.MeasurementNotFinished, await box);
+            // The axle plausibility (computed in the background) may warn as well, depending on its timing: ignored.
+            while (!newVehicle.IsCompleted)
+            {
+                var axleWarning = Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().FirstOrDefault(b => b.Visible && b.Message == Strings.TireInputsDiffersOnSameAxleWarning);
+                if (axleWarning != null)
+                    axleWarning.DialogResult = DialogResult.No;
+                await Task.Delay(50);
+            }
+            Assert.Equal("<status>OK</status>", await newVehicle);
             Assert.NotEqual(previous, Project.Uid);
             await Get("SetId?id=W-3");
             Assert.Equal("<status>OK</status>", await Get("SaveTo?directory=" + Uri.EscapeDataString(Path.Combine(dir, "to"))));
