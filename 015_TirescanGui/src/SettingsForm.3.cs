@@ -290,7 +290,7 @@ namespace Tirescan.Gui {
                 checkMixedTireSetupBySeasons.DataBindings.Add("Checked", Properties.Settings.Default, "MixedTireSetupBySeasons", false, DataSourceUpdateMode.OnPropertyChanged);
                 checkMixedTireSetupByCalcTireWidth.DataBindings.Add("Checked", Properties.Settings.Default, "MixedTireSetupByTreadWidth", false, DataSourceUpdateMode.OnPropertyChanged);
                 numMixedTireSetupTireWidthDeviation.DataBindings.Add("Value", Properties.Settings.Default, "MixedTireSetupTreadWidthDeviation", false, DataSourceUpdateMode.OnPropertyChanged);
-                numMixedTireSetupTireWidthDeviation.DataBindings.Add("Enabled", checkMixedTireSetupByCalcTireWidth, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
+                numMixedTireSetupTireWidthDeviation.DataBindings.Add("Enabled", checkMixedTireSetupByCalcTireWidth, "Checked", false, DataSourceUpdateMode.Never);
 
                 //General export settings
                 checkUseCompressedGuf.DataBindings.Add("Checked", Properties.Settings.Default, "CompressGuf", false, DataSourceUpdateMode.OnPropertyChanged);
@@ -524,10 +524,10 @@ namespace Tirescan.Gui {
 
                 //Web Api settings
                 numWebApiPort.DataBindings.Add("Value", Core.Properties.Settings.Default, "WebApiPort", false, DataSourceUpdateMode.OnPropertyChanged);
-                Binding bindWebApiPort = new Binding("Enabled", checkWebApiEnabled, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
+                Binding bindWebApiPort = new Binding("Enabled", checkWebApiEnabled, "Checked", false, DataSourceUpdateMode.Never);
                 bindWebApiPort.Format += BindingConverters.NegateBoolConvert;
                 numWebApiPort.DataBindings.Add(bindWebApiPort);
-                btnWebApiOpenHelpPage.DataBindings.Add("Enabled", checkWebApiEnabled, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
+                btnWebApiOpenHelpPage.DataBindings.Add("Enabled", checkWebApiEnabled, "Checked", false, DataSourceUpdateMode.Never);
                 if (guiController.IsFirewallOn) {
                     checkWebApiAllowNetworkAccess.DataBindings.Add("Enabled", checkWebApiEnabled, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
                     checkWebApiAllowNetworkAccess.Checked = guiController.IsWebApiAccessable();

@@ -84,7 +84,7 @@ public class SettingsJobsTests : IDisposable
             ("tabPhotoes", "checkTirePhotoesCropWheel", gui, "CropWheelInImage"),
             ("tabQrCode", "checkBarcodeUseExport", gui, "QrAdditionExportProject"),
             ("tabPageInterface", "radioChooseOwnMachineName", Tirescan.Gui.Properties.VALMETIX.Default, "UseOwnServerAlias"),
-            // tabParameter is left out: under Mono the process dies (SIGSEGV) when its first-visit warning box closes.
+            ("tabParameter", "checkAutoCutTire", Tirescan.Gui.Properties.MeasurementSettings.Default, "AutoCutTire"),
         };
         var kept = changes.Select(c => (c.Settings, c.Name))
             .Concat(new (System.Configuration.ApplicationSettingsBase, string)[] { (gui, "AppPasswordEncrypted"), (gui, "AutoExport"), (gui, "DefaultExportPath"), (authentifications, "ExportFtpUser"), (authentifications, "ExportFtpPwEncrypted") })
@@ -104,7 +104,14 @@ public class SettingsJobsTests : IDisposable
                         var tabs = Find<TabControl>(dialog, "tabControl");
                         foreach (var (tab, name, settings, setting) in changes)
                         {
+                            // The parameter tab warns on its first visit; the user confirms.
+                            var warned = tab != "tabParameter" ? Task.CompletedTask : OnDialog<BigMessageBox>(b =>
+                            {
+                                Assert.Equal(Tirescan.Gui.Properties.Strings.SensitiveSettingsWarning, b.Message);
+                                Find<Button>(b, "btnOk").PerformClick();
+                            });
                             tabs.SelectedTab = Find<TabPage>(dialog, tab);
+                            await warned;
                             var control = Find<Control>(dialog, name);
                             if (control is CheckBox box)
                             {
