@@ -139,6 +139,11 @@ namespace Tirescan.Gui
             };
             lblWarnSign.DataBindings.Add(deviceStatusWarnOrErrorVisible);
 
+            // Mono's bindings ignore PropertyChanged: the controls bound to the model read it again on its event.
+            IEnumerable<Control> all(Control c) => c.Controls.Cast<Control>().SelectMany(x => all(x).Prepend(x));
+            var ioBindings = all(this).SelectMany(c => c.DataBindings.Cast<Binding>()).Where(b => b.DataSource == ioViewModel).ToList();
+            ioViewModel.PropertyChanged += (s, ea) => { if (!Disposing && !IsDisposed) ioBindings.ForEach(b => b.ReadValue()); };
+
             // The service group and the manual-mode read-back are used only when both the device
             // and its SPS link are connected; otherwise the whole group stays disabled.
             if (TscDevice is { IsConnected: true, IsSpsConnected: true })

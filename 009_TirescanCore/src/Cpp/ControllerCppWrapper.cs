@@ -12,7 +12,7 @@ namespace Tirescan.Core.Cpp
         }
 
         /// <summary>
-        /// Resamples a line of samples (ascending <paramref name="positions"/> with their
+        /// Resamples a line of samples (ascending or descending <paramref name="positions"/> with their
         /// <paramref name="values"/>) onto the grid rasterBegin + k * raster, k = 0 ..
         /// outputLength - 1, by linear interpolation between the two valid samples around each grid
         /// position. A grid position outside the samples, or in a gap between them, gets
@@ -35,6 +35,12 @@ namespace Tirescan.Core.Cpp
                     xs.Add(x);
                     ys.Add(y);
                 }
+            }
+            // A line may run either way (the flipped lines of a sensor descend): it is resampled in ascending order.
+            if (xs.Count > 1 && xs[0] > xs[xs.Count - 1])
+            {
+                xs.Reverse();
+                ys.Reverse();
             }
             // Gaps left by invalid samples stay invalid: samples further apart than twice the raster
             // (or twice their mean spacing, if that is coarser) are not joined.
