@@ -213,6 +213,6 @@ namespace Tirescan.Gui
 																		   Core.UnplausibleDisplaySyle.BasedOnModuleAndSettings) : null;
 		}
 
-		private static readonly object renderLock = new object();
+		internal static readonly object renderLock = new object();
 	}
 }

@@ -224,8 +224,10 @@ namespace Tirescan.Gui
 			isDesignMode = LicenseManager.UsageMode == LicenseUsageMode.Designtime;
 
 			// The button color follows Enabled through a read-only binding: blue when enabled,
-			// white when disabled.
-			btnAccept.DataBindings.Add("BackColor", btnAccept, "Enabled", false, DataSourceUpdateMode.Never).Format += (s, ea) =>
+			// white when disabled. The Format handler is attached before the binding is added, since
+			// Mono pushes the value at once on Add.
+			var acceptColorBinding = new Binding("BackColor", btnAccept, "Enabled", false, DataSourceUpdateMode.Never);
+			acceptColorBinding.Format += (s, ea) =>
 			{
 				if (ea.Value != null && (bool)ea.Value)
 				{
@@ -236,6 +238,7 @@ namespace Tirescan.Gui
 					ea.Value = Color.White;
 				}
 			};
+			btnAccept.DataBindings.Add(acceptColorBinding);
 			measureStamp = new MeasureStampDepth(PointF.Empty, 1.5f);
 			stampDraft = new StampDrawer(tireBox);
 			stampDraft.LocationChanged += StampDraft_LocationChanged;

@@ -34,13 +34,57 @@ public class ViewJobsTests
         Assert.Contains(TestApp.All(box), c => c is DepthLineView);
         Field<CheckBox>(box, "checkTabRatings").Checked = true;
         Assert.Equal(LANNELIO.Properties.Strings.Ok, Field<Label>(TestApp.All(box).OfType<TireRatingView>().Single(), "lblTreadDepths").Text);
+        // The segments tab: the thumbnail of the tire is rendered (in the background).
+        Field<CheckBox>(box, "checkTabTireSegments").Checked = true;
+        var thumbnail = Field<ThumbnailCtl>(TestApp.All(box).OfType<TireSegmentSelectionCtl>().Single(), "thumbnailMain");
+        await TestApp.WaitUntil(() => thumbnail.Image?.Width > 24);
         Field<CheckBox>(box, "checkTabTread").Checked = true;
         Assert.Same(tire, box.SelectedTireSegment);
+
+        // The tread sectors edit dialog opens on the tire and is confirmed.
+        await Modal<TireSectorsEditDlg>(() => Click(Field<Control>(box, "btnEditMap")), async dlg =>
+        {
+            Assert.Same(tire, dlg.Tire);
+            dlg.ButtonOk.PerformClick();
+            await Task.Yield();
+        });
+
+        // The tire stack separation of the debug menu: the scan is no stack of four, so the dialog offers four equal
+        // slices with a note; accepted, the debug item shows the accepted slices once more.
+        var separations = new List<(int, bool)>();
+        using (var answer = new System.Windows.Forms.Timer { Interval = 100 })
+        {
+            answer.Tick += (s, e) =>
+            {
+                foreach (var dlg in Application.OpenForms.OfType<TireSeparationDlg>().Where(d => d.Visible && d.DialogResult == DialogResult.None).ToArray())
+                {
+                    separations.Add((dlg.GetSeparations().SeparationsCount, dlg.ShowNote));
+                    dlg.ButtonOk.PerformClick();
+                }
+            };
+            answer.Start();
+            Field<ToolStripItem>(box, "runSeparationToolStripMenuItem").PerformClick();
+        }
+        Assert.Equal(new[] { (4, true), (4, false) }, separations);
 
         // Rotating by 180° turns the scan: the first cell (left empty) becomes the last.
         tire[0] = Coordinate.InvalidValue;
         Field<ToolStripItem>(box, "btnRotateTire").PerformClick();
         await TestApp.WaitUntil(() => tire[tire.Length - 1] == Coordinate.InvalidValue && tire[0] != Coordinate.InvalidValue);
+
+        // In a custom project the tire's position is chosen in the position selection: front axle, left.
+        var custom = new CustomTireProject();
+        var customTire = custom.AddTire();
+        TestApp.Gui.NewProject(custom);
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<DetailedTireBox>().Any(b => b.Tire == customTire));
+        var detailed = TestApp.All(form).OfType<DetailedTireBox>().First(b => b.Tire == customTire);
+        await Modal<TirePositionSelectionDlg>(() => Click(Field<Control>(detailed, "btnPosNumber")), async dlg =>
+        {
+            dlg.TirePosition = new LANNELIO.TirePosition(1, LANNELIO.ESide.Left);
+            dlg.ButtonOk.PerformClick();
+            await Task.Yield();
+        });
+        Assert.Equal((1, LANNELIO.ESide.Left), (customTire.GetLocation().Axle, customTire.GetLocation().AxlePos));
     });
 
     [Fact]
@@ -101,6 +145,15 @@ public class ViewJobsTests
             Assert.Equal(new[] { typeof(MeasurePointDepth), typeof(MeasureStampDepth), typeof(MeasurePointPt2Pt) }, measures.Select(m => m.GetType()));
             Assert.InRange(((MeasurePointDepth)measures[0]).GetResult().Value, 5.5, 6.5);
             Field<ToolStripItem>(view, "btnAbort").PerformClick();
+
+            // Erase: a press of the eraser (20 px) on the tread clears the cells under it.
+            int Erased() => Enumerable.Range(0, tire.Length).Count(i => tire[i] == Coordinate.InvalidValue);
+            var erasedBefore = Erased();
+            Field<ToolStripSplitButton>(view, "chkbtnEraser").PerformButtonClick();
+            Mouse(mapBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, At(100, 150).X, At(100, 150).Y, 0));
+            Mouse(mapBox, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, At(100, 150).X, At(100, 150).Y, 0));
+            Field<ToolStripItem>(view, "btnAccept").PerformClick();
+            Assert.InRange(Erased() - erasedBefore, 200, 800);
 
             // Screenshot of the view.
             await Modal<Form>(() => Field<ToolStripItem>(view, "tbtnScreenshot").PerformClick(), SaveAs(screenshot));
@@ -233,6 +286,8 @@ public class ViewJobsTests
     private void Run(Func<MainForm, PkwProject4W, Task> job) => TestApp.RunMainWindow(async form =>
     {
         Directory.CreateDirectory(dir);
+        // The start's waiting forms (e.g. waiting for a linked device) are gone before a job begins.
+        await TestApp.WaitUntil(() => !Application.OpenForms.OfType<WaitingForm>().Any(), 30000);
         var car = TestData.CreateMeasuredCar(6);
         Controller.Instance.RateCompleteVehicle(car, false, true);
         TestApp.Gui.NewProject(car);
