@@ -266,6 +266,51 @@ public class TestExtension : Tirescan.Extension.CustomerExtensionBase {
         Assert.False(api.IsConnected);
     });
 
+    [Fact]
+    public void MilanixStatusControlWithReceivedOrdersStopsAtTheOrderSystemsLicence() => TestApp.RunMainWindow(async form =>
+    {
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
+        var orders = TestApp.Gui.MilanixGetOrderList();
+        var send = new CyneRa.PelleRio.AwnSend { Header = new CyneRa.PelleRio.AwnHeader { DId = "AWNTPTI000" }, Pos = 1 };
+        send.Reference.Id = CyneRa.PelleRio.AwnReferenceId.Order;
+        send.Reference.Order = "A100";
+        send.Reference.LicensePlate = "KA-A 1";
+        send.Data = new CyneRa.PelleRio.AwnOrder { OrderText = "tires", VehicleLicensePlate = "KA-A 1" };
+        orders.Add(send); // as the order client lists an order it received
+        var status = TestApp.All(form).OfType<MilanixStatusCtl>().Single();
+        // Not connected, the strip stays hidden (it shows while connecting or connected): its controls are driven by raising their events.
+        void Raise(string control, string onEvent) => typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(TestApp.All(status).Single(c => c.Name == control), new object[] { EventArgs.Empty });
+        string worker = MilanixSettings.Default.AsaWorker;
+        try
+        {
+            Assert.False(TestApp.Gui.IsMilanixApiConnected || status.Visible);
+            // The order list dialog refreshes its list from the order system: refused (client not active), it closes; no order starts
+            var box = Answer(DialogResult.OK);
+            form.BeginInvoke(new Action(() => Raise("btnShowAsaOrders", "OnClick")));
+            await box;
+            await TestApp.WaitUntil(() => !Application.OpenForms.OfType<MilanixOrderDlg>().Any());
+            Assert.Null(TestApp.Gui.MilanixCurrentOrder);
+            Assert.Contains(send, orders.Cast<CyneRa.PelleRio.Interfaces.IAwnSend>());
+            // The history dialog: its client is refused by the licence check, the dialog stays open with no results
+            box = Answer(DialogResult.OK);
+            form.BeginInvoke(new Action(() => Raise("btnShowHistory", "OnClick")));
+            await box;
+            MilanixHistoryDlg history = null;
+            await TestApp.WaitUntil(() => (history = Application.OpenForms.OfType<MilanixHistoryDlg>().FirstOrDefault(d => d.Visible)) != null);
+            Assert.Equal(0, TestApp.All(history).OfType<DataGridView>().Single().Rows.Count);
+            history.Close();
+            // The worker name typed into the strip is kept for the orders
+            TestApp.All(status).OfType<TextBox>().Single().Text = "Worker 7";
+            Raise("txtAsaWorker", "OnValidated");
+            Assert.Equal(("Worker 7", "Worker 7"), (TestApp.Gui.GetMilanixWorker(), MilanixSettings.Default.AsaWorker));
+        }
+        finally
+        {
+            orders.Remove(send);
+            TestApp.Gui.SetMilanixWorker(worker);
+        }
+    });
+
     /// <summary>Waits for the program's next message box, answers it as a user would and returns its text.</summary>
     private static async Task<string> Answer(DialogResult answer)
     {

@@ -1,6 +1,8 @@
+using System.IO.Compression;
 using System.Net;
 using BsmDeviceStandIn;
 using LANNELIO.Devices;
+using LANNELIO.Devices.FwUpdate;
 using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Gui;
@@ -166,12 +168,14 @@ public class MeasureJobsTests
         RunJob(async form =>
         {
             var settings = Tirescan.Gui.Properties.Settings.Default;
-            var (autoExport, exportPath) = (settings.AutoExport, settings.DefaultExportPath);
+            var (autoExport, exportPath, tempPath) = (settings.AutoExport, settings.DefaultExportPath, settings.AutoExportTempDirectory);
             try
             {
                 await ConnectStandIn();
                 settings.AutoExport = true;
                 settings.DefaultExportPath = exports;
+                // Files are staged in the temp directory (default %TEMP%, unset off Windows) before they are copied.
+                settings.AutoExportTempDirectory = exports + "-temp";
                 GuiController.Instance.UpdateSettings();
                 GuiController.Instance.NewProject(new SingleTireProject { Id = "M15" });
                 var tire = ((SingleTireProject)Controller.Instance.Project).Tire;
@@ -204,7 +208,7 @@ public class MeasureJobsTests
             }
             finally
             {
-                (settings.AutoExport, settings.DefaultExportPath) = (autoExport, exportPath);
+                (settings.AutoExport, settings.DefaultExportPath, settings.AutoExportTempDirectory) = (autoExport, exportPath, tempPath);
                 GuiController.Instance.UpdateSettings();
             }
         });
@@ -268,6 +272,51 @@ public class MeasureJobsTests
                 Assert.Empty(Unexpected);
                 Application.OpenForms.Cast<Form>().First(f => f.GetType().Namespace == "LANNELIO.Devices.FwUpdate").Close();
             });
+        });
+    }
+
+    [Fact]
+    public void Job4_NewerFirmwareInTheFolderIsOfferedOnConnect()
+    {
+        // The firmware folder holds a signed firmware newer than the device's (1.18.0.1) for its product and hardware.
+        var folder = Path.Combine(Path.GetTempPath(), "MeasureJobsTests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        var update = Path.Combine(folder, "stp1.bsm");
+        using (var zip = ZipFile.Open(update, ZipArchiveMode.Create))
+        {
+            using (var writer = new StreamWriter(zip.CreateEntry(BsmFwController.VERSION_ENTRY).Open()))
+                writer.Write("1.19.2.0");
+            using (var writer = new StreamWriter(zip.CreateEntry("bin/bsm_app").Open()))
+                writer.Write("application 1.19.2.0");
+        }
+        using (var signed = ZipFile.Open(Path.Combine(folder, "STP1_HW1_1.19.2.0.zip"), ZipArchiveMode.Create))
+            signed.CreateEntryFromFile(update, "stp1.bsm");
+        var settings = LANNELIO.Devices.FwUpdate.Properties.Settings.Default;
+        var firmwareDirectory = settings.FirmwareDirectory;
+        RunJob(async form =>
+        {
+            try
+            {
+                settings.FirmwareDirectory = folder;
+                await ConnectStandIn();
+
+                // The program asks (a message box of the checking thread) whether to update. The update itself runs
+                // through the update form as the device page's button opens it (Job4_DevicePage...): the user declines here,
+                // so that the device is left as it was (the program then offers no more updates in this session).
+                Form question = null;
+                await TestApp.WaitUntil(() => (question = Application.OpenForms.Cast<Form>()
+                    .FirstOrDefault(f => f.Visible && f.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)) != null);
+                question.BeginInvoke(new Action(() => question.DialogResult = DialogResult.No));
+                await TestApp.WaitUntil(() => !question.Visible);
+                await Task.Delay(1000);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.GetType().Namespace == "LANNELIO.Devices.FwUpdate" && f.Visible);
+                Assert.Equal("1.18.0.1", Server.Value.Firmware);
+                Assert.Empty(Unexpected);
+            }
+            finally
+            {
+                settings.FirmwareDirectory = firmwareDirectory;
+            }
         });
     }
 }
