@@ -253,10 +253,6 @@ namespace Tirescan.Forms
                 if (!actions.TryDequeue(out currentAction) || Aborted)
                 {
                     CurrentAction = null;
-                    // Its result is set later, on the GUI thread: work that comes before that gets a new form,
-                    // as it would never run on this one.
-                    if (WaitingForm.form == this)
-                        WaitingForm.form = null;
                     // Without a handle, BeginInvoke would throw, so the result is then never set
                     // from here.
                     if (!this.IsDisposed && base.IsHandleCreated)
