@@ -455,9 +455,9 @@ namespace Tirescan.Gui {
                 Binding redPercBind3 = new Binding("Value", Properties.Settings.Default, "BlurWheelBackgroundTint", false, DataSourceUpdateMode.OnPropertyChanged);
                 redPercBind3.Format += (object? s, ConvertEventArgs ea) => {
                     if (ea.Value is Color col) {
-                        ea.Value = (int)Math.Round((col.A / 255.0) * 100);
+                        ea.Value = Math.Round((col.A / 255.0) * 100);
                     } else {
-                        ea.Value = 0;
+                        ea.Value = 0d;
                     }
                 };
                 redPercBind3.Parse += (object? s, ConvertEventArgs ea) => {

@@ -159,6 +159,31 @@ public class TscJobsTests
             var tire = RatedTires().Except(rated).Single();
             Assert.NotEmpty(tire.Pictures);
             Assert.InRange(Controller.Instance.MeasureAllDepth(tire).Max(), 7.5f, 8.5f);
+
+            // Issue 15 job 7 on the one device with tire camera lighting: photo settings -> lighting page -> the
+            // station's photo light left 80 %.
+            try
+            {
+                await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(ESettingsTabs.TirePhotoSettings), async settings =>
+                {
+                    await MeasureJobsTests.WithDialog<LightingSettingsDlg, bool>(() => { ((Button)Find(settings, "btnOpenTCLightingSettings")).PerformClick(); return true; }, async dlg =>
+                    {
+                        var left = (Tirescan.Forms.UpDownNumericTextBox)Find(dlg, "numTCLightLeftCaptureBrightness");
+                        Assert.Equal(100, left.Value);
+                        left.Value = 80;
+                        dlg.ButtonOk.PerformClick();
+                        await Task.Yield();
+                    });
+                    settings.Close();
+                });
+                var photo = device.GetTireCameraLightingProfiles().OfType<LANNELIO.Devices.Lighting.DuoLightingProfile>().Single(p => p.ProfileKey == "PhotoBrightness");
+                Assert.Equal((0.8f, 1f), (photo.LeftBrightness, photo.RightBrightness));
+                Assert.Single(messages);
+            }
+            finally
+            {
+                device.SetTireCameraLightingProfiles(device.GetDefaultTireCameraLightingProfiles());
+            }
         });
     }
 }

@@ -210,6 +210,52 @@ public class ViewJobsTests
     });
 
     [Fact]
+    public void WebcamPageSavesTheTireCameraAndLightingNeedsALightingDevice() => Run(async (form, car) =>
+    {
+        var core = Tirescan.Core.Properties.Settings.Default;
+        var (name, resolution) = (core.TireWebcamName, core.TireWebcamResolution);
+        try
+        {
+            // The photo settings (as the main window's tire finding question opens them): the tire webcam is chosen.
+            await Modal<SettingsForm>(() => GuiController.Instance.ShowSettingsDlg(ESettingsTabs.TirePhotoSettings), async settings =>
+            {
+                Assert.Equal("tabPhotoes", Field<TabControl>(settings, "tabControl").SelectedTab.Name);
+                // The tab shows the stored crop share (95 %; the default).
+                Assert.Equal(95, Field<Tirescan.Forms.UpDownNumericTextBox>(settings, "numCropTireInPhotoPercentage").Value, 3);
+                await Modal<WebcamConfigurationPage>(() => Click(Field<Control>(settings, "btnChangeTireCam")), async page =>
+                {
+                    Assert.Equal(name, page.SelectedCameraName);
+                    page.SelectedCameraName = "USB Tire Camera";
+                    page.Resolution = new Size(1280, 720);
+                    Click(Field<Control>(page, "btnOK"));
+                    await Task.Yield();
+                });
+                // Tire camera lighting (on by default): its settings page needs a lighting device (only the TSC station is
+                // one); with no device connected the button says so and no page opens.
+                var openLighting = Field<Control>(settings, "btnOpenTCLightingSettings");
+                Assert.True(openLighting.Enabled);
+                string refused = null;
+                await Modal<BigMessageBox>(() => Click(openLighting), async box =>
+                {
+                    refused = box.Message;
+                    box.DialogResult = DialogResult.OK;
+                    await Task.Yield();
+                });
+                Assert.Equal(Tirescan.Gui.Properties.Strings.NoDeviceConnected, refused);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is LightingSettingsDlg);
+                Click(Field<Control>(settings, "btnOk"));
+            });
+            core.Reload();
+            Assert.Equal(("USB Tire Camera", new Size(1280, 720)), (core.TireWebcamName, core.TireWebcamResolution));
+        }
+        finally
+        {
+            (core.TireWebcamName, core.TireWebcamResolution) = (name, resolution);
+            core.Save();
+        }
+    });
+
+    [Fact]
     public void ParametersAndParametersetsChangeTheRating() => Run(async (form, car) =>
     {
         var tire = car.Tires[3];

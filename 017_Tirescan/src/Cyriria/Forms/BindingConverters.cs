@@ -16,8 +16,8 @@ public static class BindingConverters
 
     public static void ConvertPercentage(object sender, ConvertEventArgs e)
     {
-        // Convert 0.5 to 50.0
-        e.Value = System.Convert.ToDecimal((float)(e.Value ?? 0f) * 100);
+        // Convert 0.5 to 50.0, in the type of the bound property (decimal or double).
+        e.Value = System.Convert.ChangeType(System.Convert.ToDecimal((float)(e.Value ?? 0f) * 100), e.DesiredType);
     }
 
     public static void ParsePercentage(object sender, ConvertEventArgs e)
