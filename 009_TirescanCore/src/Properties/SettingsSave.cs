@@ -3,15 +3,20 @@ using System.Configuration;
 namespace Tirescan.Core.Properties
 {
     // Mono writes a setting that was never assigned (still at its default) as an empty value into
-    // user.config, so e.g. the selected parameter set's name is lost after the first Save. Marking every
-    // value as changed before saving makes it write the actual values; .NET saves them the same way.
-    public sealed partial class Settings
+    // user.config, so e.g. the selected parameter set's name or a colour default is lost after the first
+    // Save. Marking every value as changed before saving makes it write the actual values; .NET saves
+    // them the same way.
+    public static class SettingsSave
     {
-        public override void Save()
+        public static void MarkAllChanged(ApplicationSettingsBase settings)
         {
-            foreach (SettingsProperty property in Properties)
-                PropertyValues[property.Name].PropertyValue = this[property.Name];
-            base.Save();
+            foreach (SettingsProperty property in settings.Properties)
+            {
+                var value = settings[property.Name];
+                settings.PropertyValues[property.Name].PropertyValue = value;
+            }
         }
     }
+
+    public sealed partial class Settings { public override void Save() { SettingsSave.MarkAllChanged(this); base.Save(); } }
 }
