@@ -453,7 +453,7 @@ public class ProjectJobsTests
             cupsd = System.Diagnostics.Process.Start("cupsd", $"-f -c {root}/cupsd.conf -s {root}/cups-files.conf");
             for (int waited = 0; !File.Exists(socket) && waited < 10000; waited += 100)
                 Thread.Sleep(100);
-            Lp("lpadmin", $"-p TestPdf -E -v file://{Printed} -m lsb/usr/cupsfilters/Generic-PDF_Printer-PDF.ppd");
+            Lp("lpadmin", $"-p TestPdf -E -v file://{Printed} -P /usr/share/ppd/cupsfilters/Generic-PDF_Printer-PDF.ppd");
             Lp("lpadmin", "-d TestPdf");
         }
 
