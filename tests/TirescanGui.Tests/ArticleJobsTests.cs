@@ -1,8 +1,8 @@
-using System.Reflection;
 using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
 using Tirescan.Gui;
+using static TirescanGui.Tests.TestApp;
 using Settings = Tirescan.Gui.Properties.Settings;
 
 namespace TirescanGui.Tests;
@@ -335,18 +335,6 @@ public class ArticleJobsTests : IDisposable
             }
         });
     }
-
-    private static T Field<T>(object owner, string name)
-    {
-        for (var type = owner.GetType(); type != null; type = type.BaseType)
-            if (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) is { } field)
-                return (T)field.GetValue(owner);
-        throw new MissingFieldException(owner.GetType().Name, name);
-    }
-
-    /// <summary>Clicks the control as the mouse does (also when it is not on screen).</summary>
-    private static void Click(Control control, EventArgs e = null)
-        => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(control, new object[] { e ?? EventArgs.Empty });
 
     /// <summary>Answers the dialogs a job opens, in their order, as a user does; another dialog is noted and cancelled.</summary>
     private sealed class Answers : IDisposable

@@ -4,6 +4,7 @@ using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
 using Tirescan.Gui;
+using static TirescanGui.Tests.TestApp;
 using Settings = Tirescan.Gui.Properties.Settings;
 
 namespace TirescanGui.Tests;
@@ -405,17 +406,6 @@ public class ProjectJobsTests
             DefaultSettings();
         }
     });
-
-    private static T Field<T>(object owner, string name)
-    {
-        for (var type = owner.GetType(); type != null; type = type.BaseType)
-            if (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) is { } field)
-                return field.GetValue(owner) is T value ? value : default;
-        return default;
-    }
-
-    private static void Click(Control control)
-        => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(control, new object[] { EventArgs.Empty });
 
     /// <summary>Chooses the item from its drop-down menu, as a click on it does.</summary>
     private static void Choose(ToolStripItem item)

@@ -134,4 +134,20 @@ internal static class TestApp
     }
 
     public static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+    /// <summary>The named field of a form or control (declared by its type or a base type); default when it has none.</summary>
+    public static T Field<T>(object owner, string name)
+    {
+        for (var type = owner.GetType(); type != null; type = type.BaseType)
+            if (type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance) is { } field)
+                return field.GetValue(owner) is T value ? value : default;
+        return default;
+    }
+
+    /// <summary>Raises a mouse event of the control (OnClick, OnMouseDown, …) as the mouse does, also when it is not on screen.</summary>
+    public static void Mouse(Control control, string method, EventArgs args)
+        => typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.Invoke(control, new object[] { args });
+
+    /// <summary>Clicks the control as the mouse does.</summary>
+    public static void Click(Control control, EventArgs e = null) => Mouse(control, "OnClick", e ?? EventArgs.Empty);
 }

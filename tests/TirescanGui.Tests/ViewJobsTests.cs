@@ -3,6 +3,7 @@ using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Forms;
 using Tirescan.Gui;
+using static TirescanGui.Tests.TestApp;
 using TirescanCore.Tests;
 
 namespace TirescanGui.Tests;
@@ -399,17 +400,4 @@ public class ViewJobsTests
         Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
         Field<Button>(dialog, "openSaveButton").PerformClick();
     };
-
-    private static T Field<T>(object owner, string name)
-    {
-        for (var type = owner.GetType(); type != null; type = type.BaseType)
-            if (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) is { } field)
-                return (T)field.GetValue(owner);
-        throw new MissingFieldException(owner.GetType().Name, name);
-    }
-
-    private static void Click(Control control) => Mouse(control, "OnClick", EventArgs.Empty);
-
-    private static void Mouse(Control control, string method, EventArgs args)
-        => typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(control, new object[] { args });
 }
