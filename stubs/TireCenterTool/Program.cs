@@ -76,6 +76,10 @@ namespace TireCenterTool
         {
             string name = Path.GetFileNameWithoutExtension(file);
             string tires;
+            // A file written to within the last 100 ms may still be being saved: next round. (On Windows the
+            // writer's lock gives the IOException below; Linux lets a half written image be read.)
+            if (File.GetLastWriteTimeUtc(file) > DateTime.UtcNow.AddMilliseconds(-100))
+                return;
             try
             {
                 Bitmap bitmap;

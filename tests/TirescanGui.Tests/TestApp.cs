@@ -112,13 +112,17 @@ internal static class TestApp
         }));
         if (!done.Task.Wait(timeoutMs))
         {
-            // Windows the steps left open are closed, so that the next test finds the main window alone.
+            // Windows the steps left open are named in the failure and closed, so that the next test finds the main window alone.
+            var left = "";
             form.Invoke(new Action(() =>
             {
                 foreach (var open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray())
+                {
+                    left += " " + (open is Tirescan.Forms.BigMessageBox box ? "\"" + box.Message + "\"" : open.GetType().Name);
                     open.Close();
+                }
             }));
-            Assert.Fail("The steps in the main window did not end in time.");
+            Assert.Fail("The steps in the main window did not end in time. Left open:" + left);
         }
     }
 
