@@ -68,10 +68,15 @@ public class ViewJobsTests
         }
         Assert.Equal(new[] { (4, true), (4, false) }, separations);
 
-        // Rotating by 180° turns the scan: the first cell (left empty) becomes the last.
+        // Rotating by 180° turns the scan: the first cell (left empty) becomes the last. The rating is cleared and
+        // made anew in the background; the next project replaces the tire box only after that.
         tire[0] = Coordinate.InvalidValue;
+        var ratings = 0;
+        MapEventHandler onRated = (s, e) => ratings += e.Map == tire ? 1 : 0;
+        TestApp.Gui.TireRatingChanged += onRated;
         Field<ToolStripItem>(box, "btnRotateTire").PerformClick();
-        await TestApp.WaitUntil(() => tire[tire.Length - 1] == Coordinate.InvalidValue && tire[0] != Coordinate.InvalidValue);
+        await TestApp.WaitUntil(() => ratings == 2 && tire[tire.Length - 1] == Coordinate.InvalidValue && tire[0] != Coordinate.InvalidValue);
+        TestApp.Gui.TireRatingChanged -= onRated;
 
         // In a custom project the tire's position is chosen in the position selection: front axle, left.
         var custom = new CustomTireProject();
