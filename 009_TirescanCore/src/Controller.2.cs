@@ -472,6 +472,12 @@ namespace Tirescan.Core
         /// <param name="action">Aktion, die ausgeführt werden soll.</param>
         public void DoActionWithOutputLanguage(Action action)
         {
+            // Printouts draw text: on Mono on the main thread (see DoDrawingAction).
+            if (InvokeRequired && Type.GetType("Mono.Runtime") != null)
+            {
+                DoDrawingAction(() => { DoActionWithOutputLanguage(action); return true; });
+                return;
+            }
             // Runs the action on a pool thread when the UI culture differs from OutputLanguage, so
             // the caller's own culture is never changed. Wait() blocks until the action finishes,
             // and an exception from it arrives wrapped in an AggregateException. Comparing against

@@ -617,7 +617,7 @@ namespace Tirescan.Core
             else
                 backColor = Properties.Settings.Default.TreadImageSimpleViewBackColor;
 
-            return Exporter.ExportTreadRatingImage(filename, map, format, backColor, (uint)this.ShownDecimalPlaces, showInnerOuterSides);
+            return DoDrawingAction(() => Exporter.ExportTreadRatingImage(filename, map, format, backColor, (uint)this.ShownDecimalPlaces, showInnerOuterSides));
         }
         public bool ExportMapColorImage(string filename, RasteredMap map, ImageFormat format)
         {

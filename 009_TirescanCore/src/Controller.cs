@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using LANNELIO;
@@ -284,6 +285,27 @@ namespace Tirescan.Core
 		public static Version[] SupportedExportVersions => Exporter.SupportedVersions;
 
 		public SynchronizationContext MainSynchronizationContext { get; set; }
+
+		/// <summary>
+		/// Runs an action that draws text. Mono's GDI+ (libgdiplus) lays out the text of all threads with one
+		/// Pango font map, which is not thread-safe, so there the action of another thread runs on the main (UI)
+		/// thread, where the controls draw their text too; that thread must not wait for the caller meanwhile.
+		/// An exception of the action reaches the caller as it was thrown.
+		/// </summary>
+		public T DoDrawingAction<T>(Func<T> action)
+		{
+			if (!InvokeRequired || Type.GetType("Mono.Runtime") == null)
+				return action();
+			T result = default;
+			ExceptionDispatchInfo error = null;
+			MainSynchronizationContext.Send(_ =>
+			{
+				try { result = action(); }
+				catch (Exception ex) { error = ExceptionDispatchInfo.Capture(ex); }
+			}, null);
+			error?.Throw();
+			return result;
+		}
 
 		public static bool DebugEnabled
 		{

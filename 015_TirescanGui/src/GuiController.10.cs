@@ -234,7 +234,9 @@ namespace Tirescan.Gui
 
                                         string updateFirmwareMessage = string.Format(Strings.DeviceIsOutdated, device.ProductName) + string.Format(" ({0} -> {1})", GuiController.GetFormattedVersion(device.FmVersion), GuiController.GetFormattedVersion(updateRDU2FW.Version)) + " " + Strings.AskToUpdateFirmware;
                                         string title = Strings.DeviceIsOutdatedTitle;
-                                        if (MessageBox.Show(updateFirmwareMessage, title, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                                        // Asked on the GUI thread: Mono shows a message box on the calling thread,
+                                        // which disables the open windows from there.
+                                        if ((DialogResult)InvokeOnGuiThread((Func<DialogResult>)(() => MessageBox.Show(updateFirmwareMessage, title, MessageBoxButtons.YesNo, MessageBoxIcon.Warning))) == DialogResult.Yes)
                                         {
                                             StartBsmFirmwareUpdater((BaseBsmDevice)device, Path.Combine(updateRDU2FW.SoftwareFileDir, updateRDU2FW.File.ToString()));
                                             hideUpdatePopup = false;
@@ -256,7 +258,7 @@ namespace Tirescan.Gui
                                         string updateFirmwareMessageBsm = string.Format(Strings.DeviceIsOutdated, device.ProductName) + string.Format(" ({0} -> {1})", GuiController.GetFormattedVersion(device.FmVersion), GuiController.GetFormattedVersion(infoLists[0].Version)) + " " + Strings.AskToUpdateFirmware;
                                         string titleBsm = Strings.DeviceIsOutdatedTitle;
 
-                                        if (MessageBox.Show(updateFirmwareMessageBsm, titleBsm, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                                        if ((DialogResult)InvokeOnGuiThread((Func<DialogResult>)(() => MessageBox.Show(updateFirmwareMessageBsm, titleBsm, MessageBoxButtons.YesNo, MessageBoxIcon.Warning))) == DialogResult.Yes)
                                         {
                                             StartBsmFirmwareUpdater((BaseBsmDevice)device, Path.Combine(updateBSMFW.SoftwareFileDir, updateBSMFW.File.ToString()));
                                             hideUpdatePopup = false;

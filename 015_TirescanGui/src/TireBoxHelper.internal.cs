@@ -193,7 +193,7 @@ namespace Tirescan.Gui
 		/// The background is dark grey only when there is scan data, and transparent otherwise. The
 		/// image itself is always rendered on a transparent background. Returns null when either
 		/// dimension is zero or negative, but backColor is still set. The tire boxes render on worker
-		/// threads one at a time: Mono's GDI+ (libgdiplus) crashes when several threads draw text at once.
+		/// threads one at a time, on Mono on the main thread (see Controller.DoDrawingAction).
 		/// </summary>
 		public static Core.MapImage CreateTreadImage(BaseTireMap tire, Size size, out Color backColor)
 		{
@@ -203,14 +203,14 @@ namespace Tirescan.Gui
 				backColor = Color.Transparent;
 
 			lock (renderLock)
-			return size.Width > 0 && size.Height > 0 ? Core.Controller.Instance.RenderTireRatingImage(
+			return size.Width > 0 && size.Height > 0 ? Core.Controller.Instance.DoDrawingAction(() => Core.Controller.Instance.RenderTireRatingImage(
 																		   tire,
 																		   size,
 																		   Color.Transparent,
 																		   true,
 																		   false,
 																		   true,
-																		   Core.UnplausibleDisplaySyle.BasedOnModuleAndSettings) : null;
+																		   Core.UnplausibleDisplaySyle.BasedOnModuleAndSettings)) : null;
 		}
 
 		internal static readonly object renderLock = new object();

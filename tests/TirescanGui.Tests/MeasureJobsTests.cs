@@ -298,16 +298,22 @@ public class MeasureJobsTests
             try
             {
                 settings.FirmwareDirectory = folder;
-                await ConnectStandIn();
 
-                // The program asks (a message box of the checking thread) whether to update. The update itself runs
-                // through the update form as the device page's button opens it (Job4_DevicePage...): the user declines here,
-                // so that the device is left as it was (the program then offers no more updates in this session).
-                Form question = null;
-                await TestApp.WaitUntil(() => (question = Application.OpenForms.Cast<Form>()
-                    .FirstOrDefault(f => f.Visible && f.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)) != null);
-                question.BeginInvoke(new Action(() => question.DialogResult = DialogResult.No));
-                await TestApp.WaitUntil(() => !question.Visible);
+                // The program asks (a message box on the GUI thread, which may come before the device dialog has
+                // closed) whether to update. The update itself runs through the update form as the device page's button
+                // opens it (Job4_DevicePage...): the user declines here, so that the device is left as it was (the
+                // program then offers no more updates in this session).
+                async Task Decline()
+                {
+                    Form question = null;
+                    await TestApp.WaitUntil(() => (question = Application.OpenForms.Cast<Form>()
+                        .FirstOrDefault(f => f.Visible && f.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)) != null, 60000);
+                    question.BeginInvoke(new Action(() => question.DialogResult = DialogResult.No));
+                    await TestApp.WaitUntil(() => !question.Visible);
+                }
+                var declined = Decline();
+                await ConnectStandIn();
+                await declined;
                 await Task.Delay(1000);
                 Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.GetType().Namespace == "LANNELIO.Devices.FwUpdate" && f.Visible);
                 Assert.Equal("1.18.0.1", Server.Value.Firmware);
