@@ -355,7 +355,7 @@ namespace Tirescan.Core
         ///<param name="backColor">Background color of the image</param>
         public TreadDepthRatingMapImage RenderTireRatingImage(BaseTireMap tire, Size size, Color backColor, bool showAnnotations = true, bool showInnerOuterSides = false, bool showOffsets = false, UnplausibleDisplaySyle displayUnplausibeValues = UnplausibleDisplaySyle.ShowValue)
         {
-            return RenderTireRatingImage(tire, size, backColor, (uint)ShownDecimalPlaces, showAnnotations, showInnerOuterSides, showOffsets, displayUnplausibeValues);
+            return DoDrawingAction(() => RenderTireRatingImage(tire, size, backColor, (uint)ShownDecimalPlaces, showAnnotations, showInnerOuterSides, showOffsets, displayUnplausibeValues));
         }
 
         ///<inheritdoc cref="RenderTireRatingImage(BaseTireMap, Size, Color, bool, bool, bool, UnplausibleDisplaySyle)"/>

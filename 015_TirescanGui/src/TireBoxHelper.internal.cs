@@ -192,8 +192,7 @@ namespace Tirescan.Gui
 		/// <summary>
 		/// The background is dark grey only when there is scan data, and transparent otherwise. The
 		/// image itself is always rendered on a transparent background. Returns null when either
-		/// dimension is zero or negative, but backColor is still set. The tire boxes render on worker
-		/// threads one at a time, on Mono on the main thread (see Controller.DoDrawingAction).
+		/// dimension is zero or negative, but backColor is still set.
 		/// </summary>
 		public static Core.MapImage CreateTreadImage(BaseTireMap tire, Size size, out Color backColor)
 		{
@@ -202,17 +201,14 @@ namespace Tirescan.Gui
 			else
 				backColor = Color.Transparent;
 
-			lock (renderLock)
-			return size.Width > 0 && size.Height > 0 ? Core.Controller.Instance.DoDrawingAction(() => Core.Controller.Instance.RenderTireRatingImage(
+			return size.Width > 0 && size.Height > 0 ? Core.Controller.Instance.RenderTireRatingImage(
 																		   tire,
 																		   size,
 																		   Color.Transparent,
 																		   true,
 																		   false,
 																		   true,
-																		   Core.UnplausibleDisplaySyle.BasedOnModuleAndSettings)) : null;
+																		   Core.UnplausibleDisplaySyle.BasedOnModuleAndSettings) : null;
 		}
-
-		internal static readonly object renderLock = new object();
 	}
 }

@@ -302,11 +302,10 @@ namespace Tirescan.Gui
                 // ImageBoxSize is read on the UI thread before switching to the worker thread.
                 var boxSize = thumbnail.ImageBoxSize;
                 Image thumnailImage = null;
-                // Rendering runs on the thread pool, one image at a time with the tire boxes (on Mono on
-                // the main thread, see Controller.DoDrawingAction). The await resumes on the UI
-                // context, so the Image assignment below happens on the UI thread.
-                await Task.Run(new Action(() => { lock (TireBoxHelper.renderLock)
-                    thumnailImage = Controller.Instance.DoDrawingAction(() => Controller.Instance.RenderTireRatingImage(baseTireMap, boxSize)).Image; }));
+                // Rendering runs on the thread pool. The await resumes on the UI context, so the
+                // Image assignment below happens on the UI thread.
+                await Task.Run(new Action(() => 
+                    thumnailImage = Controller.Instance.RenderTireRatingImage(baseTireMap, boxSize).Image));
                 
                 thumbnail.Image = thumnailImage;
             }
