@@ -8,7 +8,7 @@ namespace NetFwTypeLib
 	/// Hand-declared COM interface; the GUID and DispIds must match the system type library or
 	/// calls fail.
 	/// </summary>
-	[ComImport, Guid("98325047-C671-4174-8D81-DEFCD3F03186")]
+	[ComImport, Guid("98325047-C671-4174-8D81-DEFCD3F03186"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface INetFwPolicy2
 	{
 		/// <summary>

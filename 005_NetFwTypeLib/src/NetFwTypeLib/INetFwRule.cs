@@ -8,7 +8,7 @@ namespace NetFwTypeLib
 	/// Only the members used here are declared; each DispId must match the system definition of the
 	/// rule interface.
 	/// </summary>
-	[ComImport, Guid("AF230D27-BABA-4E42-ACED-F524F22CFCE2")]
+	[ComImport, Guid("AF230D27-BABA-4E42-ACED-F524F22CFCE2"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface INetFwRule
 	{
 		[DispId(1)]

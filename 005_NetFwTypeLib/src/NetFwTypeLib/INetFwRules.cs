@@ -8,7 +8,7 @@ namespace NetFwTypeLib
 	/// <summary>
 	/// Enumerable so LINQ's OfType can walk the rules.
 	/// </summary>
-	[ComImport, Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
+	[ComImport, Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface INetFwRules : IEnumerable
 	{
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(2)]
