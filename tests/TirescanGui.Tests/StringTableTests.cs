@@ -28,12 +28,13 @@ public class StringTableTests
         while (!File.Exists(Path.Combine(root.FullName, "Tirescan.sln")))
             root = root.Parent;
         var sources = Directory.EnumerateFiles(root.FullName, "*.cs", SearchOption.AllDirectories)
-            .Where(f => !Regex.IsMatch(f, @"[\\/](bin|obj|tests)[\\/]") && !f.EndsWith(".Designer.cs"))
-            .Select(f => (Path: f.Substring(root.FullName.Length + 1), Text: File.ReadAllText(f))).ToList();
+            .Select(f => f.Substring(root.FullName.Length + 1))
+            .Where(f => !Regex.IsMatch(f, @"(^|[\\/])(bin|obj|tests|\.git)[\\/]") && !f.EndsWith(".Designer.cs"))
+            .Select(f => (Path: f, Text: File.ReadAllText(Path.Combine(root.FullName, f)))).ToList();
         var faults = new List<string>();
         foreach (var (table, folder) in Tables)
         {
-            var manager = (ResourceManager)table.GetProperty("ResourceManager").GetValue(null);
+            var manager = (ResourceManager)table.GetProperty("ResourceManager", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(null);
             var values = manager.GetResourceSet(CultureInfo.InvariantCulture, true, true).Cast<System.Collections.DictionaryEntry>()
                 .ToDictionary(e => (string)e.Key, e => e.Value as string);
             var plain = new List<(string Key, string Where)>();
@@ -61,7 +62,7 @@ public class StringTableTests
                     var used = keys.Select(k => values[k]).Concat(literals).SelectMany(Placeholders).Distinct().OrderBy(i => i).ToList();
                     calls.Add((keys, used, args.Count - 1, $"{path} line {Line(text, call.Index)}"));
                 }
-                foreach (Match m in Regex.Matches(text, @"((?:\w+\.)*)" + table.Name + @"\.(\w+)"))
+                foreach (Match m in Regex.Matches(text, @"(?<![\w.])((?:\w+\.)*)" + table.Name + @"\.(\w+)"))
                     if (values.ContainsKey(m.Groups[2].Value) && Belongs(m.Groups[1].Value, table, path, folder)
                         && !formatArgs.Any(a => m.Index >= a.Start && m.Index < a.End))
                         plain.Add((m.Groups[2].Value, $"{path} line {Line(text, m.Index)}"));
@@ -77,7 +78,7 @@ public class StringTableTests
     }
 
     private static IEnumerable<string> References(string text, Type table, string path, string folder) =>
-        Regex.Matches(text, @"((?:\w+\.)*)" + table.Name + @"\.(\w+)").Cast<Match>()
+        Regex.Matches(text, @"(?<![\w.])((?:\w+\.)*)" + table.Name + @"\.(\w+)").Cast<Match>()
             .Where(m => Belongs(m.Groups[1].Value, table, path, folder)).Select(m => m.Groups[2].Value);
 
     private static bool Belongs(string qualifier, Type table, string path, string folder) =>
