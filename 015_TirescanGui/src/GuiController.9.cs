@@ -793,7 +793,7 @@ namespace Tirescan.Gui
 
 					// If the user ignores the dialog, the method returns without showing the final
 					// OK message.
-					if (ShowMessageBox(msg + " " + Properties.Strings.AcknowledgeAfter, Properties.Strings.EmergencyStopTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, new ButtonTexts { YesText = Properties.Strings.Acknowledge, NoText = Properties.Strings.Ignore }) != DialogResult.Yes)
+					if (ShowMessageBox(msg, Properties.Strings.EmergencyStopTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, new ButtonTexts { YesText = Properties.Strings.Acknowledge, NoText = Properties.Strings.Ignore }) != DialogResult.Yes)
 						return;
 
 					device.Acknowledge();

@@ -105,6 +105,7 @@ public class MeasureJobsTests
             foreach (var box in Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().Where(b => b.Visible).ToList())
             {
                 var text = answers.Where(a => box.Text.StartsWith(a.Key)).Select(a => a.Value).FirstOrDefault();
+                Shown.Add(box.Message);
                 if (text == null)
                     Unexpected.Add(box.Text + ": " + box.Message);
                 var button = TestApp.All(box).OfType<Button>().FirstOrDefault(b => b.Visible && b.Text == text);
@@ -116,6 +117,7 @@ public class MeasureJobsTests
         };
         answer.Start();
         Unexpected.Clear();
+        Shown.Clear();
         try
         {
             await steps(form);
@@ -129,6 +131,7 @@ public class MeasureJobsTests
     }, 180000);
 
     private static readonly List<string> Unexpected = new();
+    private static readonly List<string> Shown = new();
 
     /// <summary>Waits until the condition holds and no measurement runs; fails at once on an unexpected message.</summary>
     private static Task Until(Func<bool> condition) => TestApp.WaitUntil(() =>
@@ -230,6 +233,10 @@ public class MeasureJobsTests
 
             await Until(() => GuiController.Instance.LastMeasurement?.IsCancellationRequested == true);
             Assert.True(tire.IsEmpty);
+            // The stop is acknowledged from the question, which says once how.
+            await Until(() => Shown.Any(m => m.Contains(Tirescan.Gui.Properties.Strings.AcknowledgeAfter)));
+            var question = Shown.First(m => m.Contains(Tirescan.Gui.Properties.Strings.AcknowledgeAfter));
+            Assert.Equal(question.IndexOf(Tirescan.Gui.Properties.Strings.AcknowledgeAfter), question.LastIndexOf(Tirescan.Gui.Properties.Strings.AcknowledgeAfter));
         });
     }
 
