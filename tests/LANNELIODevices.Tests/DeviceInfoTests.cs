@@ -49,12 +49,12 @@ namespace LANNELIODevices.Tests
         {
             string path = Path.Combine(dir, "Device.info");
             var missing = Assert.Throws<FileNotFoundException>(() => DeviceInfo.LoadDeviceInfo(path));
-            Assert.Equal("Device info not found!", missing.Message);
+            Assert.Equal(LANNELIO.Devices.Properties.ErrorStrings.DEVICE_INFO_NOT_FOUND, missing.Message);
 
             Directory.CreateDirectory(dir);
             File.WriteAllText(path, "<DeviceInfo><Serialnumber>");
             var broken = Assert.Throws<Exception>(() => DeviceInfo.LoadDeviceInfo(path));
-            Assert.StartsWith("Device info could not be read: ", broken.Message);
+            Assert.StartsWith(LANNELIO.Devices.Properties.ErrorStrings.DEVICE_INFO_COULD_NOT_BE_READ + ": ", broken.Message);
         }
     }
 }

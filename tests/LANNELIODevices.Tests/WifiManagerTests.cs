@@ -16,7 +16,7 @@ namespace LANNELIODevices.Tests
             // This machine has no Wi-Fi adapter, so the adapter of the device's network is gone.
             var wifi = new WifiProperties(Guid.NewGuid(), "STS0001", EncryptAlgorithm.CCMP);
             var e = Assert.Throws<Exception>(() => WifiManager.ConnectToWifi(wifi, "secret", CancellationToken.None));
-            Assert.Equal("Failed to connect: No more wifi adapters available", e.Message);
+            Assert.Equal(LANNELIO.Devices.Properties.ErrorStrings.WIFI_ADAPTER_NO_MORE_AVAILABLE, e.Message);
             Assert.False(WifiManager.IsWifiNetworkConnected("STS0001"));
             Assert.Empty(WifiManager.GetWifiNetworks());
         }
