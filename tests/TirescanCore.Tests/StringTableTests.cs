@@ -98,9 +98,9 @@ public class StringTableTests
     /// ResourceText given a new string[] { … } counts its elements.</summary>
     private static int CountArguments(string src, int i, bool resourceText)
     {
-        var array = new Regex(@"\G\s*,\s*new\s*(?:string)?\s*\[\s*\]\s*\{\s*").Match(src, i);
+        var array = Regex.Match(src.Substring(i, Math.Min(100, src.Length - i)), @"^\s*,\s*new\s*(?:string)?\s*\[\s*\]\s*\{\s*");
         if (resourceText && array.Success)
-            return src[array.Index + array.Length] == '}' ? 0 : 1 + Commas(src, array.Index + array.Length);
+            return src[i + array.Length] == '}' ? 0 : 1 + Commas(src, i + array.Length);
         return Commas(src, i);
     }
 
