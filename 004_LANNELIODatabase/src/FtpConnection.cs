@@ -381,7 +381,17 @@ namespace LANNELIO.Database
             }
             catch (WebException ex) when ((ex.Response as FtpWebResponse)?.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
             {
-                return -1; // Remote file doesn't exists
+                // 550 also refuses SIZE in ASCII mode, in which Mono's FtpWebRequest asks it (no "TYPE I"
+                // before it): the file is then read in binary mode and counted; -1 if it doesn't exist.
+                string copy = Path.GetTempFileName();
+                try
+                {
+                    return DownloadFile(ftpPath, copy) ? new FileInfo(copy).Length : -1;
+                }
+                finally
+                {
+                    File.Delete(copy);
+                }
             }
         }
 

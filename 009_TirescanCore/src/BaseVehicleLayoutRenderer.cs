@@ -68,7 +68,7 @@ namespace Tirescan.Core
                         layouts.AddRange(truckLayouts);
                     }
                     posHeight += OFFSET_VEHICLE_FRONT;
-                    IEnumerable<LANNELIO.Axle>? lkwRealAxlesFront = lkwLayout.Axles?.Where(a => a.VehicleLocation == LANNELIO.EVehicleSegment.RealVehicleFront || a.VehicleLocation == LANNELIO.EVehicleSegment.Vehicle);
+                    IEnumerable<LANNELIO.Axle>? lkwRealAxlesFront = lkwLayout.Axles?.Where(a => a.VehicleLocation == LANNELIO.EVehicleSegment.RealVehicleFront || a.VehicleLocation == LANNELIO.EVehicleSegment.Vehicle || (a.VehicleLocation == LANNELIO.EVehicleSegment.Default && a.Number > 0));
                     if (lkwRealAxlesFront != null && lkwRealAxlesFront.Any())
                     {
                         // Starting at 1 means axle 1 sits right at the front offset, while a first

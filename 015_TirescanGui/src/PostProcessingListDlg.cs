@@ -29,6 +29,8 @@ namespace Tirescan.Gui
             colOpen.Text = Strings.Open;
             colDelete.Text = Strings.Delete;
             gridList.AutoGenerateColumns = false;
+            // Typed before the grid binds it: Mono's grid finds its columns' properties (Name, LastWriteTime) only then.
+            bindingSource.DataSource = typeof(FileInfo);
             gridList.DataSource = bindingSource;
             gridList.DataBindingComplete += OnDataBindingComplete;
         }

@@ -6,7 +6,7 @@ namespace LANNELIODatabase.Tests;
 
 /// <summary>
 /// A Debian FTP or SFTP server started on 127.0.0.1 for one test, sharing a temporary folder, with
-/// user "tester" and password "secret". FTP: python3-pyftpdlib (ftpserver.py); SFTP: rclone.
+/// user "tester" and password "secret". FTP: python3-pyftpdlib as users start it; SFTP: rclone.
 /// </summary>
 public sealed class RemoteServer : IDisposable
 {
@@ -49,7 +49,7 @@ public sealed class RemoteServer : IDisposable
     }
 
     public static RemoteServer Ftp() => new((folder, port) => new ProcessStartInfo(File.Exists("/usr/bin/python3") ? "/usr/bin/python3" : "python3",
-        $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ftpserver.py")}\" \"{folder}\" {port}"));
+        $"-m pyftpdlib -i 127.0.0.1 -p {port} -w -d \"{folder}\" -u tester -P secret"));
 
     public static RemoteServer Sftp() => new((folder, port) => new ProcessStartInfo("rclone",
         $"serve sftp \"{folder}\" --addr 127.0.0.1:{port} --user tester --pass secret --config /dev/null"));

@@ -1,5 +1,6 @@
 using PdfSharp.Pdf.IO;
 using Tirescan.Core;
+using Tirescan.Data;
 
 namespace TirescanCore.Tests;
 
@@ -45,6 +46,25 @@ public class PrintoutTests : IDisposable
         Assert.Equal(4, tires.Split(new[] { "font-weight:bold" }, StringSplitOptions.None).Length - 1);
         Assert.Contains("Maxrun", tires);
         Assert.Contains(">Critical</span>", tires);
+    }
+
+    [Fact]
+    public void Vehicle_drawing_holds_the_car_with_its_four_tires_and_the_truck_with_its_trailer()
+    {
+        var car = Controller.CreateVehicleLayoutRenderer(new PkwProject4W());
+        car.CreateLayout();
+        Assert.NotNull(car.CreateBitmap());
+        Assert.Contains(car.GetRenderingElements(), e => e.Name == "VehicleImage");
+        Assert.Equal(4, car.GetRenderingElements().Count(e => e.Name == "Tire"));
+
+        var truck = Controller.CreateVehicleLayoutRenderer(new LkwProject(new TireLayout(new[]
+        {
+            new LANNELIO.Axle(1, LANNELIO.EAxleTireType.Single, LANNELIO.EAxleSides.Both, LANNELIO.EVehicleSegment.Vehicle),
+            new LANNELIO.Axle(2, LANNELIO.EAxleTireType.Twin, LANNELIO.EAxleSides.Both, LANNELIO.EVehicleSegment.Trailer),
+        })));
+        truck.CreateLayout();
+        Assert.Equal(new[] { "TruckImage", "Trailer" }, truck.GetRenderingElements().Select(e => e.Name).Where(n => n is "TruckImage" or "Trailer"));
+        Assert.Equal(6, truck.GetRenderingElements().Count(e => e.Name == "Tire"));
     }
 
     [Fact]

@@ -26,10 +26,10 @@ namespace Tirescan.Data
         public Axle[] Axles { get{ return _axles; } private set { _axles = value ?? new Axle[0]; } }
 
         /// <summary>
-        /// True if at least one axle sits on the towing vehicle (Front, Rear or SingleVehicle);
-        /// trailer axles do not count.
+        /// True if at least one axle sits on the vehicle (Front, Rear, SingleVehicle, or Default as a
+        /// car's numbered axles carry it); trailer axles and the spare tire's axle 0 do not count.
         /// </summary>
-        public bool HasVehicle => Axles.Any(a => a.VehicleLocation == EVehicleSegment.SingleVehicle || a.VehicleLocation == EVehicleSegment.Front || a.VehicleLocation == EVehicleSegment.Rear);
+        public bool HasVehicle => Axles.Any(a => (a.VehicleLocation == EVehicleSegment.Default && a.Number > 0) || a.VehicleLocation == EVehicleSegment.SingleVehicle || a.VehicleLocation == EVehicleSegment.Front || a.VehicleLocation == EVehicleSegment.Rear);
 
         public bool HasTrailer => Axles.Any(a => a.VehicleLocation == EVehicleSegment.SingleTrailer || a.VehicleLocation == EVehicleSegment.Trailer);
 

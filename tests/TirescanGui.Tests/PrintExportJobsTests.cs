@@ -1,0 +1,119 @@
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using Tirescan.Core;
+using Tirescan.Gui;
+using TirescanCore.Tests;
+using static TirescanGui.Tests.TestApp;
+using Settings = Tirescan.Gui.Properties.Settings;
+
+namespace TirescanGui.Tests;
+
+/// <summary>
+/// Issue 24: the printout and the post-processing list of the main window, run from its buttons on a car whose
+/// tires are measured, with the dialogs answered as a user answers them. (The export to a plain FTP server is
+/// ProjectJobsTests.FinishExportsToLocalFtpAndSftpTargets.)
+/// </summary>
+public class PrintExportJobsTests
+{
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "PrintExportJobsTests", Guid.NewGuid().ToString("N"));
+
+    public PrintExportJobsTests() => Directory.CreateDirectory(dir);
+
+    [Fact]
+    public void CarPrintoutHoldsTheVehicleDrawing()
+    {
+        var pdf = Path.Combine(dir, "car.pdf");
+        RunMainWindow(async form =>
+        {
+            Gui.NewProject(MeasuredCar());
+            await Modal<Form>(() => Field<ToolStripItem>(form, "cbtnExportPrintout").PerformClick(), f => SaveFile(f, pdf));
+            await WaitUntil(() => File.Exists(pdf) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());
+        });
+        // Page 1 draws the vehicle (no logo is set): one image.
+        using var document = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
+        Assert.Single(document.Pages[0].Resources.Elements.GetDictionary("/XObject")?.Elements.Values ?? []);
+    }
+
+    [Fact]
+    public void PostProcessingListShowsFileNameAndDate()
+    {
+        var watched = Path.Combine(dir, "post processing");
+        RunMainWindow(async form =>
+        {
+            Settings.Default.PostProcessingEnabled = true;
+            Settings.Default.PostProcessingPath = watched;
+            Gui.UpdateSettings();
+            try
+            {
+                Gui.NewProject(MeasuredCar());
+                Click(Field<Control>(form.ControlBar, "btnPostProcessing"));
+                await WaitUntil(() => Gui.GetPostProcessingFilesCount() == 1);
+                var saved = new FileInfo(Directory.GetFiles(watched).Single());
+                await Modal<PostProcessingListDlg>(() => Click(Field<Control>(form, "btnOpenPostProcessingList")), dlg =>
+                {
+                    var row = All(dlg).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single();
+                    Assert.Equal(saved.Name, row.Cells["colProjectFile"].FormattedValue);
+                    Assert.Equal(saved.LastWriteTime.ToString(), row.Cells["colEditDate"].FormattedValue);
+                    dlg.Close();
+                });
+            }
+            finally
+            {
+                Settings.Default.PostProcessingEnabled = false;
+                Gui.UpdateSettings();
+            }
+        });
+    }
+
+    private static Tirescan.Data.PkwProject4W MeasuredCar()
+    {
+        var car = TestData.CreateMeasuredCar(6);
+        Controller.Instance.RateCompleteVehicle(car, false, true);
+        return car;
+    }
+
+    /// <summary>Types the path into Mono's save file dialog and presses its Save button.</summary>
+    private static async Task SaveFile(Form form, string path)
+    {
+        // Mono's file dialog deadlocks when it closes while its thread still makes thumbnails; a user takes longer too.
+        await Task.Delay(1000);
+        var dialog = Field<CommonDialog>(form, "owner");
+        Assert.IsAssignableFrom<SaveFileDialog>(dialog);
+        Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+        Field<Button>(dialog, "openSaveButton").PerformClick();
+    }
+
+    /// <summary>Opens a modal window with <paramref name="open"/> and runs the steps in it once it shows.</summary>
+    private static async Task Modal<T>(Action open, Func<T, Task> steps) where T : Form
+    {
+        var before = Application.OpenForms.Cast<Form>().ToArray();
+        var done = new TaskCompletionSource<bool>();
+        using var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += async (s, e) =>
+        {
+            if (Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !before.Contains(f) && f is not Tirescan.Forms.WaitingForm) is not { } window)
+                return;
+            timer.Stop();
+            try
+            {
+                await steps(window);
+                done.SetResult(true);
+            }
+            catch (Exception ex)
+            {
+                // Not thrown on: Mono ends the application on an exception in the message loop.
+                window.Close();
+                done.SetException(ex);
+            }
+        };
+        timer.Start();
+        open();
+        await done.Task;
+    }
+
+    private static Task Modal<T>(Action open, Action<T> steps) where T : Form => Modal<T>(open, window =>
+    {
+        steps(window);
+        return Task.CompletedTask;
+    });
+}
