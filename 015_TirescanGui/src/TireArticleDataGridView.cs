@@ -579,7 +579,7 @@ namespace Tirescan.Gui {
                                         // Matching rows are copied into a new table, so the
                                         // displayed view never shares rows with the full table
                                         // that UpdateListAsync clears.
-                                        filteredTable = filteredRows.CopyToDataTable().AsDataView();
+                                        filteredTable = new DataView(filteredRows.CopyToDataTable());
                                     } else {
                                         // EmptyTable has the same schema as the full table, so the
                                         // grid keeps its bound columns even when nothing matches.

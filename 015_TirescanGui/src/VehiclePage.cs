@@ -53,6 +53,7 @@ namespace Tirescan.Gui
                     this.panelVehicleView.Controls.Clear();
 
                     SetSeasonChangedEvent(false);
+                    this._project.PropertyChanged -= OnProjectPropertyChanged;
                 }
                 this._project = value;
 
@@ -92,6 +93,7 @@ namespace Tirescan.Gui
 
                     this.bindSrcProject.DataSource = this.Project;
                     this.bindSrcProject.ResetBindings(false);
+                    this._project.PropertyChanged += OnProjectPropertyChanged;
 
                     if(vehicleView != null)
                     {
@@ -540,6 +542,32 @@ namespace Tirescan.Gui
             }
         }
 
+        /// <summary>
+        /// Mono's bindings through a BindingSource don't follow the project's PropertyChanged, so a
+        /// value set from outside (web API, scanned code) is read into its field here.
+        /// </summary>
+        private void OnProjectPropertyChanged(object? sender, PropertyChangedEventArgs e)
+        {
+            if(!this.isLoaded)
+            {
+                return;
+            }
+
+            if(this.InvokeRequired)
+            {
+                BeginInvoke(new PropertyChangedEventHandler(OnProjectPropertyChanged), sender, e);
+                return;
+            }
+
+            foreach(Binding binding in this.bindSrcProject.CurrencyManager.Bindings)
+            {
+                if(binding.BindingMemberInfo.BindingField == e.PropertyName)
+                {
+                    binding.ReadValue();
+                }
+            }
+        }
+
         private void TxtId_KeyDown(object? sender, KeyEventArgs e)
         {
             isIdKeyDown = true;
@@ -759,6 +787,10 @@ namespace Tirescan.Gui
             this.isLoaded = false;
 
             SetSeasonChangedEvent(false);
+            if(this._project != null)
+            {
+                this._project.PropertyChanged -= OnProjectPropertyChanged;
+            }
             // Unsubscribing is guarded because the controllers may no longer exist during
             // shutdown.
             if(Controller.IsInitialized)

@@ -312,7 +312,7 @@ public class TestExtension : Tirescan.Extension.CustomerExtensionBase {
     });
 
     /// <summary>Waits for the program's next message box, answers it as a user would and returns its text.</summary>
-    private static async Task<string> Answer(DialogResult answer)
+    internal static async Task<string> Answer(DialogResult answer)
     {
         Tirescan.Forms.BigMessageBox box = null;
         await TestApp.WaitUntil(() => (box = Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().FirstOrDefault(b => b.Visible)) != null);
@@ -321,7 +321,7 @@ public class TestExtension : Tirescan.Extension.CustomerExtensionBase {
     }
 
     /// <summary>Types into the main window through the X server (xdotool), as a keyboard-wedge scanner does.</summary>
-    private static async Task Type(Form form, string code)
+    internal static async Task Type(Form form, string code)
     {
         async Task Xdotool(params string[] args)
         {

@@ -234,8 +234,12 @@ public abstract class MapProject<T>: IMapProject, INotifyPropertyChanged, INotif
         get => _comment;
         set
         {
-            _comment = value;
-            OnPropertyChanged();
+            // An unchanged comment (such as the vehicle page's binding writes back) leaves the project unchanged.
+            if (value != _comment)
+            {
+                _comment = value;
+                OnPropertyChanged();
+            }
         }
     }
 

@@ -175,9 +175,11 @@ public class BarcodeReader : IDisposable
                     e.Handled = true;
                     e.SuppressKeyPress = true;
 
-                    // Focus goes back only to a control that still exists and is shown.
+                    // Focus goes back only to a control that still exists and is shown. Focused, not
+                    // made the ActiveControl: after a message box of the scan the form holds no focus,
+                    // and Mono then only records the ActiveControl, so no control would get the next keys.
                     if (!lastFocusedControl.Disposing && !lastFocusedControl.IsDisposed && lastFocusedControl.Visible)
-                        mainForm!.ActiveControl = lastFocusedControl;
+                        lastFocusedControl.Focus();
                 }
             }
         }
