@@ -98,4 +98,34 @@ public class TrayTests
             Assert.Null(app.Controller.MainPage);
         });
     }
+
+    [Fact]
+    public void LicenceDialogStandsOnTheScreenWithTheKeyLabelBesideItsField()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            var problems = new List<string> { "no licence dialog" };
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dlg = Application.OpenForms.OfType<LicenseDlg>().FirstOrDefault(f => f.Visible);
+                if (dlg == null) return;
+                timer.Stop();
+                problems.Clear();
+                System.Drawing.Rectangle InDialog(string name) => Field<Control>(dlg, name) is var c ? dlg.RectangleToClient(c.Parent.RectangleToScreen(c.Bounds)) : default;
+                if (!Screen.PrimaryScreen.WorkingArea.Contains(dlg.Bounds)) problems.Add($"dialog {dlg.Bounds} off the screen");
+                System.Drawing.Rectangle label = InDialog("label1"), key = InDialog("mtxtLicenseKey");
+                if (label.Right > key.Left || label.Top + label.Height / 2 < key.Top || label.Top + label.Height / 2 > key.Bottom) problems.Add($"key label {label} not beside its field {key}");
+                var buttons = new[] { InDialog("btnActivate"), InDialog("btnCancel") };
+                if (buttons.Any(b => !dlg.ClientRectangle.Contains(b)) || dlg.ClientSize.Width - buttons.Max(b => b.Right) > 20 || dlg.ClientSize.Height - buttons.Max(b => b.Bottom) > 20)
+                    problems.Add("buttons not at the bottom right");
+                dlg.CancelButton.PerformClick();
+            };
+            timer.Start();
+
+            Assert.False(app.Controller.LicenseController.ShowLicenseDlg()); // as the start does without a licence
+            Assert.Empty(problems);
+        });
+    }
 }

@@ -70,6 +70,40 @@ namespace LANNELIODevicesFwUpdate.Tests
         }
 
         [Fact]
+        public void LoginWindowShowsEachLabelBesideItsFieldAndConnects()
+        {
+            var problems = new List<string> { "no login window" };
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<LoginForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Stop();
+                problems.Clear();
+                Control Find(string name) => form.Controls.Find(name, true).Single();
+                System.Drawing.Rectangle InForm(string name) { var c = Find(name); return form.RectangleToClient(c.Parent.RectangleToScreen(c.Bounds)); }
+                foreach (var (label, field) in new[] { ("label1", "txtDeviceAddress"), ("label2", "txtUsername"), ("label3", "txtPassword") })
+                {
+                    System.Drawing.Rectangle l = InForm(label), f = InForm(field);
+                    int middle = l.Top + l.Height / 2;
+                    if (!form.ClientRectangle.Contains(l) || !form.ClientRectangle.Contains(f) || l.Right > f.Left || middle < f.Top || middle > f.Bottom)
+                        problems.Add($"{label} {l} not beside {field} {f}");
+                }
+                var connect = InForm("btnConnect");
+                if (!form.ClientRectangle.Contains(connect) || connect.Top < InForm("txtPassword").Bottom || form.ClientSize.Width - connect.Right > 20 || form.ClientSize.Height - connect.Bottom > 20)
+                    problems.Add($"Connect {connect} not at the bottom right of {form.ClientSize}");
+                form.Address = Address;
+                Find("txtUsername").Text = BsmDeviceServer.IMAGE_USER;
+                Find("txtPassword").Text = PASSWORD;
+                ((Button)Find("btnConnect")).PerformClick();
+            };
+            timer.Start();
+
+            Assert.True(controller.LoginDeviceAsync());
+            Assert.Empty(problems);
+        }
+
+        [Fact]
         public void AddressWithoutPortFindsTheDeviceOnTheNetwork()
         {
             LANNELIO.Devices.Bsm.Properties.Settings.Default.BsmDiscoveryPort = server.DiscoveryPort;

@@ -72,4 +72,26 @@ public class FormMessageHandlerTests
         Assert.Equal(DialogResult.No, result);
         Assert.Equal(new[] { "Cancel", "Discard", "Keep" }, shownButtons);
     }
+
+    [Fact]
+    public void BigMessageBoxShowsTheWholeMessageAboveItsButtonsAtTheBottomRight()
+    {
+        var message = string.Join(" ", Enumerable.Repeat("The export folder could not be reached.", 9));
+        var problems = new List<string> { "no message box" };
+        using var timer = Ui.WhenOpen<BigMessageBox>(box =>
+        {
+            problems.Clear();
+            Rectangle InBox(Control c) => box.RectangleToClient(c.Parent.RectangleToScreen(c.Bounds));
+            var label = Ui.Find<Label>(box, "lblMessage");
+            var needed = TextRenderer.MeasureText(message, label.Font, new Size(label.ClientSize.Width - label.Padding.Horizontal, 0), TextFormatFlags.WordBreak);
+            if (needed.Height > label.ClientSize.Height) problems.Add($"message needs {needed.Height} px, has {label.ClientSize.Height}");
+            var buttons = Ui.All(box).OfType<Button>().Where(b => b.Visible).Select(InBox).ToList();
+            if (buttons.Any(b => !box.ClientRectangle.Contains(b) || b.Top < InBox(label).Bottom)) problems.Add("a button outside the box or over the message");
+            if (box.ClientSize.Width - buttons.Max(b => b.Right) > 20 || box.ClientSize.Height - buttons.Max(b => b.Bottom) > 20) problems.Add("buttons not at the bottom right");
+            Ui.All(box).OfType<Button>().First(b => b.Visible && b.DialogResult == DialogResult.Cancel).PerformClick();
+        });
+
+        Assert.Equal(DialogResult.Cancel, FormMessageHandler.ShowMessageBox(message, "Export", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Error));
+        Assert.Empty(problems);
+    }
 }
