@@ -1,0 +1,81 @@
+using Tirescan.Core;
+using Tirescan.Forms;
+using Tirescan.Gui;
+
+namespace TirescanGui.Tests;
+
+/// <summary>
+/// Issue 28: the program in German. A user chose "Deutsch" in the settings and restarted: the start applies the stored
+/// "de" (GuiController.UpdateLanguage sets Controller.DisplayLanguage, the cultures of the UI thread) and the texts
+/// come from the German satellite resources.
+/// </summary>
+public class LanguageJobsTests
+{
+    // Stored as the settings dialog stores it, before this process's main window opens (the restart).
+    static LanguageJobsTests()
+    {
+        Tirescan.Gui.Properties.Settings.Default.Language = "de";
+        Tirescan.Gui.Properties.Settings.Default.Save();
+    }
+
+    [Fact]
+    public void GermanChosenAndRestartedShowsGermanTexts()
+    {
+        // A user's clicks come from the window's message loop: the steps run in the UI thread's own context (its cultures),
+        // not in the test thread's, whose invariant culture would flow with them.
+        using var inWindowContext = ExecutionContext.SuppressFlow();
+        TestApp.RunMainWindow(async form =>
+        {
+            Assert.Equal("de", Controller.DisplayLanguage.Name);
+            VehiclePage page = null;
+            await TestApp.WaitUntil(() => (page = TestApp.All(form).OfType<VehiclePage>().FirstOrDefault(p => p.Visible && TestApp.Field<bool>(p, "isLoaded"))) != null);
+
+            // The user types a licence plate and opens a project: the unsaved project question, in German.
+            var plate = TestApp.Field<Control>(page, "txtLicensePlate");
+            plate.Focus();
+            plate.Text = "M LX 28";
+            string message = null, title = null;
+            var asked = Answer<BigMessageBox>(box =>
+            {
+                (message, title) = (box.Message, box.Text);
+                box.DialogResult = DialogResult.Cancel;
+            });
+            TestApp.Click(TestApp.Field<Control>(form, "btnOpen"));
+            await asked;
+            Assert.Equal("Das Projekt hat ungespeicherte Änderungen. Speichern?", message);
+            Assert.Equal("Ungespeichertes Projekt", title);
+
+            // The main window's title names the unsaved new project.
+            await TestApp.WaitUntil(() => form.Text.EndsWith(" - Neues Projekt*"));
+
+            // TODO issue 28, form texts: once MainForm, SettingsForm and the device dialog have their .de.resx, assert
+            // here a text of each (a main window button, a settings tab, the device dialog's title).
+        });
+    }
+
+    /// <summary>Answers the next <typeparamref name="T"/> that opens, as a user would, in the dialog's message loop.</summary>
+    private static Task Answer<T>(Action<T> answer) where T : Form
+    {
+        var done = new TaskCompletionSource<bool>();
+        var before = Application.OpenForms.OfType<T>().ToList();
+        var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            if (Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !before.Contains(f)) is not { } dialog)
+                return;
+            timer.Dispose();
+            try
+            {
+                answer(dialog);
+                done.TrySetResult(true);
+            }
+            catch (Exception ex)
+            {
+                done.TrySetException(ex);
+                dialog.Close();
+            }
+        };
+        timer.Start();
+        return done.Task;
+    }
+}
