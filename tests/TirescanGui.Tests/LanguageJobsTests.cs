@@ -45,12 +45,39 @@ public class LanguageJobsTests
             Assert.Equal("Das Projekt hat ungespeicherte Änderungen. Speichern?", message);
             Assert.Equal("Ungespeichertes Projekt", title);
 
-            // The main window's title names the unsaved new project.
+            // The main window: its title names the unsaved new project, its control bar the missing device.
             await TestApp.WaitUntil(() => form.Text.EndsWith(" - Neues Projekt*"));
+            Assert.Equal("Kein Gerät verbunden", TestApp.Field<Control>(form.ControlBar, "btnMeasureType").Text);
 
             // TODO issue 28, form texts: once MainForm, SettingsForm and the device dialog have their .de.resx, assert
             // here a text of each (a main window button, a settings tab, the device dialog's title).
         });
+    }
+
+    /// <summary>
+    /// Every entry of the main program's string tables has its German text, with the placeholders of the English one:
+    /// a missing one would fall back to English, a lost or extra one garble the text or make string.Format throw.
+    /// </summary>
+    [Fact]
+    public void GermanStringTablesHaveEveryEntryWithItsPlaceholders()
+    {
+        var faults = new List<string>();
+        foreach (var table in new[] { "Strings", "ErrorStrings", "AsaStrings", "TireStrings", "GuiStrings" })
+        {
+            var manager = new System.Resources.ResourceManager("Tirescan.Gui.Properties." + table, typeof(GuiController).Assembly);
+            Dictionary<string, string> Entries(string culture) => manager.GetResourceSet(new System.Globalization.CultureInfo(culture), true, false)
+                .Cast<System.Collections.DictionaryEntry>().ToDictionary(e => (string)e.Key, e => (string)e.Value);
+            var german = Entries("de");
+            foreach (var english in Entries(""))
+            {
+                string Placeholders(string text) => string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"\{\d+[^}]*\}").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).OrderBy(p => p));
+                if (!german.TryGetValue(english.Key, out var text))
+                    faults.Add(table + "." + english.Key + ": no German text");
+                else if (Placeholders(text) != Placeholders(english.Value))
+                    faults.Add(table + "." + english.Key + ": \"" + text + "\"");
+            }
+        }
+        Assert.Empty(faults);
     }
 
     /// <summary>Answers the next <typeparamref name="T"/> that opens, as a user would, in the dialog's message loop.</summary>
