@@ -29,12 +29,36 @@ public class StringTableTests
         ("LANNELIO.Devices.Bsm.Properties.Strings", "008_LANNELIODevices"), ("LANNELIO.Devices.Bsm.Properties.ErrorStrings", "008_LANNELIODevices"),
     };
 
-    [Fact]
-    public void FormatStringsHoldThePlaceholdersOfTheirCallers()
+    // The checkout: the folder of Tirescan.sln above the test assembly.
+    private static string Root()
     {
         string root = Path.GetDirectoryName(typeof(StringTableTests).Assembly.Location)!;
         while (!File.Exists(Path.Combine(root, "Tirescan.sln")))
             root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar))!;
+        return root;
+    }
+
+    /// <summary>The German table (the language setting "de") has each entry, with its placeholders: a missing one
+    /// falls back to English, a lost or extra one garbles the text or makes string.Format throw.</summary>
+    [Fact]
+    public void GermanTextsHoldEveryEntryWithItsPlaceholders()
+    {
+        var faults = new List<string>();
+        foreach (var fullName in Tables.Select(t => t.Class).Distinct())
+        {
+            string ns = fullName.Substring(0, fullName.LastIndexOf('.')), name = fullName.Substring(ns.Length + 1);
+            var german = ReadTable(Root(), ns, name, ".de") ?? new Dictionary<string, string>();
+            foreach (var english in ReadTable(Root(), ns, name)!)
+                if (!german.TryGetValue(english.Key, out var text) || !Placeholders(text).OrderBy(p => p).SequenceEqual(Placeholders(english.Value).OrderBy(p => p)))
+                    faults.Add(fullName + "." + english.Key + ": \"" + text + "\"");
+        }
+        Assert.Empty(faults);
+    }
+
+    [Fact]
+    public void FormatStringsHoldThePlaceholdersOfTheirCallers()
+    {
+        string root = Root();
         var faults = new List<string>();
         foreach (var (fullName, folders) in Tables)
         {
@@ -159,9 +183,9 @@ public class StringTableTests
         return i;
     }
 
-    // The texts of the table's .resx, beside the designer file that declares the class in its namespace.
-    private static Dictionary<string, string>? ReadTable(string root, string ns, string name) =>
-        SourceFiles(root, name + ".Designer.cs").Select(d => (Designer: d, Resx: d.Replace(".Designer.cs", ".resx")))
+    // The texts of the table's .resx (or of its culture's), beside the designer file that declares the class in its namespace.
+    private static Dictionary<string, string>? ReadTable(string root, string ns, string name, string culture = "") =>
+        SourceFiles(root, name + ".Designer.cs").Select(d => (Designer: d, Resx: d.Replace(".Designer.cs", culture + ".resx")))
             .Where(f => File.Exists(f.Resx) && Regex.IsMatch(File.ReadAllText(f.Designer), @"namespace\s+" + Regex.Escape(ns) + @"\s*[;{]"))
             .Select(f => XDocument.Load(f.Resx).Root!.Elements("data").Where(d => d.Attribute("type") == null && d.Attribute("mimetype") == null)
                 .ToDictionary(d => (string)d.Attribute("name")!, d => (string)d.Element("value")!)).FirstOrDefault();

@@ -54,32 +54,6 @@ public class LanguageJobsTests
         });
     }
 
-    /// <summary>
-    /// Every entry of the main program's string tables has its German text, with the placeholders of the English one:
-    /// a missing one would fall back to English, a lost or extra one garble the text or make string.Format throw.
-    /// </summary>
-    [Fact]
-    public void GermanStringTablesHaveEveryEntryWithItsPlaceholders()
-    {
-        var faults = new List<string>();
-        foreach (var table in new[] { "Strings", "ErrorStrings", "AsaStrings", "TireStrings", "GuiStrings" })
-        {
-            var manager = new System.Resources.ResourceManager("Tirescan.Gui.Properties." + table, typeof(GuiController).Assembly);
-            Dictionary<string, string> Entries(string culture) => manager.GetResourceSet(new System.Globalization.CultureInfo(culture), true, false)
-                .Cast<System.Collections.DictionaryEntry>().ToDictionary(e => (string)e.Key, e => (string)e.Value);
-            var german = Entries("de");
-            foreach (var english in Entries(""))
-            {
-                string Placeholders(string text) => string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"\{\d+[^}]*\}").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).OrderBy(p => p));
-                if (!german.TryGetValue(english.Key, out var text))
-                    faults.Add(table + "." + english.Key + ": no German text");
-                else if (Placeholders(text) != Placeholders(english.Value))
-                    faults.Add(table + "." + english.Key + ": \"" + text + "\"");
-            }
-        }
-        Assert.Empty(faults);
-    }
-
     /// <summary>Answers the next <typeparamref name="T"/> that opens, as a user would, in the dialog's message loop.</summary>
     private static Task Answer<T>(Action<T> answer) where T : Form
     {
