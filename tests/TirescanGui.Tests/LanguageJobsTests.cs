@@ -49,8 +49,31 @@ public class LanguageJobsTests
             await TestApp.WaitUntil(() => form.Text.EndsWith(" - Neues Projekt*"));
             Assert.Equal("Kein Gerät verbunden", TestApp.Field<Control>(form.ControlBar, "btnMeasureType").Text);
 
-            // TODO issue 28, form texts: once MainForm, SettingsForm and the device dialog have their .de.resx, assert
-            // here a text of each (a main window button, a settings tab, the device dialog's title).
+            // The forms' own texts: the main window, the settings dialog, the device dialog of a connected device.
+            Assert.Equal("Öffnen", TestApp.Field<Control>(form, "btnOpen").Text);
+            Assert.Equal("Kennzeichen", TestApp.Field<Control>(page, "lblLicensePlate").Text);
+            await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(ESettingsTabs.TirePhotoSettings), async settings =>
+            {
+                Assert.Equal(("Einstellungen", "Abbrechen"), (settings.Text, TestApp.Field<Control>(settings, "btnCancel").Text));
+                settings.Close();
+                await Task.Yield();
+            });
+            try
+            {
+                await MeasureJobsTests.ConnectStandIn();
+                await MeasureJobsTests.WithDialog<DeviceSettingsDlg, DialogResult>(GuiController.Instance.ShowDeviceDlg, async dlg =>
+                {
+                    var devicePage = TestApp.All(dlg).OfType<DevicePageBsm>().Single();
+                    Assert.Equal(("Geräteinformationen", "E/A testen"), (TestApp.Field<Control>(devicePage, "groupDeviceInformation").Text, TestApp.Field<Control>(devicePage, "btnTestIOs").Text));
+                    dlg.Close();
+                    await Task.Yield();
+                });
+            }
+            finally
+            {
+                GuiController.Instance.UnlinkDevice();
+                await Task.Run(Controller.Instance.DisconnectDevice);
+            }
         });
     }
 
