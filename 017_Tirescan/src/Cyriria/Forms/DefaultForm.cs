@@ -19,6 +19,14 @@ namespace Tirescan.Forms {
             base.OnLoad(e);
         }
 
+        protected override void OnShown(System.EventArgs e) {
+            // A dialog centred on a smaller owner is kept on the screen, as Windows does (Mono's centring doesn't).
+            var screen = Screen.FromControl(this).WorkingArea;
+            if (this.Owner != null && !screen.Contains(this.Bounds))
+                this.Location = new Point(Math.Max(screen.Left, Math.Min(this.Left, screen.Right - this.Width)), Math.Max(screen.Top, Math.Min(this.Top, screen.Bottom - this.Height)));
+            base.OnShown(e);
+        }
+
         protected virtual void UpdateGui() {
             if (this.IsDesignMode)
                 return;
