@@ -1,0 +1,105 @@
+using Tirescan.Core;
+using Tirescan.Gui;
+
+namespace TirescanGui.Tests;
+
+/// <summary>Issue 26: the licence, settings and device dialogs show what a user needs, on screen.</summary>
+public class DialogLayoutTests
+{
+    private static T Find<T>(Control root, string name) where T : Control => TestApp.All(root).OfType<T>().Single(c => c.Name == name);
+
+    /// <summary>The control's rectangle on screen.</summary>
+    private static Rectangle OnScreen(Control control) => control.RectangleToScreen(control.ClientRectangle);
+
+    /// <summary>Whether the control is shown whole: visible, and inside the client area of each of its containers.</summary>
+    private static bool ShownWhole(Control control)
+    {
+        var bounds = OnScreen(control);
+        for (var parent = control.Parent; parent != null; parent = parent.Parent)
+            if (!parent.RectangleToScreen(parent.ClientRectangle).Contains(bounds))
+                return false;
+        return control.Visible && bounds.Width > 0 && bounds.Height > 0;
+    }
+
+    private static void OnTheScreen(Form dialog) => Assert.True(Screen.FromControl(dialog).Bounds.Contains(dialog.Bounds), $"{dialog.Name} at {dialog.Bounds} is not on the screen.");
+
+    [Fact]
+    public void LicenceDialogShowsTheKeyFieldWithItsLabelBesideIt() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<LicenseDlg, bool>(GuiController.Instance.ShowLicenseDlg, async dlg =>
+        {
+            await Task.Yield();
+            OnTheScreen(dlg);
+            var key = Find<MaskedTextBox>(dlg, "mtxtLicenseKey");
+            var label = Find<Label>(dlg, "label1");
+            Assert.True(ShownWhole(key) && ShownWhole(label));
+            Assert.DoesNotMatch("^[0-9]*$", label.Text);
+            // On the field's line, left of it.
+            var (keyBounds, labelBounds) = (OnScreen(key), OnScreen(label));
+            Assert.True(labelBounds.Right <= keyBounds.Left, $"label {labelBounds}, field {keyBounds}");
+            Assert.InRange(labelBounds.Top + labelBounds.Height / 2, keyBounds.Top, keyBounds.Bottom);
+            // Its buttons at the bottom right, below the field.
+            foreach (var name in new[] { "btnActivate", "btnCancel" })
+            {
+                var button = Find<Button>(dlg, name);
+                Assert.True(ShownWhole(button), name);
+                Assert.True(OnScreen(button).Top > keyBounds.Bottom && OnScreen(button).Left > OnScreen(dlg).Left + dlg.ClientSize.Width / 2, name);
+            }
+            dlg.DialogResult = DialogResult.Cancel;
+        });
+    });
+
+    [Fact]
+    public void SettingsShowTheirTabsAndButtonsAtTheBottomRight() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(), async dlg =>
+        {
+            await Task.Yield();
+            OnTheScreen(dlg);
+            var tabs = Find<TabControl>(dlg, "tabControl");
+            Assert.True(ShownWhole(tabs));
+            var client = OnScreen(dlg);
+            foreach (var name in new[] { "btnAccept", "btnCancel", "btnOk", "btnResetDefault" })
+            {
+                var button = Find<Button>(dlg, name);
+                var bounds = OnScreen(button);
+                Assert.True(ShownWhole(button), name);
+                // A button, not a bar across the dialog, and below the tabs.
+                Assert.True(bounds.Width < client.Width / 3, $"{name} is {bounds.Width} of {client.Width} wide.");
+                Assert.True(bounds.Top >= OnScreen(tabs).Bottom, name);
+            }
+            // Each tab's header lies in the tab control, where a click selects it; its page then shows.
+            foreach (var page in tabs.TabPages.Cast<TabPage>().Where(p => p.Name is "tabView" or "tabExports" or "tabPhotoes"))
+            {
+                Assert.True(tabs.ClientRectangle.Contains(tabs.GetTabRect(tabs.TabPages.IndexOf(page))), page.Name);
+                tabs.SelectedTab = page;
+                await Task.Yield();
+                Assert.True(ShownWhole(page), page.Name);
+            }
+            dlg.Close();
+        });
+    });
+
+    [Fact]
+    public void DeviceDialogLiesOnTheScreenWithItsButtonsShown() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.ConnectStandIn();
+        try
+        {
+            await MeasureJobsTests.WithDialog<DeviceSettingsDlg, DialogResult>(GuiController.Instance.ShowDeviceDlg, async dlg =>
+            {
+                await Task.Yield();
+                OnTheScreen(dlg);
+                var page = TestApp.All(dlg).OfType<DevicePageBsm>().Single();
+                foreach (var name in new[] { "btnStartReference", "btnGotoHome", "btnGotoEnd", "btnDriveAbs", "btnTestIOs", "btnTestBeep", "btnResetMeasurementCounter", "btnMotorStop" })
+                    Assert.True(ShownWhole(Find<Button>(page, name)), name + " is not shown whole.");
+                dlg.Close();
+            });
+        }
+        finally
+        {
+            GuiController.Instance.UnlinkDevice();
+            await Task.Run(Controller.Instance.DisconnectDevice);
+        }
+    }, 120000);
+}
