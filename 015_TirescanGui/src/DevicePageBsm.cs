@@ -1135,13 +1135,7 @@ namespace Tirescan.Gui
                     }, this);
 
                     // Show result
-                    var resultWindow = new Forms.TextContentWindow();
-                    resultWindow.Title = Device.Serialnumber + " I/O Test Result";
-                    resultWindow.ContentFontFamily = new System.Windows.Media.FontFamily("Consolas");
-                    resultWindow.IsReadOnly = true;
-                    resultWindow.SetContentString(resultText);
-                    GuiController.Instance.ShowWindow(resultWindow);
-                    resultWindow.BringIntoView();
+                    ShowIOTestResult(resultText);
 
                     try
                     {
@@ -1166,6 +1160,20 @@ namespace Tirescan.Gui
             {
                 Forms.FormMessageHandler.HandleError(ex);
             }
+        }
+
+        // The WPF result window in a method of its own: where WPF can't load (Mono), only this call fails,
+        // not the whole handler.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ShowIOTestResult(string resultText)
+        {
+            var resultWindow = new Forms.TextContentWindow();
+            resultWindow.Title = Device.Serialnumber + " I/O Test Result";
+            resultWindow.ContentFontFamily = new System.Windows.Media.FontFamily("Consolas");
+            resultWindow.IsReadOnly = true;
+            resultWindow.SetContentString(resultText);
+            GuiController.Instance.ShowWindow(resultWindow);
+            resultWindow.BringIntoView();
         }
 
         private void btnRestartApp_Click(object sender, EventArgs e)

@@ -222,6 +222,9 @@ namespace Tirescan.Gui
                                 bool automaticFwDialog = MainForm.UseFWDownloader;
                                 if (automaticFwDialog)
                                 {
+                                    // Asked once no waiting window (the connect's) is open: Mono's modal loop of one that
+                                    // closed under the question never returned.
+                                    while ((bool)InvokeOnGuiThread((Func<bool>)(() => Application.OpenForms.OfType<WaitingForm>().Any()))) Thread.Sleep(100);
                                     // RDU2 firmware is taken from the data file, other devices
                                     // from the signed product file. In both cases the extracted
                                     // files must stay on disk until the updater finishes.

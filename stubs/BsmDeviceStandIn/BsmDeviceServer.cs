@@ -45,6 +45,8 @@ namespace BsmDeviceStandIn
         public float Position { get; private set; }
         public bool IsReferenced { get; private set; }
         public int ConnectionCount { get { lock (clients) return clients.Count; } }
+        /// <summary>I/O tests started (START_IO_TEST).</summary>
+        public int IOTests { get; private set; }
 
         private readonly TcpListener tcp;
         private readonly UdpClient udp;
@@ -487,6 +489,9 @@ namespace BsmDeviceStandIn
                         ? Enumerable.Range(0, width).SelectMany(x => BitConverter.GetBytes(line(x))).ToArray()
                         : Enumerable.Range(0, width * height).Select(i => (byte)(Math.Abs(i / width - line(i % width)) < 2 ? 255 : 20)).ToArray());
                     break;
+                case PacketType.START_IO_TEST:
+                    IOTests++;
+                    goto case PacketType.SIGNAL_TONE;
                 case PacketType.SIGNAL_TONE:
                 case PacketType.SIGNAL_ERROR:
                 case PacketType.SIGNAL_MODE:
@@ -494,7 +499,6 @@ namespace BsmDeviceStandIn
                 case PacketType.TIRECAM_ZOOM_TO_POS:
                 case PacketType.SAVE_SENSOR_SETTINGS:
                 case PacketType.LOAD_SENSOR_SETTINGS:
-                case PacketType.START_IO_TEST:
                 case PacketType.STOP_IO_TEST:
                 case PacketType.REBOOT:
                 case PacketType.SHUTDOWN:

@@ -161,6 +161,9 @@ namespace Tirescan.Forms
                             frm.StartPosition = FormStartPosition.CenterScreen;
 
                         frm.ShowDialog(parent);
+                        // Disposed once its modal loop has ended: until then Mono's loop holds the form
+                        // (the owner of new top-level windows) and, without its handle, never ends.
+                        frm.Dispose();
                     };
 
                     // When parent belongs to another thread, show is posted to that thread and
@@ -456,8 +459,6 @@ namespace Tirescan.Forms
             // form is not lost.
             if (form == this) form = null!;
             base.OnFormClosed(e);
-
-            if (!IsDisposed) Dispose();
         }
 
         protected override void Dispose(bool disposing)
