@@ -134,7 +134,7 @@ public class DeviceJobsTests
         Run(async (form, boxes) =>
         {
             // The questions are answered No, the first Yes, which opens the update form of part 010 (the update itself
-            // is MeasureJobsTests' job): it is closed (refused while it updates).
+            // is MeasureJobsTests' job): it is closed once the device is updated.
             var asked = 0;
             using var answer = new System.Windows.Forms.Timer { Interval = 100 };
             answer.Tick += (s, e) =>
@@ -143,8 +143,12 @@ public class DeviceJobsTests
                 {
                     if (window.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)
                         window.DialogResult = ++asked == 1 ? DialogResult.Yes : DialogResult.No;
-                    else if (window.GetType().Namespace == "LANNELIO.Devices.FwUpdate")
+                    else if (window.GetType().Namespace == "LANNELIO.Devices.FwUpdate" && Server.Firmware != "1.18.0.1")
+                    {
+                        // The device is found again with its former firmware, so that the next connect is asked about.
+                        Server.Firmware = "1.18.0.1";
                         window.Close();
+                    }
                 }
             };
             try
@@ -153,16 +157,13 @@ public class DeviceJobsTests
                 answer.Start();
                 for (var i = 0; i < 10; i++)
                 {
-                    // Each connect is asked about as the first of a session (a declined update is not offered again), with the
-                    // device's firmware as it was before the update.
+                    // Each connect is asked about as the first of a session (a declined update is not offered again).
                     hideUpdatePopup.SetValue(Gui, false);
-                    Server.Firmware = "1.18.0.1";
                     Assert.True((await MeasureJobsTests.ConnectStandIn()).IsConnected);
-                    await WaitUntil(() => asked > i && !Application.OpenForms.OfType<SelectDeviceDlg>().Any(), 60000);
+                    await WaitUntil(() => asked > i && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f != form), 60000);
                     Gui.UnlinkDevice();
                     await Task.Run(Controller.Instance.DisconnectDevice);
                 }
-                await WaitUntil(() => !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f != form), 60000);
             }
             finally
             {
