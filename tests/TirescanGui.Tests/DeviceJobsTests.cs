@@ -136,6 +136,7 @@ public class DeviceJobsTests
             // The questions are answered No, the first Yes, which opens the update form of part 010 (the update itself
             // is MeasureJobsTests' job): it is closed once the device is updated.
             var asked = 0;
+            var updated = false;
             using var answer = new System.Windows.Forms.Timer { Interval = 100 };
             answer.Tick += (s, e) =>
             {
@@ -148,19 +149,31 @@ public class DeviceJobsTests
                         // The device is found again with its former firmware, so that the next connect is asked about.
                         Server.Firmware = "1.18.0.1";
                         window.Close();
+                        updated = true;
                     }
                 }
             };
             try
             {
+                // The device is found and once connected before the firmware is at hand.
+                await MeasureJobsTests.ConnectStandIn();
+                Gui.UnlinkDevice();
+                await Task.Run(Controller.Instance.DisconnectDevice);
                 settings.FirmwareDirectory = folder;
                 answer.Start();
                 for (var i = 0; i < 10; i++)
                 {
                     // Each connect is asked about as the first of a session (a declined update is not offered again).
                     hideUpdatePopup.SetValue(Gui, false);
-                    Assert.True((await MeasureJobsTests.ConnectStandIn()).IsConnected);
-                    await WaitUntil(() => asked > i && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f != form), 60000);
+                    await WaitUntil(() => Controller.Instance.GetAvailableDevices().Any(d => d.Serialnumber == Server.Serialnumber), 60000);
+                    var connected = await MeasureJobsTests.WithDialog<SelectDeviceDlg, DialogResult>(Gui.ShowDeviceDlg, async dlg =>
+                    {
+                        await WaitUntil(() => dlg.SelectedDevice?.Serialnumber == Server.Serialnumber);
+                        dlg.ButtonOk.PerformClick();
+                    });
+                    // Connected and linked (the update that Yes starts removes the device afterwards).
+                    Assert.Equal(DialogResult.OK, connected);
+                    await WaitUntil(() => asked > i && updated && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f != form), 60000);
                     Gui.UnlinkDevice();
                     await Task.Run(Controller.Instance.DisconnectDevice);
                 }
