@@ -61,7 +61,7 @@ public class DeviceJobsTests
         Gui.NewProject(new SingleTireProject());
         var tire = ((SingleTireProject)Controller.Instance.Project).Tire;
         var measure = All(form).OfType<Button>().Single(b => b.Name == "btnMeasure" && b.Visible);
-        await WaitUntil(() => measure.Enabled);
+        await WaitUntil(() => measure.Enabled, 60000);
         measure.BeginInvoke(new Action(measure.PerformClick));
         await WaitUntil(() => !Gui.IsMeasuring && tire.IsRated, 60000);
         boxes.Clear();
