@@ -14,18 +14,18 @@ namespace TirescanGui.Tests;
 /// <summary>
 /// Issues 25 and 29: jobs on a device connected from the device dialog (the BSM device stand-in of
 /// MeasureJobsTests): views and parameter sets of a tire measured in the session, the device page's
-/// I/O test, connects with newer firmware at hand.
+/// I/O test; connects with newer firmware at hand are FirmwareConnectJobsTests'.
 /// </summary>
 public class DeviceJobsTests
 {
-    private static BsmDeviceServer Server => ((Lazy<BsmDeviceServer>)typeof(MeasureJobsTests).GetField("Server", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)).Value;
+    internal static BsmDeviceServer Server => ((Lazy<BsmDeviceServer>)typeof(MeasureJobsTests).GetField("Server", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)).Value;
 
     /// <summary>
     /// Runs the steps in the main window. Message boxes are answered with the first button whose text
     /// <paramref name="answer"/> gives for them (null: they are collected in <paramref name="boxes"/> and cancelled).
     /// At the end the device is disconnected and unlinked.
     /// </summary>
-    private static void Run(Func<MainForm, List<string>, Task> steps, Func<BigMessageBox, string> answer = null) => RunMainWindow(async form =>
+    internal static void Run(Func<MainForm, List<string>, Task> steps, Func<BigMessageBox, string> answer = null) => RunMainWindow(async form =>
     {
         var boxes = new List<string>();
         using var timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -115,73 +115,4 @@ public class DeviceJobsTests
         // The question was asked; WPF's result window doesn't load under Mono, which the handler reports as an error.
         Assert.Equal(2, boxes.Count);
     }, box => box.Message == Tirescan.Gui.Properties.Strings.TestPlugConnectedQ ? "OK" : null);
-
-    [Fact]
-    public void ConnectsWithNewerFirmwareInTheFolder()
-    {
-        // The firmware folder holds a signed firmware newer than the device's (1.18.0.1), as in MeasureJobsTests.
-        var folder = Path.Combine(Path.GetTempPath(), "DeviceJobsTests", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        var update = Path.Combine(folder, "stp1.bsm");
-        using (var zip = ZipFile.Open(update, ZipArchiveMode.Create))
-            using (var writer = new StreamWriter(zip.CreateEntry(BsmFwController.VERSION_ENTRY).Open()))
-                writer.Write("1.19.2.0");
-        using (var signed = ZipFile.Open(Path.Combine(folder, "STP1_HW1_1.19.2.0.zip"), ZipArchiveMode.Create))
-            signed.CreateEntryFromFile(update, "stp1.bsm");
-        var settings = LANNELIO.Devices.FwUpdate.Properties.Settings.Default;
-        var firmwareDirectory = settings.FirmwareDirectory;
-        var hideUpdatePopup = typeof(GuiController).GetField("hideUpdatePopup", BindingFlags.NonPublic | BindingFlags.Instance)!;
-        Run(async (form, boxes) =>
-        {
-            // The questions are answered No, the first Yes, which opens the update form of part 010 (the update itself
-            // is MeasureJobsTests' job): it is closed once the device is updated.
-            var asked = 0;
-            var updated = false;
-            using var answer = new System.Windows.Forms.Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (var window in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.DialogResult == DialogResult.None).ToList())
-                {
-                    if (window.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)
-                        window.DialogResult = ++asked == 1 ? DialogResult.Yes : DialogResult.No;
-                    else if (window.GetType().Namespace == "LANNELIO.Devices.FwUpdate" && Server.Firmware != "1.18.0.1")
-                    {
-                        // The device is found again with its former firmware, so that the next connect is asked about.
-                        Server.Firmware = "1.18.0.1";
-                        window.Close();
-                        updated = true;
-                    }
-                }
-            };
-            try
-            {
-                // The device is found and once connected before the firmware is at hand.
-                await MeasureJobsTests.ConnectStandIn();
-                Gui.UnlinkDevice();
-                await Task.Run(Controller.Instance.DisconnectDevice);
-                settings.FirmwareDirectory = folder;
-                answer.Start();
-                for (var i = 0; i < 10; i++)
-                {
-                    // Each connect is asked about as the first of a session (a declined update is not offered again).
-                    hideUpdatePopup.SetValue(Gui, false);
-                    await WaitUntil(() => Controller.Instance.GetAvailableDevices().Any(d => d.Serialnumber == Server.Serialnumber), 60000);
-                    var connected = await MeasureJobsTests.WithDialog<SelectDeviceDlg, DialogResult>(Gui.ShowDeviceDlg, async dlg =>
-                    {
-                        await WaitUntil(() => dlg.SelectedDevice?.Serialnumber == Server.Serialnumber);
-                        dlg.ButtonOk.PerformClick();
-                    });
-                    // Connected and linked (the update that Yes starts removes the device afterwards).
-                    Assert.Equal(DialogResult.OK, connected);
-                    await WaitUntil(() => asked > i && updated && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f != form), 60000);
-                    Gui.UnlinkDevice();
-                    await Task.Run(Controller.Instance.DisconnectDevice);
-                }
-            }
-            finally
-            {
-                settings.FirmwareDirectory = firmwareDirectory;
-            }
-        });
-    }
 }
