@@ -30,7 +30,7 @@ namespace DrariZo
             this.btnCancel.Visible = false;
 
             this.protocolSettingsControl.SuspendLayout();
-            this.protocolSettingsControl.Dock = DockStyle.Top;
+            this.protocolSettingsControl.Dock = DockStyle.Fill;
             this.protocolSettingsControl.AutoSize = true;
             this.protocolSettingsControl.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.protocolSettingsControl.ShowPrinterSettings = false;

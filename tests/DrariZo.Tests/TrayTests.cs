@@ -100,6 +100,40 @@ public class TrayTests
     }
 
     [Fact]
+    public void ProtocolSettingsShowEachControlWholeOnTheScreen()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            app.Controller.OpenMainPage(); // what the tray's Settings item does once the licence is valid
+            static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+            var problems = new List<string> { "no protocol settings" };
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dlg = Application.OpenForms.OfType<ProtocolSettingsForm>().FirstOrDefault(f => f.Visible);
+                if (dlg == null) return;
+                timer.Stop();
+                problems.Clear();
+                if (!Screen.PrimaryScreen.WorkingArea.Contains(dlg.Bounds)) problems.Add($"dialog {dlg.Bounds} off the screen");
+                // Each shown control lies whole inside each of its containers' client areas.
+                foreach (var c in All(dlg).Where(c => c.Visible))
+                {
+                    var r = c.RectangleToScreen(c.ClientRectangle);
+                    for (var p = c.Parent; p != null; p = p.Parent)
+                        if (r.Width <= 0 || r.Height <= 0 || !p.RectangleToScreen(p.ClientRectangle).Contains(r)) { problems.Add($"{c.Name} {r} not inside {p.Name}"); break; }
+                }
+                dlg.Close();
+            };
+            timer.Start();
+            All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.ProtocolSettings).PerformClick();
+            timer.Dispose();
+            app.Controller.MainPage!.Close();
+            Assert.Empty(problems);
+        });
+    }
+
+    [Fact]
     public void LicenceDialogStandsOnTheScreenWithTheKeyLabelBesideItsField()
     {
         using var app = new Assistant();

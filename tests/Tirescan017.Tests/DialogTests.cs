@@ -27,6 +27,27 @@ public class DialogTests
     }
 
     [Fact]
+    public void NumericDlgShowsItsNumberAndItsButtonsAtTheBottomRightOnTheScreen()
+    {
+        // As the settings' clean-up of the temporary export folder opens it.
+        using var dlg = new NumericDlg { Description = "Delete datasets older than", Unit = "Days", Minimum = 1, Maximum = 99999, DecimalPlaces = 0, Value = 99999 };
+        var problems = new List<string>();
+        Ui.ShowDialog(dlg, form =>
+        {
+            Rectangle InDialog(Control c) => form.RectangleToClient(c.Parent.RectangleToScreen(c.Bounds));
+            if (!Screen.FromControl(form).WorkingArea.Contains(form.Bounds)) problems.Add($"dialog {form.Bounds} off the screen");
+            problems.AddRange(Ui.All(form).Where(c => c.Visible && !form.ClientRectangle.Contains(InDialog(c))).Select(c => $"{c.Name} {InDialog(c)} outside {form.ClientRectangle}"));
+            var field = Ui.Find<NumericTextBox>(form, "numValue");
+            if (TextRenderer.MeasureText(field.Text, field.Font).Width > field.ClientSize.Width) problems.Add($"{field.Text} cut off in a field {field.ClientSize.Width} px wide");
+            var buttons = new[] { dlg.ButtonOk, dlg.ButtonCancel }.Select(InDialog).ToList();
+            if (buttons.Any(b => b.Top < InDialog(field).Bottom) || form.ClientSize.Width - buttons.Max(b => b.Right) > 20 || form.ClientSize.Height - buttons.Max(b => b.Bottom) > 20)
+                problems.Add("buttons not at the bottom right, below the number");
+            dlg.ButtonCancel.PerformClick();
+        });
+        Assert.Empty(problems);
+    }
+
+    [Fact]
     public void LoginAcceptsOnlyTheRightPassword()
     {
         using var dlg = new LoginDlg(new[] { "secret" });

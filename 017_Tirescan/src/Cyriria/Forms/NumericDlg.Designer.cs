@@ -66,7 +66,7 @@ namespace Tirescan.Forms
 			this.numValue.Maximum = 0D;
 			this.numValue.Minimum = 0D;
 			this.numValue.Name = "numValue";
-			this.numValue.Size = new System.Drawing.Size(41, 25);
+			this.numValue.Size = new System.Drawing.Size(70, 25);
 			this.numValue.TabIndex = 0;
 			this.numValue.Text = "1";
 			this.numValue.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
@@ -120,14 +120,13 @@ namespace Tirescan.Forms
 			// NumericDlg
 			// 
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-			this.AutoSize = true;
-			this.ClientSize = new System.Drawing.Size(281, 105);
+			this.ClientSize = new System.Drawing.Size(380, 140);
 			this.Controls.Add(this.flowLayoutPanel1);
 			this.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 			this.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
 			this.MaximizeBox = false;
 			this.Name = "NumericDlg";
-			this.Text = "NumericDlg";
+			this.Text = "Enter a value";
 			this.Controls.SetChildIndex(this.flowLayoutPanel1, 0);
 			this.Controls.SetChildIndex(this.panelBottom, 0);
 			this.panelBottom.ResumeLayout(false);
