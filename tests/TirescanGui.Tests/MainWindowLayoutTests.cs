@@ -51,6 +51,17 @@ public class MainWindowLayoutTests
         Assert.DoesNotContain(row, a => row.Any(b => a != b && a.IntersectsWith(b)));
     });
 
+    [Fact]
+    public void CarDiagramWithItsTiresStandsInTheCentreColumn() => Run((form, page) =>
+    {
+        var view = All(page).OfType<VehicleView>().Single();
+        var diagram = Field<Control>(view, "vehicleLayoutControl");
+        var bounds = OnScreen(diagram);
+        var centre = OnScreen(Field<Control>(view, "tableVehicleOverview"));
+        // The car's two axles with their tires take 146 px of the drawing.
+        Assert.True(diagram.Visible && bounds.Height >= 146 && centre.Contains(bounds), $"Car diagram {bounds} in the centre column {centre}.");
+    });
+
     private static Rectangle OnScreen(Control control) => control.RectangleToScreen(control.ClientRectangle);
 
     /// <summary>Runs the check on a new car project in the main window, once the page is laid out.</summary>
