@@ -137,6 +137,11 @@ public class TscJobsTests
                     var manual = (CheckBox)Find(page, "toggleAutoManualMode");
                     manual.Checked = true;
                     await TestApp.WaitUntil(() => device.GetManualMode() && manual.Checked && Find(page, "groupManualControl").Enabled);
+                    // Each control of the manual control lies in its group, none over another.
+                    var area = Find(page, "groupManualControl").RectangleToScreen(Find(page, "groupManualControl").ClientRectangle);
+                    var cells = Find(page, "tableLayoutPanel1").Controls.Cast<Control>().Where(c => c.Visible).Select(c => c.RectangleToScreen(c.ClientRectangle)).ToArray();
+                    Assert.All(cells, r => Assert.True(area.Contains(r), $"{r} outside the manual control {area}."));
+                    Assert.DoesNotContain(cells, a => cells.Any(b => a != b && a.IntersectsWith(b)));
                     await Click(page, "btnLeftLiftGotoPickupPos");
                     await TestApp.WaitUntil(() => device.IsLeftAtPickupPosition && Led("ledLiftLeftIsPickupPos") && !Led("ledLiftLeftIsWaitingPos"));
                     await Click(page, "btnLeftLiftGotoWaitingPos");
