@@ -81,6 +81,24 @@ public class DialogLayoutTests
     });
 
     [Fact]
+    public void SettingsMeasurementTabShowsVisualInspectionsAndTreadDepthWhole() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(), async dlg =>
+        {
+            var page = Find<TabPage>(dlg, "tabMeasurement");
+            Find<TabControl>(dlg, "tabControl").SelectedTab = page;
+            await Task.Yield();
+            // The visual inspections get room for their list and the selected inspection, not a strip below the rating.
+            foreach (var (name, minHeight) in new[] { ("gbVisualInspections", 400), ("groupBox7", 100), ("checkGroupBox1", 100) })
+            {
+                var group = Find<GroupBox>(page, name);
+                Assert.True(ShownWhole(group) && group.Height >= minHeight, $"{name} at {OnScreen(group)}, its tab at {OnScreen(page)}");
+            }
+            dlg.Close();
+        });
+    });
+
+    [Fact]
     public void DeviceDialogLiesOnTheScreenWithItsButtonsShown() => TestApp.RunMainWindow(async form =>
     {
         await MeasureJobsTests.ConnectStandIn();
