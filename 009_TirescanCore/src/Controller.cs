@@ -706,8 +706,11 @@ namespace Tirescan.Core
 			if (isDisposed)
 				return;
 
-			// Devices are disconnected before the cameras and the tire finder are released.
+			// Devices are disconnected before the cameras and the tire finder are released. The
+			// device listening stops too: left running, its finalizer waits on its stopped poll
+			// task when the process ends, which then stays some 40 seconds after closing.
 			DisconnectAllDevices();
+			devListener.Dispose();
 
 			vehicleWebcam?.Dispose();
 			tireWebcam?.Dispose();
