@@ -744,6 +744,12 @@ namespace Tirescan.Gui
         {
             try
             {
+                // The dialog validates its boxes also when it closes after a Disconnect: a
+                // disconnected device is not asked.
+                if (!this.Device.IsConnected)
+                {
+                    return;
+                }
                 this.Device.AutoStopDistance = (float)this.numAutoStopGuardDistance.Value;
             }
             catch (Exception ex)
@@ -756,6 +762,10 @@ namespace Tirescan.Gui
         {
             try
             {
+                if (!this.Device.IsConnected)
+                {
+                    return;
+                }
                 if (!double.IsNaN(this.numSpeed.Value))
                 {
                     // The speed is rounded before sending, e.g. 12.6 becomes 13. The device value
@@ -792,9 +802,13 @@ namespace Tirescan.Gui
         {
             try
             {
-                // Negative values and a disconnected device skip the write, but the counter is
-                // still read back into the box.
-                if (!double.IsNaN(this.numMeasureCounter.Value) && this.numMeasureCounter.Value >= 0 && Device.IsConnected)
+                // Negative values skip the write, but the counter is still read back into the box;
+                // a disconnected device is left alone.
+                if (!this.Device.IsConnected)
+                {
+                    return;
+                }
+                if (!double.IsNaN(this.numMeasureCounter.Value) && this.numMeasureCounter.Value >= 0)
                 {
                     this.Device.SetMeasurementCounter((int)this.numMeasureCounter.Value);
                 }

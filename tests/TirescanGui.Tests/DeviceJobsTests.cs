@@ -115,4 +115,20 @@ public class DeviceJobsTests
         // The question was asked; WPF's result window doesn't load under Mono, which the handler reports as an error.
         Assert.Equal(2, boxes.Count);
     }, box => box.Message == Tirescan.Gui.Properties.Strings.TestPlugConnectedQ ? "OK" : null);
+
+    [Fact]
+    public void DisconnectingFromTheDevicePageShowsNoError() => Run(async (form, boxes) =>
+    {
+        await MeasureJobsTests.ConnectStandIn();
+        boxes.Clear();
+        await MeasureJobsTests.WithDialog<DeviceSettingsDlg, DialogResult>(Gui.ShowDeviceDlg, async dlg =>
+        {
+            All(dlg).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Name == "btnDisconnect").PerformClick();
+            await Task.Delay(1500);
+            dlg.Close();
+        });
+        await Task.Delay(1500);
+        Assert.False(Controller.Instance.GetDevice()?.IsConnected ?? false);
+        Assert.Empty(boxes);
+    });
 }
