@@ -166,6 +166,21 @@ public class SettingsJobsTests : IDisposable
     }
 
     [Fact]
+    public void EveryHelpButtonOfTheSettingsHasItsTextFilledIn() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(), async dlg =>
+        {
+            await Task.Yield();
+            var helps = TestApp.All(dlg).OfType<HelpButton>().ToList();
+            // The visual inspections' help buttons are among them; three of them are format strings filled with a length.
+            Assert.Contains(helps, h => h.Name == "btnHelpReplaceBtnText");
+            foreach (var help in helps)
+                Assert.True(help.HelpText.Trim() != "" && !help.HelpText.Contains("{0}"), $"{help.Name}: \"{help.HelpText}\"");
+            dlg.Close();
+        });
+    });
+
+    [Fact]
     public void LicenceKeyIsRefusedByTheServerAndEveryModuleGateStaysShut()
     {
         using var server = new LicenseServerStandIn.LicenseServerStandIn();
