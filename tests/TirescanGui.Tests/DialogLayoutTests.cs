@@ -99,6 +99,24 @@ public class DialogLayoutTests
     });
 
     [Fact]
+    public void SettingsExportsAndInputsTabsShowEachControlWhole() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(), async dlg =>
+        {
+            foreach (var name in new[] { "tabExports", "tabInputs" })
+            {
+                var page = Find<TabPage>(dlg, name);
+                Find<TabControl>(dlg, "tabControl").SelectedTab = page;
+                await Task.Yield();
+                // The export and clean-up folders, the mandatory fields and the custom fields' buttons are in reach.
+                foreach (var control in TestApp.All(page).Where(c => c.Visible))
+                    Assert.True(ShownWhole(control), $"{control.Name} '{control.Text}' at {OnScreen(control)}, its tab at {OnScreen(page)}");
+            }
+            dlg.Close();
+        });
+    });
+
+    [Fact]
     public void DeviceDialogLiesOnTheScreenWithItsButtonsShown() => TestApp.RunMainWindow(async form =>
     {
         await MeasureJobsTests.ConnectStandIn();
