@@ -52,6 +52,23 @@ public class MainWindowLayoutTests
     });
 
     [Fact]
+    public void TireBoxHeadersShowEachTabButtonWhole() => Run((form, page) =>
+    {
+        foreach (var box in All(form).OfType<TireBox>().Where(b => b.Tire != null))
+        {
+            var header = Field<Control>(box, "tableHeader");
+            var shown = header.Controls.Cast<Control>().Where(c => c.Visible).ToArray();
+            foreach (var c in shown)
+            {
+                Assert.True(header.ClientRectangle.Contains(c.Bounds) && (c is not CheckBox || c.Width >= c.PreferredSize.Width),
+                    $"{c.Name} {c.Bounds} (preferred {c.PreferredSize}) in the header {header.ClientRectangle} of {box.Tire.GetLocation()}.");
+                var other = shown.FirstOrDefault(o => o != c && o.Bounds.IntersectsWith(c.Bounds));
+                Assert.True(other == null, $"{c.Name} {c.Bounds} overlaps {other?.Name} {other?.Bounds} in {box.Tire.GetLocation()}.");
+            }
+        }
+    });
+
+    [Fact]
     public void CarDiagramWithItsTiresStandsInTheCentreColumn() => Run((form, page) =>
     {
         var view = All(page).OfType<VehicleView>().Single();
