@@ -99,17 +99,25 @@ public class DialogLayoutTests
     });
 
     [Fact]
-    public void SettingsExportsAndInputsTabsShowEachControlWhole() => TestApp.RunMainWindow(async form =>
+    public void SettingsTabsShowEachControlWhole() => TestApp.RunMainWindow(async form =>
     {
         await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(), async dlg =>
         {
-            foreach (var name in new[] { "tabExports", "tabInputs" })
+            var tabs = Find<TabControl>(dlg, "tabControl");
+            foreach (var page in tabs.TabPages.Cast<TabPage>())
             {
-                var page = Find<TabPage>(dlg, name);
-                Find<TabControl>(dlg, "tabControl").SelectedTab = page;
+                if (page.Name == "tabParameter")
+                    // The warning on the first visit, which the user acknowledges.
+                    await MeasureJobsTests.WithDialog<Tirescan.Forms.BigMessageBox, TabPage>(() => tabs.SelectedTab = page, async box =>
+                    {
+                        await Task.Yield();
+                        TestApp.All(box).OfType<Button>().Single(b => b.Visible && b.Text == Tirescan.Gui.Properties.Strings.Understood).PerformClick();
+                    });
+                else
+                    tabs.SelectedTab = page;
                 await Task.Yield();
-                // The export and clean-up folders, the mandatory fields and the custom fields' buttons are in reach.
-                foreach (var control in TestApp.All(page).Where(c => c.Visible))
+                // Each folder, field, option and button is in reach; labels without text (flow breaks, values not yet set) show nothing.
+                foreach (var control in TestApp.All(page).Where(c => c.Visible && !(c is Label && c.Text.Length == 0)))
                     Assert.True(ShownWhole(control), $"{control.Name} '{control.Text}' at {OnScreen(control)}, its tab at {OnScreen(page)}");
             }
             dlg.Close();
