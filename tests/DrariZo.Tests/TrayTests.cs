@@ -107,27 +107,19 @@ public class TrayTests
         {
             app.Controller.OpenMainPage(); // what the tray's Settings item does once the licence is valid
             static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-            var problems = new List<string> { "no protocol settings" };
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            var problems = WhenShown<ProtocolSettingsForm>("no protocol settings", (dlg, found) =>
             {
-                var dlg = Application.OpenForms.OfType<ProtocolSettingsForm>().FirstOrDefault(f => f.Visible);
-                if (dlg == null) return;
-                timer.Stop();
-                problems.Clear();
-                if (!Screen.PrimaryScreen.WorkingArea.Contains(dlg.Bounds)) problems.Add($"dialog {dlg.Bounds} off the screen");
+                if (!Screen.PrimaryScreen.WorkingArea.Contains(dlg.Bounds)) found.Add($"dialog {dlg.Bounds} off the screen");
                 // Each shown control lies whole inside each of its containers' client areas.
                 foreach (var c in All(dlg).Where(c => c.Visible))
                 {
                     var r = c.RectangleToScreen(c.ClientRectangle);
                     for (var p = c.Parent; p != null; p = p.Parent)
-                        if (r.Width <= 0 || r.Height <= 0 || !p.RectangleToScreen(p.ClientRectangle).Contains(r)) { problems.Add($"{c.Name} {r} not inside {p.Name}"); break; }
+                        if (r.Width <= 0 || r.Height <= 0 || !p.RectangleToScreen(p.ClientRectangle).Contains(r)) { found.Add($"{c.Name} {r} not inside {p.Name}"); break; }
                 }
                 dlg.Close();
-            };
-            timer.Start();
+            });
             All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.ProtocolSettings).PerformClick();
-            timer.Dispose();
             app.Controller.MainPage!.Close();
             Assert.Empty(problems);
         });
@@ -139,27 +131,37 @@ public class TrayTests
         using var app = new Assistant();
         OnUiThread(() =>
         {
-            var problems = new List<string> { "no licence dialog" };
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            var problems = WhenShown<LicenseDlg>("no licence dialog", (dlg, found) =>
             {
-                var dlg = Application.OpenForms.OfType<LicenseDlg>().FirstOrDefault(f => f.Visible);
-                if (dlg == null) return;
-                timer.Stop();
-                problems.Clear();
                 System.Drawing.Rectangle InDialog(string name) => Field<Control>(dlg, name) is var c ? dlg.RectangleToClient(c.Parent.RectangleToScreen(c.Bounds)) : default;
-                if (!Screen.PrimaryScreen.WorkingArea.Contains(dlg.Bounds)) problems.Add($"dialog {dlg.Bounds} off the screen");
+                if (!Screen.PrimaryScreen.WorkingArea.Contains(dlg.Bounds)) found.Add($"dialog {dlg.Bounds} off the screen");
                 System.Drawing.Rectangle label = InDialog("label1"), key = InDialog("mtxtLicenseKey");
-                if (label.Right > key.Left || label.Top + label.Height / 2 < key.Top || label.Top + label.Height / 2 > key.Bottom) problems.Add($"key label {label} not beside its field {key}");
+                if (label.Right > key.Left || label.Top + label.Height / 2 < key.Top || label.Top + label.Height / 2 > key.Bottom) found.Add($"key label {label} not beside its field {key}");
                 var buttons = new[] { InDialog("btnActivate"), InDialog("btnCancel") };
                 if (buttons.Any(b => !dlg.ClientRectangle.Contains(b)) || dlg.ClientSize.Width - buttons.Max(b => b.Right) > 20 || dlg.ClientSize.Height - buttons.Max(b => b.Bottom) > 20)
-                    problems.Add("buttons not at the bottom right");
+                    found.Add("buttons not at the bottom right");
                 dlg.CancelButton.PerformClick();
-            };
-            timer.Start();
+            });
 
             Assert.False(app.Controller.LicenseController.ShowLicenseDlg()); // as the start does without a licence
             Assert.Empty(problems);
         });
+    }
+
+    /// <summary>Checks the next shown <typeparamref name="T"/> from the message loop; the list holds <paramref name="missing"/> until it shows, then what the check found.</summary>
+    private static List<string> WhenShown<T>(string missing, Action<T, List<string>> check) where T : Form
+    {
+        var problems = new List<string> { missing };
+        var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            var dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (dlg == null) return;
+            timer.Dispose();
+            problems.Clear();
+            check(dlg, problems);
+        };
+        timer.Start();
+        return problems;
     }
 }

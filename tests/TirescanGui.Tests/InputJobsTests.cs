@@ -78,42 +78,50 @@ public class InputJobsTests
     [Fact]
     public void ArticleSearchListsTheArticlesOfATypedFilter()
     {
-        var settings = Settings.Default;
-        var source = settings.AutocompleteListSource;
-        string own = TireAutocompleteSourceHandler.LOCAL_FILEPATH_OWN, kept = File.Exists(own) ? File.ReadAllText(own) : null;
-        RunMainWindow(async form =>
+        WithOwnArticleList((settings, own) => async form =>
         {
-            try
-            {
-                File.WriteAllLines(own, new[] { "ID;Manufacturer;Model;TireSize", "A1;Contour;Winter One;205/55 R16", "A2;Contour;Summer Two;225/45 R17", "B1;Rolling;Road;205/55 R16" });
-                settings.AutocompleteListSource = (int)AutocompleteListSource.Own;
-                await Gui.ReadTireAutocompleteListAsync();
-                var car = new PkwProject4W();
-                Gui.NewProject(car);
-                await WaitUntil(() => All(form).OfType<TireBox>().Any(b => b.Tire == car.Tires[0]));
-                var box = All(form).OfType<TireBox>().First(b => b.Tire == car.Tires[0]);
-                box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
-                form.BeginInvoke(new Action(() => Click(Field<Control>(All(box).OfType<TireInfoControl>().Single(), "btnSearchTire"))));
-                var dialog = await Next<FindTireDlg>();
-                var grid = All(dialog).OfType<TireArticleDataGridView>().Single();
-                await WaitUntil(() => grid.Rows.Count == 3);
-                dialog.SearchKeyword = "Contour";
-                await WaitUntil(() => grid.Rows.Count == 2);
-                dialog.DialogResult = DialogResult.Cancel;
-            }
-            finally
-            {
-                settings.AutocompleteListSource = source;
-                if (kept != null)
-                    File.WriteAllText(own, kept);
-                else
-                    File.Delete(own);
-            }
+            File.WriteAllLines(own, new[] { "ID;Manufacturer;Model;TireSize", "A1;Contour;Winter One;205/55 R16", "A2;Contour;Summer Two;225/45 R17", "B1;Rolling;Road;205/55 R16" });
+            settings.AutocompleteListSource = (int)AutocompleteListSource.Own;
+            await Gui.ReadTireAutocompleteListAsync();
+            var car = new PkwProject4W();
+            Gui.NewProject(car);
+            await WaitUntil(() => All(form).OfType<TireBox>().Any(b => b.Tire == car.Tires[0]));
+            var box = All(form).OfType<TireBox>().First(b => b.Tire == car.Tires[0]);
+            box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+            form.BeginInvoke(new Action(() => Click(Field<Control>(All(box).OfType<TireInfoControl>().Single(), "btnSearchTire"))));
+            var dialog = await Next<FindTireDlg>();
+            var grid = All(dialog).OfType<TireArticleDataGridView>().Single();
+            await WaitUntil(() => grid.Rows.Count == 3);
+            dialog.SearchKeyword = "Contour";
+            await WaitUntil(() => grid.Rows.Count == 2);
+            dialog.DialogResult = DialogResult.Cancel;
         });
     }
 
     [Fact]
     public void OwnArticleListStartsFromTheShippedTemplate()
+    {
+        WithOwnArticleList((settings, own) => async form =>
+        {
+            File.Delete(own);
+            settings.AutocompleteListSource = (int)AutocompleteListSource.Own;
+            form.BeginInvoke(new Action(() => Click(Field<Control>(form, "btnSettings"))));
+            var dialog = await Next<SettingsForm>();
+            Field<TabControl>(dialog, "tabControl").SelectedTab = Field<TabPage>(dialog, "tabInputs");
+            // The list's folder is opened in the file manager; where there is none, the program says so (answered).
+            bool clicked = false;
+            form.BeginInvoke(new Action(() => { Click(Field<Control>(dialog, "btnOpenAutocompleteSourceFile")); clicked = true; }));
+            await WaitUntil(() => { Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().FirstOrDefault(b => b.Visible)?.DialogResult = DialogResult.OK; return clicked; });
+            dialog.DialogResult = DialogResult.Cancel;
+            Assert.True(File.Exists(own));
+            var articles = new TireArticleDB();
+            articles.ImportCsv(own, true);
+            Assert.True(articles.Items.ContainsManufacturer && articles.Items.ContainsAdditionalLabels);
+        });
+    }
+
+    /// <summary>Runs the steps in the main window; the article list source and the machine's own list file are put back afterwards.</summary>
+    private static void WithOwnArticleList(Func<Settings, string, Func<MainForm, Task>> steps)
     {
         var settings = Settings.Default;
         var source = settings.AutocompleteListSource;
@@ -122,20 +130,7 @@ public class InputJobsTests
         {
             try
             {
-                File.Delete(own);
-                settings.AutocompleteListSource = (int)AutocompleteListSource.Own;
-                form.BeginInvoke(new Action(() => Click(Field<Control>(form, "btnSettings"))));
-                var dialog = await Next<SettingsForm>();
-                Field<TabControl>(dialog, "tabControl").SelectedTab = Field<TabPage>(dialog, "tabInputs");
-                // The list's folder is opened in the file manager; where there is none, the program says so (answered).
-                bool clicked = false;
-                form.BeginInvoke(new Action(() => { Click(Field<Control>(dialog, "btnOpenAutocompleteSourceFile")); clicked = true; }));
-                await WaitUntil(() => { Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().FirstOrDefault(b => b.Visible)?.DialogResult = DialogResult.OK; return clicked; });
-                dialog.DialogResult = DialogResult.Cancel;
-                Assert.True(File.Exists(own));
-                var articles = new TireArticleDB();
-                articles.ImportCsv(own, true);
-                Assert.True(articles.Items.ContainsManufacturer && articles.Items.ContainsAdditionalLabels);
+                await steps(settings, own)(form);
             }
             finally
             {

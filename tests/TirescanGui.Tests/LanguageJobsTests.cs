@@ -35,7 +35,7 @@ public class LanguageJobsTests
             plate.Focus();
             plate.Text = "M LX 28";
             string message = null, title = null;
-            var asked = Answer<BigMessageBox>(box =>
+            var asked = SettingsJobsTests.OnDialog<BigMessageBox>(box =>
             {
                 (message, title) = (box.Message, box.Text);
                 box.DialogResult = DialogResult.Cancel;
@@ -75,31 +75,5 @@ public class LanguageJobsTests
                 await Task.Run(Controller.Instance.DisconnectDevice);
             }
         });
-    }
-
-    /// <summary>Answers the next <typeparamref name="T"/> that opens, as a user would, in the dialog's message loop.</summary>
-    private static Task Answer<T>(Action<T> answer) where T : Form
-    {
-        var done = new TaskCompletionSource<bool>();
-        var before = Application.OpenForms.OfType<T>().ToList();
-        var timer = new System.Windows.Forms.Timer { Interval = 100 };
-        timer.Tick += (s, e) =>
-        {
-            if (Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !before.Contains(f)) is not { } dialog)
-                return;
-            timer.Dispose();
-            try
-            {
-                answer(dialog);
-                done.TrySetResult(true);
-            }
-            catch (Exception ex)
-            {
-                done.TrySetException(ex);
-                dialog.Close();
-            }
-        };
-        timer.Start();
-        return done.Task;
     }
 }

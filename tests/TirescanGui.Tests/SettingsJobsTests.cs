@@ -45,7 +45,7 @@ public class SettingsJobsTests : IDisposable
         return done.Task;
     }
 
-    private static Task OnDialog<T>(Action<T> act) where T : Form => OnDialog<T>(d => { act(d); return Task.CompletedTask; });
+    internal static Task OnDialog<T>(Action<T> act) where T : Form => OnDialog<T>(d => { act(d); return Task.CompletedTask; });
 
     private static T Find<T>(Control root, string name) where T : Control => TestApp.All(root).OfType<T>().Single(c => c.Name == name);
 
