@@ -346,6 +346,7 @@ namespace Tirescan.Core
             {
                 File.Delete(Instance.PrintoutCustomerLogoPath);
             }
+            protocolSettingsInitialized = false;
             ClearPrintout();
         }
 
@@ -378,7 +379,7 @@ namespace Tirescan.Core
             printProtocol.AddCustomInfosToTable = Properties.Settings.Default.AddCustomInfosToProtocol;
 
             // Marks the settings as applied so CreateProtocol does not load them again. Changes
-            // after this point need another explicit call.
+            // after this point need another explicit call; the address and logo setters reset the mark.
             protocolSettingsInitialized = true;
         }
 

@@ -221,6 +221,7 @@ namespace Tirescan.Core
 			{
 				Properties.Print.Default.CustomerInfo = value;
 				// Discards the current printout, so the next one is built with the new address.
+				protocolSettingsInitialized = false;
 				ClearPrintout();
 			}
 		}

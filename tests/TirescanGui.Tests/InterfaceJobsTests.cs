@@ -19,7 +19,7 @@ public class InterfaceJobsTests
 {
     private static TireMapProject Project => (TireMapProject)Controller.Instance.Project;
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

@@ -35,6 +35,51 @@ public class PrintExportJobsTests
     }
 
     [Fact]
+    public void WebApiAddressAndLogoShowOnTheNextPrintout()
+    {
+        var logo = Path.Combine(dir, "logo.png");
+        using (var bitmap = new System.Drawing.Bitmap(80, 40))
+        using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+        {
+            graphics.Clear(System.Drawing.Color.Red);
+            bitmap.Save(logo, System.Drawing.Imaging.ImageFormat.Png);
+        }
+        RunMainWindow(async form =>
+        {
+            Tirescan.Core.Properties.Settings.Default.WebApiPort = InterfaceJobsTests.FreePort();
+            Gui.StartWebApi();
+            var address = Controller.Instance.ProtocolCustomerAddress;
+            try
+            {
+                using var http = new System.Net.Http.HttpClient();
+                Task<string> Get(string call) => http.GetStringAsync("http://127.0.0.1:" + Tirescan.Core.Properties.Settings.Default.WebApiPort + "/" + call);
+                async Task<(string Text, int Images)> Printout(string pdf)
+                {
+                    await Modal<Form>(() => Field<ToolStripItem>(form, "cbtnExportPrintout").PerformClick(), f => SaveFile(f, pdf));
+                    await WaitUntil(() => File.Exists(pdf) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());
+                    using var text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", $"\"{pdf}\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                    using var document = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
+                    return (text.StandardOutput.ReadToEnd(), document.Pages[0].Resources.Elements.GetDictionary("/XObject")?.Elements.Count ?? 0);
+                }
+                Gui.NewProject(MeasuredCar());
+                Assert.Equal("<status>OK</status>", await Get("SetProtocolAddress?addressText=" + Uri.EscapeDataString("Tire Shop Miller, Main Street 1")));
+                Assert.Equal("<status>OK</status>", await Get("SetProtocolLogo?logoPath=" + Uri.EscapeDataString(logo)));
+                var printout = await Printout(Path.Combine(dir, "set.pdf"));
+                Assert.Contains("Tire Shop Miller, Main Street 1", printout.Text);
+                Assert.Equal(2, printout.Images); // the logo and the vehicle drawing
+                Assert.Equal("<status>OK</status>", await Get("SetProtocolLogo?logoPath="));
+                Assert.Equal(1, (await Printout(Path.Combine(dir, "removed.pdf"))).Images);
+            }
+            finally
+            {
+                Gui.StopWebApi();
+                Controller.Instance.ProtocolCustomerAddress = address;
+                Controller.Instance.SetPrintoutCustomerLogo(null);
+            }
+        });
+    }
+
+    [Fact]
     public void PostProcessingListShowsFileNameAndDate()
     {
         var watched = Path.Combine(dir, "post processing");
