@@ -380,6 +380,7 @@ namespace Tirescan.Gui
             // The extra accept buttons get the same minimum size as Ok and are moved into the base
             // dialog's bottom panel. The child indices 4 and 3 fix their position relative to the
             // inherited buttons.
+            btnOk.MinimumSize = new Size(160, btnOk.Height);
             btnAcceptForAll.MinimumSize = btnOk.MinimumSize;
             btnAcceptAxlewise.MinimumSize = btnOk.MinimumSize;
             panelBottom.Controls.Add(btnAcceptForAll);

@@ -1137,7 +1137,7 @@ namespace Tirescan.Gui
 
                     dlg.TireArticles = GuiController.Instance.GetTireAutocompleteSource()?.Articles;
 
-                    if (dlg.ShowDialog() == DialogResult.OK)
+                    if (GuiController.Instance.ShowDialog(dlg) == DialogResult.OK)
                     {
                         // The dialog result decides the scope: this axle, every tire in the
                         // project, or only this tire.

@@ -125,6 +125,30 @@ public class DialogLayoutTests
     });
 
     [Fact]
+    public void FindTireDialogLiesOnTheScreenWithItsButtonsAndColumnsWhole() => TestApp.RunMainWindow(async form =>
+    {
+        var car = new Tirescan.Data.PkwProject4W();
+        TestApp.Gui.NewProject(car);
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<TireBox>().Any(b => b.Tire == car.Tires[0]));
+        var box = TestApp.All(form).OfType<TireBox>().First(b => b.Tire == car.Tires[0]);
+        box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+        await MeasureJobsTests.WithDialog<FindTireDlg, bool>(() => { TestApp.Click(Find<Button>(box, "btnSearchTire")); return true; }, async dlg =>
+        {
+            await Task.Yield();
+            OnTheScreen(dlg);
+            // The accept buttons, Ok and Cancel, each with room for its text beside its image.
+            foreach (var button in new[] { "btnAcceptForAll", "btnAcceptAxlewise", "btnOk", "btnCancel" }.Select(n => Find<Button>(dlg, n)))
+                Assert.True(ShownWhole(button) && button.Width > TextRenderer.MeasureText(button.Text, button.Font).Width + (button.Image?.Width ?? 0),
+                    $"{button.Name} '{button.Text}' at {OnScreen(button)}.");
+            var grid = Find<TireArticleDataGridView>(dlg, "gridTires");
+            Assert.True(ShownWhole(grid));
+            foreach (var column in grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible))
+                Assert.Equal(column.Width, grid.GetColumnDisplayRectangle(column.Index, false).Width);
+            dlg.DialogResult = DialogResult.Cancel;
+        });
+    });
+
+    [Fact]
     public void DeviceDialogLiesOnTheScreenWithItsButtonsShown() => TestApp.RunMainWindow(async form =>
     {
         await MeasureJobsTests.ConnectStandIn();

@@ -79,6 +79,26 @@ public class MainWindowLayoutTests
         Assert.True(diagram.Visible && bounds.Height >= 146 && centre.Contains(bounds), $"Car diagram {bounds} in the centre column {centre}.");
     });
 
+    [Fact]
+    public void ManufacturerDropDownShowsItsMatchesWholeToPick() => Run((form, page) =>
+    {
+        var box = All(form).OfType<TireBox>().First(b => b.Tire != null);
+        box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+        var manufacturer = Field<Tirescan.Forms.AutocompleteTextBox>(All(box).OfType<TireInfoControl>().Single(), "txtManufacturer");
+        manufacturer.Focus();
+        manufacturer.AutocompleteList = new[] { "Continental", "Contour", "Rolling" };
+        manufacturer.Text = "Co";
+        // The list of the matches fills the drop-down, each match as wide as its text.
+        var (dropDown, list) = (Field<ToolStripDropDown>(manufacturer, "dropDown"), Field<ListBox>(manufacturer, "listBox"));
+        Assert.True(manufacturer.IsDropDownOpen && dropDown.ClientRectangle.Contains(list.Bounds), $"List {list.Bounds} in the drop-down {dropDown.ClientRectangle}.");
+        Assert.Equal(new[] { "Continental", "Contour" }, list.Items.Cast<string>());
+        Assert.True(list.ClientSize.Width >= TextRenderer.MeasureText("Continental", list.Font).Width, $"List {list.ClientSize} for 'Continental'.");
+        // Picked with the arrow key and a click.
+        Mouse(manufacturer, "OnKeyDown", new KeyEventArgs(Keys.Down));
+        Mouse(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+        Assert.Equal("Continental", manufacturer.Text);
+    });
+
     private static Rectangle OnScreen(Control control) => control.RectangleToScreen(control.ClientRectangle);
 
     /// <summary>Runs the check on a new car project in the main window, once the page is laid out.</summary>

@@ -44,7 +44,7 @@ namespace Tirescan.Forms
             };
             Controls.Add(dropDownButton);
 
-            dropDown.Items.Add(new ToolStripControlHost(listBox) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false });
+            dropDown.Items.Add(new ToolStripControlHost(listBox) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false, ControlAlign = ContentAlignment.TopLeft });
             listBox.MouseClick += (s, e) => AcceptSelectedItem();
         }
 
@@ -138,7 +138,7 @@ namespace Tirescan.Forms
             listBox.Items.AddRange(itemArray);
             listBox.EndUpdate();
             listBox.Font = Font;
-            listBox.Size = new Size(Width, Math.Min(itemArray.Length, 8) * listBox.ItemHeight + 4);
+            listBox.Size = new Size(Math.Max(Width, itemArray.Max(item => TextRenderer.MeasureText(item, Font).Width) + SystemInformation.VerticalScrollBarWidth), Math.Min(itemArray.Length, 8) * listBox.ItemHeight + 4);
             dropDown.Items[0].Size = listBox.Size;
             if (!dropDown.Visible)
                 dropDown.Show(this, new Point(0, Height));
