@@ -608,7 +608,7 @@ namespace Tirescan.Gui
             }
             catch (Exception ex)
             {
-                BeginInvokeOnGuiThread(() => HandleErrors(ex, ErrorStrings.ERROR_VALMETIX_CMD_TITLE + "\n" + Strings.ErrorMessage + ":\n", ErrorStrings.ERROR_VALMETIX_CMD_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error));
+                BeginInvokeOnGuiThread(() => HandleErrors(ex, ErrorStrings.ERROR_VALMETIX_CMD_TITLE, ErrorStrings.ERROR_VALMETIX_CMD_TITLE + "\n" + Strings.ErrorMessage + ":\n", MessageBoxButtons.OK, MessageBoxIcon.Error));
                 throw;
             }
         }

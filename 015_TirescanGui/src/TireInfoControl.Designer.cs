@@ -496,6 +496,7 @@ namespace Tirescan.Gui
             txtDot.CharacterCasing = CharacterCasing.Upper;
             txtDot.Name = "txtDot";
             txtDot.KeyPress += txtDot_KeyPress;
+            txtDot.TextChanged += txtDot_TextChanged;
             txtDot.Validating += txtDot_Validating;
             // 
             // tableToolbarBottom

@@ -50,12 +50,14 @@ namespace Tirescan.Gui
                 if (Tire != null)
                 {
                     Tire.OriginalEquipmentLabelsChanged -= Tire_OriginalEquipmentLabelsChanged;
+                    Tire.PropertyChanged -= Tire_PropertyChanged;
                 }
                 _tire = value;
 
                 if (value != null)
                 {
                     value.OriginalEquipmentLabelsChanged += Tire_OriginalEquipmentLabelsChanged;
+                    value.PropertyChanged += Tire_PropertyChanged;
                 }
 
                 // Each assigned tire gets its own property provider; null clears the list.
@@ -1343,6 +1345,27 @@ namespace Tirescan.Gui
             UpdateOemLabels();
         }
 
+        /// <summary>
+        /// Mono's bindings through a BindingSource don't follow the tire's PropertyChanged, so a
+        /// value set from outside (a chosen article) is read into its field here.
+        /// </summary>
+        private void Tire_PropertyChanged(object? sender, PropertyChangedEventArgs e)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new PropertyChangedEventHandler(Tire_PropertyChanged), sender, e);
+                return;
+            }
+
+            foreach (Binding binding in bindSrcTire.CurrencyManager.Bindings)
+            {
+                if (binding.BindingMemberInfo.BindingField == e.PropertyName)
+                {
+                    binding.ReadValue();
+                }
+            }
+        }
+
         private void cboOeTireList_EnterPressed(object? sender, KeyEventArgs e)
         {
             try
@@ -1571,6 +1594,7 @@ namespace Tirescan.Gui
             if (Tire != null)
             {
                 Tire.OriginalEquipmentLabelsChanged -= Tire_OriginalEquipmentLabelsChanged;
+                Tire.PropertyChanged -= Tire_PropertyChanged;
             }
 
             cboRimType.MouseWheel -= CboRimType_MouseWheel;

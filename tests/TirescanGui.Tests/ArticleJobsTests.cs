@@ -165,8 +165,12 @@ public class ArticleJobsTests : IDisposable
                 using var answers = new Answers();
                 foreach (var (id, button) in new[] { ("R3", "btnAcceptForAll"), ("R1", "btnAcceptAxlewise"), ("R2", "btnOk") })
                 {
-                    answers.Then<FindTireDlg>(dlg =>
+                    answers.Then<FindTireDlg>(async dlg =>
                     {
+                        // The article shown in the Info fields filters the list: the filter is cleared, as a user does.
+                        Click(Field<Control>(dlg, "btnClearFilter"));
+                        var grid = TestApp.All(dlg).OfType<TireArticleDataGridView>().Single();
+                        await TestApp.WaitUntil(() => grid.Enabled && grid.Rows.Count == 3 && !Field<System.Windows.Forms.Timer>(dlg, "timerInputDelay").Enabled);
                         dlg.SelectedTireArticle = dlg.TireArticles.Single(a => a.ID == id);
                         Click(Field<Control>(dlg, button));
                     });
@@ -176,6 +180,9 @@ public class ArticleJobsTests : IDisposable
                     Click(Field<Control>(TestApp.All(box).OfType<TireInfoControl>().Single(), "btnSearchTire"));
                 }
                 answers.AssertDone();
+                // The tire box's Info fields show the article chosen last at once.
+                var fields = TestApp.All(TestApp.All(form).OfType<TireBox>().First(b => b.Tire == tire)).OfType<TireInfoControl>().Single();
+                Assert.Equal(("Contour", "Summer Two", "225/45 R17"), (Field<Control>(fields, "txtManufacturer").Text, Field<Control>(fields, "txtModel").Text, Field<Control>(fields, "txtTireSize").Text));
                 Assert.Equal(new[] { "R2", "R1", "R3", "R3" }, new[] { tire, axle.First(t => t != tire) }.Concat(car.Tires.Except(axle)).Select(t => t.ArticleId));
                 Assert.Equal(("Contour", "225/45 R17", "94", "W"), (tire.Manufacturer, tire.TireSize, tire.LoadIndex, tire.SpeedIndex));
             }

@@ -76,6 +76,22 @@ public class InputJobsTests
     });
 
     [Fact]
+    public void InvalidDotIsMarkedWhileTyping() => RunMainWindow(async form =>
+    {
+        var car = new PkwProject4W();
+        Gui.NewProject(car);
+        await WaitUntil(() => All(form).OfType<TireBox>().Any(b => b.Tire == car.Tires[0]));
+        var box = All(form).OfType<TireBox>().First(b => b.Tire == car.Tires[0]);
+        box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+        var info = All(box).OfType<TireInfoControl>().Single();
+        var (dot, errors) = (Field<Tirescan.Forms.TsTextBox>(info, "txtDot"), Field<ErrorProvider>(info, "errorProvider"));
+        dot.Text = "9923";
+        Assert.NotEqual("", errors.GetError(dot));
+        dot.Text = "1223";
+        Assert.Equal("", errors.GetError(dot));
+    });
+
+    [Fact]
     public void ArticleSearchListsTheArticlesOfATypedFilter()
     {
         WithOwnArticleList((settings, own) => async form =>

@@ -171,6 +171,31 @@ public class InterfaceJobsTests
     });
 
     [Fact]
+    public void MobileOrderErrorShowsTheTitleAsCaption() => TestApp.RunMainWindow(async form =>
+    {
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up
+        var mobile = (VALMETIX.TireScanMobileInterface)typeof(GuiController).GetField("tireScanMobileInterface", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(TestApp.Gui);
+        mobile.TcpPort = FreePort();
+        mobile.start();
+        try
+        {
+            // An order without ID is refused with a message box titled as a mobile command error.
+            using var client = new TcpClient("127.0.0.1", mobile.TcpPort);
+            var bytes = new StreamPacket(100, EPacketStatus.REQUEST, Encoding.UTF8.GetBytes("{\"id\":\"\"}")).ToBytes();
+            client.GetStream().Write(bytes, 0, bytes.Length);
+            Tirescan.Forms.BigMessageBox box = null;
+            await TestApp.WaitUntil(() => (box = Application.OpenForms.OfType<Tirescan.Forms.BigMessageBox>().FirstOrDefault(b => b.Visible)) != null);
+            box.DialogResult = DialogResult.OK;
+            Assert.Equal(ErrorStrings.ERROR_VALMETIX_CMD_TITLE, box.Text);
+            Assert.EndsWith(ErrorStrings.ID_IS_EMPTY, box.Message);
+        }
+        finally
+        {
+            mobile.stop();
+        }
+    });
+
+    [Fact]
     public void ScannedCodesRunThroughConverterAndJson() => TestApp.RunMainWindow(async form =>
     {
         await TestApp.WaitUntil(() => TestApp.All(form).OfType<VehiclePage>().Any()); // the main window is up

@@ -120,6 +120,27 @@ public class ProjectJobsTests
     }
 
     [Fact]
+    public void OpenedSavedAndNewProjectsCloseWithoutAsking()
+    {
+        string tisc = Path.Combine(dir, "opened.tisc"), tiscz = Path.Combine(dir, "saved as.tiscz");
+        Run(async (form, dialogs) =>
+        {
+            Assert.True(TsProjectExporter.SaveProjectTo(new PkwProject4W { Id = "opened", Date = DateTime.Now }, tisc, false));
+            // Closing the window, Mono validates each of its controls first; then the program asks about unsaved changes.
+            bool AsksOnClose() => !form.ValidateChildren() || !TestApp.Gui.IsProjectFinishedOrUntouched;
+            dialogs.ThenFile(tisc).ThenFile(tiscz);
+            Press(form, Keys.Control | Keys.O);
+            await dialogs.Until(() => Controller.Instance.Project is PkwProject4W { Id: "opened" });
+            Assert.False(AsksOnClose());
+            Press(form, Keys.Control | Keys.Shift | Keys.S);
+            await dialogs.Until(() => File.Exists(tiscz));
+            Assert.False(AsksOnClose());
+            TestApp.Gui.NewProject(typeof(PkwProject4W));
+            Assert.False(AsksOnClose());
+        });
+    }
+
+    [Fact]
     public void FinishExportsToLocalFtpAndSftpTargets()
     {
         using var ftp = LANNELIODatabase.Tests.RemoteServer.Ftp();

@@ -189,8 +189,12 @@ public abstract class MapProject<T>: IMapProject, INotifyPropertyChanged, INotif
         get => _date;
         set
         {
-            _date = value;
-            OnPropertyChanged();
+            // An unchanged date (such as the date picker's binding writes back) leaves the project unchanged.
+            if (value != _date)
+            {
+                _date = value;
+                OnPropertyChanged();
+            }
         }
     }
 
