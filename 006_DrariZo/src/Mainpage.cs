@@ -78,7 +78,7 @@ namespace DrariZo
             AddHeader(Strings.General);
             AddRow(Strings.Language, this.cboLanguage);
             AddRow(null, Flow(Check(this.chkAutostart, Strings.StartWithWindows), Check(this.chkAutoUpdateArticles, Strings.AutoUpdateArticleList)));
-            AddRow(null, this.cboArticleSource, Button(Strings.UpdateArticleList, Properties.Resources.Refresh_24x24, this.OnUpdateArticleList_Click));
+            AddRow(Strings.ArticleListSource, this.cboArticleSource, Button(Strings.UpdateArticleList, Properties.Resources.Refresh_24x24, this.OnUpdateArticleList_Click));
             AddRow(null, Flow(Button(Strings.License, null, this.OnLicense_Click)));
 
             var bottom = Flow(Button(Strings.Close, null, (s, e) => this.Close()), Button(Strings.Save, null, this.OnSave_Click));

@@ -68,6 +68,8 @@ public class TrayTests
             var page = app.Controller.MainPage!;
             Application.DoEvents();
             Assert.True(page.Visible);
+            var table = Field<TableLayoutPanel>(page, "table");
+            Assert.NotEmpty(table.GetControlFromPosition(0, table.GetRow(Field<ComboBox>(page, "cboArticleSource")))?.Text ?? ""); // the article source's label
 
             Field<TextBox>(page, "txtExportPath").Text = newExportFolder;
             Field<CheckBox>(page, "chkPdf").Checked = false;
@@ -140,6 +142,7 @@ public class TrayTests
                 var buttons = new[] { InDialog("btnActivate"), InDialog("btnCancel") };
                 if (buttons.Any(b => !dlg.ClientRectangle.Contains(b)) || dlg.ClientSize.Width - buttons.Max(b => b.Right) > 20 || dlg.ClientSize.Height - buttons.Max(b => b.Bottom) > 20)
                     found.Add("buttons not at the bottom right");
+                if (InDialog("flowLayoutPanel1").Top - InDialog("checkOfflineActivation").Bottom > 20) found.Add("empty space above the buttons");
                 dlg.CancelButton.PerformClick();
             });
 

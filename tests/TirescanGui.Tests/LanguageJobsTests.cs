@@ -60,6 +60,13 @@ public class LanguageJobsTests
             });
             try
             {
+                // The device selection's buttons: its own "Verbinden", the "Abbrechen" of 017's DefaultButtonDialog.
+                await MeasureJobsTests.WithDialog<SelectDeviceDlg, DialogResult>(GuiController.Instance.ShowDeviceDlg, async dlg =>
+                {
+                    Assert.Equal(("Verbinden", "Abbrechen"), (dlg.ButtonOk.Text, dlg.ButtonCancel.Text));
+                    dlg.Close();
+                    await Task.Yield();
+                });
                 await MeasureJobsTests.ConnectStandIn();
                 await MeasureJobsTests.WithDialog<DeviceSettingsDlg, DialogResult>(GuiController.Instance.ShowDeviceDlg, async dlg =>
                 {

@@ -151,6 +151,9 @@ namespace DrariZo.Properties
         /// <summary>Looks up a localized string similar to Update the tire article list automatically</summary>
         internal static string AutoUpdateArticleList => ResourceManager.GetString("AutoUpdateArticleList", resourceCulture);
 
+        /// <summary>Looks up a localized string similar to Article list source</summary>
+        internal static string ArticleListSource => ResourceManager.GetString("ArticleListSource", resourceCulture);
+
         /// <summary>Looks up a localized string similar to Update now</summary>
         internal static string UpdateArticleList => ResourceManager.GetString("UpdateArticleList", resourceCulture);
 
