@@ -223,7 +223,7 @@ namespace Tirescan.Gui
             // 
             // numAutoStopGuardDistance
             // 
-            this.numAutoStopGuardDistance.EmptyValue = 0D;
+            this.numAutoStopGuardDistance.EmptyValue = double.NaN;
             resources.ApplyResources(this.numAutoStopGuardDistance, "numAutoStopGuardDistance");
             this.numAutoStopGuardDistance.Maximum = 1000D;
             this.numAutoStopGuardDistance.Minimum = 0D;

@@ -745,8 +745,9 @@ namespace Tirescan.Gui
             try
             {
                 // The dialog validates its boxes also when it closes after a Disconnect: a
-                // disconnected device is not asked.
-                if (!this.Device.IsConnected)
+                // disconnected device is not asked, nor is the empty box (never filled from the
+                // device) written.
+                if (!this.Device.IsConnected || double.IsNaN(this.numAutoStopGuardDistance.Value))
                 {
                     return;
                 }

@@ -178,7 +178,8 @@ namespace Tirescan.Gui
 
         /// <summary>
         /// Offers a firmware update once a device connects. The work runs off the GUI thread. Once
-        /// the user declines, hideUpdatePopup suppresses later offers. async void: exceptions are
+        /// the user declines, hideUpdatePopup suppresses later offers, as it does while an accepted
+        /// update runs (the device is removed and found again). async void: exceptions are
         /// caught here and only logged, never shown.
         /// </summary>
         /// <summary>
@@ -223,8 +224,9 @@ namespace Tirescan.Gui
                                 if (automaticFwDialog)
                                 {
                                     // Asked once no waiting window (the connect's) is open: Mono's modal loop of one that
-                                    // closed under the question never returned.
-                                    while ((bool)InvokeOnGuiThread((Func<bool>)(() => Application.OpenForms.OfType<WaitingForm>().Any()))) Thread.Sleep(100);
+                                    // closed under the question never returned. Nor is the device list: an update started
+                                    // under it removes the device it is connecting, and it stayed open.
+                                    while ((bool)InvokeOnGuiThread((Func<bool>)(() => Application.OpenForms.OfType<WaitingForm>().Any() || Application.OpenForms.OfType<SelectDeviceDlg>().Any()))) Thread.Sleep(100);
                                     // RDU2 firmware is taken from the data file, other devices
                                     // from the signed product file. In both cases the extracted
                                     // files must stay on disk until the updater finishes.
@@ -241,6 +243,7 @@ namespace Tirescan.Gui
                                         // which disables the open windows from there.
                                         if ((DialogResult)InvokeOnGuiThread((Func<DialogResult>)(() => MessageBox.Show(updateFirmwareMessage, title, MessageBoxButtons.YesNo, MessageBoxIcon.Warning))) == DialogResult.Yes)
                                         {
+                                            hideUpdatePopup = true;
                                             StartBsmFirmwareUpdater((BaseBsmDevice)device, Path.Combine(updateRDU2FW.SoftwareFileDir, updateRDU2FW.File.ToString()));
                                             hideUpdatePopup = false;
                                         }
@@ -263,6 +266,7 @@ namespace Tirescan.Gui
 
                                         if ((DialogResult)InvokeOnGuiThread((Func<DialogResult>)(() => MessageBox.Show(updateFirmwareMessageBsm, titleBsm, MessageBoxButtons.YesNo, MessageBoxIcon.Warning))) == DialogResult.Yes)
                                         {
+                                            hideUpdatePopup = true;
                                             StartBsmFirmwareUpdater((BaseBsmDevice)device, Path.Combine(updateBSMFW.SoftwareFileDir, updateBSMFW.File.ToString()));
                                             hideUpdatePopup = false;
                                         }

@@ -11,7 +11,7 @@ namespace Tirescan.Gui
     /// </summary>
     public class SelectDeviceDlg : DefaultDialogButtonForm
     {
-        private readonly ListBox listDevices = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+        private readonly ListBox listDevices = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, FormattingEnabled = true };
 
         public SelectDeviceDlg()
         {

@@ -117,6 +117,35 @@ public class DeviceJobsTests
     }, box => box.Message == Tirescan.Gui.Properties.Strings.TestPlugConnectedQ ? "OK" : null);
 
     [Fact]
+    public void ClosingTheDevicePageWithoutEditsLeavesTheDeviceValues() => Run(async (form, boxes) =>
+    {
+        var device = (BaseBsmDevice)await MeasureJobsTests.ConnectStandIn();
+        var values = (device.AutoStopDistance, device.GetSpeed(), device.GetMeasurementCounter());
+        await MeasureJobsTests.WithDialog<DeviceSettingsDlg, DialogResult>(Gui.ShowDeviceDlg, async dlg =>
+        {
+            await Task.Yield();
+            dlg.Close();
+        });
+        Assert.Equal(values, (device.AutoStopDistance, device.GetSpeed(), device.GetMeasurementCounter()));
+    });
+
+    [Fact]
+    public void DeviceListNamesTheDeviceByProductAndSerialNumber() => Run(async (form, boxes) =>
+    {
+        var serialnumber = Server.Serialnumber;
+        if (!Gui.ServicesStarted)
+            await Gui.StartServicesAsync();
+        await WaitUntil(() => Controller.Instance.GetAvailableDevices().Any(d => d.Serialnumber == serialnumber));
+        await MeasureJobsTests.WithDialog<SelectDeviceDlg, DialogResult>(Gui.ShowDeviceDlg, async dlg =>
+        {
+            await WaitUntil(() => dlg.SelectedDevice?.Serialnumber == serialnumber);
+            var list = All(dlg).OfType<ListBox>().Single();
+            Assert.Equal("STP1 " + serialnumber, list.GetItemText(list.SelectedItem));
+            dlg.Close();
+        });
+    });
+
+    [Fact]
     public void DisconnectingFromTheDevicePageShowsNoError() => Run(async (form, boxes) =>
     {
         await MeasureJobsTests.ConnectStandIn();

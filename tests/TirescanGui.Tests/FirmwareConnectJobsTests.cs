@@ -14,10 +14,11 @@ namespace TirescanGui.Tests;
 /// </summary>
 public class FirmwareConnectJobsTests
 {
-    [Fact]
-    public void ConnectsWithNewerFirmwareInTheFolder()
+    private static readonly FieldInfo hideUpdatePopup = typeof(GuiController).GetField("hideUpdatePopup", BindingFlags.NonPublic | BindingFlags.Instance)!;
+
+    /// <returns>A firmware folder that holds a signed firmware newer than the device's (1.18.0.1), as in MeasureJobsTests.</returns>
+    private static string NewerFirmwareFolder()
     {
-        // The firmware folder holds a signed firmware newer than the device's (1.18.0.1), as in MeasureJobsTests.
         var folder = Path.Combine(Path.GetTempPath(), "DeviceJobsTests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         var update = Path.Combine(folder, "stp1.bsm");
@@ -26,9 +27,15 @@ public class FirmwareConnectJobsTests
                 writer.Write("1.19.2.0");
         using (var signed = ZipFile.Open(Path.Combine(folder, "STP1_HW1_1.19.2.0.zip"), ZipArchiveMode.Create))
             signed.CreateEntryFromFile(update, "stp1.bsm");
+        return folder;
+    }
+
+    [Fact]
+    public void ConnectsWithNewerFirmwareInTheFolder()
+    {
+        var folder = NewerFirmwareFolder();
         var settings = LANNELIO.Devices.FwUpdate.Properties.Settings.Default;
         var firmwareDirectory = settings.FirmwareDirectory;
-        var hideUpdatePopup = typeof(GuiController).GetField("hideUpdatePopup", BindingFlags.NonPublic | BindingFlags.Instance)!;
         Run(async (form, boxes) =>
         {
             // The questions are answered No, the first Yes, which opens the update form of part 010 (the update itself
@@ -42,9 +49,10 @@ public class FirmwareConnectJobsTests
                 {
                     if (window.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)
                         window.DialogResult = ++asked == 1 ? DialogResult.Yes : DialogResult.No;
-                    else if (window.GetType().Namespace == "LANNELIO.Devices.FwUpdate" && Server.Firmware != "1.18.0.1")
+                    else if (All(window).OfType<UpdateSuccessfulPage>().Any())
                     {
-                        // The device is found again with its former firmware, so that the next connect is asked about.
+                        // (Closed once the update has ended: the window refuses to close while it runs.) The device is
+                        // found again with its former firmware, so that the next connect is asked about.
                         Server.Firmware = "1.18.0.1";
                         window.Close();
                         updated = true;
@@ -69,15 +77,56 @@ public class FirmwareConnectJobsTests
                         await WaitUntil(() => dlg.SelectedDevice?.Serialnumber == Server.Serialnumber);
                         dlg.ButtonOk.PerformClick();
                     });
-                    // Connected and linked (the update that Yes starts removes the device afterwards).
+                    // Connected and linked (the update that Yes starts removes the device afterwards). A No is
+                    // waited for until the program has taken it, before the next connect resets it.
                     Assert.Equal(DialogResult.OK, connected);
-                    await WaitUntil(() => asked > i && updated && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f != form), 60000);
+                    await WaitUntil(() => asked > i && updated && (i == 0 || (bool)hideUpdatePopup.GetValue(Gui)) && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f != form), 60000);
                     Gui.UnlinkDevice();
                     await Task.Run(Controller.Instance.DisconnectDevice);
                 }
             }
             finally
             {
+                settings.FirmwareDirectory = firmwareDirectory;
+            }
+        });
+    }
+
+    [Fact]
+    public void YesToTheFirmwareQuestionIsAskedOnce()
+    {
+        var settings = LANNELIO.Devices.FwUpdate.Properties.Settings.Default;
+        var firmwareDirectory = settings.FirmwareDirectory;
+        Run(async (form, boxes) =>
+        {
+            // The question is answered Yes (any later one No); the update window is closed once the update is done.
+            var asked = 0;
+            using var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (var window in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.DialogResult == DialogResult.None).ToList())
+                {
+                    if (window.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)
+                        window.DialogResult = ++asked == 1 ? DialogResult.Yes : DialogResult.No;
+                    else if (All(window).OfType<UpdateSuccessfulPage>().Any())
+                        window.Close();
+                }
+            };
+            try
+            {
+                settings.FirmwareDirectory = NewerFirmwareFolder();
+                hideUpdatePopup.SetValue(Gui, false);
+                answer.Start();
+                await MeasureJobsTests.ConnectStandIn();
+                // The device is found again with the new firmware and connected.
+                await WaitUntil(() => Controller.Instance.GetDevice() is { IsConnected: true } device && device.FmVersion == new Version(1, 19, 2, 0), 120000);
+                Assert.Equal(1, asked);
+            }
+            finally
+            {
+                Gui.UnlinkDevice();
+                await Task.Run(Controller.Instance.DisconnectDevice);
+                Server.Firmware = "1.18.0.1";
                 settings.FirmwareDirectory = firmwareDirectory;
             }
         });
