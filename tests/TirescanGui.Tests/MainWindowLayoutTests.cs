@@ -1,12 +1,16 @@
+using LANNELIO;
+using Tirescan.Core;
 using Tirescan.Data;
 using Tirescan.Gui;
+using TirescanCore.Tests;
 using static TirescanGui.Tests.TestApp;
 
 namespace TirescanGui.Tests;
 
 /// <summary>
 /// Issue 26, main window: the screens of a new car project as the .resx files lay them out (the program's window,
-/// 1560x940 when no window manager maximizes it).
+/// 1560x940 when no window manager maximizes it). Issue 35: the tire boxes of a truck, their rows after a new project in
+/// English and German, and the TSC station's tire box.
 /// </summary>
 public class MainWindowLayoutTests
 {
@@ -79,13 +83,82 @@ public class MainWindowLayoutTests
         Assert.True(diagram.Visible && bounds.Height >= 146 && centre.Contains(bounds), $"Car diagram {bounds} in the centre column {centre}.");
     });
 
+    [Fact]
+    public void TireBoxesOfANewTruckStandWholeInTheirColumns()
+    {
+        var layout = new TireLayout();
+        layout.AddAxles(new[] { new Axle(1, EAxleTireType.Single, EAxleSides.Both, EVehicleSegment.Vehicle), new Axle(2, EAxleTireType.Dual, EAxleSides.Both, EVehicleSegment.Trailer) });
+        Run((form, page) =>
+        {
+            var view = All(page).OfType<VehicleView>().Single();
+            foreach (var box in All(form).OfType<TireBox>().Where(b => b.Tire != null))
+            {
+                var column = OnScreen(Field<Control>(view, box.Tire.GetLocation().AxlePos == ESide.Left ? "tableTiresLeft" : "tableTiresRight"));
+                var bounds = OnScreen(box);
+                Assert.True(column.Contains(bounds), $"Tire box {box.Tire.GetLocation()} at {bounds} outside its column {column}.");
+                // Its tab buttons and its wear row.
+                foreach (var part in new[] { "checkTabRatings", "checkTabTireInfo", "checkTabTread", "panelWear" }.Select(n => Field<Control>(box, n)))
+                    Assert.True(bounds.Contains(OnScreen(part)), $"{part.Name} {OnScreen(part)} outside the tire box {box.Tire.GetLocation()} at {bounds}.");
+            }
+        }, new LkwProject(layout), 6);
+    }
+
+    [Fact]
+    public void TireBoxRowsShowEachControlWholeAfterANewProjectInEnglishAndGerman() => RunMainWindow(async form =>
+    {
+        foreach (var language in new[] { "en", "de" })
+        {
+            // The boxes of a new project (the window's first one is the start's) take the texts of the UI culture, as after
+            // a restart in that language.
+            var culture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
+            Gui.NewProject(typeof(PkwProject4W));
+            Thread.CurrentThread.CurrentUICulture = culture;
+            var boxes = All(form).OfType<TireBox>().Where(b => b.Tire != null).ToArray();
+            Assert.Equal(language == "de" ? "Abnutzung" : "Wear", Field<Control>(boxes[0], "label4").Text);
+            foreach (var box in boxes)
+                box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+            await Task.Delay(500);
+            foreach (var box in boxes)
+            {
+                // The wear buttons and the TPMS row are one line each: a control wrapped below it is hidden.
+                foreach (var row in new[] { "panelWearButtons", "panelRdksButtons" }.Select(n => Field<Control>(box, n)))
+                    foreach (Control c in row.Controls)
+                        Assert.True(c.Top < row.ClientSize.Height / 2 && c.Right <= row.ClientSize.Width, $"{c.Name} \"{c.Text}\" {c.Bounds} not in its row {row.ClientSize} of {box.Tire.GetLocation()} ({language}).");
+                // The Info tab's buttons show their whole text.
+                foreach (var button in Field<Control>(All(box).OfType<TireInfoControl>().Single(), "tableToolbarBottom").Controls.OfType<Button>())
+                    Assert.True(TextRenderer.MeasureText(button.Text, button.Font).Width <= button.Width, $"\"{button.Text}\" cut in {button.Bounds} of {box.Tire.GetLocation()} ({language}).");
+            }
+        }
+    });
+
+    [Fact]
+    public void TscTireBoxShowsTheWholeTreadImageAboveItsRatingBar() => RunMainWindow(async form =>
+    {
+        // The station measures into a custom project, whose view shows each tire in a detailed tire box.
+        var project = new CustomTireProject();
+        var tire = project.AddTire();
+        TestData.FillTire(tire, 8);
+        tire.InnerOuterPosition = EInnerOuterPos.Inner;
+        Controller.Instance.RateCompleteVehicle(project, false, true);
+        Gui.NewProject(project);
+        PictureBox picture = null;
+        await WaitUntil(() => (picture = All(form).OfType<DetailedTireBox>().Where(b => b.Tire == tire).Select(b => Field<PictureBox>(b, "pbMeasurement")).FirstOrDefault())?.Image != null);
+        // The tread image with its depth values as the picture box draws it: fitted into the box, else at its own size.
+        var shown = picture.SizeMode == PictureBoxSizeMode.Zoom ? picture.ClientRectangle : new Rectangle(Point.Empty, picture.Image.Size);
+        Assert.True(picture.ClientRectangle.Contains(shown), $"Tread image {shown} cut by its box {picture.ClientRectangle}, below it the rating bar.");
+    });
+
     private static Rectangle OnScreen(Control control) => control.RectangleToScreen(control.ClientRectangle);
 
-    /// <summary>Runs the check on a new car project in the main window, once the page is laid out.</summary>
-    private static void Run(Action<MainForm, VehiclePage> check) => RunMainWindow(async form =>
+    /// <summary>Runs the check on a new project (a car unless given) in the main window, once the page is laid out.</summary>
+    private static void Run(Action<MainForm, VehiclePage> check, IMapProject project = null, int boxes = 4) => RunMainWindow(async form =>
     {
-        Gui.NewProject(typeof(PkwProject4W));
-        await WaitUntil(() => All(form).OfType<TireBox>().Count(b => b.Tire != null && b.IsHandleCreated) == 4);
+        if (project == null)
+            Gui.NewProject(typeof(PkwProject4W));
+        else
+            Gui.NewProject(project);
+        await WaitUntil(() => All(form).OfType<TireBox>().Count(b => b.Tire != null && b.IsHandleCreated) == boxes);
         await Task.Delay(500);
         check(form, All(form).OfType<VehiclePage>().Single());
     });
