@@ -110,6 +110,8 @@ public class OrderlistForm : DefaultDialogForm
             }
 
             UpdateDisplayedColumnsDropDown();
+            // Laid out again: Mono placed the right-aligned column chooser by its width before its first layout.
+            toolStrip1.PerformLayout();
 
             // Centres the empty-list label over the grid. It is positioned once, after the layout
             // has sizes.
@@ -864,6 +866,7 @@ public class OrderlistForm : DefaultDialogForm
         this.txtFilter.Margin = new Padding(1, 5, 1, 5);
         this.txtFilter.Name = "txtFilter";
         this.txtFilter.Padding = new Padding(3);
+        this.txtFilter.TextBox.MinimumSize = new System.Drawing.Size(200, 0);
         this.txtFilter.TextChanged += new EventHandler(this.txtFilter_TextChanged);
         // 
         // tdropDownDisplayedColumns

@@ -87,6 +87,7 @@ namespace Tirescan.Gui
             this.txtFilter.Margin = new System.Windows.Forms.Padding(1, 5, 1, 5);
             this.txtFilter.Name = "txtFilter";
             this.txtFilter.Padding = new System.Windows.Forms.Padding(3);
+            this.txtFilter.TextBox.MinimumSize = new System.Drawing.Size(200, 0);
             resources.ApplyResources(this.txtFilter, "txtFilter");
             this.txtFilter.TextChanged += new System.EventHandler(this.txtFilter_TextChanged);
             // 
@@ -99,7 +100,7 @@ namespace Tirescan.Gui
             // 
             // Active
             // 
-            this.Active.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.ColumnHeader;
+            this.Active.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
             activeCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.Active.DefaultCellStyle = activeCellStyle;
             resources.ApplyResources(this.Active, "Active");

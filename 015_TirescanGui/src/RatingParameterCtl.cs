@@ -19,7 +19,7 @@ namespace Tirescan.Gui
 
         public RatingParameterCtl()
         {
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 4, AutoSize = true };
+            var table = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 2, RowCount = 4, AutoSize = true };
             AddRow(table, Properties.Strings.TreadDepth + " (marginal)", numMarginal);
             AddRow(table, Properties.Strings.TreadDepth + " (critical)", numCritical);
             AddRow(table, Properties.Strings.ShoulderDepth + " (marginal)", numMarginalShoulder);

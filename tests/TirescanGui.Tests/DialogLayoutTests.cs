@@ -3,7 +3,7 @@ using Tirescan.Gui;
 
 namespace TirescanGui.Tests;
 
-/// <summary>Issue 26: the licence, settings and device dialogs show what a user needs, on screen.</summary>
+/// <summary>Issues 26 and 35: the licence, settings, device, post-processing, order list and parameter set dialogs show what a user needs, on screen.</summary>
 public class DialogLayoutTests
 {
     private static T Find<T>(Control root, string name) where T : Control => TestApp.All(root).OfType<T>().Single(c => c.Name == name);
@@ -119,6 +119,70 @@ public class DialogLayoutTests
                 // Each folder, field, option and button is in reach; labels without text (flow breaks, values not yet set) show nothing.
                 foreach (var control in TestApp.All(page).Where(c => c.Visible && !(c is Label && c.Text.Length == 0)))
                     Assert.True(ShownWhole(control), $"{control.Name} '{control.Text}' at {OnScreen(control)}, its tab at {OnScreen(page)}");
+            }
+            dlg.Close();
+        });
+    });
+
+    [Fact]
+    public void PostProcessingListShowsItsFilterBoxAndEachColumnWhole() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<PostProcessingListDlg, bool>(() => { GuiController.Instance.ShowPostProcessingListDlg(); return true; }, async dlg =>
+        {
+            await Task.Yield();
+            var filter = TestApp.Field<ToolStripTextBox>(dlg, "txtFilter");
+            Assert.True(ShownWhole(filter.Control) && filter.Width >= 100, $"filter at {OnScreen(filter.Control)}");
+            var grid = Find<DataGridView>(dlg, "gridList");
+            foreach (var column in grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible))
+                Assert.True(grid.GetColumnDisplayRectangle(column.Index, false).Right <= grid.ClientSize.Width, $"{column.HeaderText} at {grid.GetColumnDisplayRectangle(column.Index, false)}, grid {grid.ClientSize}");
+            dlg.Close();
+        });
+    });
+
+    [Fact]
+    public void OrderListShowsItsFilterBoxColumnChooserAndEachRow() => TestApp.RunMainWindow(async form =>
+    {
+        // Six orders as the mobile interface stores them (off the UI thread, as they arrive).
+        var dir = Path.Combine(Path.GetTempPath(), "DialogLayoutTests", Guid.NewGuid().ToString("N"));
+        var orders = Enumerable.Range(1, 6).Select(i => VALMETIX.Order.CreateOrder("{\"id\":\"L-" + i + "\",\"license_plate\":\"M L " + i + "\"}", dir)).ToList();
+        await Task.Run(() => orders.ForEach(TestApp.Gui.AddOrder));
+        try
+        {
+            await MeasureJobsTests.WithDialog<OrderlistForm, bool>(() => { GuiController.Instance.ShowOrderListDlg(); return true; }, async dlg =>
+            {
+                await Task.Yield();
+                var filter = TestApp.Field<ToolStripTextBox>(dlg, "txtFilter");
+                Assert.True(ShownWhole(filter.Control) && filter.Width >= 100, $"filter at {OnScreen(filter.Control)}");
+                var strip = Find<ToolStrip>(dlg, "toolStrip1");
+                var chooser = TestApp.Field<ToolStripItem>(dlg, "tdropDownDisplayedColumns");
+                Assert.True(strip.ClientRectangle.Contains(chooser.Bounds), $"column chooser at {chooser.Bounds}, its strip {strip.ClientRectangle}");
+                // The grid takes the room below the strip and shows each order's row whole.
+                var grid = Find<DataGridView>(dlg, "datagridview_orderlist");
+                Assert.Equal(dlg.ClientSize.Height, grid.Bottom);
+                Assert.Equal(grid.Rows.Count, grid.DisplayedRowCount(false));
+                dlg.Close();
+            });
+        }
+        finally
+        {
+            await Task.Run(() => orders.ForEach(TestApp.Gui.DeleteOrder));
+        }
+    });
+
+    [Fact]
+    public void ParameterSetDialogShowsEachLimitBesideItsLabel() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<ParametersetDlg, bool>(() => { GuiController.Instance.ShowParametersetDlg(); return true; }, async dlg =>
+        {
+            await Task.Yield();
+            var limits = TestApp.All(dlg).OfType<RatingParameterCtl>().Single();
+            var (labels, boxes) = (TestApp.All(limits).OfType<Label>().ToList(), TestApp.All(limits).OfType<NumericUpDown>().ToList());
+            Assert.Equal(4, boxes.Count);
+            foreach (var (label, box) in labels.Zip(boxes, (l, b) => (OnScreen(l), OnScreen(b))))
+            {
+                // On the box's line, left of it.
+                Assert.True(label.Right <= box.Left, $"label {label}, box {box}");
+                Assert.InRange(label.Top + label.Height / 2, box.Top, box.Bottom);
             }
             dlg.Close();
         });
