@@ -9,8 +9,8 @@ namespace TirescanGui.Tests;
 
 /// <summary>
 /// Issue 26, main window: the screens of a new car project as the .resx files lay them out (the program's window,
-/// 1560x940 when no window manager maximizes it). Issue 35: the tire boxes of a truck, their rows after a new project in
-/// English and German, and the TSC station's tire box.
+/// 1560x940 when no window manager maximizes it). Issue 35: the tire boxes of a truck and of a car and their rows after a
+/// new project in English and German, and the TSC station's tire box.
 /// </summary>
 public class MainWindowLayoutTests
 {
@@ -104,51 +104,35 @@ public class MainWindowLayoutTests
     });
 
     [Fact]
-    public void TireBoxesOfANewTruckStandWholeInTheirColumns()
+    public void TireBoxesOfANewTruckStandWholeInTheirColumns() => RunMainWindow(async form =>
     {
         var layout = new TireLayout();
         layout.AddAxles(new[] { new Axle(1, EAxleTireType.Single, EAxleSides.Both, EVehicleSegment.Vehicle), new Axle(2, EAxleTireType.Dual, EAxleSides.Both, EVehicleSegment.Trailer) });
-        Run((form, page) =>
+        foreach (var language in new[] { "en", "de" })
         {
-            var view = All(page).OfType<VehicleView>().Single();
-            foreach (var box in All(form).OfType<TireBox>().Where(b => b.Tire != null))
+            var boxes = await NewProject(form, new LkwProject(layout), language, 6);
+            var view = All(form).OfType<VehicleView>().Single();
+            foreach (var box in boxes)
             {
                 var column = OnScreen(Field<Control>(view, box.Tire.GetLocation().AxlePos == ESide.Left ? "tableTiresLeft" : "tableTiresRight"));
                 var bounds = OnScreen(box);
-                Assert.True(column.Contains(bounds), $"Tire box {box.Tire.GetLocation()} at {bounds} outside its column {column}.");
+                Assert.True(column.Contains(bounds), $"Tire box {box.Tire.GetLocation()} at {bounds} outside its column {column} ({language}).");
                 // Its tab buttons and its wear row.
                 foreach (var part in new[] { "checkTabRatings", "checkTabTireInfo", "checkTabTread", "panelWear" }.Select(n => Field<Control>(box, n)))
-                    Assert.True(bounds.Contains(OnScreen(part)), $"{part.Name} {OnScreen(part)} outside the tire box {box.Tire.GetLocation()} at {bounds}.");
+                    Assert.True(bounds.Contains(OnScreen(part)), $"{part.Name} {OnScreen(part)} outside the tire box {box.Tire.GetLocation()} at {bounds} ({language}).");
             }
-        }, new LkwProject(layout), 6);
-    }
+            AssertRowsWhole(boxes, language);
+        }
+    });
 
     [Fact]
     public void TireBoxRowsShowEachControlWholeAfterANewProjectInEnglishAndGerman() => RunMainWindow(async form =>
     {
         foreach (var language in new[] { "en", "de" })
         {
-            // The boxes of a new project (the window's first one is the start's) take the texts of the UI culture, as after
-            // a restart in that language.
-            var culture = Thread.CurrentThread.CurrentUICulture;
-            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
-            Gui.NewProject(typeof(PkwProject4W));
-            Thread.CurrentThread.CurrentUICulture = culture;
-            var boxes = All(form).OfType<TireBox>().Where(b => b.Tire != null).ToArray();
+            var boxes = await NewProject(form, new PkwProject4W(), language, 4);
             Assert.Equal(language == "de" ? "Abnutzung" : "Wear", Field<Control>(boxes[0], "label4").Text);
-            foreach (var box in boxes)
-                box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
-            await Task.Delay(500);
-            foreach (var box in boxes)
-            {
-                // The wear buttons and the TPMS row are one line each: a control wrapped below it is hidden.
-                foreach (var row in new[] { "panelWearButtons", "panelRdksButtons" }.Select(n => Field<Control>(box, n)))
-                    foreach (Control c in row.Controls)
-                        Assert.True(c.Top < row.ClientSize.Height / 2 && c.Right <= row.ClientSize.Width, $"{c.Name} \"{c.Text}\" {c.Bounds} not in its row {row.ClientSize} of {box.Tire.GetLocation()} ({language}).");
-                // The Info tab's buttons show their whole text.
-                foreach (var button in Field<Control>(All(box).OfType<TireInfoControl>().Single(), "tableToolbarBottom").Controls.OfType<Button>())
-                    Assert.True(TextRenderer.MeasureText(button.Text, button.Font).Width <= button.Width, $"\"{button.Text}\" cut in {button.Bounds} of {box.Tire.GetLocation()} ({language}).");
-            }
+            AssertRowsWhole(boxes, language);
         }
     });
 
@@ -170,6 +154,40 @@ public class MainWindowLayoutTests
     });
 
     private static Rectangle OnScreen(Control control) => control.RectangleToScreen(control.ClientRectangle);
+
+    /// <summary>
+    /// A new project whose boxes (the window's first one is the start's) and their Info tab take the texts of the UI culture, as
+    /// after a restart in that language; its tire boxes once laid out on the Info tab.
+    /// </summary>
+    private static async Task<TireBox[]> NewProject(MainForm form, IMapProject project, string language, int count)
+    {
+        var culture = Thread.CurrentThread.CurrentUICulture;
+        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
+        Gui.NewProject(project);
+        var boxes = All(form).OfType<TireBox>().Where(b => b.Tire != null).ToArray();
+        foreach (var box in boxes)
+            box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+        Thread.CurrentThread.CurrentUICulture = culture;
+        Assert.Equal(count, boxes.Length);
+        await WaitUntil(() => boxes.All(b => b.IsHandleCreated));
+        await Task.Delay(500);
+        return boxes;
+    }
+
+    /// <summary>Checks that the boxes' rows show each control whole.</summary>
+    private static void AssertRowsWhole(TireBox[] boxes, string language)
+    {
+        foreach (var box in boxes)
+        {
+            // The wear buttons and the TPMS row are one line each: a control wrapped below it is hidden.
+            foreach (var row in new[] { "panelWearButtons", "panelRdksButtons" }.Select(n => Field<Control>(box, n)))
+                foreach (Control c in row.Controls)
+                    Assert.True(c.Top < row.ClientSize.Height / 2 && c.Right <= row.ClientSize.Width, $"{c.Name} \"{c.Text}\" {c.Bounds} not in its row {row.ClientSize} of {box.Tire.GetLocation()} ({language}).");
+            // The Info tab's buttons show their whole text.
+            foreach (var button in Field<Control>(All(box).OfType<TireInfoControl>().Single(), "tableToolbarBottom").Controls.OfType<Button>())
+                Assert.True(TextRenderer.MeasureText(button.Text, button.Font).Width <= button.Width, $"\"{button.Text}\" cut in {button.Bounds} of {box.Tire.GetLocation()} ({language}).");
+        }
+    }
 
     /// <summary>Runs the check on a new project (a car unless given) in the main window, once the page is laid out.</summary>
     private static void Run(Action<MainForm, VehiclePage> check, IMapProject project = null, int boxes = 4) => RunMainWindow(async form =>
