@@ -164,6 +164,19 @@ public class DialogLayoutTests
     });
 
     [Fact]
+    public void EmptyOrderListShowsItsNoOrdersTextInTheGrid() => TestApp.RunMainWindow(async form =>
+    {
+        await MeasureJobsTests.WithDialog<OrderlistForm, bool>(() => { GuiController.Instance.ShowOrderListDlg(); return true; }, async dlg =>
+        {
+            await Task.Yield();
+            var (label, grid) = (Find<Label>(dlg, "lblNoOrder"), Find<DataGridView>(dlg, "datagridview_orderlist"));
+            // Below the grid's header row, not over it.
+            Assert.True(label.Visible && label.Top > grid.Top + grid.ColumnHeadersHeight && grid.Bounds.Contains(label.Bounds), $"label {label.Bounds}, grid {grid.Bounds}");
+            dlg.Close();
+        });
+    });
+
+    [Fact]
     public void OrderListShowsItsFilterBoxColumnChooserAndEachRow() => TestApp.RunMainWindow(async form =>
     {
         // Six orders as the mobile interface stores them (off the UI thread, as they arrive).
