@@ -1443,14 +1443,15 @@ namespace Tirescan.Gui
             // tableLayoutPanel1
             // 
             resources.ApplyResources(tableLayoutPanel1, "tableLayoutPanel1");
-            tableLayoutPanel1.Controls.Add(panelFilterSeason, 12, 1);
+            tableLayoutPanel2.Controls.Add(panelFilterSeason, 4, 0);
             tableLayoutPanel1.Controls.Add(txtFilterSpeedIndex, 10, 1);
             tableLayoutPanel1.Controls.Add(txtFilterLoadIndex, 8, 1);
             tableLayoutPanel1.Controls.Add(txtFilterTireSize, 6, 1);
             tableLayoutPanel1.Controls.Add(txtFilterModel, 4, 1);
             tableLayoutPanel1.Controls.Add(txtFilterManufacturer, 2, 1);
-            tableLayoutPanel1.Controls.Add(lblFilterSeason, 12, 0);
+            tableLayoutPanel2.Controls.Add(lblFilterSeason, 3, 0);
             tableLayoutPanel1.Controls.Add(lblFilterSpeedIndex, 10, 0);
+            tableLayoutPanel1.SetColumnSpan(lblFilterSpeedIndex, 2);
             tableLayoutPanel1.Controls.Add(lblFilterLoadIndex, 8, 0);
             tableLayoutPanel1.Controls.Add(lblFilterTireSize, 6, 0);
             tableLayoutPanel1.Controls.Add(lblFilterModel, 4, 0);

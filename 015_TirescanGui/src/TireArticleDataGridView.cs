@@ -442,10 +442,10 @@ namespace Tirescan.Gui {
             colTireSize.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             colOriginalEquipmentLabels.MinimumWidth = 150;
             colOriginalEquipmentLabels.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
-            colRunFlat.AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
-            colSealInside.AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
-            colHasStuds.AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
-            colNoiseCancelling.AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
+            colRunFlat.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
+            colSealInside.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
+            colHasStuds.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
+            colNoiseCancelling.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
             colAdditionalLabels.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
 
             foreach (DataGridViewColumn column in Columns) {

@@ -127,25 +127,43 @@ public class DialogLayoutTests
     [Fact]
     public void FindTireDialogLiesOnTheScreenWithItsButtonsAndColumnsWhole() => TestApp.RunMainWindow(async form =>
     {
-        var car = new Tirescan.Data.PkwProject4W();
-        TestApp.Gui.NewProject(car);
-        await TestApp.WaitUntil(() => TestApp.All(form).OfType<TireBox>().Any(b => b.Tire == car.Tires[0]));
-        var box = TestApp.All(form).OfType<TireBox>().First(b => b.Tire == car.Tires[0]);
-        box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
-        await MeasureJobsTests.WithDialog<FindTireDlg, bool>(() => { TestApp.Click(Find<Button>(box, "btnSearchTire")); return true; }, async dlg =>
+        // An article list with every column the grid shows.
+        var csv = Path.GetTempFileName();
+        File.WriteAllLines(csv, new[] { "ID;Manufacturer;Model;Season;TireSize;LoadIndex;SpeedIndex;SearchPatterns;OE-Labels;RunFlatSystem;SealInsideSystem;NoiseCancellingSystems;HasStuds;AdditionalLabels",
+            "A1;Continental;PremiumContact 6;S;205/55 R16;91;H;;MO;RFT;ContiSeal;ContiSilent;;XL", "B1;Goodyear;Vector 4Seasons Gen-3;A;195/65 R15;91;V;;;;;;;3PMSF" });
+        var articles = new TireArticleDB();
+        articles.ImportCsv(csv, true);
+        File.Delete(csv);
+        foreach (var language in new[] { "en", "de" })
         {
-            await Task.Yield();
-            OnTheScreen(dlg);
-            // The accept buttons, Ok and Cancel, each with room for its text beside its image.
-            foreach (var button in new[] { "btnAcceptForAll", "btnAcceptAxlewise", "btnOk", "btnCancel" }.Select(n => Find<Button>(dlg, n)))
-                Assert.True(ShownWhole(button) && button.Width > TextRenderer.MeasureText(button.Text, button.Font).Width + (button.Image?.Width ?? 0),
-                    $"{button.Name} '{button.Text}' at {OnScreen(button)}.");
-            var grid = Find<TireArticleDataGridView>(dlg, "gridTires");
-            Assert.True(ShownWhole(grid));
-            foreach (var column in grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible))
-                Assert.Equal(column.Width, grid.GetColumnDisplayRectangle(column.Index, false).Width);
-            dlg.DialogResult = DialogResult.Cancel;
-        });
+            var car = new Tirescan.Data.PkwProject4W();
+            TestApp.Gui.NewProject(car);
+            await TestApp.WaitUntil(() => TestApp.All(form).OfType<TireBox>().Any(b => b.Tire == car.Tires[0]));
+            var box = TestApp.All(form).OfType<TireBox>().First(b => b.Tire == car.Tires[0]);
+            box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+            // The dialog takes the texts of the UI culture it is made in.
+            var culture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
+            await MeasureJobsTests.WithDialog<FindTireDlg, bool>(() => { TestApp.Click(Find<Button>(box, "btnSearchTire")); return true; }, async dlg =>
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+                var grid = Find<TireArticleDataGridView>(dlg, "gridTires");
+                dlg.TireArticles = articles.Items;
+                await grid.UpdateListAsync();
+                OnTheScreen(dlg);
+                // The accept buttons, Ok and Cancel, each with room for its text beside its image.
+                foreach (var button in new[] { "btnAcceptForAll", "btnAcceptAxlewise", "btnOk", "btnCancel" }.Select(n => Find<Button>(dlg, n)))
+                    Assert.True(ShownWhole(button) && button.Width > TextRenderer.MeasureText(button.Text, button.Font).Width + (button.Image?.Width ?? 0),
+                        $"{button.Name} '{button.Text}' at {OnScreen(button)} ({language}).");
+                // Each filter's label, box and check boxes (Ignore, flags, seasons).
+                foreach (var filter in TestApp.All(Find<Panel>(dlg, "panelTop")).Where(c => c.Name.StartsWith("lblFilter") || c.Name.StartsWith("txtFilter") || c.Name.StartsWith("check")))
+                    Assert.True(ShownWhole(filter), $"{filter.Name} '{filter.Text}' at {OnScreen(filter)} ({language}).");
+                Assert.True(ShownWhole(grid));
+                foreach (var column in grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible))
+                    Assert.True(grid.GetColumnDisplayRectangle(column.Index, false).Right <= grid.ClientSize.Width, $"{column.HeaderText} at {grid.GetColumnDisplayRectangle(column.Index, false)}, grid {grid.ClientSize} ({language}).");
+                dlg.DialogResult = DialogResult.Cancel;
+            });
+        }
     });
 
     [Fact]
