@@ -30,6 +30,30 @@ public class FirmwareConnectJobsTests
         return folder;
     }
 
+    /// <returns>
+    /// A timer (not started) that answers the firmware question Yes where <paramref name="yes"/> says so, else No, and
+    /// closes the update window once the update has ended (the window refuses to close while it runs), after
+    /// <paramref name="updated"/>.
+    /// </returns>
+    private static System.Windows.Forms.Timer Answering(Func<bool> yes, Action updated)
+    {
+        var answer = new System.Windows.Forms.Timer { Interval = 100 };
+        answer.Tick += (s, e) =>
+        {
+            foreach (var window in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.DialogResult == DialogResult.None).ToList())
+            {
+                if (window.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)
+                    window.DialogResult = yes() ? DialogResult.Yes : DialogResult.No;
+                else if (All(window).OfType<UpdateSuccessfulPage>().Any())
+                {
+                    updated();
+                    window.Close();
+                }
+            }
+        };
+        return answer;
+    }
+
     [Fact]
     public void ConnectsWithNewerFirmwareInTheFolder()
     {
@@ -42,23 +66,8 @@ public class FirmwareConnectJobsTests
             // is MeasureJobsTests' job): it is closed once the device is updated.
             var asked = 0;
             var updated = false;
-            using var answer = new System.Windows.Forms.Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (var window in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.DialogResult == DialogResult.None).ToList())
-                {
-                    if (window.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)
-                        window.DialogResult = ++asked == 1 ? DialogResult.Yes : DialogResult.No;
-                    else if (All(window).OfType<UpdateSuccessfulPage>().Any())
-                    {
-                        // (Closed once the update has ended: the window refuses to close while it runs.) The device is
-                        // found again with its former firmware, so that the next connect is asked about.
-                        Server.Firmware = "1.18.0.1";
-                        window.Close();
-                        updated = true;
-                    }
-                }
-            };
+            // The device is found again with its former firmware, so that the next connect is asked about.
+            using var answer = Answering(() => ++asked == 1, () => { Server.Firmware = "1.18.0.1"; updated = true; });
             try
             {
                 // The device is found and once connected before the firmware is at hand.
@@ -101,17 +110,7 @@ public class FirmwareConnectJobsTests
         {
             // The question is answered Yes (any later one No); the update window is closed once the update is done.
             var asked = 0;
-            using var answer = new System.Windows.Forms.Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (var window in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.DialogResult == DialogResult.None).ToList())
-                {
-                    if (window.Text == Tirescan.Gui.Properties.Strings.DeviceIsOutdatedTitle)
-                        window.DialogResult = ++asked == 1 ? DialogResult.Yes : DialogResult.No;
-                    else if (All(window).OfType<UpdateSuccessfulPage>().Any())
-                        window.Close();
-                }
-            };
+            using var answer = Answering(() => ++asked == 1, () => { });
             try
             {
                 settings.FirmwareDirectory = NewerFirmwareFolder();

@@ -26,12 +26,18 @@ public class PrintExportJobsTests
         RunMainWindow(async form =>
         {
             Gui.NewProject(MeasuredCar());
-            await Modal<Form>(() => Field<ToolStripItem>(form, "cbtnExportPrintout").PerformClick(), f => SaveFile(f, pdf));
-            await WaitUntil(() => File.Exists(pdf) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());
+            // Page 1 draws the vehicle (no logo is set): one image.
+            Assert.Equal(1, await Print(form, pdf));
         });
-        // Page 1 draws the vehicle (no logo is set): one image.
+    }
+
+    /// <returns>The number of images on page 1 of the printout that the main window's button saves into <paramref name="pdf"/>.</returns>
+    private static async Task<int> Print(MainForm form, string pdf)
+    {
+        await Modal<Form>(() => Field<ToolStripItem>(form, "cbtnExportPrintout").PerformClick(), f => SaveFile(f, pdf));
+        await WaitUntil(() => File.Exists(pdf) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());
         using var document = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
-        Assert.Single(document.Pages[0].Resources.Elements.GetDictionary("/XObject")?.Elements.Values ?? []);
+        return document.Pages[0].Resources.Elements.GetDictionary("/XObject")?.Elements.Count ?? 0;
     }
 
     [Fact]
@@ -55,11 +61,9 @@ public class PrintExportJobsTests
                 Task<string> Get(string call) => http.GetStringAsync("http://127.0.0.1:" + Tirescan.Core.Properties.Settings.Default.WebApiPort + "/" + call);
                 async Task<(string Text, int Images)> Printout(string pdf)
                 {
-                    await Modal<Form>(() => Field<ToolStripItem>(form, "cbtnExportPrintout").PerformClick(), f => SaveFile(f, pdf));
-                    await WaitUntil(() => File.Exists(pdf) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());
+                    var images = await Print(form, pdf);
                     using var text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", $"\"{pdf}\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-                    using var document = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
-                    return (text.StandardOutput.ReadToEnd(), document.Pages[0].Resources.Elements.GetDictionary("/XObject")?.Elements.Count ?? 0);
+                    return (text.StandardOutput.ReadToEnd(), images);
                 }
                 Gui.NewProject(MeasuredCar());
                 Assert.Equal("<status>OK</status>", await Get("SetProtocolAddress?addressText=" + Uri.EscapeDataString("Tire Shop Miller, Main Street 1")));
