@@ -84,23 +84,33 @@ public class MainWindowLayoutTests
     });
 
     [Fact]
-    public void ManufacturerDropDownShowsItsMatchesWholeToPick() => Run((form, page) =>
+    public void ManufacturerDropDownShowsItsMatchesWholeToPick() => Run(async (form, page) =>
     {
         var box = All(form).OfType<TireBox>().First(b => b.Tire != null);
         box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
         var manufacturer = Field<Tirescan.Forms.AutocompleteTextBox>(All(box).OfType<TireInfoControl>().Single(), "txtManufacturer");
+        // Typed through the X server as a user does: the list opens at "C" and the "o" still reaches the box.
+        await InterfaceJobsTests.Xdotool("windowfocus", "--sync", form.Handle.ToString());
         manufacturer.Focus();
         manufacturer.AutocompleteList = new[] { "Continental", "Contour", "Rolling" };
-        manufacturer.Text = "Co";
+        await InterfaceJobsTests.Xdotool("type", "--delay", "100", "Co");
+        await Task.Delay(300);
+        Assert.Equal("Co", manufacturer.Text);
         // The list of the matches fills the drop-down, each match as wide as its text.
         var (dropDown, list) = (Field<ToolStripDropDown>(manufacturer, "dropDown"), Field<ListBox>(manufacturer, "listBox"));
         Assert.True(manufacturer.IsDropDownOpen && dropDown.ClientRectangle.Contains(list.Bounds), $"List {list.Bounds} in the drop-down {dropDown.ClientRectangle}.");
         Assert.Equal(new[] { "Continental", "Contour" }, list.Items.Cast<string>());
         Assert.True(list.ClientSize.Width >= TextRenderer.MeasureText("Continental", list.Font).Width, $"List {list.ClientSize} for 'Continental'.");
-        // Picked with the arrow key and a click.
-        Mouse(manufacturer, "OnKeyDown", new KeyEventArgs(Keys.Down));
-        Mouse(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-        Assert.Equal("Continental", manufacturer.Text);
+        // Picked with the arrow keys and Enter, and with a click.
+        await InterfaceJobsTests.Xdotool("key", "--delay", "100", "Down", "Down", "Up", "Return");
+        await Task.Delay(300);
+        Assert.Equal(("Continental", false), (manufacturer.Text, manufacturer.IsDropDownOpen));
+        manufacturer.SelectAll();
+        await InterfaceJobsTests.Xdotool("type", "--delay", "100", "Co");
+        var second = list.RectangleToScreen(list.GetItemRectangle(1));
+        await InterfaceJobsTests.Xdotool("mousemove", "--sync", (second.X + 5).ToString(), (second.Y + second.Height / 2).ToString(), "click", "1");
+        await Task.Delay(300);
+        Assert.Equal("Contour", manufacturer.Text);
     });
 
     [Fact]
@@ -190,7 +200,9 @@ public class MainWindowLayoutTests
     }
 
     /// <summary>Runs the check on a new project (a car unless given) in the main window, once the page is laid out.</summary>
-    private static void Run(Action<MainForm, VehiclePage> check, IMapProject project = null, int boxes = 4) => RunMainWindow(async form =>
+    private static void Run(Action<MainForm, VehiclePage> check, IMapProject project = null, int boxes = 4) => Run((form, page) => { check(form, page); return Task.CompletedTask; }, project, boxes);
+
+    private static void Run(Func<MainForm, VehiclePage, Task> check, IMapProject project = null, int boxes = 4) => RunMainWindow(async form =>
     {
         if (project == null)
             Gui.NewProject(typeof(PkwProject4W));
@@ -198,6 +210,6 @@ public class MainWindowLayoutTests
             Gui.NewProject(project);
         await WaitUntil(() => All(form).OfType<TireBox>().Count(b => b.Tire != null && b.IsHandleCreated) == boxes);
         await Task.Delay(500);
-        check(form, All(form).OfType<VehiclePage>().Single());
+        await check(form, All(form).OfType<VehiclePage>().Single());
     });
 }

@@ -141,7 +141,11 @@ namespace Tirescan.Forms
             listBox.Size = new Size(Math.Max(Width, itemArray.Max(item => TextRenderer.MeasureText(item, Font).Width) + SystemInformation.VerticalScrollBarWidth), Math.Min(itemArray.Length, 8) * listBox.ItemHeight + 4);
             dropDown.Items[0].Size = listBox.Size;
             if (!dropDown.Visible)
-                dropDown.Show(this, new Point(0, Height));
+            {
+                // Shown through Visible: under Mono, Show gives the list the keyboard and the box gets no more keys.
+                dropDown.Location = PointToScreen(new Point(0, Height));
+                dropDown.Visible = true;
+            }
         }
 
         private void AcceptSelectedItem()
