@@ -58,6 +58,21 @@ public class TrayTests
     }
 
     [Fact]
+    public void FirstStartKeepsTheDefaultSettings()
+    {
+        using var app = new Assistant();
+        // A first start: no user.config yet (where Mono's settings provider keeps it), so Program.Main runs the
+        // upgrade; the next start reads what it saved.
+        File.Delete((string)typeof(System.Configuration.LocalFileSettingsProvider).Assembly.GetType("System.Configuration.CustomizableFileSettingsProvider")!
+            .GetProperty("UserLocalFullPath", BindingFlags.Static | BindingFlags.NonPublic)!.GetValue(null));
+        Settings.Default.Reload();
+        Upgrader.Upgrade(Controller.GetAppVersion(), out _);
+        Settings.Default.Reload();
+        Assert.Equal(new[] { "Auto", "Own", "ftp://", "sftp://" },
+            new[] { Settings.Default.Language, Settings.Default.AutocompleteListSource, Settings.Default.ExportPathFTP, Settings.Default.ExportPathSFTP });
+    }
+
+    [Fact]
     public void SettingsPageSavesTheExportSettingsAndOpensItsDialogs()
     {
         using var app = new Assistant();
