@@ -52,7 +52,6 @@ namespace DrariZo
             // The flag stays true until SetUpgradedSucessfully runs, so a failure between here and
             // the end leaves the upgrade pending for the next start.
             IsSettingsUpgradeRequired = true;
-            Tirescan.Core.Properties.SettingsSave.MarkAllChanged(Settings.Default);
             Settings.Default.Save();
 
             // If the stored text cannot be parsed, oldVersion becomes null and every migration

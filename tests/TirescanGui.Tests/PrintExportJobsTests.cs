@@ -67,6 +67,8 @@ public class PrintExportJobsTests
                 }
                 Gui.NewProject(MeasuredCar());
                 Assert.Equal("<status>OK</status>", await Get("SetProtocolAddress?addressText=" + Uri.EscapeDataString("Tire Shop Miller, Main Street 1")));
+                GuiController.SaveAllSettings(); // as closing the window does: the next start reads what it wrote
+                Tirescan.Core.Properties.Print.Default.Reload();
                 Assert.Equal("<status>OK</status>", await Get("SetProtocolLogo?logoPath=" + Uri.EscapeDataString(logo)));
                 var printout = await Printout(Path.Combine(dir, "set.pdf"));
                 Assert.Contains("Tire Shop Miller, Main Street 1", printout.Text);

@@ -19,4 +19,5 @@ namespace Tirescan.Core.Properties
     }
 
     public sealed partial class Settings { public override void Save() { SettingsSave.MarkAllChanged(this); base.Save(); } }
+    public sealed partial class Print { public override void Save() { SettingsSave.MarkAllChanged(this); base.Save(); } }
 }
