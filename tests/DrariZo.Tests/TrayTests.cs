@@ -127,12 +127,15 @@ public class TrayTests
         });
     }
 
-    [Fact]
-    public void LicenceDialogStandsOnTheScreenWithTheKeyLabelBesideItsField()
+    [Theory]
+    [InlineData("en")]
+    [InlineData("de")]
+    public void LicenceDialogStandsOnTheScreenWithTheKeyLabelBesideItsField(string language)
     {
         using var app = new Assistant();
         OnUiThread(() =>
         {
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language); // the forms' texts follow the UI thread's language
             var problems = WhenShown<LicenseDlg>("no licence dialog", (dlg, found) =>
             {
                 System.Drawing.Rectangle InDialog(string name) => Field<Control>(dlg, name) is var c ? dlg.RectangleToClient(c.Parent.RectangleToScreen(c.Bounds)) : default;
@@ -148,6 +151,19 @@ public class TrayTests
 
             Assert.False(app.Controller.LicenseController.ShowLicenseDlg()); // as the start does without a licence
             Assert.Empty(problems);
+        });
+    }
+
+    [Fact]
+    public void TrayDialogsReadGermanInGerman()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("de");
+            foreach (var (dialog, title) in new (Form, string)[] { (new LicenseDlg(), "Lizenz"), (new HandleLicenseDialog(), "Lizenz"), (new ProtocolSettingsForm(), "Protokoll"), (new DialogVisualInspection(), "Sichtprüfungen") })
+                using (dialog)
+                    Assert.Equal(title, dialog.Text);
         });
     }
 
