@@ -346,6 +346,12 @@ namespace Tirescan.Gui
 
             cboRimType.DataBindings.Add("SelectedValue", bindSrcTire, nameof(TireMap.RimType), true, DataSourceUpdateMode.OnPropertyChanged);
             txtAdditionalLabels.DataBindings.Add("Text", bindSrcTire, nameof(TireMap.AdditionalLabels), false, DataSourceUpdateMode.OnValidation, string.Empty);
+            // An empty field is written back as null, as the bindings' NullValue asks; Mono writes "",
+            // which changed each tire field without a value when the fields were validated.
+            foreach (Binding binding in bindSrcTire.CurrencyManager.Bindings)
+            {
+                binding.Parse += (object? sende, ConvertEventArgs ea) => ea.Value = "".Equals(ea.Value) ? null : ea.Value;
+            }
 
             lblArticleIdDesc.DataBindings.Add("Visible", panelArticleId, nameof(panelArticleId.Visible));
             // The article panel, and through line 307 its label, is hidden when the tire has no

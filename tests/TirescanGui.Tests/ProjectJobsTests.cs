@@ -127,16 +127,27 @@ public class ProjectJobsTests
         {
             Assert.True(TsProjectExporter.SaveProjectTo(new PkwProject4W { Id = "opened", Date = DateTime.Now }, tisc, false));
             // Closing the window, Mono validates each of its controls first; then the program asks about unsaved changes.
-            bool AsksOnClose() => !form.ValidateChildren() || !TestApp.Gui.IsProjectFinishedOrUntouched;
+            // A tire box's Info tab is looked at first: its fields are validated too.
+            async Task<bool> AsksOnClose()
+            {
+                await TestApp.WaitUntil(() => TestApp.All(form).OfType<TireBox>().Any(b => b.Tire != null));
+                var box = TestApp.All(form).OfType<TireBox>().First(b => b.Tire != null);
+                box.SetTabPage(TireBox.ETireBoxTab.TabInfo);
+                await TestApp.WaitUntil(() => TestApp.All(box).OfType<TireInfoControl>().Any(i => i.IsHandleCreated));
+                return !form.ValidateChildren() || !TestApp.Gui.IsProjectFinishedOrUntouched;
+            }
             dialogs.ThenFile(tisc).ThenFile(tiscz);
             Press(form, Keys.Control | Keys.O);
             await dialogs.Until(() => Controller.Instance.Project is PkwProject4W { Id: "opened" });
-            Assert.False(AsksOnClose());
+            Assert.False(await AsksOnClose());
             Press(form, Keys.Control | Keys.Shift | Keys.S);
             await dialogs.Until(() => File.Exists(tiscz));
-            Assert.False(AsksOnClose());
+            Assert.False(await AsksOnClose());
             TestApp.Gui.NewProject(typeof(PkwProject4W));
-            Assert.False(AsksOnClose());
+            Assert.False(await AsksOnClose());
+            // A value typed there still asks.
+            Field<TsTextBox>(TestApp.All(form).OfType<TireInfoControl>().First(), "txtModel").Text = "Winter";
+            Assert.True(await AsksOnClose());
         });
     }
 

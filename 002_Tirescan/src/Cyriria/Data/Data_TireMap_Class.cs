@@ -341,12 +341,13 @@ namespace Tirescan.Data
         public string Comment
         {
             get { return _comment; }
-            // Unlike the other setters, Comment raises the change event even when the value is the
-            // same.
             set
             {
-                _comment = value;
-                RaisePropertyChanged();
+                if (value != _comment)
+                {
+                    _comment = value;
+                    RaisePropertyChanged();
+                }
             }
         }
 
