@@ -48,6 +48,27 @@ public class DialogTests
     }
 
     [Fact]
+    public void TireCamCalibFormShowsEachButtonWholeInEnglishAndGerman()
+    {
+        var (culture, cut) = (System.Threading.Thread.CurrentThread.CurrentUICulture, new List<string>());
+        foreach (var language in new[] { "en", "de" })
+        {
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
+            // As the stationary device page opens it for its zoom camera, with the calibration side panel.
+            using var calib = new TireCamCalibForm { CameraDevice = new ZoomCamera() };
+            System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
+            Ui.ShowDialog(calib, form =>
+            {
+                // Each button's text beside its image fits the button, the button its panel.
+                cut.AddRange(Ui.All(form).OfType<Button>().Where(b => TextRenderer.MeasureText(b.Text, b.Font).Width + (b.Image?.Width ?? 0) > b.Width || b.Right > b.Parent.ClientSize.Width)
+                    .Select(b => $"{b.Name} \"{b.Text}\" {b.Bounds} in {b.Parent.ClientSize} ({language})"));
+                form.Close();
+            });
+        }
+        Assert.Empty(cut);
+    }
+
+    [Fact]
     public void LoginAcceptsOnlyTheRightPassword()
     {
         using var dlg = new LoginDlg(new[] { "secret" });
@@ -119,5 +140,22 @@ public class DialogTests
 
         Assert.Equal(DialogResult.Cancel, result);
         Assert.Equal("Tire", table.Rows[0][1]);
+    }
+
+    /// <summary>A zoom tire camera device that has no camera and no calibration stored.</summary>
+    private sealed class ZoomCamera : LANNELIO.Devices.IZoomTireCameraDevice
+    {
+        public bool HasTireCamera => true;
+        public LANNELIO.Devices.ICamera TireCamera => null;
+        public bool CanAutoCaptureTirePhoto => false;
+        public LANNELIO.Devices.ECameraCaptureTiming PreferedTireCameraCaptureTiming => default;
+        public event LANNELIO.Devices.PhotoGrabbedEventHandler TirePhotoGrabbed { add { } remove { } }
+        public event EventHandler TirePhotoTriggerRequest { add { } remove { } }
+        public bool GrabTirePhoto() => false;
+        public Image PopLastTirePhoto() => null;
+        public void ZoomLens(float zoom) { }
+        public void ZoomLensToPos(float position) { }
+        public HashSet<LANNELIO.Devices.ZoomPos> LoadZoomCalibration() => new();
+        public void SaveZoomCalibration(HashSet<LANNELIO.Devices.ZoomPos> data) { }
     }
 }

@@ -49,8 +49,8 @@ public class LanguageJobsTests
             await TestApp.WaitUntil(() => form.Text.EndsWith(" - Neues Projekt*"));
             Assert.Equal("Kein Gerät verbunden", TestApp.Field<Control>(form.ControlBar, "btnMeasureType").Text);
 
-            // The forms' own texts: the main window, the settings dialog, the device dialog of a connected device.
-            Assert.Equal("Öffnen", TestApp.Field<Control>(form, "btnOpen").Text);
+            // The forms' own texts: the main window (its side bar's buttons whole), the settings dialog, the device dialog of a connected device.
+            Assert.Equal(("Öffnen", "Herunterfahren"), (TestApp.Field<Control>(form, "btnOpen").Text, TestApp.Field<Control>(form, "btnShutdown").Text));
             Assert.Equal("Kennzeichen", TestApp.Field<Control>(page, "lblLicensePlate").Text);
             await MeasureJobsTests.WithDialog<SettingsForm, DialogResult>(() => GuiController.Instance.ShowSettingsDlg(ESettingsTabs.TirePhotoSettings), async settings =>
             {

@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace Tirescan.Forms;
 
 /// <summary>
-/// Button that keeps its full text and, with AutoEllipsis on, shows a shortened copy that fits its
-/// width.
+/// Button that keeps its full text and, with AutoEllipsis on and AutoSize off, shows a shortened
+/// copy that fits its width.
 /// </summary>
 public class TsButton : Button
 {
@@ -48,7 +48,7 @@ public class TsButton : Button
 
     protected void UpdateDisplayedText()
     {
-        if (this.AutoEllipsis)
+        if (this.AutoEllipsis && !this.AutoSize)
         {
             // Keeps 8 pixels of the display width free when shortening the text with "...".
             base.Text = completeText?.GetTrimmedText(this.DisplayRectangle.Width - 8, Font, "...");
