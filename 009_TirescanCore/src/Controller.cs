@@ -931,7 +931,7 @@ namespace Tirescan.Core
 				if (value != null)
 				{
 					CultureInfo.CurrentUICulture = value;
-					CultureInfo.CurrentCulture = value;
+					CultureInfo.CurrentCulture = CultureInfo.CreateSpecificCulture(value.Name); // de: de-DE, whose region (PDF page size) Mono finds, as Windows does for de
 					DisplayLanguageChanged?.Invoke(null, EventArgs.Empty);
 				}
 			}

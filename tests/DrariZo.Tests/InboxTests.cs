@@ -14,6 +14,9 @@ public class InboxTests
     public void DatasetInInboxIsExportedAsXmlAndPdfAndArchived()
     {
         using var app = new Assistant();
+        DrariZo.Properties.Settings.Default.Language = "de"; // a German tray, as "Auto" on a German system
+        Controller.InitLanguage();
+        System.Globalization.CultureInfo.CurrentCulture.ClearCachedData(); // the region (the PDF's page size) taken anew, as at a tray's first export
         var file = app.DropDataset("CAR-1");
 
         app.Controller.ProcessInbox();
