@@ -106,13 +106,16 @@ namespace Tirescan.Gui
         {
             try
             {
-                return this.GetAllOpenWindows().Length > 0;
+                return AnyWindowOpen();
             }
-            catch (FileNotFoundException)
+            catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)
             {
                 // No WPF (Mono): no WPF window can be open.
                 return false;
             }
+
+            // A method of its own: Mono compiles it, and fails to without WPF, when the try calls it.
+            bool AnyWindowOpen() => this.GetAllOpenWindows().Length > 0;
         }
 
         public T[] GetOpenedDialogs<T>() where T : Form

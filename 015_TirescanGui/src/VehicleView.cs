@@ -137,6 +137,10 @@ namespace Tirescan.Gui
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            // Mono leaves boxes docked Fill out of a tire column's scroll range and sets the range
+            // only once the column's handle exists, so it is given here as the column's height.
+            tableTiresLeft.AutoScrollMinSize = new Size(0, tableTiresLeft.PreferredSize.Height);
+            tableTiresRight.AutoScrollMinSize = new Size(0, tableTiresRight.PreferredSize.Height);
 
             // Handlers are only attached once the controllers exist. Dispose detaches them under
             // the same checks, because a view left attached would keep receiving events after it

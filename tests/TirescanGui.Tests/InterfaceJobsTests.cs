@@ -348,17 +348,10 @@ public class TestExtension : Tirescan.Extension.CustomerExtensionBase {
     /// <summary>Types into the main window through the X server (xdotool), as a keyboard-wedge scanner does.</summary>
     internal static async Task Type(Form form, string code)
     {
-        async Task Xdotool(params string[] args)
-        {
-            var start = new System.Diagnostics.ProcessStartInfo("xdotool", string.Join(" ", args.Select(a => "\"" + a.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""))) { UseShellExecute = false };
-            using var process = System.Diagnostics.Process.Start(start);
-            await Task.Run(process.WaitForExit);
-            Assert.Equal(0, process.ExitCode);
-        }
-        await Xdotool("windowfocus", "--sync", form.Handle.ToString());
-        await Xdotool("key", "ctrl+F1");
-        await Xdotool("type", "--delay", "10", code);
-        await Xdotool("key", "shift+ctrl+F1");
+        await TestApp.Xdotool("windowfocus", "--sync", form.Handle.ToString());
+        await TestApp.Xdotool("key", "ctrl+F1");
+        await TestApp.Xdotool("type", "--delay", "10", code);
+        await TestApp.Xdotool("key", "shift+ctrl+F1");
     }
 
     /// <summary>Builds a small plug-in assembly as a customer would, against the program's own SDK.</summary>

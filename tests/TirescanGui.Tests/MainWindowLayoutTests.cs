@@ -10,7 +10,8 @@ namespace TirescanGui.Tests;
 /// <summary>
 /// Issue 26, main window: the screens of a new car project as the .resx files lay them out (the program's window,
 /// 1560x940 when no window manager maximizes it). Issue 35: the tire boxes of a truck and of a car and their rows after a
-/// new project in English and German, and the TSC station's tire box.
+/// new project in English and German, and the TSC station's tire box. Issue 38: the mouse wheel over the window, and the
+/// tire columns of a truck longer than the window.
 /// </summary>
 public class MainWindowLayoutTests
 {
@@ -152,6 +153,47 @@ public class MainWindowLayoutTests
         var shown = picture.SizeMode == PictureBoxSizeMode.Zoom ? picture.ClientRectangle : new Rectangle(Point.Empty, picture.Image.Size);
         Assert.True(picture.ClientRectangle.Contains(shown), $"Tread image {shown} cut by its box {picture.ClientRectangle}, below it the rating bar.");
     });
+
+    [Fact]
+    public void WheelOverTheWindowKeepsTheProgramOpen() => RunMainWindow(async form =>
+    {
+        Gui.NewProject(typeof(PkwProject4W));
+        await WaitUntil(() => All(form).OfType<TireBox>().Count(b => b.Tire != null && b.IsHandleCreated) == 4);
+        // One turn over the car drawing: each wheel message asks whether a dialog is open.
+        await Wheel(Field<Control>(All(form).OfType<VehicleView>().Single(), "tableVehicleOverview"), "5");
+        Assert.True(form.Visible && Application.OpenForms.Count == 1, string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.Text)));
+    });
+
+    [Fact]
+    public void TireColumnsOfAFiveAxleTruckScrollLevelAndShowTheTireClickedInTheDrawing() => RunMainWindow(async form =>
+    {
+        var layout = new TireLayout();
+        layout.AddAxles(new[] { 1, 2 }.Select(n => new Axle(n, EAxleTireType.Single, EAxleSides.Both, EVehicleSegment.Vehicle))
+            .Concat(new[] { 3, 4, 5 }.Select(n => new Axle(n, EAxleTireType.Dual, EAxleSides.Both, EVehicleSegment.Trailer))).ToArray());
+        var boxes = await NewProject(form, new LkwProject(layout), "en", 16);
+        var view = All(form).OfType<VehicleView>().Single();
+        var (left, right) = (Field<ScrollableControl>(view, "tableTiresLeft"), Field<ScrollableControl>(view, "tableTiresRight"));
+        Assert.True(left.VerticalScroll.Visible && right.VerticalScroll.Visible, "The tire columns show no scroll bar.");
+        // The wheel over the left column scrolls both columns level.
+        await Wheel(left, "5", 3);
+        Assert.True(left.AutoScrollPosition.Y < 0 && right.AutoScrollPosition.Y == left.AutoScrollPosition.Y, $"Scrolled to {left.AutoScrollPosition.Y} and {right.AutoScrollPosition.Y}.");
+        // A click on the last axle's right outer tire in the drawing brings its box into view.
+        var diagram = Field<VehicleLayoutCtl>(view, "vehicleLayoutControl");
+        var tire = diagram.VehicleLayoutRenderer.GetRenderingElements().OfType<TireRenderingElement>().Last();
+        var at = diagram.PointToScreen(Field<Point>(diagram, "<vehicleLayoutLocation>k__BackingField") + new Size(tire.Area.Left + tire.Area.Width / 2, tire.Area.Top + tire.Area.Height / 2));
+        await Xdotool("mousemove", at.X.ToString(), at.Y.ToString(), "click", "1");
+        var box = boxes.Single(b => b.Tire.GetLocation() == tire.ClickObject);
+        var column = OnScreen(right);
+        await WaitUntil(() => Controller.Instance.SelectedMap == box.Tire && column.Contains(OnScreen(box)) && left.AutoScrollPosition == right.AutoScrollPosition, 5000);
+    });
+
+    /// <summary>Turns the wheel (xdotool button 4 up, 5 down) with the mouse over the control, through the X server as a user does.</summary>
+    private static async Task Wheel(Control over, string button, int turns = 1)
+    {
+        var centre = OnScreen(over);
+        await Xdotool("mousemove", (centre.Left + centre.Width / 2).ToString(), (centre.Top + centre.Height / 2).ToString(), "click", "--repeat", turns.ToString(), button);
+        await Task.Delay(500);
+    }
 
     private static Rectangle OnScreen(Control control) => control.RectangleToScreen(control.ClientRectangle);
 

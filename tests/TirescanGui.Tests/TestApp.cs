@@ -152,6 +152,15 @@ internal static class TestApp
     public static void Mouse(Control control, string method, EventArgs args)
         => typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.Invoke(control, new object[] { args });
 
+    /// <summary>Sends keys or the mouse through the X server (xdotool), as a user's do.</summary>
+    public static async Task Xdotool(params string[] args)
+    {
+        var start = new System.Diagnostics.ProcessStartInfo("xdotool", string.Join(" ", args.Select(a => "\"" + a.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""))) { UseShellExecute = false };
+        using var process = System.Diagnostics.Process.Start(start);
+        await Task.Run(process.WaitForExit);
+        Assert.Equal(0, process.ExitCode);
+    }
+
     /// <summary>Clicks the control as the mouse does.</summary>
     public static void Click(Control control, EventArgs e = null) => Mouse(control, "OnClick", e ?? EventArgs.Empty);
 }
