@@ -490,7 +490,7 @@ namespace Tirescan.Core
                 {
                     // Both cultures are set because number and date formatting follow
                     // CurrentCulture while resource lookups follow CurrentUICulture.
-                    CultureInfo.CurrentCulture = OutputLanguage;
+                    CultureInfo.CurrentCulture = CultureInfo.CreateSpecificCulture(OutputLanguage.Name); // de: de-DE, whose region (PDF page size) Mono finds, as Windows does for de
                     CultureInfo.CurrentUICulture = OutputLanguage;
                     action();
                 }).Wait();

@@ -25,9 +25,22 @@ public class PrintExportJobsTests
         var pdf = Path.Combine(dir, "car.pdf");
         RunMainWindow(async form =>
         {
-            Gui.NewProject(MeasuredCar());
-            // Page 1 draws the vehicle (no logo is set): one image.
-            Assert.Equal(1, await Print(form, pdf));
+            // Printouts in German, not in the display language (the settings' view tab); the region (the PDF's page size) taken anew, as at the program's first printout.
+            (Settings.Default.OutputLanguage, Settings.Default.OutputLanguageIdenticalWithDisplayLanguage) = ("de", false);
+            Gui.UpdateSettings();
+            System.Globalization.CultureInfo.CurrentCulture.ClearCachedData();
+            try
+            {
+                Gui.NewProject(MeasuredCar());
+                // Page 1 draws the vehicle (no logo is set): one image.
+                Assert.Equal(1, await Print(form, pdf));
+                Assert.Contains("Kennzeichen", Text(pdf));
+            }
+            finally
+            {
+                Settings.Default.OutputLanguageIdenticalWithDisplayLanguage = true;
+                Gui.UpdateSettings();
+            }
         });
     }
 
@@ -38,6 +51,13 @@ public class PrintExportJobsTests
         await WaitUntil(() => File.Exists(pdf) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());
         using var document = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
         return document.Pages[0].Resources.Elements.GetDictionary("/XObject")?.Elements.Count ?? 0;
+    }
+
+    /// <returns>The text of the printout <paramref name="pdf"/>.</returns>
+    private static string Text(string pdf)
+    {
+        using var text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", $"\"{pdf}\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+        return text.StandardOutput.ReadToEnd();
     }
 
     [Fact]
@@ -62,8 +82,7 @@ public class PrintExportJobsTests
                 async Task<(string Text, int Images)> Printout(string pdf)
                 {
                     var images = await Print(form, pdf);
-                    using var text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", $"\"{pdf}\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-                    return (text.StandardOutput.ReadToEnd(), images);
+                    return (Text(pdf), images);
                 }
                 Gui.NewProject(MeasuredCar());
                 Assert.Equal("<status>OK</status>", await Get("SetProtocolAddress?addressText=" + Uri.EscapeDataString("Tire Shop Miller, Main Street 1")));
