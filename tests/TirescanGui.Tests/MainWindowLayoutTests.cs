@@ -165,10 +165,8 @@ public class MainWindowLayoutTests
     });
 
     [Fact]
-    public void WheelOverTheWindowKeepsTheProgramOpen() => RunMainWindow(async form =>
+    public void WheelOverTheWindowKeepsTheProgramOpen() => Run(async (form, page) =>
     {
-        Gui.NewProject(typeof(PkwProject4W));
-        await WaitUntil(() => All(form).OfType<TireBox>().Count(b => b.Tire != null && b.IsHandleCreated) == 4);
         // One turn over the car drawing: each wheel message asks whether a dialog is open.
         await Wheel(Field<Control>(All(form).OfType<VehicleView>().Single(), "tableVehicleOverview"), "5");
         Assert.True(form.Visible && Application.OpenForms.Count == 1, string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.Text)));
