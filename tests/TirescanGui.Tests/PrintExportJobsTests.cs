@@ -31,10 +31,20 @@ public class PrintExportJobsTests
             System.Globalization.CultureInfo.CurrentCulture.ClearCachedData();
             try
             {
-                Gui.NewProject(MeasuredCar());
+                Gui.NewProject(MeasuredCar(2.5f)); // a worn tire lengthens the braking distance: the printout shows it
                 // Page 1 draws the vehicle (no logo is set): one image.
                 Assert.Equal(1, await Print(form, pdf));
                 Assert.Contains("Kennzeichen", Text(pdf));
+                // Issue 43: the heading, the braking distance and the date in German, in the PDF and in the HTML printout.
+                var html = Path.Combine(dir, "car.html");
+                await Modal<Form>(() => Field<ToolStripItem>(form, "cbtnExportPrintoutHtml").PerformClick(), f => SaveFile(f, html));
+                await WaitUntil(() => File.Exists(html) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());
+                foreach (var text in new[] { Text(pdf), File.ReadAllText(html) })
+                {
+                    Assert.Contains("Reifenzustand", text);
+                    Assert.Contains("Bremsweg:", text);
+                    Assert.Contains(DateTime.Today.ToString("dd.MM.yyyy"), text);
+                }
             }
             finally
             {
@@ -135,9 +145,9 @@ public class PrintExportJobsTests
         });
     }
 
-    private static Tirescan.Data.PkwProject4W MeasuredCar()
+    private static Tirescan.Data.PkwProject4W MeasuredCar(float grooveDepth = 6)
     {
-        var car = TestData.CreateMeasuredCar(6);
+        var car = TestData.CreateMeasuredCar(6, 6, grooveDepth, 6);
         Controller.Instance.RateCompleteVehicle(car, false, true);
         return car;
     }

@@ -56,6 +56,12 @@ namespace Tirescan.Core.Properties
             }
         }
         
+        public static string BrakingDistance {
+            get {
+                return ResourceManager.GetString("BrakingDistance", resourceCulture);
+            }
+        }
+        
         public static string CenterTread {
             get {
                 return ResourceManager.GetString("CenterTread", resourceCulture);
@@ -419,6 +425,12 @@ namespace Tirescan.Core.Properties
         public static string TireSize {
             get {
                 return ResourceManager.GetString("TireSize", resourceCulture);
+            }
+        }
+        
+        public static string WheelCondition {
+            get {
+                return ResourceManager.GetString("WheelCondition", resourceCulture);
             }
         }
         

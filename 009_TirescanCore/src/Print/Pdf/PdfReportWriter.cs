@@ -75,7 +75,7 @@ namespace LANNELIO.Print.Pdf
             {
                 y += 6;
                 gfx.DrawRectangle(new XSolidBrush(ToXColor(report.BrakeDistanceColor)), Margin + 110, y, 50, 14);
-                gfx.DrawString("Braking distance:", regular, XBrushes.Black, new XRect(Margin, y, 110, 14), XStringFormats.TopLeft);
+                gfx.DrawString(Tirescan.Core.Properties.Strings.BrakingDistance, regular, XBrushes.Black, new XRect(Margin, y, 110, 14), XStringFormats.TopLeft);
                 gfx.DrawString(report.BrakeDistancePercentage + " %", regular, XBrushes.Black, new XRect(Margin + 110, y, 50, 14), XStringFormats.Center);
                 y += 20;
             }

@@ -26,7 +26,7 @@ namespace LANNELIO.Print.V2
         public Dictionary<string, string> TableInfos { get; set; } = new Dictionary<string, string>();
         public Image VehicleSummaryImg { get; set; }
         /// <summary>Heading of the vehicle summary; may hold inline HTML such as a span.</summary>
-        public string CaptionWheelCondition { get; set; } = "Wheel condition";
+        public string CaptionWheelCondition { get; set; } = Tirescan.Core.Properties.Strings.WheelCondition;
         public IEnumerable<string> GeneralRatingNodes { get; set; } = Array.Empty<string>();
         public bool ShowBrakingDistance { get; set; }
         public Color BrakeDistanceColor { get; set; } = Color.White;
@@ -39,13 +39,18 @@ namespace LANNELIO.Print.V2
 
         public int PageCount => 1 + ContainerPages.Count;
 
+        /// <summary>The date and the braking distance label of the HTML page, in the output language, set by <see cref="UpdateDocument"/>.</summary>
+        private string dateText, brakingDistanceText;
+
         public TireReportV2(string templatePath) : base(templatePath)
         {
         }
 
-        /// <summary>Distributes the tire containers onto the pages.</summary>
+        /// <summary>Distributes the tire containers onto the pages and forms the texts that depend on the output language.</summary>
         public void UpdateDocument()
         {
+            dateText = Date.ToString("d");
+            brakingDistanceText = Tirescan.Core.Properties.Strings.BrakingDistance;
             ContainerPages.Clear();
             var containers = (ContentContainer ?? Array.Empty<BaseTireContainer>()).Where(c => c != null).ToArray();
             int perPage = containers.Length == 0 ? 1 : containers.Min(c => c.ContainersPerPage);
@@ -78,7 +83,7 @@ namespace LANNELIO.Print.V2
             {
                 content.Append("<table style=\"width:100%\"><tr><td>").Append(ImageToHtml(CustomerLogo, "max-height:60px"))
                     .Append("</td><td style=\"white-space:pre-line\">").Append(Encode(CompanyInfoText))
-                    .Append("</td><td style=\"text-align:right\">").Append(Encode(Date.ToString("d"))).Append("</td></tr></table>");
+                    .Append("</td><td style=\"text-align:right\">").Append(Encode(dateText)).Append("</td></tr></table>");
                 content.Append("<table>");
                 foreach (var row in GetTableRows())
                 {
@@ -89,7 +94,7 @@ namespace LANNELIO.Print.V2
                 content.Append("<ul>").Append(string.Concat((GeneralRatingNodes ?? Array.Empty<string>()).Select(n => "<li>" + Encode(n) + "</li>"))).Append("</ul>");
                 if (ShowBrakingDistance)
                 {
-                    content.Append($"<p>Braking distance: <span style=\"background:{ColorToHtml(BrakeDistanceColor)};padding:0 6px\">{BrakeDistancePercentage} %</span></p>");
+                    content.Append($"<p>{Encode(brakingDistanceText)} <span style=\"background:{ColorToHtml(BrakeDistanceColor)};padding:0 6px\">{BrakeDistancePercentage} %</span></p>");
                 }
                 if (!string.IsNullOrEmpty(Comment))
                 {
