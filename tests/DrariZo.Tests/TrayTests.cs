@@ -145,6 +145,32 @@ public class TrayTests
     [Theory]
     [InlineData("en")]
     [InlineData("de")]
+    public void VisualInspectionsShowEachHintWhole(string language)
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
+            app.Controller.OpenMainPage();
+            static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+            var problems = WhenShown<DialogVisualInspection>("no visual inspections", (dlg, found) =>
+            {
+                // The grey hints beside "Text", "Recommendation" and "Button text" of each rating: each whole in its row.
+                var hints = All(dlg).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.Gray).ToList();
+                if (hints.Count != 9) found.Add($"{hints.Count} hints");
+                foreach (var hint in hints.Where(l => !l.Parent.ClientRectangle.Contains(new System.Drawing.Rectangle(l.Location, l.PreferredSize))))
+                    found.Add($"{hint.Name} '{hint.Text}' at {hint.Location}, {hint.PreferredSize} cut by its row {hint.Parent.ClientSize}");
+                dlg.Close();
+            });
+            All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.VisualInspections).PerformClick();
+            app.Controller.MainPage!.Close();
+            Assert.Empty(problems);
+        });
+    }
+
+    [Theory]
+    [InlineData("en")]
+    [InlineData("de")]
     public void LicenceDialogStandsOnTheScreenWithTheKeyLabelBesideItsField(string language)
     {
         using var app = new Assistant();
