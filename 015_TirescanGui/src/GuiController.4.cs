@@ -719,7 +719,10 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
 				searchForUpdates = false;
 			}
 			using SupportDlg SupportDlg = new SupportDlg(searchForUpdates);
-			ShowDialog(SupportDlg);
+			// Yes: "Install update" was chosen (UpdateControl); the application closes outside the
+			// dialog's modal loop.
+			if (ShowDialog(SupportDlg) == DialogResult.Yes)
+				CloseApplication(true);
 		}
 		catch (Exception exception)
 		{

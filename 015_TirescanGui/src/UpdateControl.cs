@@ -177,11 +177,12 @@ public partial class UpdateControl : UserControl
                 ButtonTexts.FromOkCancel(Tirescan.Gui.Properties.Strings.InstallUpdate,
                     Tirescan.Gui.Properties.Strings.InstallLater));
 
-            // If closing is refused, execution falls through and the finally still refreshes the
-            // GUI.
+            // "Install update" closes the support dialog with Yes, and GuiController.ShowSupportDlg
+            // closes the application once the dialog's modal loop has returned: closed inside that
+            // loop, Mono's Application.Exit ends only the dialog's loop and the main loop waits for
+            // good.
             if (answer == DialogResult.OK)
-                if (GuiController.CloseApplication(true))
-                    return;
+                this.ParentForm.DialogResult = DialogResult.Yes;
         }
         catch (Exception ex) when (ex.IsOperationCanceledException())
         {

@@ -19,7 +19,7 @@ public class SettingsJobsTests : IDisposable
     /// Answers the next <typeparamref name="T"/> that opens (a modal dialog of the program) as a user would:
     /// <paramref name="act"/> runs on it in the dialog's message loop; the task ends when it has run.
     /// </summary>
-    private static Task OnDialog<T>(Func<T, Task> act) where T : Form
+    internal static Task OnDialog<T>(Func<T, Task> act) where T : Form
     {
         var done = new TaskCompletionSource<bool>();
         var before = Application.OpenForms.OfType<T>().ToList();
@@ -47,10 +47,10 @@ public class SettingsJobsTests : IDisposable
 
     internal static Task OnDialog<T>(Action<T> act) where T : Form => OnDialog<T>(d => { act(d); return Task.CompletedTask; });
 
-    private static T Find<T>(Control root, string name) where T : Control => TestApp.All(root).OfType<T>().Single(c => c.Name == name);
+    internal static T Find<T>(Control root, string name) where T : Control => TestApp.All(root).OfType<T>().Single(c => c.Name == name);
 
     /// <summary>Points the licence client at the stand-in (its LicenseServerAddress setting) until disposed.</summary>
-    private sealed class LicenseServerAddress : IDisposable
+    internal sealed class LicenseServerAddress : IDisposable
     {
         private readonly object previous = LANNELIO.Database.Properties.Settings.Default["LicenseServerAddress"];
 

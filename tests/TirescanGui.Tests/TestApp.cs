@@ -13,6 +13,7 @@ internal static class TestApp
 {
     private static readonly object sync = new();
     private static MainForm window;
+    private static Thread loop;
 
     public static GuiController Gui => GuiController.Instance;
 
@@ -66,6 +67,7 @@ internal static class TestApp
             EventHandler close = (s, e) => Close(form, thread);
             AppDomain.CurrentDomain.ProcessExit += close;
             AppDomain.CurrentDomain.DomainUnload += close;
+            loop = thread;
             return window = form;
         }
     }
@@ -89,6 +91,12 @@ internal static class TestApp
         }));
         thread.Join(20000);
     }
+
+    /// <summary>
+    /// Waits at most <paramref name="timeoutMs"/> for the program's Application.Run to return, as Program.Main's does
+    /// before its update step; false while the main loop still runs.
+    /// </summary>
+    public static bool RunReturned(int timeoutMs) => loop.Join(timeoutMs);
 
     /// <summary>
     /// Runs <paramref name="steps"/> on the UI thread of the main window (opened at the first call) and waits
