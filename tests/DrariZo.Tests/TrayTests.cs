@@ -10,6 +10,9 @@ public class TrayTests
     private static T Field<T>(object owner, string name) =>
         (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(owner)!;
 
+    /// <summary><paramref name="root"/>'s controls, with theirs, at every depth.</summary>
+    private static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
     /// <summary>Runs <paramref name="steps"/> on an STA thread, as the tray's UI thread.</summary>
     private static void OnUiThread(Action steps)
     {
@@ -123,7 +126,6 @@ public class TrayTests
         OnUiThread(() =>
         {
             app.Controller.OpenMainPage(); // what the tray's Settings item does once the licence is valid
-            static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
             var problems = WhenShown<ProtocolSettingsForm>("no protocol settings", (dlg, found) =>
             {
                 if (!Screen.PrimaryScreen.WorkingArea.Contains(dlg.Bounds)) found.Add($"dialog {dlg.Bounds} off the screen");
@@ -152,7 +154,6 @@ public class TrayTests
         {
             Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
             app.Controller.OpenMainPage();
-            static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
             var problems = WhenShown<DialogVisualInspection>("no visual inspections", (dlg, found) =>
             {
                 // The grey hints beside "Text", "Recommendation" and "Button text" of each rating: each whole in its row.
