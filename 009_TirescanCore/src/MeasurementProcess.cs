@@ -25,9 +25,9 @@ namespace Tirescan.Core
             {
                _measureStatus = value;
                MeasurementStatusChanged?.Invoke(this, new MeasurementEventArgs(this));
-               // The event is set after the handlers have run, so waiters resume only once
+               // Waiters are woken after the handlers have run, so they resume only once
                // subscribers have seen the new status.
-               measureStatusChangedResetEvent.Set();
+               lock (measureStatusChangedLock) { Monitor.PulseAll(measureStatusChangedLock); }
             }
          }
       }
@@ -124,7 +124,7 @@ namespace Tirescan.Core
       List<MapMeasurementInfo> measuredDataInfos = new List<MapMeasurementInfo>();
       public List<TirePhotoAssignment> capturedTirePhotoList = new List<TirePhotoAssignment>();
       public List<TireScanPhoto> capturedVehiclePhotoList = new List<TireScanPhoto>();
-      private ManualResetEvent measureStatusChangedResetEvent = new ManualResetEvent(false);
+      private readonly object measureStatusChangedLock = new object();
       private EMeasureStatus _measureStatus = EMeasureStatus.Preparing;
       private StatusToken _status = new StatusToken();
 
@@ -182,29 +182,33 @@ namespace Tirescan.Core
       public bool WaitOnMeasureStatusChanged(EMeasureStatus targetStatus, int timeoutMs = -1)
       {
          // Relies on the statuses being ordered so that later stages compare greater; a finished
-         // run stops waiting even if the target was never reached.
-         while (!Finished && MeasureStatus < targetStatus)
+         // run stops waiting even if the target was never reached. The check and the wait hold
+         // the lock, so a change made after the check wakes the wait.
+         lock (measureStatusChangedLock)
          {
-            if (!WaitOnMeasureStatusChanged(timeoutMs))
+            while (!Finished && MeasureStatus < targetStatus)
             {
-               return false;
+               if (!WaitOnMeasureStatusChanged(timeoutMs))
+               {
+                  return false;
+               }
             }
+            return MeasureStatus >= targetStatus;
          }
-         return MeasureStatus >= targetStatus;
       }
 
       public bool WaitOnMeasureStatusChanged(int timeoutMs = -1)
       {
-         if (Finished)
+         // Only changes after this call wake the waiter. With the default of -1 the wait has no
+         // time limit.
+         lock (measureStatusChangedLock)
          {
-            return true;
+            if (Finished)
+            {
+               return true;
+            }
+            return Monitor.Wait(measureStatusChangedLock, timeoutMs);
          }
-
-         // Reset here means only changes after this call wake the waiter; a change made between
-         // the caller's check and this reset is missed until the next one. With the default of -1
-         // the wait has no time limit.
-         measureStatusChangedResetEvent.Reset();
-         return measureStatusChangedResetEvent.WaitOne(timeoutMs);
       }
 
       public void Reset()

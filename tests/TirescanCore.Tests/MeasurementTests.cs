@@ -72,4 +72,28 @@ public class MeasurementTests : IDisposable
         Assert.Empty(process.MeasuredDataInfos);
         Assert.False(device.IsConnected);
     }
+
+    [Fact]
+    public void Wait_for_a_status_sees_a_change_made_as_it_begins()
+    {
+        // The tire photo task waits so for the end of measuring (MeasurementController.DelayTirePhotoGrabIfNecessary);
+        // more threads than processors, so that a waiter is often interrupted between its check and its wait.
+        int missed = 0;
+        var waiters = Enumerable.Range(0, 4 * Environment.ProcessorCount).Select(_ => new Thread(() =>
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                var process = new MeasurementProcess { MeasureStatus = EMeasureStatus.Measuring };
+                var waiting = false;
+                var changing = new Thread(() => { SpinWait.SpinUntil(() => Volatile.Read(ref waiting)); process.MeasureStatus = EMeasureStatus.MeasurementDone; });
+                changing.Start();
+                Volatile.Write(ref waiting, true);
+                if (!process.WaitOnMeasureStatusChanged(EMeasureStatus.MeasurementDone, 300)) Interlocked.Increment(ref missed);
+                changing.Join();
+            }
+        })).ToList();
+        waiters.ForEach(t => t.Start());
+        waiters.ForEach(t => t.Join());
+        Assert.Equal(0, missed);
+    }
 }
