@@ -421,7 +421,7 @@ namespace Tirescan.Gui
             {
                 // Copies the display language setting whenever the box is toggled, whether it is
                 // being checked or unchecked.
-                Tirescan.Gui.Properties.Settings.Default.OutputLanguage = Tirescan.Gui.Properties.Settings.Default.Language;
+                cboOutputLanguage.SelectedValue = Tirescan.Gui.Properties.Settings.Default.Language;
             }
             catch (Exception ex)
             {

@@ -75,6 +75,41 @@ public class ArticleJobsTests : IDisposable
     }
 
     [Fact]
+    public void PrintoutLanguagePickedAgainAfterTheDisplayLanguageToggleIsStored()
+    {
+        var settings = Settings.Default;
+        var (password, output, identical) = (settings.AppPasswordEncrypted, settings.OutputLanguage, settings.OutputLanguageIdenticalWithDisplayLanguage);
+        TestApp.RunMainWindow(form =>
+        {
+            try
+            {
+                (settings.AppPasswordEncrypted, settings.OutputLanguage, settings.OutputLanguageIdenticalWithDisplayLanguage) = ("", "de", false);
+                // Issue 46: the view tab's printouts in German; "Output in the display language" ticked and unticked stores the
+                // display language, which the box shows: German picked again is stored, kept with OK.
+                using var answers = new Answers();
+                answers.Then<SettingsForm>(dlg =>
+                {
+                    var (box, same) = (Field<ComboBox>(dlg, "cboOutputLanguage"), Field<CheckBox>(dlg, "checkOutLanguageSameDisplayLanguage"));
+                    Click(same);
+                    Click(same);
+                    Assert.Equal(settings.OutputLanguage, box.SelectedValue);
+                    box.SelectedValue = "de";
+                    Click(Field<Control>(dlg, "btnOk"));
+                });
+                TestApp.Gui.ShowSettingsDlg(ESettingsTabs.TabGeneral);
+                answers.AssertDone();
+                Assert.Equal("de", Controller.OutputLanguage.Name);
+            }
+            finally
+            {
+                (settings.AppPasswordEncrypted, settings.OutputLanguage, settings.OutputLanguageIdenticalWithDisplayLanguage) = (password, output, identical);
+                TestApp.Gui.UpdateSettings();
+            }
+            return Task.CompletedTask;
+        });
+    }
+
+    [Fact]
     public void VisualInspectionDefinedInSettingsIsStoredAndRatesATire()
     {
         var settings = Tirescan.Gui.Properties.Settings.Default;
