@@ -31,6 +31,7 @@ namespace Tirescan.Gui
         private ETireBoxTab selectedTab;
         private bool windowIsResizing;
         private bool isInitialized;
+        private int hasPassedMinWidth;
         protected MapBox mapBox;
         private Image photoPlaceholder;
         private bool isSelected;
@@ -1419,8 +1420,6 @@ namespace Tirescan.Gui
             int headerWidth = lblHasPassed.Width + lblHasPassed.Margin.Horizontal;
             int locationWidth = lblLocation.Width + lblLocation.Margin.Horizontal;
 
-            int hasPassedMinWidth = lblHasPassed.MinimumSize.Width;
-
             if (headerWidth > hasPassedMinWidth)
             {
                 // Shows the label again only when the status label keeps its minimum width with
@@ -2207,7 +2206,7 @@ namespace Tirescan.Gui
             // gets cut before the location label hides.
             int headerWidth = TextRenderer.MeasureText(lblHasPassed.Text, lblHasPassed.Font).Width + lblHasPassed.Padding.Horizontal;
 
-            lblHasPassed.MinimumSize = new Size(headerWidth + 5, lblHasPassed.MinimumSize.Height);
+            hasPassedMinWidth = headerWidth + 5;
             UpdateLocationControl();
         }
 

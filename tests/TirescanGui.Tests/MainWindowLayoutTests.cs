@@ -11,7 +11,7 @@ namespace TirescanGui.Tests;
 /// Issue 26, main window: the screens of a new car project as the .resx files lay them out (the program's window,
 /// 1560x940 when no window manager maximizes it). Issue 35: the tire boxes of a truck and of a car and their rows after a
 /// new project in English and German, and the TSC station's tire box. Issue 38: the mouse wheel over the window, and the
-/// tire columns of a truck longer than the window.
+/// tire columns of a truck longer than the window. Issue 46: the tire box header with the segments tab in German.
 /// </summary>
 public class MainWindowLayoutTests
 {
@@ -57,18 +57,24 @@ public class MainWindowLayoutTests
     });
 
     [Fact]
-    public void TireBoxHeadersShowEachTabButtonWhole() => Run((form, page) =>
+    public void TireBoxHeadersShowEachTabButtonWholeInEnglishAndGerman() => RunMainWindow(async form =>
     {
-        foreach (var box in All(form).OfType<TireBox>().Where(b => b.Tire != null))
+        foreach (var language in new[] { "en", "de" })
         {
-            var header = Field<Control>(box, "tableHeader");
-            var shown = header.Controls.Cast<Control>().Where(c => c.Visible).ToArray();
-            foreach (var c in shown)
+            foreach (var box in await NewProject(form, new PkwProject4W(), language, 4))
             {
-                Assert.True(header.ClientRectangle.Contains(c.Bounds) && (c is not CheckBox || c.Width >= c.PreferredSize.Width),
-                    $"{c.Name} {c.Bounds} (preferred {c.PreferredSize}) in the header {header.ClientRectangle} of {box.Tire.GetLocation()}.");
-                var other = shown.FirstOrDefault(o => o != c && o.Bounds.IntersectsWith(c.Bounds));
-                Assert.True(other == null, $"{c.Name} {c.Bounds} overlaps {other?.Name} {other?.Bounds} in {box.Tire.GetLocation()}.");
+                // Issue 46: with the segments tab as service mode or the analysis module shows it (neither is had here).
+                Field<Control>(box, "checkTabTireSegments").Visible = true;
+                var header = Field<Control>(box, "tableHeader");
+                var shown = header.Controls.Cast<Control>().Where(c => c.Visible).ToArray();
+                Assert.Contains(shown, c => c.Text == (language == "de" ? "Segmente" : "Segments"));
+                foreach (var c in shown)
+                {
+                    Assert.True(header.ClientRectangle.Contains(c.Bounds) && (c is not CheckBox || c.Width >= c.PreferredSize.Width),
+                        $"{c.Name} {c.Bounds} (preferred {c.PreferredSize}) in the header {header.ClientRectangle} of {box.Tire.GetLocation()} ({language}).");
+                    var other = shown.FirstOrDefault(o => o != c && o.Bounds.IntersectsWith(c.Bounds));
+                    Assert.True(other == null, $"{c.Name} \"{c.Text}\" {c.Bounds} overlaps {other?.Name} \"{other?.Text}\" {other?.Bounds} in {box.Tire.GetLocation()} ({language}).");
+                }
             }
         }
     });
