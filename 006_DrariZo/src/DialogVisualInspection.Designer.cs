@@ -21,7 +21,7 @@ namespace DrariZo
         protected override void OnOkPressed()
         {
             Controller._Instance.VisualInspections = (VisualInspectionDefinition[])(object)this.visualInspectionsSettingsCtl.VisualInspections;
-            this.Close();
+            base.OnOkPressed();
         }
 
         protected override void OnCancelPressed()

@@ -153,8 +153,7 @@ public class TrayTests
         OnUiThread(() =>
         {
             Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
-            app.Controller.OpenMainPage();
-            var problems = WhenShown<DialogVisualInspection>("no visual inspections", (dlg, found) =>
+            Assert.Empty(InVisualInspections(app, (dlg, found) =>
             {
                 // The grey hints beside "Text", "Recommendation" and "Button text" of each rating: each whole in its row.
                 var hints = All(dlg).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.Gray).ToList();
@@ -162,11 +161,34 @@ public class TrayTests
                 foreach (var hint in hints.Where(l => !l.Parent.ClientRectangle.Contains(new System.Drawing.Rectangle(l.Location, l.PreferredSize))))
                     found.Add($"{hint.Name} '{hint.Text}' at {hint.Location}, {hint.PreferredSize} cut by its row {hint.Parent.ClientSize}");
                 dlg.Close();
-            });
-            All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.VisualInspections).PerformClick();
-            app.Controller.MainPage!.Close();
-            Assert.Empty(problems);
+            }));
         });
+    }
+
+    [Fact]
+    public void VisualInspectionsOkSavesTheEdit()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            Assert.Empty(InVisualInspections(app, (dlg, found) =>
+            {
+                Field<Button>(Field<Control>(dlg, "visualInspectionsSettingsCtl"), "btnGenerateDefaultVisualInspections").PerformClick();
+                dlg.ButtonOk.PerformClick();
+            }));
+            Settings.Default.Reload(); // what the next start reads
+            Assert.Equal(4, Settings.Default.VisualInspectionList?.Count ?? 0);
+        });
+    }
+
+    /// <summary>Opens "Visual inspections" from the settings page and runs <paramref name="steps"/> in it; returns what they found.</summary>
+    private static List<string> InVisualInspections(Assistant app, Action<DialogVisualInspection, List<string>> steps)
+    {
+        app.Controller.OpenMainPage();
+        var problems = WhenShown("no visual inspections", steps);
+        All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.VisualInspections).PerformClick();
+        app.Controller.MainPage!.Close();
+        return problems;
     }
 
     [Theory]
