@@ -463,6 +463,8 @@ namespace Tirescan.Gui
                 // The text box is checked with the same rules as the grid cell.
                 if (!ValidateName(selectedRow?.DataBoundItem as VisualInspectionDefinition, txtViInternID.Text))
                 {
+                    // The warning disables the dialog under Mono, which clears the grid's selection.
+                    selectedRow.Selected = true;
                     e.Cancel = true;
                 }
             }

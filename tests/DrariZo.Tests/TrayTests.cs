@@ -181,6 +181,29 @@ public class TrayTests
         });
     }
 
+    [Fact]
+    public void VisualInspectionStaysInEditAfterTheEmptyIdWarning()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            Assert.Empty(InVisualInspections(app, (dlg, found) =>
+            {
+                var ctl = Field<Control>(dlg, "visualInspectionsSettingsCtl");
+                Field<Button>(ctl, "btnGenerateDefaultVisualInspections").PerformClick(); // selects the first
+                var id = Field<Tirescan.Forms.TsTextBox>(ctl, "txtViInternID");
+                id.Focus();
+                id.Text = "";
+                var warning = WhenShown<Tirescan.Forms.BigMessageBox>("no warning", (box, _) => box.Close());
+                dlg.ButtonOk.Focus(); // leaving the box, as a click on OK does
+                found.AddRange(warning);
+                id.Text = "CUT"; // the box still edits the inspection it was cleared in
+                dlg.ButtonOk.PerformClick();
+            }));
+            Assert.Equal("CUT", app.Controller.VisualInspections[0].InternID);
+        });
+    }
+
     /// <summary>Opens "Visual inspections" from the settings page and runs <paramref name="steps"/> in it; returns what they found.</summary>
     private static List<string> InVisualInspections(Assistant app, Action<DialogVisualInspection, List<string>> steps)
     {
