@@ -152,11 +152,6 @@ namespace Tirescan.Gui
 
         private void gridVisualInspections_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
         {
-            for (int i = 0; i < gridVisualInspections.Rows.Count; ++i)
-            {
-                gridVisualInspections.Rows[i].HeaderCell.Value = Tirescan.Gui.Properties.Resources.Remove_16x16;
-            }
-
             // The generate-defaults button is offered only while the list is empty.
             btnGenerateDefaultVisualInspections.Visible = gridVisualInspections.Rows.Count == 0;
         }

@@ -169,6 +169,27 @@ public class TrayTests
         });
     }
 
+    [Fact]
+    public void VisualInspectionsOpenWithTheStoredOnes()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            app.Controller.VisualInspections = Tirescan.Gui.GuiController.GetVisualInspectionPresets(); // stored, as "Create default inspections" and OK do
+            app.Controller.OpenMainPage();
+            var problems = WhenShown<DialogVisualInspection>("no visual inspections", (dlg, found) =>
+            {
+                var ctl = All(dlg).OfType<Tirescan.Gui.VisualInspectionsSettingsCtl>().Single();
+                var (rows, offered) = (Field<DataGridView>(ctl, "gridVisualInspections").Rows.Count, Field<Button>(ctl, "btnGenerateDefaultVisualInspections").Visible);
+                if (rows != app.Controller.VisualInspections.Length || offered) found.Add($"{rows} rows, defaults offered: {offered}");
+                dlg.Close();
+            });
+            All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.VisualInspections).PerformClick();
+            app.Controller.MainPage?.Close(); // gone when the dialog's start ended the tray's windows
+            Assert.Empty(problems);
+        });
+    }
+
     [Theory]
     [InlineData("en")]
     [InlineData("de")]
