@@ -680,9 +680,8 @@ namespace Tirescan.Gui
             {
                 if (ShowAddCustomTireDlg(vehicleCustomFields, Tirescan.Gui.Properties.Strings.AddCustomProjectField) == DialogResult.OK)
                 {
-                    // GetLastRow with None returns the last row regardless of state, or -1 for an
-                    // empty grid. On OK this is the row just added.
-                    var rowIndex = gridCustomProjectInfos.Rows.GetLastRow(DataGridViewElementStates.None);
+                    // Count - 1 is the last row, or -1 for an empty grid. On OK this is the row just added.
+                    var rowIndex = gridCustomProjectInfos.Rows.Count - 1;
                     if (rowIndex > -1)
                     {
                         gridCustomProjectInfos.Rows[rowIndex].Selected = true;
@@ -701,7 +700,7 @@ namespace Tirescan.Gui
             {
                 if (ShowAddCustomTireDlg(tireCustomFields, Tirescan.Gui.Properties.Strings.AddCustomTireField) == DialogResult.OK)
                 {
-                    var rowIndex = gridCustomTireInfos.Rows.GetLastRow(DataGridViewElementStates.None);
+                    var rowIndex = gridCustomTireInfos.Rows.Count - 1;
                     if (rowIndex > -1)
                     {
                         gridCustomTireInfos.Rows[rowIndex].Selected = true;

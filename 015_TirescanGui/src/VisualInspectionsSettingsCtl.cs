@@ -171,7 +171,7 @@ namespace Tirescan.Gui
 
                 // The new item was appended, so the last row is its row; the list is never empty
                 // at this point.
-                var row = gridVisualInspections.Rows.GetLastRow(DataGridViewElementStates.None);
+                var row = gridVisualInspections.Rows.Count - 1;
                 gridVisualInspections.Rows[row].Cells[0].Selected = true;
                 // The grid edits only from code, so the edit has to be started here. Passing true
                 // selects the whole cell text.

@@ -190,6 +190,35 @@ public class TrayTests
         });
     }
 
+    [Fact]
+    public void VisualInspectionAddedHasItsIdInEditMode()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            app.Controller.OpenMainPage();
+            var problems = WhenShown<DialogVisualInspection>("no visual inspections", (dlg, found) =>
+            {
+                var ctl = All(dlg).OfType<Tirescan.Gui.VisualInspectionsSettingsCtl>().Single();
+                var grid = Field<DataGridView>(ctl, "gridVisualInspections");
+                WhenShown<Tirescan.Forms.BigMessageBox>("", (box, _) => { found.Add(box.Message); box.Close(); }); // an error
+                Field<ToolStripButton>(ctl, "btnAddVisualInspection").PerformClick();
+                // The new row, the last, is selected with its ID cell in edit mode; Escape there drops it again.
+                if (grid.EditingControl is not TextBox id || grid.CurrentCell.RowIndex != grid.Rows.Count - 1 || !grid.Rows[grid.Rows.Count - 1].Selected)
+                    found.Add($"edit mode {grid.IsCurrentCellInEditMode} at {grid.CurrentCell?.RowIndex} of {grid.Rows.Count} rows");
+                else
+                {
+                    var escape = Message.Create(id.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero); // WM_KEYDOWN
+                    id.PreProcessMessage(ref escape);
+                }
+                dlg.Close();
+            });
+            All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.VisualInspections).PerformClick();
+            app.Controller.MainPage!.Close();
+            Assert.Empty(problems);
+        });
+    }
+
     [Theory]
     [InlineData("en")]
     [InlineData("de")]

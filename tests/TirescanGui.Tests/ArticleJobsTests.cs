@@ -317,6 +317,7 @@ public class ArticleJobsTests : IDisposable
                 answers.Then<SettingsForm>(dlg =>
                 {
                     Click(Field<Control>(dlg, "btnAddDefaultProjectCustomField"));
+                    Assert.True(Field<DataGridView>(dlg, "gridCustomProjectInfos").Rows.Cast<DataGridViewRow>().Last().Selected, "the added field is not selected");
                     Click(Field<Control>(dlg, "btnOk"));
                 }).Then<CustomPropertyFieldDlg>(dlg =>
                 {
