@@ -172,7 +172,7 @@ namespace Tirescan.Gui
                 // The new item was appended, so the last row is its row; the list is never empty
                 // at this point.
                 var row = gridVisualInspections.Rows.Count - 1;
-                gridVisualInspections.Rows[row].Cells[0].Selected = true;
+                gridVisualInspections.CurrentCell = gridVisualInspections.Rows[row].Cells[0];
                 // The grid edits only from code, so the edit has to be started here. Passing true
                 // selects the whole cell text.
                 gridVisualInspections.BeginEdit(true);

@@ -196,6 +196,7 @@ public class TrayTests
         using var app = new Assistant();
         OnUiThread(() =>
         {
+            app.Controller.VisualInspections = Tirescan.Gui.GuiController.GetVisualInspectionPresets();
             app.Controller.OpenMainPage();
             var problems = WhenShown<DialogVisualInspection>("no visual inspections", (dlg, found) =>
             {
