@@ -684,7 +684,7 @@ namespace Tirescan.Gui
                     var rowIndex = gridCustomProjectInfos.Rows.Count - 1;
                     if (rowIndex > -1)
                     {
-                        gridCustomProjectInfos.Rows[rowIndex].Selected = true;
+                        gridCustomProjectInfos.CurrentCell = gridCustomProjectInfos.Rows[rowIndex].Cells[0];
                     }
                 }
             }
@@ -703,7 +703,7 @@ namespace Tirescan.Gui
                     var rowIndex = gridCustomTireInfos.Rows.Count - 1;
                     if (rowIndex > -1)
                     {
-                        gridCustomTireInfos.Rows[rowIndex].Selected = true;
+                        gridCustomTireInfos.CurrentCell = gridCustomTireInfos.Rows[rowIndex].Cells[0];
                     }
                 }
             }
