@@ -680,7 +680,7 @@ namespace Tirescan.Gui
             {
                 if (ShowAddCustomTireDlg(vehicleCustomFields, Tirescan.Gui.Properties.Strings.AddCustomProjectField) == DialogResult.OK)
                 {
-                    // Count - 1 is the last row, or -1 for an empty grid. On OK this is the row just added.
+                    // The last row, or -1 for an empty grid. On OK this is the row just added.
                     var rowIndex = gridCustomProjectInfos.Rows.Count - 1;
                     if (rowIndex > -1)
                     {
