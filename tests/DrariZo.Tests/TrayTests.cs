@@ -202,7 +202,7 @@ public class TrayTests
             {
                 var ctl = All(dlg).OfType<Tirescan.Gui.VisualInspectionsSettingsCtl>().Single();
                 var grid = Field<DataGridView>(ctl, "gridVisualInspections");
-                WhenShown<Tirescan.Forms.BigMessageBox>("", (box, _) => { found.Add(box.Message); box.Close(); }); // an error
+                WhenShown<Tirescan.Forms.BigMessageBox>("", (box, _) => { found.Add(box.Message); box.Close(); }); // an error box from Add is a finding
                 Field<ToolStripButton>(ctl, "btnAddVisualInspection").PerformClick();
                 // The new row, the last, is selected with its ID cell in edit mode; Escape there drops it again.
                 if (grid.EditingControl is not TextBox id || grid.CurrentCell.RowIndex != grid.Rows.Count - 1 || !grid.Rows[grid.Rows.Count - 1].Selected)
