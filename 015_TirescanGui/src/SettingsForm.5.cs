@@ -680,12 +680,11 @@ namespace Tirescan.Gui
             {
                 if (ShowAddCustomTireDlg(vehicleCustomFields, Tirescan.Gui.Properties.Strings.AddCustomProjectField) == DialogResult.OK)
                 {
-                    // GetLastRow with None returns the last row regardless of state, or -1 for an
-                    // empty grid. On OK this is the row just added.
-                    var rowIndex = gridCustomProjectInfos.Rows.GetLastRow(DataGridViewElementStates.None);
+                    // The last row, or -1 for an empty grid. On OK this is the row just added.
+                    var rowIndex = gridCustomProjectInfos.Rows.Count - 1;
                     if (rowIndex > -1)
                     {
-                        gridCustomProjectInfos.Rows[rowIndex].Selected = true;
+                        gridCustomProjectInfos.CurrentCell = gridCustomProjectInfos.Rows[rowIndex].Cells[0];
                     }
                 }
             }
@@ -701,10 +700,10 @@ namespace Tirescan.Gui
             {
                 if (ShowAddCustomTireDlg(tireCustomFields, Tirescan.Gui.Properties.Strings.AddCustomTireField) == DialogResult.OK)
                 {
-                    var rowIndex = gridCustomTireInfos.Rows.GetLastRow(DataGridViewElementStates.None);
+                    var rowIndex = gridCustomTireInfos.Rows.Count - 1;
                     if (rowIndex > -1)
                     {
-                        gridCustomTireInfos.Rows[rowIndex].Selected = true;
+                        gridCustomTireInfos.CurrentCell = gridCustomTireInfos.Rows[rowIndex].Cells[0];
                     }
                 }
             }

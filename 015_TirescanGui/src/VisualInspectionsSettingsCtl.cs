@@ -152,11 +152,6 @@ namespace Tirescan.Gui
 
         private void gridVisualInspections_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
         {
-            for (int i = 0; i < gridVisualInspections.Rows.Count; ++i)
-            {
-                gridVisualInspections.Rows[i].HeaderCell.Value = Tirescan.Gui.Properties.Resources.Remove_16x16;
-            }
-
             // The generate-defaults button is offered only while the list is empty.
             btnGenerateDefaultVisualInspections.Visible = gridVisualInspections.Rows.Count == 0;
         }
@@ -176,8 +171,8 @@ namespace Tirescan.Gui
 
                 // The new item was appended, so the last row is its row; the list is never empty
                 // at this point.
-                var row = gridVisualInspections.Rows.GetLastRow(DataGridViewElementStates.None);
-                gridVisualInspections.Rows[row].Cells[0].Selected = true;
+                var row = gridVisualInspections.Rows.Count - 1;
+                gridVisualInspections.CurrentCell = gridVisualInspections.Rows[row].Cells[0];
                 // The grid edits only from code, so the edit has to be started here. Passing true
                 // selects the whole cell text.
                 gridVisualInspections.BeginEdit(true);

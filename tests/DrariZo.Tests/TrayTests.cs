@@ -166,6 +166,49 @@ public class TrayTests
     }
 
     [Fact]
+    public void VisualInspectionsOpenWithTheStoredOnes()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            app.Controller.VisualInspections = Tirescan.Gui.GuiController.GetVisualInspectionPresets(); // stored, as "Create default inspections" and OK do
+            Assert.Empty(InVisualInspections(app, (dlg, found) =>
+            {
+                var ctl = All(dlg).OfType<Tirescan.Gui.VisualInspectionsSettingsCtl>().Single();
+                var (rows, offered) = (Field<DataGridView>(ctl, "gridVisualInspections").Rows.Count, Field<Button>(ctl, "btnGenerateDefaultVisualInspections").Visible);
+                if (rows != app.Controller.VisualInspections.Length || offered) found.Add($"{rows} rows, defaults offered: {offered}");
+                dlg.Close();
+            }));
+        });
+    }
+
+    [Fact]
+    public void VisualInspectionAddedHasItsIdInEditMode()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            app.Controller.VisualInspections = Tirescan.Gui.GuiController.GetVisualInspectionPresets();
+            Assert.Empty(InVisualInspections(app, (dlg, found) =>
+            {
+                var ctl = All(dlg).OfType<Tirescan.Gui.VisualInspectionsSettingsCtl>().Single();
+                var grid = Field<DataGridView>(ctl, "gridVisualInspections");
+                WhenShown<Tirescan.Forms.BigMessageBox>("", (box, _) => { found.Add(box.Message); box.Close(); }); // an error box from Add is a finding
+                Field<ToolStripButton>(ctl, "btnAddVisualInspection").PerformClick();
+                // The new row, the last, is selected with its ID cell in edit mode; Escape there drops it again.
+                if (grid.EditingControl is not TextBox id || grid.CurrentCell.RowIndex != grid.Rows.Count - 1 || !grid.Rows[grid.Rows.Count - 1].Selected)
+                    found.Add($"edit mode {grid.IsCurrentCellInEditMode} at {grid.CurrentCell?.RowIndex} of {grid.Rows.Count} rows");
+                else
+                {
+                    var escape = Message.Create(id.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero); // WM_KEYDOWN
+                    id.PreProcessMessage(ref escape);
+                }
+                dlg.Close();
+            }));
+        });
+    }
+
+    [Fact]
     public void VisualInspectionsOkSavesTheEdit()
     {
         using var app = new Assistant();
@@ -210,7 +253,7 @@ public class TrayTests
         app.Controller.OpenMainPage();
         var problems = WhenShown("no visual inspections", steps);
         All(app.Controller.MainPage!).OfType<Button>().Single(b => b.Text == Properties.Strings.VisualInspections).PerformClick();
-        app.Controller.MainPage!.Close();
+        app.Controller.MainPage?.Close(); // gone when the dialog's start ended the tray's windows
         return problems;
     }
 
