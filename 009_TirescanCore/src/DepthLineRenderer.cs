@@ -532,7 +532,8 @@ namespace Tirescan.Core
                     // The symbol font only ever shrinks, so the text fits the sector but never
                     // grows past 20.
                     if (font.Height < symbolFont.Height)
-                        symbolFont = font;
+                        (symbolFont, font) = (font, symbolFont);
+                    font.Dispose();
 
                     // draw icon and result value
                     using (var textBrush = new SolidBrush(Colors.GetContrastColor(color)))

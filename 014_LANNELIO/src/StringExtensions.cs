@@ -224,7 +224,10 @@ namespace LANNELIO
                 // Both width and height must be strictly smaller; equal dimensions count as too
                 // large.
                 if (!(size.Width < rect.Width && size.Height < rect.Height))
+                {
+                    currentTryFont.Dispose();
                     break;
+                }
 
                 // The previous fitting font is disposed once a larger one fits; the caller owns
                 // the returned Font and must dispose it.

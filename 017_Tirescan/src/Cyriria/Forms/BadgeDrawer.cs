@@ -93,10 +93,11 @@ namespace Tirescan.Forms
             }
 
             // Null or empty text skips the font fitting step, since there is nothing to measure.
+            Font? newFont = null;
             if (this.AutoSizeFont && !string.IsNullOrEmpty(text))
             {
                 var area2 = area;
-                var newFont = text.GetFontSizeToFitRect(graphics, area2, font);
+                newFont = text.GetFontSizeToFitRect(graphics, area2, font);
                 if (newFont.Size < font.Size)
                 {
                     // Only shrink the font, never enlarge it.
@@ -112,6 +113,7 @@ namespace Tirescan.Forms
                 area.Y + (int)Math.Ceiling((area.Height - textSize.Height) / 2.0)
             );
             TextRenderer.DrawText(graphics, text, font, point, color);
+            newFont?.Dispose();
         }
     }
 }
