@@ -516,6 +516,9 @@ namespace Tirescan.Gui
         private void GridVisualInspections_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             this.groupSelectedInspection.Enabled = true;
+            // The details show the edited ID again. Under Mono the binding source doesn't pass on
+            // the item's PropertyChanged.
+            this.bindSrcSelectedVisualInspection.ResetBindings(false);
         }
 
         protected void ApplyVisualInspectionNewLine()
@@ -558,10 +561,10 @@ namespace Tirescan.Gui
                         }
                     }
 
-                    // Any string value is then replaced for display. A non-blank DisplayName is
-                    // used first, otherwise a non-blank InternID, both translated. The ?? "" keeps
-                    // a null translation from showing up as null.
-                    if (e.Value is string)
+                    // Outside an edit of this cell, any string value is then replaced for display.
+                    // A non-blank DisplayName is used first, otherwise a non-blank InternID, both
+                    // translated. The ?? "" keeps a null translation from showing up as null.
+                    if (e.Value is string && !(gridVisualInspections.IsCurrentCellInEditMode && gridVisualInspections.CurrentCellAddress.Y == e.RowIndex))
                     {
                         var row = gridVisualInspections.Rows[e.RowIndex];
                         if (row != null)

@@ -247,6 +247,32 @@ public class TrayTests
         });
     }
 
+    [Fact]
+    public void VisualInspectionRenamedKeepsItsIdUntilOneIsTyped()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            Assert.Empty(InVisualInspections(app, (dlg, found) =>
+            {
+                var ctl = Field<Control>(dlg, "visualInspectionsSettingsCtl");
+                Field<Button>(ctl, "btnGenerateDefaultVisualInspections").PerformClick(); // selects the first
+                var (grid, rename) = (Field<DataGridView>(ctl, "gridVisualInspections"), Field<ToolStripButton>(ctl, "btnEditVisualInspection"));
+                var first = (Tirescan.Gui.VisualInspectionDefinition)grid.Rows[0].DataBoundItem;
+                var id = first.InternID;
+                rename.PerformClick(); // left without typing, as a click on the current row under Mono does
+                grid.EndEdit();
+                if (first.InternID != id) found.Add($"ID {first.InternID} after an edit without typing");
+                rename.PerformClick();
+                grid.EditingControl.Text = "CUT";
+                grid.EndEdit();
+                if (first.InternID != "CUT") found.Add($"ID {first.InternID} after CUT was typed");
+                if (Field<Tirescan.Forms.TsTextBox>(ctl, "txtViInternID").Text != "CUT") found.Add($"Internal ID box shows '{Field<Tirescan.Forms.TsTextBox>(ctl, "txtViInternID").Text}'");
+                dlg.Close();
+            }));
+        });
+    }
+
     /// <summary>Opens "Visual inspections" from the settings page and runs <paramref name="steps"/> in it; returns what they found.</summary>
     private static List<string> InVisualInspections(Assistant app, Action<DialogVisualInspection, List<string>> steps)
     {
