@@ -188,7 +188,8 @@ namespace Tirescan.Gui
             var selectedRow = gridVisualInspections.SelectedRows.Cast<DataGridViewRow>().FirstOrDefault();
             if (selectedRow != null)
             {
-                selectedRow.Cells[0].Selected = true;
+                // The edit is of the current cell, so the selected row's ID cell is made current.
+                gridVisualInspections.CurrentCell = selectedRow.Cells[0];
                 gridVisualInspections.BeginEdit(true);
             }
         }
@@ -527,18 +528,19 @@ namespace Tirescan.Gui
         }
 
         /// <summary>
-        /// Drops the row added by the Add button if it was never committed, then clears the marker
-        /// and refreshes the grid. It is called on Escape from both ProcessCmdKey and KeyDown.
+        /// Drops the row added by the Add button if it was never committed and refreshes the grid,
+        /// then clears the marker. It is called on Escape from both ProcessCmdKey and KeyDown.
+        /// Without a dropped row the grid is left as it is: under Mono its refresh would commit
+        /// the cell edit that Escape cancels.
         /// </summary>
         protected void ResetVisualInspectionNewLine()
         {
             if (this.newVisualInspectionSetting != null)
             {
                 this.visualInspectionList.Remove(this.newVisualInspectionSetting);
+                this.UpdateVisualInspectionGrid();
             }
             this.newVisualInspectionSetting = null;
-
-            this.UpdateVisualInspectionGrid();
         }
 
         private void gridVisualInspections_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

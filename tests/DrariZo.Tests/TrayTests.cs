@@ -273,6 +273,35 @@ public class TrayTests
         });
     }
 
+    [Fact]
+    public void VisualInspectionEditStartsOnTheChosenRowAndEscapeKeepsItsId()
+    {
+        using var app = new Assistant();
+        OnUiThread(() =>
+        {
+            Assert.Empty(InVisualInspections(app, (dlg, found) =>
+            {
+                var ctl = Field<Control>(dlg, "visualInspectionsSettingsCtl");
+                Field<Button>(ctl, "btnGenerateDefaultVisualInspections").PerformClick();
+                var grid = Field<DataGridView>(ctl, "gridVisualInspections");
+                var second = (Tirescan.Gui.VisualInspectionDefinition)grid.Rows[1].DataBoundItem;
+                grid.CurrentCell = grid.Rows[1].Cells[2]; // a click on the row's arrow cell
+                Field<ToolStripButton>(ctl, "btnEditVisualInspection").PerformClick();
+                if (grid.EditingControl is not TextBox id || grid.CurrentCell.RowIndex != 1 || grid.CurrentCell.ColumnIndex != 0)
+                    found.Add($"edit mode {grid.IsCurrentCellInEditMode} at {grid.CurrentCell?.ColumnIndex},{grid.CurrentCell?.RowIndex}");
+                else
+                {
+                    id.Text = "XYZ";
+                    var escape = Message.Create(id.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero); // WM_KEYDOWN
+                    id.PreProcessMessage(ref escape);
+                    var box = Field<Tirescan.Forms.TsTextBox>(ctl, "txtViInternID");
+                    if (second.InternID != "TIRE_HEEL_AND_TOE" || box.Text != second.InternID || grid.IsCurrentCellInEditMode) found.Add($"ID {second.InternID}, box '{box.Text}' after Escape, in edit: {grid.IsCurrentCellInEditMode}");
+                }
+                dlg.Close();
+            }));
+        });
+    }
+
     /// <summary>Opens "Visual inspections" from the settings page and runs <paramref name="steps"/> in it; returns what they found.</summary>
     private static List<string> InVisualInspections(Assistant app, Action<DialogVisualInspection, List<string>> steps)
     {
