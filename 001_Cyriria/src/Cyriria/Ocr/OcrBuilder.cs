@@ -363,9 +363,10 @@ public class OcrLabel : INotifyPropertyChanged
     {
         // The flag is cleared before CorrectedText changes so the status recomputed by that setter
         // no longer reports MistakenlyDetected; if CorrectedText is already null its setter does
-        // not run, and Status keeps its old value until UpdateStatus is called.
+        // not run, so UpdateStatus is called afterwards as well.
         this.isMistakenlyDetected = false;
         this.CorrectedText = null;
+        this.UpdateStatus();
     }
 
     /// <summary>
