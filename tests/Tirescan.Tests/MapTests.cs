@@ -26,6 +26,9 @@ public class MapTests
     {
         var point = new DataPoint(1.5f, 2.5f, 3f, 4f, EPinType.Envelope);
         Assert.Equal(point, DataPoint.FromXml(point.GetXml()));
+        var read = System.Threading.Tasks.Task.Run(() => DataPoint.FromXml("<Location /><PinType>Envelope</PinType>"));
+        Assert.True(read.Wait(10000), "reading a Location without coordinates did not end");
+        Assert.Equal(EPinType.Envelope, read.Result.PinType);
         Assert.True(DataPoint.Empty.IsEmpty);
         Assert.False(new DataPoint(0, 0, 1f).IsEmpty);
         Assert.True(new DataPoint(0, 0).IsEmpty);

@@ -118,7 +118,7 @@ namespace Tirescan.Data {
 							// X and Y are read in order, one after the other, so X must come
 							// directly before Y in the fragment.
 							if (!reader.ReadToDescendant("X"))
-								continue;
+								break;
 							// On a read, X and Y are always replaced, so the starting values are
 							// never used.
 							float x = -1,
@@ -129,7 +129,7 @@ namespace Tirescan.Data {
 							continue;
 						case "Size":
 							if (!reader.ReadToDescendant("Width"))
-								continue;
+								break;
 							float width = 1,
 								height = 1;
 							width = reader.ReadElementContentAsFloat();
@@ -143,7 +143,8 @@ namespace Tirescan.Data {
 							continue;
 					}
 				}
-				// Only reached for nodes not handled above; every handled case moves the reader
+				// Reached for nodes not handled above and for Location or Size without the expected
+				// children; every handled case moves the reader
 				// forward itself, so continue does not loop forever.
 				reader.Read();
 			}
