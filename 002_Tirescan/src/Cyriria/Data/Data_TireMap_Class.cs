@@ -532,7 +532,7 @@ namespace Tirescan.Data
             // positions after the removal, so a segment at 0 moved to index 2 in a list of 3 ends
             // up last.
             bool fSegmentAdded = !segments.Remove(tireMapSegment);
-            segments.Insert(index, tireMapSegment);
+            segments.Insert(Math.Min(index, segments.Count), tireMapSegment);
 
             if (fSegmentAdded)
             {
@@ -849,10 +849,10 @@ namespace Tirescan.Data
         /// <returns>Der Index des Teilstrings, falls nicht gefunden -1</returns>
         public int GetAdditionalLabelPos(string labelToSearch, out int length)
         {
-            // The label is placed into the pattern unescaped, so regex metacharacters in it act as
-            // pattern syntax. \b requires word characters at both edges, so the match is
+            // The label is escaped, so regex metacharacters in it are matched literally. The
+            // lookarounds forbid word characters directly before and after, so the match is
             // case-insensitive and on whole words only.
-            Match match = Regex.Match(AdditionalLabels ?? "", "\\b" + labelToSearch + "\\b", RegexOptions.IgnoreCase);
+            Match match = Regex.Match(AdditionalLabels ?? "", "(?<!\\w)" + Regex.Escape(labelToSearch ?? "") + "(?!\\w)", RegexOptions.IgnoreCase);
 
             if (!match.Success)
             {
