@@ -54,24 +54,12 @@ namespace Tirescan.Data
 		}
 
 		/// <summary>
-		/// Raises removed for the items from arrayIndex onward and added for every slot of the
-		/// target array, null slots included, although the list itself is not changed.
+		/// Copies the items into the target array starting at arrayIndex and raises no event,
+		/// as the list itself is not changed.
 		/// </summary>
 		public void CopyTo(IMeasure[] array, int arrayIndex)
 		{
-			List<IMeasure> prev = new List<IMeasure>();
-			for (int i = arrayIndex; i < measurementList.Count; i++)
-			{
-				prev.Add(measurementList[i]);
-			}
-
 			measurementList.CopyTo(array, arrayIndex);
-
-			foreach (var prevItem in prev)
-				OnMeasurePointRemoved(new MeasurePointEventArgs(prevItem));
-
-			foreach (var newItem in array)
-				OnMeasurePointAdded(new MeasurePointEventArgs(newItem));
 		}
 
 		public IEnumerator<IMeasure> GetEnumerator()
@@ -86,8 +74,9 @@ namespace Tirescan.Data
 
 		public void Insert(int index, IMeasure item)
 		{
-			// Inserting raises no event.
+			// Inserting raises an added event, then a changed event.
 			measurementList.Insert(index, item);
+			OnMeasurePointAdded(new MeasurePointEventArgs(item));
 		}
 
 		public bool Remove(IMeasure item)
