@@ -66,9 +66,15 @@ namespace Tirescan.Data
 
         public override int GetHashCode()
         {
-            // The hash comes from the object's identity, so it does not follow the field-based
+            // The hash comes from the two fields, so it follows the field-based
             // Equals.
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (DeviceType != null ? DeviceType.GetHashCode() : 0);
+                hash = hash * 31 + (DeviceName != null ? DeviceName.GetHashCode() : 0);
+                return hash;
+            }
         }
     }
 }
