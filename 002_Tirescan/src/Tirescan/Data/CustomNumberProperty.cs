@@ -52,7 +52,7 @@ namespace Tirescan.Data
 			{
 				if (!String.IsNullOrEmpty(value))
 				{
-					if (Decimal.TryParse(value, out decimal number))
+					if (Decimal.TryParse(value, NumberStyles.Number & ~NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out decimal number))
 					{
 						this.Value = number;
 					}
