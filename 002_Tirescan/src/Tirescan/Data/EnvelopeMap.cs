@@ -18,7 +18,7 @@ public class EnvelopeMap : RasteredMap {
 	public float StepWidthRadial { get; set; }
 
 	/// <inheritdoc/>
-	public static new EnvelopeMap Empty { get; }
+	public static new EnvelopeMap Empty => new EnvelopeMap(0f, 0f);
 
 	/// <summary>
 	/// Gets or sets the tire map this envelope was computed for.
