@@ -193,13 +193,12 @@ public abstract class BaseMap<T> : IBaseMap
 	}
 
 	/// <summary>
-	/// The finalizer only marks the map disposed and raises Disposed. No unmanaged state is
-	/// released here.
+	/// The finalizer does not raise Disposed, because handlers must not run on the finalizer
+	/// thread. No unmanaged state is released here.
 	/// </summary>
 	~BaseMap() // finalizer
 	{
 		GC.SuppressFinalize(this);
-		Dispose();
 	}
 
 	#endregion

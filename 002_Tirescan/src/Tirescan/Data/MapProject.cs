@@ -69,13 +69,12 @@ public abstract class MapProject<T>: IMapProject, INotifyPropertyChanged, INotif
     }
 
     /// <summary>
-    /// The finalizer runs Dispose, which disposes every map and raises Disposed on the finalizer
-    /// thread.
+    /// The finalizer does not dispose the maps or raise Disposed, because managed objects may
+    /// already be finalized and handlers must not run on the finalizer thread.
     /// </summary>
     ~MapProject()
     {
         GC.SuppressFinalize(this);
-        Dispose();
     }
 
 
@@ -313,9 +312,15 @@ public abstract class MapProject<T>: IMapProject, INotifyPropertyChanged, INotif
     /// <summary>
     /// Get all maps ordered by added time
     /// </summary>
-    public IBaseMap[] GetAllMapsAscending() => mapsOrder
-        .OrderBy(m => GetIndexOf(m))
-        .ToArray();
+    public IBaseMap[] GetAllMapsAscending()
+    {
+        lock (elementsLock)
+        {
+            return mapsOrder
+                .OrderBy(m => GetIndexOf(m))
+                .ToArray();
+        }
+    }
 
     /// <summary>
     /// Accepts the changes since the project was loaded
@@ -405,7 +410,10 @@ public abstract class MapProject<T>: IMapProject, INotifyPropertyChanged, INotif
     public IBaseMap GetByIndex(int index)
     {
         // Indexes follow insertion order, not key order. An index out of range throws.
-        return mapsOrder[index];
+        lock (elementsLock)
+        {
+            return mapsOrder[index];
+        }
     }
 
     /// <summary>
@@ -590,8 +598,7 @@ public abstract class MapProject<T>: IMapProject, INotifyPropertyChanged, INotif
         {
             return;
         }
-        // The flag is set first, so a second call, for example from the finalizer, returns at
-        // once.
+        // The flag is set first, so a second call returns at once.
         IsDisposed = true;
 
         //dispose maps
