@@ -13,6 +13,7 @@ public class MapTests
         Assert.Equal(4f, map.GetZAt(0, 1));
         Assert.Equal(Coordinate.InvalidValue, map.GetZAt(3, 0));
         Assert.Equal(6f, map.GetZbyAbs(1f, 2f));
+        Assert.Equal(6f, map.GetCooAt(2, 1).Z);
         Assert.Equal(new PointF(1f, 2f), map.GetAbsolute(new PointF(2, 1)));
         Assert.Equal(new PointF(2, 1), map.GetIndex(new PointF(1f, 2f)));
         Assert.Equal(1f, map.Min(EAxis.Z));

@@ -435,7 +435,7 @@ public class RasteredMap : BaseMap<float>, IEnvelope {
 	/// <exception cref="NotImplementedException"></exception>
 	public Coordinate GetCooAt(float x, float y, OriginLocation originLocation = OriginLocation.TopLeft) {
 		// Z-Wert holen
-		float z = x < 0 || x >= Width - 1 || y < 0 || y >= Height - 1
+		float z = x < 0 || x > Width - 1 || y < 0 || y > Height - 1
 			? Coordinate.InvalidValue
 			: this[x, y];
 
@@ -448,7 +448,7 @@ public class RasteredMap : BaseMap<float>, IEnvelope {
 		else if (originLocation == OriginLocation.BottomLeft) {
 			return new Coordinate(
 				Origin.X + x * FactorX,
-				HeightAbs - Origin.Y - y * FactorY,
+				Origin.Y + HeightAbs - y * FactorY,
 				z);
 		}
 		else {
