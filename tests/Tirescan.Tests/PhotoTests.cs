@@ -40,6 +40,20 @@ public class PhotoTests
     }
 
     [Fact]
+    public void DisposingACloneKeepsTheOriginalsHistory()
+    {
+        using var photo = new TireScanPhoto("Tire 1", CreateImage(40, 30));
+        photo.SaveToUndoStack("Crop");
+        photo.Crop(0, 0, 20, 10);
+
+        photo.Clone<TireScanPhoto>().Dispose();
+
+        Assert.True(photo.CanUndo);
+        photo.Undo();
+        Assert.Equal(new Size(40, 30), photo.Image.Size);
+    }
+
+    [Fact]
     public void CropOutsideTheImageThrows()
     {
         using var photo = new TireScanPhoto(CreateImage(10, 10));

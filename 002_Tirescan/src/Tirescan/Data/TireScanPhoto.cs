@@ -46,8 +46,8 @@ namespace Tirescan.Data
         /// undo/redo paths all take it.
         /// </summary>
         private readonly object copyLock = new object();
-        private readonly Stack<UndoRedoSnapshot> undoStack = new Stack<UndoRedoSnapshot>();
-        private readonly Stack<UndoRedoSnapshot> redoStack = new Stack<UndoRedoSnapshot>();
+        private Stack<UndoRedoSnapshot> undoStack = new Stack<UndoRedoSnapshot>();
+        private Stack<UndoRedoSnapshot> redoStack = new Stack<UndoRedoSnapshot>();
 
         private string reUndoDirectory = null!;
         /// <summary>
@@ -113,12 +113,19 @@ namespace Tirescan.Data
         public TireScanPhoto(string imageId, Image image) : this(imageId, null!, image) { }
 
         /// <summary>
-        /// The finalizer runs the full Dispose, which deletes temp files and the folder even when
+        /// The finalizer only removes the temp folder, so snapshot files are deleted even when
         /// Dispose was never called.
         /// </summary>
         ~TireScanPhoto()
         {
-            Dispose();
+            try
+            {
+                if (Path.Exists(this.reUndoDirectory))
+                {
+                    Directory.Delete(this.reUndoDirectory, true);
+                }
+            }
+            catch { }
         }
 
         /// <summary>
@@ -175,8 +182,8 @@ namespace Tirescan.Data
         }
 
         /// <summary>
-        /// Shallow member copy plus a fresh Bitmap, so the clone shares the undo stacks, lock,
-        /// event handlers and temp folder with this instance.
+        /// Shallow member copy plus a fresh Bitmap and an empty undo/redo history in its own temp
+        /// folder; the clone shares the lock and event handlers with this instance.
         /// </summary>
         public virtual T Clone<T>() where T : TireScanPhoto
         {
@@ -186,6 +193,11 @@ namespace Tirescan.Data
                 lock (copyLock)
                 {
                     result = (T)this.MemberwiseClone();
+                    TireScanPhoto copy = result;
+                    copy.undoStack = new Stack<UndoRedoSnapshot>();
+                    copy.redoStack = new Stack<UndoRedoSnapshot>();
+                    copy.isUndoRedoOperation = false;
+                    copy.reUndoDirectory = Path.Combine(LANNELIO.ApplicationPaths.GetTempPath(false), "TireScanPhoto_" + this.ImageUID + "_" + Guid.NewGuid().ToString("N"));
                     if (Image is Image image)
                     {
                         // Assigning through the setter raises ImageDataChanged on the clone, whose
@@ -535,8 +547,8 @@ namespace Tirescan.Data
         /// <inheritdoc />
         public void Dispose()
         {
-            // The image is disposed first; clones share snapshot files, so disposing one also
-            // removes the other's history.
+            // The image is disposed first; each clone keeps its own snapshot files, so disposing
+            // one leaves the other's history in place.
             this.Image?.Dispose();
 
             this.ClearSnapshots();
