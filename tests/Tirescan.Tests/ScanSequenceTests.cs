@@ -17,6 +17,22 @@ public class ScanSequenceTests
         Assert.Equal(expected.Split(','), Order(car.ScanSequence));
     }
 
+    [Theory]
+    [InlineData(ESequenceDirection.Clockwise, ESequenceStartLocation.FrontRight, "1R,1L")]
+    [InlineData(ESequenceDirection.Counterclockwise, ESequenceStartLocation.FrontLeft, "1L,1R")]
+    public void SingleAxleTiresAreScannedAroundTheVehicle(ESequenceDirection direction, ESequenceStartLocation start, string expected)
+    {
+        var walk = System.Threading.Tasks.Task.Run(() =>
+        {
+            var trailer = new LkwProject(new TireLayout(new[] { new Axle(1, EAxleTireType.Single, EAxleSides.Both) }));
+            trailer.SetScanSequenceWay(new ScanSequenceWay(direction, start));
+            return Order(trailer.ScanSequence);
+        });
+
+        Assert.True(walk.Wait(10000), "the walk around the axle did not end");
+        Assert.Equal(expected.Split(','), walk.Result);
+    }
+
     [Fact]
     public void MeasuredAndSkippedTiresAreNotWaitedFor()
     {

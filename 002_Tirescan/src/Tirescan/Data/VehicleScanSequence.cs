@@ -313,6 +313,7 @@ namespace Tirescan.Data
 
                         int axle = nextAxle;
                         ESide side = nextAxleSide;
+                        ESide previousSide = side;
 
                         TireMap? nextTire;
 
@@ -343,6 +344,7 @@ namespace Tirescan.Data
                                     }
                                     else
                                     {
+                                        previousSide = ESide.Left;
                                         side = ESide.LeftInner;
                                     }
                                 }
@@ -354,6 +356,7 @@ namespace Tirescan.Data
                                     }
                                     else
                                     {
+                                        previousSide = ESide.Right;
                                         side = ESide.LeftInner;
                                     }
                                 }
@@ -363,7 +366,7 @@ namespace Tirescan.Data
                                     // of the vehicle. Example with 3 axles, clockwise from
                                     // 1/Right: 2R, 3R, then LeftInner, then 3L, 2L, 1L, LeftInner,
                                     // then back to 1R.
-                                    if(axle <= 1 && Project.AxleCount > 1)
+                                    if(Project.AxleCount > 1 ? axle <= 1 : previousSide == ESide.Left)
                                     {
                                         side = ESide.Right;
                                     }
@@ -391,6 +394,7 @@ namespace Tirescan.Data
                                     }
                                     else
                                     {
+                                        previousSide = ESide.Left;
                                         side = ESide.LeftInner;
                                     }
                                 }
@@ -402,12 +406,13 @@ namespace Tirescan.Data
                                     }
                                     else
                                     {
+                                        previousSide = ESide.Right;
                                         side = ESide.LeftInner;
                                     }
                                 }
                                 else
                                 {
-                                    if (axle <= 1 && Project.AxleCount > 1)
+                                    if (Project.AxleCount > 1 ? axle <= 1 : previousSide == ESide.Right)
                                     {
                                         side = ESide.Left;
                                     }
@@ -601,7 +606,10 @@ namespace Tirescan.Data
                     else if (!buildRemainingSequence)
                     {
                         // With exactly one tire, the list holds the first element.
-                        sequenceList.Add(Project.Elements.FirstOrDefault().Value as TireMap);
+                        if (Project.Elements.FirstOrDefault().Value is TireMap onlyTire)
+                        {
+                            sequenceList.Add(onlyTire);
+                        }
                     }
                 }
                 var second = tires.Where(tire => !sequenceList.Contains(tire));
