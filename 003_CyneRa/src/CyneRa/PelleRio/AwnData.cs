@@ -101,8 +101,8 @@ namespace CyneRa.PelleRio
                 throw new AwnIllegalDataSizeException( length );
 
             bytes = new byte[length];
-            // A length above data.Length but within MaxDataSize makes Array.Copy throw.
-            Array.Copy( data, bytes, length );
+            // A length above data.Length but within MaxDataSize leaves the extra bytes zero.
+            Array.Copy( data, bytes, Math.Min( length, data.Length ) );
             return bytes;
         }
 
@@ -142,10 +142,19 @@ namespace CyneRa.PelleRio
             // byte cap, otherwise two bytes per column, e.g. 10 columns read 20 bytes.
             int s = dataCols > MaxDataSize2 ? MaxDataSize : dataCols * 2;
             data = new byte[s];
-            // A single Read may return fewer bytes than requested; the rest of the buffer stays
-            // zero.
+            // Reads until the buffer is full; if the stream ends early, the rest of the buffer
+            // stays zero.
             if ( s > 0 )
-                stream.Read( data, 0, data.Length );
+            {
+                int read = 0;
+                while ( read < s )
+                {
+                    int n = stream.Read( data, read, s - read );
+                    if ( n <= 0 )
+                        break;
+                    read += n;
+                }
+            }
         }
 
         /// <summary>
