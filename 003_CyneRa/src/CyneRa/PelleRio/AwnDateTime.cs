@@ -9,7 +9,7 @@ namespace CyneRa.PelleRio
     public sealed partial class AwnDateTime
     {
         /// <summary>
-        /// Each marker is 14 characters, the width of the yyyyMMddhhmmss field.
+        /// Each marker is 14 characters, the width of the yyyyMMddHHmmss field.
         /// </summary>
         private const string NotUsedData        = "**************";
         private const string QueryAllData       = "              ";
@@ -87,9 +87,9 @@ namespace CyneRa.PelleRio
                     str = NotUsedData;
                     break;
                 default:
-                    // The hh specifier gives a 12-hour clock with no AM/PM, so 13:05 and 01:05
-                    // produce the same text.
-                    str = time.ToString( "yyyyMMddhhmmss", CultureInfo.InvariantCulture );
+                    // The HH specifier gives a 24-hour clock, so 13:05 and 01:05
+                    // produce different text.
+                    str = time.ToString( "yyyyMMddHHmmss", CultureInfo.InvariantCulture );
                     break;
             }
 
@@ -135,9 +135,9 @@ namespace CyneRa.PelleRio
                     // Type is set to Normal before parsing, so it stays Normal even when the parse
                     // fails and the exception is thrown.
                     Type = AwnDateTimeType.Normal;
-                    // Parsed with the same 12-hour pattern used by GetData, so an hh value above
-                    // 12 is rejected.
-                    time = DateTime.ParseExact( tmps, "yyyyMMddhhmmss", CultureInfo.InvariantCulture );
+                    // Parsed with the same 24-hour pattern used by GetData, so an HH value above
+                    // 12 is accepted.
+                    time = DateTime.ParseExact( tmps, "yyyyMMddHHmmss", CultureInfo.InvariantCulture );
                 }
                 catch ( FormatException e )
                 {
