@@ -90,6 +90,34 @@ namespace CyneRa.Tests
         }
 
         [Fact]
+        public void SendArrivingInPiecesIsReadBackWhole()
+        {
+            AwnOrder order = new AwnOrder { OrderDId = "A-4711", OrderRealStart = new AwnDateTime(new DateTime(2024, 5, 6, 15, 30, 0)) };
+            AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", order);
+            byte[] frame;
+            using (MemoryStream buffer = new MemoryStream())
+            {
+                send.SaveToStream(buffer, true);
+                frame = buffer.ToArray();
+            }
+
+            // A network stream hands over what has arrived, so one Read can get part of a field.
+            AwnSend received = ReceiveOverTcp(new AwnService(), stream =>
+            {
+                for (int i = 0; i < frame.Length; i += 5)
+                {
+                    stream.Write(frame, i, Math.Min(5, frame.Length - i));
+                    Thread.Sleep(2);
+                }
+            });
+
+            Assert.NotNull(received);
+            AwnOrder back = Assert.IsType<AwnOrder>(received.Data);
+            Assert.Equal("A-4711", back.OrderDId);
+            Assert.Equal(new DateTime(2024, 5, 6, 15, 30, 0), back.OrderRealStart.Time);
+        }
+
+        [Fact]
         public void FileSentInChunksIsReassembled()
         {
             string dir = Path.Combine(Path.GetTempPath(), "CyneRaTests-" + Guid.NewGuid());

@@ -130,10 +130,10 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         if ((withHeader) && (!Header.LoadFromStream(stream)))
           return false;
 
-        if (stream.Read(flagBytes, 0x000000, flagBytes.Length) != flagBytes.Length)
+        if (!AwnHeader.ReadFully(stream, flagBytes))
           return false;
 
-        if (stream.Read(sizeBytes, 0x000000, sizeBytes.Length) != sizeBytes.Length)
+        if (!AwnHeader.ReadFully(stream, sizeBytes))
           return false;
 
         Int32 uncompressedSize = GetUncompressedSize();

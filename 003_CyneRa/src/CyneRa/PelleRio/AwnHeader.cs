@@ -149,10 +149,8 @@ namespace CyneRa.PelleRio
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetHashCode()
         {
-            // The hash mixes DId and DLoc, while Equals looks only at DId. Two equal headers with
-            // different DLoc values can get different hashes, which can break lookups in
-            // dictionaries and hash sets.
-            return (DId + DLoc).GetHashCode();
+            // The hash uses only DId, like Equals, so DLoc does not split equal headers.
+            return (DId ?? String.Empty).GetHashCode();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -160,10 +158,9 @@ namespace CyneRa.PelleRio
         {
             if (stream == null) return false;
 
-            // Each field is read with one Read call, and a short read counts as failure. A stream
-            // that delivers a field in pieces is rejected even when all the bytes would arrive,
-            // and fields read before the failure stay overwritten.
-            if (stream.Read(_id, 0, _id.Length) != _id.Length) return false;
+            // Each field is read until it is full, and a stream that ends before a field is
+            // complete counts as failure. Fields read before the failure stay overwritten.
+            if (!ReadFully(stream, _id)) return false;
 
             // A frame start is the bytes 255 then 254 and a frame end is 254 then 255; when either
             // fills the first two id bytes, that id read is dropped and the id is read again. This
@@ -172,16 +169,30 @@ namespace CyneRa.PelleRio
             bool isFrameEnd = _id[0] == 254 && _id[1] == 255;
             if (isFrameStart || isFrameEnd)
             {
-                if (stream.Read(_id, 0, _id.Length) != _id.Length) return false;
+                if (!ReadFully(stream, _id)) return false;
             }
 
             // Fields are read in this fixed order: id, version, DId, DLoc, time. SaveToStream
             // writes the same order, so reordering either method breaks the round trip.
-            if (stream.Read(_version, 0, _version.Length) != _version.Length) return false;
-            if (stream.Read(_dId, 0, _dId.Length) != _dId.Length) return false;
-            if (stream.Read(_dLoc, 0, _dLoc.Length) != _dLoc.Length) return false;
-            if (stream.Read(_time, 0, _time.Length) != _time.Length) return false;
+            if (!ReadFully(stream, _version)) return false;
+            if (!ReadFully(stream, _dId)) return false;
+            if (!ReadFully(stream, _dLoc)) return false;
+            if (!ReadFully(stream, _time)) return false;
 
+            return true;
+        }
+
+        internal static bool ReadFully(Stream stream, byte[] buffer) => ReadFully(stream, buffer, buffer.Length);
+
+        internal static bool ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            int offset = 0;
+            while (offset < count)
+            {
+                int n = stream.Read(buffer, offset, count - offset);
+                if (n <= 0) return false;
+                offset += n;
+            }
             return true;
         }
 

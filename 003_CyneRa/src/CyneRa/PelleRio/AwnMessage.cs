@@ -103,17 +103,17 @@ namespace CyneRa.PelleRio {
             if (header && !Header.LoadFromStream(stream))
                 return false;
 
-            // A short read returns false, but fields read before it keep their new bytes, so the
-            // message can be left partly loaded.
-            if (stream.Read(number, 0, number.Length) != number.Length)
+            // A stream that ends early returns false, but fields read before it keep their new
+            // bytes, so the message can be left partly loaded.
+            if (!AwnHeader.ReadFully(stream, number))
                 return false;
 
-            if (stream.Read(severity, 0, severity.Length) != severity.Length)
+            if (!AwnHeader.ReadFully(stream, severity))
                 return false;
 
             // The text travels only as the bytes of textLen, so only what StringSerialize left in
             // that buffer is written and read.
-            return stream.Read(textLen, 0, textLen.Length) == textLen.Length;
+            return AwnHeader.ReadFully(stream, textLen);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -22,16 +22,16 @@ namespace CyneRa.PelleRio
         return;
 
       // Fields are filled in the exact order of BaseFields, and each read asks for the full field
-      // length. The return value of Read is not checked, so a short stream leaves the tail of a
+      // length and is read until the field is full; a stream that ends early leaves the tail of a
       // field holding earlier bytes.
       foreach (Byte[] field in BaseFields())
-        stream.Read(field, 0, field.Length);
+        AwnHeader.ReadFully(stream, field);
 
       if (dataSize == MaxDataSize1)
       {
         // The smaller layout ends with 28 bytes that are consumed into reserved only to move past
         // them. The reserved block is then cleared, so those bytes are not kept.
-        stream.Read(reserved, 0, 28);
+        AwnHeader.ReadFully(stream, reserved, 28);
         // The smaller layout has no extended fields, so they are cleared. Values from an earlier
         // load cannot then leak into this record.
         foreach (Byte[] field in ExtendedFields())
@@ -43,8 +43,8 @@ namespace CyneRa.PelleRio
         // The larger layout carries the extended fields right after the base fields, then the full
         // reserved block.
         foreach (Byte[] field in ExtendedFields())
-          stream.Read(field, 0, field.Length);
-        stream.Read(reserved, 0, reserved.Length);
+          AwnHeader.ReadFully(stream, field);
+        AwnHeader.ReadFully(stream, reserved);
       }
     }
 

@@ -72,27 +72,27 @@ namespace CyneRa.PelleRio {
 
         /// <summary>
         /// Fields are read in a fixed order (id, KBA, customer, plate, VIN, order) that must match
-        /// SaveToStream byte for byte. Each field gets a single Read call, so a stream that returns
-        /// fewer bytes than asked makes this return false even if more data would follow. Fields
-        /// read before the failure keep their new bytes, and no PropertyChanged is raised for them.
+        /// SaveToStream byte for byte. Each field is read until it is full; a stream that ends before
+        /// makes this return false. Fields read before the failure keep their new bytes, and no
+        /// PropertyChanged is raised for them.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public Boolean LoadFromStream(Stream e) {
-            if (e.Read(id, 0x00, id.Length) != id.Length)
+            if (!AwnHeader.ReadFully(e, id))
                 return false;
 
-            if (e.Read(kbaNumber, 0x00, kbaNumber.Length) != kbaNumber.Length)
+            if (!AwnHeader.ReadFully(e, kbaNumber))
                 return false;
 
-            if (e.Read(customerNumber, 0x00, customerNumber.Length) != customerNumber.Length)
+            if (!AwnHeader.ReadFully(e, customerNumber))
                 return false;
 
-            if (e.Read(licensePlate, 0x00, licensePlate.Length) != licensePlate.Length)
+            if (!AwnHeader.ReadFully(e, licensePlate))
                 return false;
 
-            if (e.Read(vehicleIdentificationNumber, 0x00, vehicleIdentificationNumber.Length) != vehicleIdentificationNumber.Length)
+            if (!AwnHeader.ReadFully(e, vehicleIdentificationNumber))
                 return false;
 
-            if (e.Read(order, 0x00, order.Length) != order.Length)
+            if (!AwnHeader.ReadFully(e, order))
                 return false;
 
             return true;

@@ -310,22 +310,22 @@ namespace CyneRa.PelleRio
 
 			// Fields are read in the same order SaveToStream writes them: operation, reference,
 			// pos, result, data type, stored length. Changing either order breaks round trips.
-			if (stream.Read(_operation, 0, _operation.Length) != _operation.Length)
+			if (!AwnHeader.ReadFully(stream, _operation))
 				return false;
 
 			if (!_reference.LoadFromStream(stream))
 				return false;
 
-			if (stream.Read(_pos, 0, _pos.Length) != _pos.Length)
+			if (!AwnHeader.ReadFully(stream, _pos))
 				return false;
 
-			if (stream.Read(_result, 0, _result.Length) != _result.Length)
+			if (!AwnHeader.ReadFully(stream, _result))
 				return false;
 
-			if (stream.Read(_dataType, 0, _dataType.Length) != _dataType.Length)
+			if (!AwnHeader.ReadFully(stream, _dataType))
 				return false;
 
-			if (stream.Read(_dataLength, 0, _dataLength.Length) != _dataLength.Length)
+			if (!AwnHeader.ReadFully(stream, _dataLength))
 				return false;
 
 			// With bData false the stored length is still read, so the stream sits just before the

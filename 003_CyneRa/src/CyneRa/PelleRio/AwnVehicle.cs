@@ -866,7 +866,7 @@ namespace CyneRa.PelleRio
             // In a shorter record these bytes go into _reserved. The trailing fields that the
             // record does not hold are then cleared below, so no values from an earlier load stay
             // visible.
-            stream.Read(_reserved, 0, 66);
+            AwnHeader.ReadFully(stream, _reserved, 66);
             foreach (var field in new[]
             {
                 _governmentId, _oemKey1, _oemProvider1, _oemKey2, _oemProvider2,
@@ -952,7 +952,7 @@ namespace CyneRa.PelleRio
         {
             foreach (var field in fields)
             {
-                stream.Read(field, 0, field.Length);
+                AwnHeader.ReadFully(stream, field);
             }
         }
 
