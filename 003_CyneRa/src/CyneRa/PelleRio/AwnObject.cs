@@ -13,7 +13,7 @@ namespace CyneRa.PelleRio {
     public abstract class AwnObject : ICloneable, IAwnObject, INotifyPropertyChanged {
         #region Fields
         /// <summary>
-        /// Stays null until Header is set, so ToString and header saves fail on an object whose
+        /// Stays null until Header is set, so header saves fail on an object whose
         /// header was never assigned.
         /// </summary>
         private IAwnHeader awnHeader;
@@ -54,7 +54,7 @@ namespace CyneRa.PelleRio {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString() {
             // Only the header is shown here; subclasses add their own fields.
-            return Header.ToString();
+            return Header?.ToString() ?? string.Empty;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
