@@ -132,6 +132,15 @@ namespace CyneRa.PelleRio
             // Invariant formatting, e.g. 1.5 becomes "1.5" on every locale.
             StringBuilder parse = new StringBuilder(data.ToString(CultureInfo.InvariantCulture));
 
+            // An integer part wider than the field is written in exponent form so that the
+            // length routine below shortens the mantissa and keeps the magnitude.
+            string plainText = parse.ToString();
+            int pointIndex = plainText.IndexOf('.');
+            if (plainText.IndexOf('E') == -1 && (pointIndex == -1 ? plainText.Length : pointIndex) > 8)
+            {
+                parse = new StringBuilder(data.ToString("0.#######E+0", CultureInfo.InvariantCulture));
+            }
+
             // Short text is prefixed, one insert at a time, until it is at least 8 chars long. The
             // loop only ends if the inserted string is non-empty.
             while (parse.Length < 8)
