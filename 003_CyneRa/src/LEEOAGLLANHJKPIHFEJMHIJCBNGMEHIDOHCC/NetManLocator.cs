@@ -42,6 +42,8 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             RequestName = "AWN-REQUEST";
         private ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN
             serverChanged;
+        private volatile Thread
+            discoveryThread;
         private const int
             ThreadNameId = 100;
         #endregion Variables
@@ -240,7 +242,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             try
             {
                 debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(52), true);
-                while (IsRunning())
+                while (IsRunning() && discoveryThread == Thread.CurrentThread)
                     try
                     {
                         CollectLocalAddresses();
@@ -256,7 +258,8 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                 if (IsConnected())
                     OnServerChanged();
                 lock (this)
-                    running = false;
+                    if (discoveryThread == Thread.CurrentThread)
+                        running = false;
                 debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(64), true);
             }
             catch (Exception ex)
@@ -314,7 +317,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                             lastResponse = Encoding.ASCII.GetString(receiveBuffer, 0, received);
                             debug.WriteLine(remoteEndPoint?.ToString() + HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(
                                 36) + lastResponse, true);
-                            if (lastResponse.StartsWith(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(40)) && running)
+                            if (lastResponse.StartsWith(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(40)) && running && discoveryThread == Thread.CurrentThread)
                             {
                                 SetConnected(true);
                                 return true;
@@ -421,7 +424,9 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         void StartDiscovery()
         { 
             connected = false;
-            var thread = new Thread(DiscoveryLoop) { Name = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(ThreadNameId), IsBackground = true };
+            var previous = discoveryThread;
+            var thread = new Thread(() => { previous?.Join(); DiscoveryLoop(); }) { Name = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(ThreadNameId), IsBackground = true };
+            discoveryThread = thread;
             debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(104), true);
             thread.Start();
             debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(108), true);
