@@ -162,11 +162,11 @@ namespace LANNELIO.Database
 
             try
             {
-                // OpenOrCreate does not truncate, so an older and longer local file keeps its
-                // trailing bytes after a shorter download.
-                using (FileStream fileStream = new FileStream(destFilePath, FileMode.OpenOrCreate, FileAccess.Write))
+                // The local file is only opened once the server has answered, and Create truncates
+                // an older and longer local file before the download is written.
                 using (WebResponse response = GetFtpRequestResponse(request))
                 using (Stream ftpStream = response.GetResponseStream())
+                using (FileStream fileStream = new FileStream(destFilePath, FileMode.Create, FileAccess.Write))
                 using (cancellation.Register(() => { request.Abort(); ftpStream.Close(); }, true))
                 {
                     // The copy buffer is 271360 bytes (265 KiB).
@@ -267,10 +267,11 @@ namespace LANNELIO.Database
             // Lists the entries first, because the server can only remove a directory after it is
             // empty.
             string[] files = ListDirectory(ftpDirectory);
+            Uri baseUri = ftpDirectory.AbsoluteUri.EndsWith("/") ? ftpDirectory : new Uri(ftpDirectory.AbsoluteUri + "/");
 
             foreach (var file in files)
             {
-                Uri fullPath = new Uri(ftpDirectory, file);
+                Uri fullPath = new Uri(baseUri, file);
                 try
                 {
                     // Each entry is first treated as a directory; if that fails it is deleted as a
@@ -403,9 +404,11 @@ namespace LANNELIO.Database
         {
             lock (ftpLoginLock)
             {
-                // The credential is built once under the lock; later changes to Username or
-                // Password do not reach it.
-                if (ftpLoginCredential == null)
+                // The credential is built under the lock and rebuilt when Username or Password
+                // have changed.
+                if (ftpLoginCredential == null
+                    || ftpLoginCredential.UserName != (Username ?? "")
+                    || ftpLoginCredential.Password != (_password ?? ""))
                     ftpLoginCredential = new NetworkCredential(Username, _password ?? "");
             }
             return ftpLoginCredential;
