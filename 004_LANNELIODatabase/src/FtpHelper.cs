@@ -25,9 +25,9 @@ namespace LANNELIO.Database
 
                 if (!string.IsNullOrEmpty(url.UserInfo))
                 {
-                    // The split happens after decoding, so a decoded password that still contains
-                    // ':' gives three parts and sets neither username nor password.
-                    String[] userPassword = HttpUtility.UrlDecode(url.UserInfo).Split(':');
+                    // The split happens after decoding and stops at the first ':', so a decoded
+                    // password that still contains ':' keeps it.
+                    String[] userPassword = HttpUtility.UrlDecode(url.UserInfo).Split(':', 2);
 
                     // No password defined?
                     if (userPassword.Length == 1)
