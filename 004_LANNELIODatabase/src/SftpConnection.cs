@@ -217,23 +217,25 @@ namespace LANNELIO.Database
         /// </returns>
         public bool DownloadFile(Uri sourceFtpPath, string destFilePath, CancellationToken cancellation = default)
         {
-            // OpenOrCreate does not truncate, so an older and longer local file keeps its trailing
-            // bytes. The cancellation token is not used in this method.
+            // Each attempt writes from the start and cuts the local file to the downloaded length,
+            // so an older and longer local file keeps no trailing bytes, and a missing remote file
+            // leaves it as it was. The cancellation token is not used in this method.
             using (FileStream fileStream = new FileStream(destFilePath, FileMode.OpenOrCreate))
             {
                 try
                 {
                     ExecuteSftpCommand((SftpClient sftp) =>
                     {
+                        fileStream.Position = 0;
                         sftp.DownloadFile(sourceFtpPath.LocalPath,
                                           fileStream);
+                        fileStream.SetLength(fileStream.Position);
                     });
                     return true;
                 }
-                catch (SftpPathNotFoundException)
+                catch (FileNotFoundException)
                 {
-                    // Reached only if the exception escapes unwrapped; ExecuteSftpCommand normally
-                    // rethrows a missing path as FileNotFoundException.
+                    // ExecuteSftpCommand rethrows a missing remote path as FileNotFoundException.
                     return false;
                 }
                 catch
@@ -260,6 +262,7 @@ namespace LANNELIO.Database
             {
                 ExecuteSftpCommand((SftpClient sftp) =>
                 {
+                    stream.Position = 0;
                     IAsyncResult? handle = null;
                     try
                     {
@@ -322,9 +325,12 @@ namespace LANNELIO.Database
 
         public bool DeleteFile(Uri ftpFilepath)
         {
-            // Routed through the directory delete: the listing of a plain file is expected to be
-            // empty or to fail, and Delete then removes the path itself.
-            return DeleteDirectory(ftpFilepath.LocalPath);
+            // A plain file is removed directly, without a directory listing.
+            ExecuteSftpCommand((SftpClient sftp) =>
+            {
+                sftp.DeleteFile(ftpFilepath.LocalPath);
+            });
+            return true;
         }
 
         public bool DeleteDirectory(Uri ftpDirectory)
@@ -389,8 +395,8 @@ namespace LANNELIO.Database
             {
                 var directory = sftp.ListDirectory(ftpPath.LocalPath, null);
                 if (directory != null)
-                    fileList = directory.Select(f => f.FullName)
-                                        .Where(d => d != "." && d != "..")
+                    fileList = directory.Where(d => d.Name != "." && d.Name != "..")
+                                        .Select(f => f.FullName)
                                         .ToArray();
             });
             return fileList ?? new string[0];

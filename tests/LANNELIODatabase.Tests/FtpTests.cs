@@ -25,6 +25,7 @@ public class FtpTests : IDisposable
         Assert.Equal(11, ftp.GetFileSize(file));
         Assert.True(DateTime.UtcNow - ftp.GetModifyDate(file) < TimeSpan.FromMinutes(5));
         var download = localFile + ".down";
+        File.WriteAllText(download, "an older and longer export");
         Assert.True(ftp.DownloadFile(file, download));
         Assert.Equal("tire export", File.ReadAllText(download));
         File.Delete(download);
@@ -89,6 +90,7 @@ public class FtpTests : IDisposable
         using var sftp = new SftpConnection(new Uri($"sftp://tester:secret@127.0.0.1:{server.Port}/"));
         var missing = new Uri($"sftp://127.0.0.1:{server.Port}/missing/tire.txt");
         Assert.ThrowsAny<Exception>(() => sftp.UploadFile(localFile, missing, true));
+        Assert.False(sftp.DownloadFile(missing, localFile + ".down"));
         Assert.Equal(-1, sftp.GetFileSize(missing));
         // A missing parent folder is created on the way.
         Assert.True(sftp.CreateDirectory(new Uri($"sftp://127.0.0.1:{server.Port}/a/b/c/")));
