@@ -469,9 +469,9 @@ namespace DrariZo
                     }
                     else
                     {
-                        // DeleteValue throws if the value is missing, so disabling when no entry
-                        // exists raises an exception.
-                        GetAutoStartRegistryKey(true)?.DeleteValue(appName);
+                        // DeleteValue does not throw if the value is missing, so disabling when no
+                        // entry exists succeeds.
+                        GetAutoStartRegistryKey(true)?.DeleteValue(appName, false);
                     }
                 }
                 else
