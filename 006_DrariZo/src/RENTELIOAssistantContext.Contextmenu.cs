@@ -112,9 +112,9 @@ namespace DrariZo
             {
                 if (toast != null)
                 {
-                    // An expiration of now makes the toast drop out of the notification center
-                    // instead of staying there after it is shown.
-                    if (temporary) toast.ExpirationTime = DateTime.Now.AddSeconds(0);
+                    // An expiration after the default message duration of Windows (5 seconds) makes
+                    // the toast drop out of the notification center once it has been shown.
+                    if (temporary) toast.ExpirationTime = DateTime.Now.AddSeconds(5);
                     // A tag lets a later toast with the same tag replace this one; without a tag
                     // each toast stays separate.
                     if (tag != null) toast.Tag = tag;
