@@ -69,7 +69,7 @@ namespace CyneRa007.Tests
 
                 adapter.OwnDLoc = "STATION1";
                 adapter.Refresh();
-                Assert.Equal(new[] { "LicensePlate", "Service", "DateTime", "Result" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+                Assert.Equal(new[] { "LicensePlate", "Service", "DateTime", "Result", "ResultIcon" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
                 Assert.Equal(2, grid.Rows.Count);
                 Assert.Equal(new[] { "result 1", "result 2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Result"].Value));
                 Assert.Equal("AWNTPTI000", grid.Rows[0].Cells["Service"].Value);

@@ -101,6 +101,7 @@ namespace CyneRa.AwnClient
             DataGridViewTextBoxColumn serviceCol	= null;
             DataGridViewTextBoxColumn resultCol	= null;
             DataGridViewTextBoxColumn vehicleCol	= null;
+            DataGridViewImageColumn iconCol	= null;
 
             // Header clicks are handled here rather than by the grid. Sorting goes through
             // m_List.SortKey and a Refresh, so the grid's own sort is not used for these columns.
@@ -112,7 +113,7 @@ namespace CyneRa.AwnClient
             m_DataGridView.AllowUserToOrderColumns	= false;
             m_DataGridView.AllowUserToResizeRows	= false;
             m_DataGridView.ReadOnly                 = true;
-            // Only the four columns added below are shown. No columns are generated from the bound
+            // Only the columns added below are shown. No columns are generated from the bound
             // properties.
             m_DataGridView.AutoGenerateColumns      = false;
             m_DataGridView.RowHeadersVisible        = false;
@@ -135,13 +136,16 @@ namespace CyneRa.AwnClient
             resultCol.HeaderText	= ColumnHeaderResult;   resultCol.DataPropertyName	= "Result";   resultCol.Name	= "Result";   resultCol.Width	= 75;  resultCol.ReadOnly	= true;
             vehicleCol.HeaderText	= ColumnHeaderVehicle;  vehicleCol.DataPropertyName	= "LicensePlate";vehicleCol.Name= "LicensePlate";vehicleCol.Width= 75;  vehicleCol.ReadOnly	= true;
             vehicleCol.SortMode  =  DataGridViewColumnSortMode.Automatic;
+            iconCol = new DataGridViewImageColumn();
+            iconCol.HeaderText = ""; iconCol.Name = ColumnNameResultIcon; iconCol.ReadOnly = true; iconCol.DefaultCellStyle.NullValue = null;
 
-            // The display order is plate, service, date/time, result. This differs from the order
+            // The display order is plate, service, date/time, result, result icon. This differs from the order
             // in which the columns were created above.
             m_DataGridView.Columns.Add(vehicleCol);
             m_DataGridView.Columns.Add(serviceCol);
             m_DataGridView.Columns.Add(idCol);
             m_DataGridView.Columns.Add(resultCol);
+            m_DataGridView.Columns.Add(iconCol);
 
             // The data is loaded first, so AutoResizeColumns measures the real cell contents
             // rather than an empty grid.
