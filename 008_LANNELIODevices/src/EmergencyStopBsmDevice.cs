@@ -15,6 +15,8 @@ namespace LANNELIO.Devices
         public abstract bool IsAcknowledgeableByHw { get; }
         public abstract bool HasSafetyBarrier { get; }
         private bool? _isEmergencyStopPushed = null;
+        private readonly object _stateUpdateLock = new object();
+        private Task _stateUpdateTask = Task.FromResult(0);
 
         /// <summary>
         /// Event for changes of Emergency Status.
@@ -101,7 +103,7 @@ namespace LANNELIO.Devices
                     if (FmVersion <= version1_9_1)
                     {
                         //Try to find request, which is currently running
-                        var running = this.requestList.Where(r => (r.RequestPacket.Type == BsmEthernetBase.PacketType.ERROR_OCCURED || r.RequestPacket.Type == BsmEthernetBase.PacketType.ERR_FIXED) && !r.IsCompleted);
+                        var running = this.requestList.Where(r => r.RequestPacket.Type == BsmEthernetBase.PacketType.REQ_LASER && !r.IsCompleted);
                         //if one of the commands is running don't change laser state
                         if (running.Any())
                         {
@@ -114,12 +116,16 @@ namespace LANNELIO.Devices
                     // it. The state is updated on the thread pool, so EmergencyStopChanged fires
                     // outside the receive thread and possibly after this method returns.
                     packetArgs.Handled = true;
-                    Task.Run(() =>
+                    // ERROR_OCCURED means the stop is pushed, and ERR_FIXED means it is
+                    // released.
+                    bool pushed = (BsmEthernetBase.PacketType)packetArgs.Packet.Type == BsmEthernetBase.PacketType.ERROR_OCCURED;
+                    lock (this._stateUpdateLock)
                     {
-                        // ERROR_OCCURED means the stop is pushed, and ERR_FIXED means it is
-                        // released.
-                        IsEmergencyStopPushed = (BsmEthernetBase.PacketType)packetArgs.Packet.Type == BsmEthernetBase.PacketType.ERROR_OCCURED;
-                    });
+                        this._stateUpdateTask = this._stateUpdateTask.ContinueWith(_ =>
+                        {
+                            IsEmergencyStopPushed = pushed;
+                        }, TaskScheduler.Default);
+                    }
                 }
             }
             base.OnPacketReceived(packetArgs);
