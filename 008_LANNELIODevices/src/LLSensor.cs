@@ -681,6 +681,8 @@ namespace LANNELIO.Devices
                 return null;
 
             var d = packet.ResultData;
+            if (d == null)
+                return null;
 
             // Four bytes per float. The X value of each point is its index, and trailing bytes
             // that do not make a full float are dropped.
