@@ -419,11 +419,11 @@ namespace LANNELIO.Devices
         }
 
         /// <summary>
-        /// Equals and GetHashCode keep reference semantics, so Equals can be false where == is
-        /// true; dictionary and set lookups by PacketType are affected the same way.
+        /// Equals and GetHashCode compare by code, matching ==; dictionary and set lookups by
+        /// PacketType use the code as well.
         /// </summary>
-        public override bool Equals(object obj) => base.Equals(obj);
+        public override bool Equals(object obj) => obj is PacketType other && other.value == value;
 
-        public override int GetHashCode() => base.GetHashCode();
+        public override int GetHashCode() => value.GetHashCode();
     }
 }
