@@ -123,7 +123,7 @@ namespace Tirescan.Core
 
         public override object Clone()
         {
-            TireExportElement element = (TireExportElement)this.MemberwiseClone();
+            TireExportElement element = new TireExportElement(this.Name, this.Parent) { Enabled = this.Enabled };
             foreach (KeyValuePair<BaseTireMap, TireExportInfo> info in this.TireExportInfos)
             {
                 // Each tire export is copied under the same tire key.
@@ -501,7 +501,9 @@ namespace Tirescan.Core
 
         public override object Clone()
         {
-            return this.MemberwiseClone();
+            MultipleFileExportElement element = (MultipleFileExportElement)this.MemberwiseClone();
+            element.Files = this.Files?.Select(f => f.Clone() as FileExportElement).ToArray();
+            return element;
         }
 
         #endregion
@@ -606,7 +608,11 @@ namespace Tirescan.Core
         }
         public override object Clone()
         {
-            return this.MemberwiseClone();
+            TireExportInfo info = (TireExportInfo)this.MemberwiseClone();
+            info.RatingImageExport = this.RatingImageExport?.Clone() as FileExportElement;
+            info.FalseColorImageExport = this.FalseColorImageExport?.Clone() as FileExportElement;
+            info.TirePhotosExport = this.TirePhotosExport?.Clone() as MultipleFileExportElement;
+            return info;
         }
         #endregion
 
