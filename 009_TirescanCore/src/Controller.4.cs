@@ -126,11 +126,13 @@ namespace Tirescan.Core
 			// and none are added.
 			if (!tire.IsEmpty) {
 				SetDefaultTreadSectors(tire, out var sectors);
-				mpoint = new SectorsMeasurePoint(sectors, tire.InnerOuterPosition) {
-					GrooveParams = DefaultGrooveParams,
-					DepthLineParams = CreateDepthLineParams(tire),
-					SectorParams = CreateDefaultSectorParams(),
-				};
+				if (tire.RunningTreadArea.IsValid) {
+					mpoint = new SectorsMeasurePoint(sectors, tire.InnerOuterPosition) {
+						GrooveParams = DefaultGrooveParams,
+						DepthLineParams = CreateDepthLineParams(tire),
+						SectorParams = CreateDefaultSectorParams(),
+					};
+				}
 			}
 
 			CalculateTreadDepths(tire, mpoint);
@@ -201,7 +203,10 @@ namespace Tirescan.Core
 
 			// The running tread area is stored on the tire as a side effect, and
 			// CreateDepthLineParams later reads it back.
-			GetTreadArea(GetEnvelope(tire), out var treadArea, out var _);
+			if (!GetTreadArea(GetEnvelope(tire), out var treadArea, out var _) || !treadArea.IsValid) {
+				tire.RunningTreadArea = Tetragon.Round(new TetragonF());
+				return;
+			}
 			tire.RunningTreadArea = Tetragon.Round(treadArea);
 			var testArea = Rectangle.Round(tire.RunningTreadArea.ToRectangle());
 
