@@ -473,9 +473,14 @@ namespace Tirescan.Core
                     }
                     // All rating tasks must finish before notifications are switched back on and
                     // events are raised.
-                    Task.WaitAll(rateTires.ToArray());
-
-                    DisableMapDataNotification = false;
+                    try
+                    {
+                        Task.WaitAll(rateTires.ToArray());
+                    }
+                    finally
+                    {
+                        DisableMapDataNotification = false;
+                    }
 
                     foreach (TireMap tire in tMapProject.Tires)
                         this.RaiseTireRatingChanged(new MapEventArgs(tire));
