@@ -253,10 +253,10 @@ namespace Tirescan.Core
                             maxY = entry.DepthValue * 1.05f;
                     }
 
-                    if (SectorMpoint != null)
+                    if (SectorMpoint?.Sectors != null && SectorMpoint.Sectors.Any())
                     {
-                        // Sectors without a result count as 0; Max throws if Sectors is empty and
-                        // is not null-checked here.
+                        // Sectors without a result count as 0; Max is only reached when Sectors
+                        // holds at least one entry.
                         float maxSector = SectorMpoint.Sectors.Max(sector => sector.Result?.Value ?? 0);
                         if (maxSector > maxY)
                             maxY = maxSector + maxSector * 0.05f;
@@ -462,7 +462,8 @@ namespace Tirescan.Core
             {
                 // The line is drawn first so the dots sit on top; DrawLines needs at least two
                 // points.
-                graphics.DrawLines(pen, depthLinePoints.Select(pt => pt.Item1).ToArray());
+                if (depthLinePoints.Count > 1)
+                    graphics.DrawLines(pen, depthLinePoints.Select(pt => pt.Item1).ToArray());
             }
 
             foreach (var pt in depthLinePoints)
@@ -640,8 +641,8 @@ namespace Tirescan.Core
             if (dLine == null)
                 return 0;
 
-            // This divides by FactorMmPerPtX while the other conversions multiply by it.
-            return depthLineIndex / dLine.FactorMmPerPtX;
+            // This multiplies by FactorMmPerPtX like the other conversions.
+            return depthLineIndex * dLine.FactorMmPerPtX;
         }
 
         /// <summary>
