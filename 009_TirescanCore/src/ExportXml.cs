@@ -641,18 +641,20 @@ namespace Tirescan.Core
             {
                 TireRating rating = baseTire.Rating;
                 CultureInfo culture = Language;
+                int exportMajor = exportSettings.ExportMajorVersion > 0 ? exportSettings.ExportMajorVersion : Exporter.NewestVersion.Major;
 
-                // The element names depend on the requested major version from the settings.
+                // The element names depend on the requested major version from the settings, or
+                // the newest major when none is requested.
                 // Consumers of major 2 or lower expect VehicleEvaluation, EvaluationID and
                 // WearPatternID. Newer ones expect TireRating, Rating and WearPattern.
-                if (exportSettings.ExportMajorVersion <= 2)
+                if (exportMajor <= 2)
                     writer.WriteStartElement("VehicleEvaluation");
                 else
                     writer.WriteStartElement("TireRating");
 
                 #region general rating
 
-                if (exportSettings.ExportMajorVersion < 3)
+                if (exportMajor < 3)
                     writer.WriteStartElement("EvaluationID");
                 else
                     writer.WriteStartElement("Rating");
@@ -669,7 +671,7 @@ namespace Tirescan.Core
 
                 #region wear pattern
 
-                if (exportSettings.ExportMajorVersion < 3)
+                if (exportMajor < 3)
                     writer.WriteStartElement("WearPatternID");
                 else
                     writer.WriteStartElement("WearPattern");
@@ -840,10 +842,10 @@ namespace Tirescan.Core
 
         private string FtoStr(float value, in ExportXmlSettings exportSettings)
         {
-            // The "n" format rounds to DecimalPlaces and uses the invariant culture's group
-            // separator. With 2 places, 1234.567 becomes "1,234.57", and the decimal point is
+            // The "F" format rounds to DecimalPlaces and writes no group separator. With 2
+            // places, 1234.567 becomes "1234.57", and the decimal point is
             // always '.', whatever Language is set to.
-            return value.ToString($"n{exportSettings.DecimalPlaces}", CultureInfo.InvariantCulture);
+            return value.ToString($"F{exportSettings.DecimalPlaces}", CultureInfo.InvariantCulture);
         }
     }
 

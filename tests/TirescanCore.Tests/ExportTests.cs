@@ -32,6 +32,18 @@ public class ExportTests
     }
 
     [Fact]
+    public void Xml_export_writes_numbers_without_group_separators()
+    {
+        var car = TestData.CreateMeasuredCar(6);
+        car.Tires[0].MeasurePoints.Add(new MeasureStampDepth(1250.5f, 40, 5) { Name = "stamp" });
+        string path = Path.Combine(dir, "stamp.xml");
+
+        controller.ExportXmlFile(car, path, new ExportInfo(), controller.CreateDefaultExportXmlSettings());
+
+        Assert.Equal("1250.5", (string)XDocument.Load(path).Descendants("DepthStamp").Single().Element("PosX")!);
+    }
+
+    [Fact]
     public void Unknown_xml_version_is_refused()
     {
         var settings = controller.CreateDefaultExportXmlSettings();
