@@ -265,7 +265,7 @@ public static class Exporter
                         // The value passed to TimeSpan is assumed to count ticks from the Unix
                         // epoch, so TotalSeconds gives Unix seconds.
                         TimeSpan ts = new TimeSpan(project.Date.Value.ToUniversalTime().ToUnixTicks());
-                        bw.Write(CreateTstPropKey("CreateDate", ts.TotalSeconds.ToString()));
+                        bw.Write(CreateTstPropKey("CreateDate", ts.TotalSeconds.ToString(CultureInfo.InvariantCulture)));
                     }
                     if (!string.IsNullOrEmpty(comment))
                         comment = comment + " - Vehicle comment: " + project.Comment;
@@ -301,8 +301,8 @@ public static class Exporter
     public static void ExportImage(string filename, TireScanPhoto photo, ImageFormat format, int quality = 100)
     {
         var codecAndParams = photo?.Image?.CreateQualityCodec(format, quality);
-        // An empty directory part becomes an empty string, which CreateDirectory rejects.
-        Directory.CreateDirectory(Path.GetDirectoryName(filename) ?? string.Empty);
+        // An empty directory part becomes an empty string, for which no directory is created.
+        CreateDirectoryIfNotExists(Path.GetDirectoryName(filename) ?? string.Empty);
         photo?.SaveImage(filename, codecAndParams?.Item1, codecAndParams?.Item2);
     }
     public static void ExportImage(string filename, System.Drawing.Image image, ImageFormat format)
@@ -313,7 +313,7 @@ public static class Exporter
     {
         if (image is null || string.IsNullOrEmpty(filename))
             return;
-        Directory.CreateDirectory(Path.GetDirectoryName(filename) ?? string.Empty);
+        CreateDirectoryIfNotExists(Path.GetDirectoryName(filename) ?? string.Empty);
 
         image.Save(filename, format, quality);
     }
