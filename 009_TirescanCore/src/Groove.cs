@@ -264,11 +264,12 @@ namespace Tirescan.Core
             PointF[] points = new PointF[origins.Count];
             for (int i = 0; i < origins.Count; i++)
             {
-                Range range = origins.ElementAt(i).Value;
+                var entry = origins.ElementAt(i);
+                Range range = entry.Value;
                 widths[i] = range.Length * tire.FactorX;
 
-                // Row index i here is the dictionary order, not the original Y value.
-                points[i] = new PointF(i * tire.FactorY, (range.Begin + range.Length / 2f) * tire.FactorX);
+                // The row position uses the original Y value stored as the dictionary key.
+                points[i] = new PointF(entry.Key * tire.FactorY, (range.Begin + range.Length / 2f) * tire.FactorX);
             }
 
             
