@@ -107,12 +107,12 @@ namespace Tirescan.Core
                         // becomes 200x200 at Y=0.
                         if (freeCutOutRect.Width > freeCutOutRect.Height)
                         {
-                            freeCutOutRect.Y += (freeCutOutRect.Width - freeCutOutRect.Height) / 2;
+                            freeCutOutRect.Y -= (freeCutOutRect.Width - freeCutOutRect.Height) / 2;
                             freeCutOutRect.Height = freeCutOutRect.Width;
                         }
                         else if (freeCutOutRect.Height > freeCutOutRect.Width)
                         {
-                            freeCutOutRect.X += (freeCutOutRect.Height - freeCutOutRect.Width) / 2;
+                            freeCutOutRect.X -= (freeCutOutRect.Height - freeCutOutRect.Width) / 2;
                             freeCutOutRect.Width = freeCutOutRect.Height;
                         }
                     }
