@@ -200,7 +200,7 @@ namespace Tirescan.Core
 				{
 					Logger.Log(ex, "Failed to delete temporary tire finding image file: " + inputFile, ELogType.Warning);
 				}
-				CleanupOutputDirectories(Path.GetFileNameWithoutExtension(inputFile));
+				TryCleanupOutputDirectories(Path.GetFileNameWithoutExtension(inputFile));
 			}
 
 			// Reached only when the loop ends without a return or throw.
@@ -459,6 +459,10 @@ namespace Tirescan.Core
 					TireFindingToolProcess = process;
 
 					process.Start();
+					if (tireCenterStartInfo.RedirectStandardOutput)
+					{
+						process.BeginOutputReadLine();
+					}
 
 					Logger.Log("Tire Finding Tool process started.", ELogType.Debug);
 
@@ -534,6 +538,10 @@ namespace Tirescan.Core
 
 		private void OnTireFindingTool_Exited(object? sender, EventArgs e)
 		{
+			if (sender != null && !ReferenceEquals(sender, TireFindingToolProcess))
+			{
+				return;
+			}
 			if (!isStopRequested)
 			{
 				Logger.Log("Tire Finding Tool crashed, try to restart.", ELogType.Error);
