@@ -124,9 +124,10 @@ namespace Tirescan.Core
       /// </summary>
       public T Get<T>(IBaseMap map, string key)
       {
-         // This is a direct cast, so a value of another type throws InvalidCastException, and a
-         // missing key throws for value types instead of giving default(T).
-         return (T)Get(map, key);
+         // This is a direct cast, so a value of another type throws InvalidCastException; a
+         // missing key gives default(T).
+         object value = Get(map, key);
+         return value == null ? default(T) : (T)value;
       }
 
       /// <summary>
@@ -227,10 +228,13 @@ namespace Tirescan.Core
       /// </summary>
       public void ClearAll()
       {
-         // RemoveMap removes entries while this loop enumerates the same dictionary's keys.
-         foreach (IBaseMap map in mapAdditions.Keys)
+         // RemoveMap removes entries, so this loop enumerates a copy of the dictionary's keys.
+         lock (lockAdditions)
          {
-            RemoveMap(map);
+            foreach (IBaseMap map in mapAdditions.Keys.ToArray())
+            {
+               RemoveMap(map);
+            }
          }
       }
 
