@@ -87,9 +87,8 @@ namespace Tirescan.Core
 
                     float actualValue = valueMap[currentValueIndex];
 
-                    // With NaN as InvalidValue this comparison is never true, since NaN equals
-                    // nothing, so NaN cells are not passed through here.
-                    if (actualValue == invalidValue)
+                    // Equals also matches NaN, so NaN cells are passed through as well.
+                    if (actualValue.Equals(invalidValue))
                     {
                         // Value is invalid and not touched -> will not be calculated
                         outValues[currentValueIndex] = actualValue;
@@ -112,7 +111,7 @@ namespace Tirescan.Core
                             float tmpValue = valueMap[readIndex];
 
 
-                            if (tmpValue != invalidValue)
+                            if (!tmpValue.Equals(invalidValue))
                             {
                                 // Copy value to help array for sorting later
                                 helpArray[new_index++] = tmpValue;
@@ -131,7 +130,7 @@ namespace Tirescan.Core
                             // Actual value
                             float tmpValue = valueMap[readIndex];
 
-                            if (tmpValue != invalidValue)
+                            if (!tmpValue.Equals(invalidValue))
                             {
                                 // Copy value to help array for sorting later
                                 helpArray[new_index++] = tmpValue;
