@@ -129,8 +129,8 @@ namespace Tirescan.Core {
                         CustomPropertyBase[] custompropertes = project.CustomProperties.ToArray();
                         foreach (var customProp in custompropertes) {
                             // Custom property names share the dictionary with the list entries. A
-                            // translated name that equals an existing key makes Add throw.
-                            tableInfosDictionary.Add(customProp.GetTranslatedDisplayName(), GetCustomPropertyValue(customProp));
+                            // translated name that equals an existing key is skipped.
+                            tableInfosDictionary.TryAdd(customProp.GetTranslatedDisplayName(), GetCustomPropertyValue(customProp));
                         }
                     }
 
