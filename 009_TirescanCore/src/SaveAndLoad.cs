@@ -312,17 +312,14 @@ namespace Tirescan.Core
 					gufWrapper.AddToFile("VehiclePicturesID#" + i.ToString(), pics[i].ImageID);
 				}
 
-				// TireCount is written even when the tire loop below is skipped.
+				// TireCount is written before the tire maps below.
 				gufWrapper.AddToFile("TireCount", vehicle.Count);
 
 				// Save all Tires
-				if (additionalInformation != null)
+				for (int i = 0; i < vehicle.Tires.Length; i++)
 				{
-					for (int i = 0; i < vehicle.Tires.Length; i++)
-					{
-						var tire = vehicle.Tires[i];
-						WriteMap(tire, i.ToString(), language, (TireOcrResult)additionalInformation.OcrResults?.FirstOrDefault(ocr => ocr.SourceTire == tire));
-					}
+					var tire = vehicle.Tires[i];
+					WriteMap(tire, i.ToString(), language, (TireOcrResult)additionalInformation?.OcrResults?.FirstOrDefault(ocr => ocr.SourceTire == tire));
 				}
 			}
 
