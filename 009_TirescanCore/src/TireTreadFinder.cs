@@ -31,7 +31,7 @@ namespace Tirescan.Core
 
 
             // BERECHNEN
-            for(var height = (int)Math.Round(tire.Height * 0.15); height < (tire.Height * 0.7); height += (int)Math.Round(tire.Height * 0.1))
+            for(var height = (int)Math.Round(tire.Height * 0.15); height < (tire.Height * 0.7); height += Math.Max(1, (int)Math.Round(tire.Height * 0.1)))
             {
                 // Only the angle from the last height is kept in treadAngleOUT.
                 tireTreadRanges.Add(TireCalc.FindTireTread(tire.Values, tire.Width, tire.Height, height, tire.FactorX, flankAngle, 0.2f, out treadAngleOUT));
