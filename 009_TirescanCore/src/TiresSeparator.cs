@@ -33,7 +33,7 @@ namespace Tirescan.Core
         /// </summary>
         public float MaxAscentAfterLowPointInMM { get; set; } = 20;
 
-        private float invalid;
+        private float invalid = Coordinate.InvalidValue;
 
         public TiresSeparator()
             : base()
