@@ -298,6 +298,7 @@ internal class TreadAnalyser
 						// Anhand des Bereiches den Tiefenwert bestimmen
 						DepthLine depthLine = GetOrCreateDepthline(mpoint);
 						var values = CalculateSectorTreadDepthAuto(res.AreaOfInterest, depthLine, TreadAnalyser.SHOULDER_VALUE_THRESHOLD_MIN_FACTOR);
+						res.ValueRaw = values.GetValue();
 
 						// Flächige Punkte in einer Liste abspeichern
 						var points = new List<Point>();
@@ -305,8 +306,8 @@ internal class TreadAnalyser
 						{
 							for (int y = res.AreaOfInterest.Top; y < res.AreaOfInterest.Bottom; ++y)
 							{
-								// res.ValueRaw is read here before any value has been assigned to
-								// it in this method.
+								// res.ValueRaw holds the provisional shoulder depth worked out
+								// from the sector values above.
 								if (this.DepthMap[x, y] >= (res.ValueRaw - TreadAnalyser.SHOULDER_VALUE_THRESHOLD_MIN_FACTOR) &&
 									this.DepthMap[x, y] <= (res.ValueRaw + TreadAnalyser.SHOULDER_VALUE_THRESHOLD_MIN_FACTOR))
 								{
