@@ -94,10 +94,11 @@ namespace Tirescan.Core
                     var shoulderDepthValue = result.Value;
                     ERatingLevel shoulderDepthRatingLevel = ERatingLevel.Undefined;
 
-                    // Unlike the tread loop, this branch has no value < 0 guard first. A negative
-                    // depth therefore falls below a positive critical limit and is stored as
-                    // Critical, yet it is still excluded from the minimum.
-                    if (shoulderDepthValue < ratingParams.CriticalShoulderDepth)
+                    // As in the tread loop, negative depths mean no measurement. They stay
+                    // Undefined and are excluded from the minimum.
+                    if (shoulderDepthValue < 0)
+                        shoulderDepthRatingLevel = ERatingLevel.Undefined;
+                    else if (shoulderDepthValue < ratingParams.CriticalShoulderDepth)
                         shoulderDepthRatingLevel = ERatingLevel.Critical; // critical
                     else if (shoulderDepthValue < ratingParams.MarginalShoulderDepth)
                         shoulderDepthRatingLevel = ERatingLevel.Marginal; // marginal
