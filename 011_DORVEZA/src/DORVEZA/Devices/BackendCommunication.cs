@@ -34,6 +34,10 @@ namespace DORVEZA.Devices
         /// Hook to ADSNotification.
         /// </summary>
         private Dictionary<string, uint> notificationList = new Dictionary<string, uint>();
+        /// <summary>
+        /// Guards <see cref="notificationList"/> against the notification callback thread.
+        /// </summary>
+        private readonly object notificationLock = new();
         #endregion PRIVATE PROPERTIES
 
         #region EVENTS
@@ -62,12 +66,11 @@ namespace DORVEZA.Devices
             Port = port;
         }
         /// <summary>
-        /// The finalizer calls Disconnect, which also touches the managed AdsClient during
-        /// finalization.
+        /// The finalizer does not touch the managed AdsClient, which may already be finalized.
         /// </summary>
         ~BeckhoffCommunication()
         {
-            Dispose();
+            Dispose(false);
         }
         #endregion CONSTRUCTORS
 
@@ -210,17 +213,20 @@ namespace DORVEZA.Devices
         /// </summary>
         private void ClearNotifications()
         {
-            // When disconnected the handles are only forgotten locally, not deleted on the device.
-            if (IsConnected == true)
+            lock (notificationLock)
             {
-                foreach (var key in notificationList.Keys)
+                // When disconnected the handles are only forgotten locally, not deleted on the device.
+                if (IsConnected == true)
                 {
-                    adsClient.DeleteDeviceNotification(notificationList[key]);
+                    foreach (var key in notificationList.Keys)
+                    {
+                        adsClient.DeleteDeviceNotification(notificationList[key]);
+                    }
                 }
+                // Runs whether or not the device delete happened, so the list is always empty
+                // afterwards.
+                notificationList.Clear();
             }
-            // Runs whether or not the device delete happened, so the list is always empty
-            // afterwards.
-            notificationList.Clear();
         }
 
         /// <summary>
@@ -237,12 +243,15 @@ namespace DORVEZA.Devices
             if (IsConnected == false)
                 throw new Exception("ADS client not connected");
 
-            //create notification
-            uint notificationHandle = adsClient.AddDeviceNotification(spsVariable, dataSize,
-                    new NotificationSettings(AdsTransMode.OnChange, cycleTimeMS, 0), null);
-            // Registering the same variable again overwrites the stored handle, so the earlier
-            // device notification is never deleted.
-            notificationList[spsVariable] = notificationHandle;
+            lock (notificationLock)
+            {
+                //create notification
+                uint notificationHandle = adsClient.AddDeviceNotification(spsVariable, dataSize,
+                        new NotificationSettings(AdsTransMode.OnChange, cycleTimeMS, 0), null);
+                // Registering the same variable again overwrites the stored handle, so the earlier
+                // device notification is never deleted.
+                notificationList[spsVariable] = notificationHandle;
+            }
         }
         /// <summary>
         /// Removes a <see cref="notificationList"/> from looking for notifications
@@ -252,15 +261,18 @@ namespace DORVEZA.Devices
         {
             // The loop ends right after Remove; going on would make the enumerator throw because
             // the dictionary changed.
-            foreach (var key in notificationList.Keys)
+            lock (notificationLock)
             {
-
-                if (key.Equals(spsVariable))
+                foreach (var key in notificationList.Keys)
                 {
-                    if (IsConnected == true)
-                        adsClient.DeleteDeviceNotification(notificationList[key]);
-                    notificationList.Remove(key);
-                    return;
+
+                    if (key.Equals(spsVariable))
+                    {
+                        if (IsConnected == true)
+                            adsClient.DeleteDeviceNotification(notificationList[key]);
+                        notificationList.Remove(key);
+                        return;
+                    }
                 }
             }
         }
@@ -277,12 +289,20 @@ namespace DORVEZA.Devices
         {
             // Maps the device handle back to the variable name; notifications with an unknown
             // handle raise nothing.
-            foreach(var key_value in notificationList)
+            List<string> matches = new List<string>();
+            lock (notificationLock)
             {
-                if(key_value.Value == e.Handle)
+                foreach(var key_value in notificationList)
                 {
-                    NotificationsEvent?.Invoke(this, new SPSNotificationEventArgs(key_value.Key, e.Data));
+                    if(key_value.Value == e.Handle)
+                    {
+                        matches.Add(key_value.Key);
+                    }
                 }
+            }
+            foreach (var key in matches)
+            {
+                NotificationsEvent?.Invoke(this, new SPSNotificationEventArgs(key, e.Data));
             }
         }
 
@@ -298,9 +318,15 @@ namespace DORVEZA.Devices
         /// </summary>
         public void Dispose()
         {
-            // Dispose only disconnects; it does not suppress finalization, so the finalizer calls
-            // Disconnect a second time.
-            Disconnect();
+            // Dispose disconnects and suppresses finalization.
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (disposing)
+                Disconnect();
         }
     }
 

@@ -60,7 +60,7 @@ namespace DORVEZA.Devices
             Port = port;
         }
         /// <summary>
-        /// Runs along with the base finalizer, so Dispose is called once from each.
+        /// Runs before the base finalizer; Dispose here only ends the simulated connection.
         /// </summary>
         ~BeckhoffSimulationCommunication()
         {
