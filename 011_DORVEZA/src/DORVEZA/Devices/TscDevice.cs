@@ -132,6 +132,7 @@ namespace DORVEZA.Devices
         private int reserveCaptures;
         private Image? photoForGripperPosition;
         private bool measurementStartedBySps;
+        private bool isCameraRightTriggered;
         private Stopwatch? measurementTimer;
         private TireCameraLightingDeviceHelper tireCameraHelper;
         private LightingProfile[]? lightingProfiles;
@@ -491,6 +492,7 @@ namespace DORVEZA.Devices
                     if (value == true)
                     {
                         WriteMeasureTimeLog("Camera right triggered");
+                        isCameraRightTriggered = true;
                         // The trigger chooses which camera takes the next photo and which side's
                         // gripper correction is used.
                         TireCamera = TireCameraRight;
@@ -515,6 +517,7 @@ namespace DORVEZA.Devices
                     if (value == true)
                     {
                         WriteMeasureTimeLog("Camera left triggered");
+                        isCameraRightTriggered = false;
                         TireCamera = TireCameraLeft;
                         waitOnCameraTriggeredResetEvent.Set();
                     }
@@ -1708,7 +1711,7 @@ namespace DORVEZA.Devices
 
                 // Without a project id, the current local time string is used as the file name
                 // stem.
-                var filename = param?.ProjectUid ?? DateTime.Now.ToString();
+                var filename = param?.ProjectUid ?? DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
                 StorePhotoAsync(tirePhoto, filename, result, centerOffset, correctionValue);
             }
 
@@ -1719,7 +1722,7 @@ namespace DORVEZA.Devices
             }
 
             // install tire sensor on the correct side
-            if (TireCamera == TireCameraLeft)
+            if (TireCamera == TireCameraLeft && (TireCameraLeft != TireCameraRight || !isCameraRightTriggered))
             {
                 SetGripperOffsetLeft(correctionValue);
                 WriteMeasureTimeLog($"Drive gripper to {correctionValue}mm center offset on the left side.");
@@ -1750,7 +1753,7 @@ namespace DORVEZA.Devices
             if (result is not null)
             {
                 float correctionValue = 0;
-                if (TireCamera == TireCameraRight)
+                if (TireCamera == TireCameraRight && (TireCameraLeft != TireCameraRight || isCameraRightTriggered))
                 {
                     centerOffset = Config.TireCameraRightCenterOffset;
                     mmPerPixel = Config.TireCameraRightPixelToMM;
