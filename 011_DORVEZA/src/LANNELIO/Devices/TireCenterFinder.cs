@@ -23,9 +23,10 @@ namespace LANNELIO.Devices
         public static TireCenterResult FindTireCenter(Image img, Byte edge_detection_threshold, Int32 detection_image_size, Byte minimumTireSizePercent)
         {
             
-            // GetTempFileName creates an empty file that is never deleted here; only the ".jpg"
-            // path written below is removed in the finally block.
-            var tempFilePath = System.IO.Path.GetTempFileName() + ".jpg";
+            // GetTempFileName creates an empty file; both it and the ".jpg" path written below
+            // are removed in the finally block.
+            var tempBasePath = System.IO.Path.GetTempFileName();
+            var tempFilePath = tempBasePath + ".jpg";
             Image im = null;
             TireCenterResult detectionResult;
             try
@@ -50,6 +51,7 @@ namespace LANNELIO.Devices
             {
                 im?.Dispose();
                 // Runs even when detection throws, so no temp JPEG is left behind.
+                System.IO.File.Delete(tempBasePath);
                 System.IO.File.Delete(tempFilePath);
             }
         }
