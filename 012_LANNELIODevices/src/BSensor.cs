@@ -589,6 +589,7 @@ public class BSensor : ILineSensor {
         if(this.IsGrabbing) {
             throw new Exception("Device is already grabbing");
         }
+        this.grabStopping = false;
         this.grabTask = Task.Run(delegate() {
             using (OxStream sensorStream = this.StartSensorGrab()) {
                 try {
@@ -630,7 +631,6 @@ public class BSensor : ILineSensor {
 
     private OxStream StartSensorGrab() {
         lock (this.grabLock) {
-            this.grabStopping = false;
             OxStream? stream = null;
             this.ExecuteSensorCmd(delegate (Ox sensor) {
                 stream = sensor.CreateStream();
@@ -640,7 +640,7 @@ public class BSensor : ILineSensor {
             stream.ReceiveBufferSize = 1024*1024;
             
             stream.Start();
-            this.IsGrabbing = true;
+            if (!this.grabStopping) this.IsGrabbing = true;
             return stream;   
         }
     }
