@@ -53,9 +53,12 @@ namespace LANNELIO.Devices
 
         public override int GetHashCode()
         {
-            // This is the object hash, not derived from Product or Serialnumber, so equal
-            // descriptors are not guaranteed equal hashes.
-            return base.GetHashCode();
+            // This is derived from Product and Serialnumber, so equal descriptors get
+            // equal hashes.
+            unchecked
+            {
+                return ((Product?.GetHashCode() ?? 0) * 397) ^ (Serialnumber?.GetHashCode() ?? 0);
+            }
         }
     }
 }

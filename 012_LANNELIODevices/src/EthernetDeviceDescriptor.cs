@@ -77,8 +77,8 @@ namespace LANNELIO.Devices
 
         public override int GetHashCode()
         {
-            // The hash comes from the base, which is reference based, so value-equal descriptors
-            // can hash differently and hashed collections will not match them.
+            // The hash comes from the base, which is derived from Product and Serialnumber, so
+            // equal descriptors get equal hashes.
             return base.GetHashCode();
         }
     }
