@@ -124,7 +124,7 @@ namespace LANNELIO.Devices
             if (!Directory.Exists(Path.GetDirectoryName(path)))
             {
                 string directoryName = Path.GetDirectoryName(path);
-                if (directoryName != null)
+                if (!string.IsNullOrEmpty(directoryName))
                 {
                     Directory.CreateDirectory(directoryName);
                 }
