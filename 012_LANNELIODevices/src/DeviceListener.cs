@@ -34,9 +34,9 @@ namespace LANNELIO.Devices
 
         ~DeviceListener()
         {
-            // The finalizer runs the full Dispose, which stops listeners and waits on the poll
-            // task.
-            this.Dispose();
+            // The finalizer only clears the listening flag; stopping listeners and waiting on the
+            // poll task is left to Dispose.
+            IsListening = false;
         }
 
         public void Dispose()
@@ -52,14 +52,17 @@ namespace LANNELIO.Devices
         #region structure functions
         public Device[] GetAvailableDevices()
         {
-            // Copies the list without taking the knownDevices lock, so a concurrent update can
-            // make the copy fail or see a partial state.
-            return knownDevices.ToArray();
+            // Copies the list under the knownDevices lock so a concurrent update cannot be seen
+            // half applied.
+            lock (knownDevices)
+            {
+                return knownDevices.ToArray();
+            }
         }
 
         public bool IsDeviceAvailable(Device device)
         {
-            return knownDevices.IndexOf(device) > -1;
+            return GetAvailableDevices().Contains(device);
         }
         #endregion
 
@@ -182,7 +185,7 @@ namespace LANNELIO.Devices
                 try
                 {
                     //neue Geräte
-                    foreach (Device dev in deviceList.Where((dev) => !knownDevices.Any(knDev => knDev.Descriptor.Equals(dev.Descriptor))).ToArray())
+                    foreach (Device dev in deviceList.Where((dev) => !GetAvailableDevices().Any(knDev => knDev.Descriptor.Equals(dev.Descriptor))).ToArray())
                     {
                         AddDeviceToList(dev);
                     }
@@ -195,7 +198,7 @@ namespace LANNELIO.Devices
                 try
                 {
                     //entfernte Geräte
-                    foreach (Device knDev in knownDevices.Where(knDev => !deviceList.Any(dev => dev.Descriptor.Equals(knDev.Descriptor))).ToArray())
+                    foreach (Device knDev in GetAvailableDevices().Where(knDev => !deviceList.Any(dev => dev.Descriptor.Equals(knDev.Descriptor))).ToArray())
                     {
                         RemoveDeviceFromList(knDev);
                     }
