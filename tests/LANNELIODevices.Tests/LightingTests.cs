@@ -89,6 +89,11 @@ namespace LANNELIODevices.Tests
             lighting.SetLightProfiles(new[] { new DuoLightingProfile("A", 0, 0), new DuoLightingProfile("B", 0, 0) });
             Assert.Equal("A", lighting.CurrentLightProfile);
             Assert.ThrowsAny<ArgumentException>(() => lighting.SetLightProfiles(new[] { new DuoLightingProfile("A", 0, 0), new DuoLightingProfile("A", 1, 1) }));
+
+            // Profiles can be set again after all of them were taken away.
+            lighting.SetLightProfiles(Array.Empty<LightingProfile>());
+            lighting.SetLightProfiles(new[] { new DuoLightingProfile("B", 0, 0) });
+            Assert.Equal("B", lighting.CurrentLightProfile);
         }
     }
 }

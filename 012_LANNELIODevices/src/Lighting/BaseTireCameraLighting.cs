@@ -43,7 +43,7 @@ namespace LANNELIO.Devices.Lighting
 			// "Off" is always kept as the current profile. A key that is no longer present falls
 			// back to "DefaultBrightness", then to the first profile. With no profiles that first
 			// key is null.
-			if (CurrentLightProfile != "Off" && !LightingProfiles.ContainsKey(CurrentLightProfile))
+			if (CurrentLightProfile != "Off" && (CurrentLightProfile == null || !LightingProfiles.ContainsKey(CurrentLightProfile)))
 			{
 				CurrentLightProfile = GetLightProfile("DefaultBrightness") != null ? "DefaultBrightness" : LightingProfiles.FirstOrDefault().Key;
 			}
