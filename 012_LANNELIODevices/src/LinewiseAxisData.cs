@@ -82,7 +82,7 @@ namespace LANNELIO.Devices
         public LinewiseAxisData()
         {
             // base.Height is set to 1 because this class hides Height with its own property; the
-            // base Length is therefore Width, which SetValues checks against.
+            // base Length is therefore Width.
             base.Height = 1;
             indexingProcedure = rowIndexing;
         }
@@ -121,9 +121,9 @@ namespace LANNELIO.Devices
         /// <param name="values">The values.</param>
         public override void SetValues(float[] values)
         {
-            // SetValues compares against base.Length (Width times base Height of 1), not the
-            // override, so it expects Width values even for ColumnFirst.
-            if ((values?.Length ?? 0) != base.Length)
+            // SetValues compares against the overridden Length, so it expects Width values for
+            // RowFirst and Height values for ColumnFirst.
+            if ((values?.Length ?? 0) != Length)
                 throw new ArgumentOutOfRangeException(nameof(values), "Committed array has an invalid size. Possibly a 3 instead of a 2 dimensional array was passed.");
             this.values = values;
         }
