@@ -327,9 +327,9 @@ public class WSensor : ILineSensor {
         }
         set {
             if (value != _triggerDivider) {
-                // The value is written as given without the -1 used when reading, so after the
-                // cache is cleared the getter returns value + 1.
-                SensorWriteData("SetTriggerEncoderStep=" + value.ToString());
+                // The sensor step is one less than the divider, so value - 1 is written and the
+                // getter returns value after the cache is cleared.
+                SensorWriteData("SetTriggerEncoderStep=" + (value - 1).ToString());
                 _triggerDivider = -1;
                 HasUnsavedChanges = true;
             }
@@ -413,6 +413,8 @@ public class WSensor : ILineSensor {
     /// <summary>Attemps to connect to the sensor.</summary>
     /// <exception cref="Exception">If failed to connect</exception>
     public void Connect() {
+        // lockSensorCmd is taken first, in the same order as the read and write paths that reconnect.
+        lock (this.lockSensorCmd)
         lock (this.lockSensorConnection) {
             // Reconnecting always drops any existing handle first so only one SDK connection is
             // open per instance.
@@ -537,7 +539,7 @@ public class WSensor : ILineSensor {
         int lineLength = data.MaxLineLength;
         // A zero line count or line length skips the copy and yields empty grids.
         int vectorCount = lineCount * lineLength;
-        float invalidValue = float.MinValue;
+        float invalidValue = this.InvalidValue;
         AbsoluteAxisData gridY = new AbsoluteAxisData(lineCount, lineLength, EIndexOrientation.RowFirst);
         AbsoluteAxisData gridZ = new AbsoluteAxisData(lineCount, lineLength, EIndexOrientation.RowFirst);
         if (vectorCount > 0) {
@@ -946,7 +948,10 @@ public class WSensor : ILineSensor {
     /// <param name="timeout">Timeout in ms.</param>
     /// <returns>Returns the count of scanlines if successful or error.</returns>
     private int WaitForImage(int bufferSize, ref double[] x, ref double[] z, int timeout) {
-        // Only z is created when null; x is passed to the SDK as it is.
+        // Buffers that are null are created with bufferSize entries.
+        if (x == null) {
+            x = new double[bufferSize];
+        }
         if (z == null) {
             z = new double[bufferSize];
         }
