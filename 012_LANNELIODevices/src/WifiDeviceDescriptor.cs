@@ -35,6 +35,7 @@ namespace LANNELIO.Devices
             var b = ((EthernetDeviceDescriptor)obj2);
 
             if(a != b) return false;
+            if (obj1 is null || obj2 is null) return ReferenceEquals(obj1, obj2);
 
             if (obj1.WifiProperties != null && obj2.WifiProperties == null) return false;
             if (obj1.WifiProperties == null && obj2.WifiProperties != null) return false;
