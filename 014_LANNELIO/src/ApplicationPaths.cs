@@ -97,8 +97,15 @@ public class ApplicationPaths
 
         if (createIfNotExists && !Directory.Exists(path))
         {
-            // Full control for authenticated users lets every account on the machine write here.
-            CreateDirectory(path, AccessedUser.AuthenticatedUserSid, FileRights.FullControl, true);
+            if (setAccessToAuthenticatedUser)
+            {
+                // Full control for authenticated users lets every account on the machine write here.
+                CreateDirectory(path, AccessedUser.AuthenticatedUserSid, FileRights.FullControl, true);
+            }
+            else
+            {
+                Directory.CreateDirectory(path);
+            }
         }
 
         return path;
