@@ -196,11 +196,11 @@ namespace LANNELIO
             foreach (Match match in regex.Matches(line))
             {
                 var value = match.Value; // e.g. ";Lieferdatum"
-                // An empty match adds an empty field twice, once here and once below.
+                // An empty match adds a single empty field.
                 if (value.Length == 0)
                     columns.Add(string.Empty);
-
-                columns.Add(value.TrimStart(delimiter));
+                else
+                    columns.Add(value.TrimStart(delimiter));
             }
             return columns.ToArray();
         }
