@@ -9,9 +9,10 @@ namespace LANNELIO
     {
         public static long ToUnixTicks(this DateTime dateTime)
         {
-            // The difference is not converted to UTC first, so a local DateTime is handled as if
-            // it were UTC.
-            return (dateTime - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks;
+            // A local DateTime is converted to UTC first; other kinds are handled as if
+            // they were UTC.
+            DateTime utc = dateTime.Kind == DateTimeKind.Local ? dateTime.ToUniversalTime() : dateTime;
+            return (utc - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks;
         }
 
         public static int GetWeekOfYear(this DateTime time)
