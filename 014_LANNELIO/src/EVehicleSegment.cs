@@ -96,7 +96,7 @@ public enum EVehicleSegment
     /// <summary>
     /// When on a towbar that has 2 tires
     /// </summary>
-    TrailerTowbar_1,
+    TrailerTowbar_1 = TrailerRear_3 + 1,
 
     /// <summary>
     /// When on a towbar that has 2 tires
