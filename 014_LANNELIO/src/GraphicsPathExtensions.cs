@@ -34,6 +34,7 @@ namespace LANNELIO
 
             if (mat != null)
             {
+                mat.Reset();
                 mat.RotateAt(-angle, midPoint);
                 source.Transform(mat);
             }
