@@ -78,6 +78,8 @@ namespace LANNELIO
 					bins [i] = new System.Collections.Generic.List<T>();
 				}
 				AddDataPoints(values);
+			} else {
+				bins = new System.Collections.Generic.List<T>[0];
 			}
 		}
 		/// <summary>
@@ -162,11 +164,11 @@ namespace LANNELIO
 			//Search around the value for nonzero values
 			//Start with a radius of 1 away, then increment the radius outwards in both directions
 			for (int i = startIndex + 1 , j = startIndex - 1; freq == 0 && (j > -1 || i < BinCount); i++, j--) {
-				if (i < BinCount && GetFreq (i) > 0) {
+				if (i > -1 && i < BinCount && GetFreq (i) > 0) {
 					//Return i, which is the closest value to the search start
 					return this.GetBinRange(i);
 				} 
-				if (j > -1 && GetFreq (j) > 0) {
+				if (j > -1 && j < BinCount && GetFreq (j) > 0) {
 					//Return j, which is the closest value to the search start
 					return this.GetBinRange(j);
 				}
@@ -188,7 +190,7 @@ namespace LANNELIO
 			}
 			// Bin index is floor((value - MinValue) / (Range / BinCount)); e.g. min 0, max 10 and
 			// 5 bins give a width of 2, so 3 goes to bin 1 and 10 comes out as 5.
-			int i = (int)Math.Floor((value - (dynamic)MinValue) / ((dynamic)this.Range / BinCount));
+			int i = (int)Math.Floor((double)(value - (dynamic)MinValue) * BinCount / (double)(dynamic)this.Range);
 			// MaxValue itself would land one past the last bin, so it is folded into the last bin
 			// to keep the upper bound inclusive.
 			if (i >= BinCount && value.CompareTo(MaxValue) == 0) {
