@@ -11,7 +11,9 @@ namespace LANNELIO
         { }
 
         public HttpClientWithProxy(HttpMessageHandler handler)
-            : base(CreateHttpHandlerWithProxy(handler as HttpClientHandler))
+            : base(handler is null || handler is HttpClientHandler
+                ? CreateHttpHandlerWithProxy(handler as HttpClientHandler)
+                : handler)
         { }
 
         public HttpClientWithProxy(HttpMessageHandler handler, bool disposeHandler)
