@@ -166,7 +166,7 @@ namespace LANNELIO
             {
                 // The side that overshoots its limit by the larger ratio decides the scale, and
                 // the other side follows the aspect ratio.
-                if ((double)image.Width / maxWidth > (double)image.Height / maxHeight)
+                if (maxHeight <= 0 || (maxWidth > 0 && (double)image.Width / maxWidth > (double)image.Height / maxHeight))
                 {
                     return image.ResizeImage(maxWidth, 0);
                 }
@@ -285,7 +285,10 @@ namespace LANNELIO
                     foreach (var image in images.Take(maxShownImages).Reverse())
                     {
                         Rectangle rect = new Rectangle((int)(i * 0.1f * size.Width), (int)(i * 0.1f * size.Height), newSize.Width, newSize.Height);
-                        g.DrawImage(image.CreateFilledImage(size), rect);
+                        using (Bitmap filled = image.CreateFilledImage(size))
+                        {
+                            g.DrawImage(filled, rect);
+                        }
                         if (maxShownImages > 1)
                         {
                             using (Pen pen = new Pen(Color.FromArgb(60, Color.White)))
