@@ -71,10 +71,13 @@ namespace LANNELIO
 
         private bool RemoveReference(LockReference reference)
         {
-            if (reference != null && referenceList.Remove(reference))
+            lock (allLockListLock)
             {
-                UpdateAllList();
-                return true;
+                if (reference != null && referenceList.Remove(reference))
+                {
+                    UpdateAllList();
+                    return true;
+                }
             }
 
             return false;
@@ -86,7 +89,7 @@ namespace LANNELIO
             {
                 if (!HasReferences)
                 {
-                    if (allLockList.TryRemove(LockResource, out _))
+                    if (((ICollection<KeyValuePair<object, PartialLock>>)allLockList).Remove(new KeyValuePair<object, PartialLock>(LockResource, this)))
                         return true;
                 }
             }
