@@ -12,10 +12,10 @@ public struct TirePosition
     private const string SPARE_TIRE_POS_STR = "SPARE_TIRE";
     /// <summary>
     /// The ^ anchor belongs only to the POS branch and the $ only to the SPARE branch. That means
-    /// "2Lxyz" matches, and so does "xSPARE_TIRE". [LlRr]+ also takes runs like "LR", but M for
-    /// center is not accepted, even though ToPositionString writes it.
+    /// "2Lxyz" matches, and so does "xSPARE_TIRE". [LlRrMm]+ also takes runs like "LR", and M is
+    /// accepted for center, as ToPositionString writes it.
     /// </summary>
-    private const string TIRE_POSITION_REGEX = @"^(?<POS>\d+[LlRr]+[IiOo]?)|(?<SPARE>SPARE_TIRE\d*)$";
+    private const string TIRE_POSITION_REGEX = @"^(?<POS>\d+[LlRrMm]+[IiOo]?)|(?<SPARE>SPARE_TIRE\d*)$";
     private const string REGEX_GROUP_POS = @"POS";
     private const string REGEX_GROUP_SPARE_TIRE = @"SPARE";
 
@@ -233,7 +233,7 @@ public struct TirePosition
                 if (regexMatch.Groups[REGEX_GROUP_POS].Success)
                 {
                     // "(POS) is a regex group"
-                    // "^(?<POS>\d+[LlRr]+[IiOo]?)|(?<SPARE>SPARE_TIRE\d*)$"
+                    // "^(?<POS>\d+[LlRrMm]+[IiOo]?)|(?<SPARE>SPARE_TIRE\d*)$"
                     // Starts with a number, then a letter, etc. 
                     // EX: (4L( or(2RI( 
                     // EX: '2','R','I'
@@ -249,8 +249,7 @@ public struct TirePosition
                     tirePos.Axle = int.Parse(positionString.Substring(positionDigits.Index, positionDigits.Length));
 
                     // This is the first character after the digits. For something like "2LR" only
-                    // the first letter sets the side. The 'm' case is never reached through the
-                    // pattern.
+                    // the first letter sets the side.
                     switch (char.ToLower(positionString[positionDigits.Index + positionDigits.Length]))
                     {
                         case 'l':
@@ -283,7 +282,7 @@ public struct TirePosition
                 else if (regexMatch.Groups[REGEX_GROUP_SPARE_TIRE].Success)
                 {
                     // "(SPARE |) is a regex group
-                    // "^(?<POS>\d+[LlRr]+[IiOo]?)|(?<SPARE>SPARE_TIRE\d*)$"
+                    // "^(?<POS>\d+[LlRrMm]+[IiOo]?)|(?<SPARE>SPARE_TIRE\d*)$"
                     // EX: "SPARE_TIRE2"
                     tirePos.IsSpareTire = true;
                 }
