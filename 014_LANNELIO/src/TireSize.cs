@@ -112,10 +112,10 @@ public class TireSize
     {
         if (width != 0 && ratio != 0 && rimDiameter != 0)
         {
-            // Half an inch is 12.7 mm, so this is the rim in mm plus one sidewall height. For
-            // 215/65R16 that is 203.2 + 139.75 = 342.95. Adding a second sidewall would give the
+            // An inch is 25.4 mm, so this is the rim in mm plus two sidewall heights. For
+            // 215/65R16 that is 406.4 + 279.5 = 685.9, which is the
             // full outer diameter.
-            return (rimDiameter * 12.7f) + (width * ratio / 100);
+            return (rimDiameter * 25.4f) + (2 * width * ratio / 100);
         }
 
         return 0;

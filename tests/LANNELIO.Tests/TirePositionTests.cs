@@ -60,7 +60,7 @@ public class TirePositionTests
     {
         var size = TireSize.Parse("215 / 65 ZR 16");
         Assert.Equal(new TireSize(215, 65, 16), size);
-        Assert.Equal(342.95f, size.GetTireDiameter(), 2);
+        Assert.Equal(685.9f, size.GetTireDiameter(), 2);
         Assert.False(TireSize.TryParse("215-65-16", out var none));
         Assert.Null(none);
         Assert.Equal("?/?R?", TireSize.Parse("").ToString());
