@@ -45,6 +45,7 @@ namespace LANNELIO
                 _translationTable = value;
 
                 UpdateLanguages(value);
+                _currentLanguage = null;
             }
         }
 
@@ -215,8 +216,10 @@ namespace LANNELIO
                         break; // No more placeholders to replace
 
                     // The cell is wrapped in single braces, so a row "Country" replaces
-                    // "{Country}"; this cast throws if the cell is DBNull.
-                    string placeholder = $"{{{(string)row[0]}}}";
+                    // "{Country}"; rows whose cell is not a string (e.g. DBNull) are skipped.
+                    if (!(row[0] is string key))
+                        continue;
+                    string placeholder = $"{{{key}}}";
 
                     // Skip exceptions
                     if (exceptedPlaceholders != null && exceptedPlaceholders.Contains(placeholder))
