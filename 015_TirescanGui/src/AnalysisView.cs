@@ -361,9 +361,9 @@ namespace Tirescan.Gui
             var val = MeasurementSettings.Default.StampDiameter;
             if (val < MeasurementSettings.Default.StampDiameterMin || val > MeasurementSettings.Default.StampDiameterMax)
             {
-                // A stored diameter outside the configured limits is replaced by half the width of
-                // the track-bar range, in track units.
-                MeasurementSettings.Default.StampDiameter = (trackStampDiameter.Maximum - trackStampDiameter.Minimum) / 2f;
+                // A stored diameter outside the configured limits is replaced by the midpoint of
+                // the track-bar range, converted to mm.
+                MeasurementSettings.Default.StampDiameter = (trackStampDiameter.Maximum + trackStampDiameter.Minimum) / 200f;
             }
 
             cbtnFixHorizontal.ShortcutKeys = Keys.Control | Keys.H;
@@ -884,6 +884,11 @@ namespace Tirescan.Gui
                 else if (label is MeasureLabelStampDepth stampLabel)
 				{
 					stampLabel.MeasurePoint.TargetPoint = new DataPoint(0, 0, 0, 0, EPinType.Red);
+					if (label == previewLabel)
+					{
+						controller.MeasureDepthStamp(map, stampLabel.MeasurePoint);
+					}
+					else
                     await Task.Run(() =>
 					{
 						var measurePoint = stampLabel.MeasurePoint;
@@ -1960,6 +1965,8 @@ namespace Tirescan.Gui
 				return;
 			}
 			ViewMode = ViewMode ^ EViewMode.Standard;
+			UpdateRanges();
+			UpdateUI();
 		}
 
 		private void contextBtnEnvelopeView_Click(object sender, EventArgs e)
@@ -1969,6 +1976,11 @@ namespace Tirescan.Gui
 			if (ViewMode == 0)
 			{
 				contextBtnStandardView.PerformClick();
+			}
+			else
+			{
+				UpdateRanges();
+				UpdateUI();
 			}
 		}
 
@@ -2186,9 +2198,8 @@ namespace Tirescan.Gui
             }
             else
             {
-                // Unparsable text falls back to the bar's raw value, which is then multiplied by
-                // 100 again below.
-                val = trackStampDiameter.Value;
+                // Unparsable text falls back to the bar's current value, converted to mm.
+                val = trackStampDiameter.Value / 100f;
             }
             trackStampDiameter.Value = (int)Math.Round(val * 100);
         }

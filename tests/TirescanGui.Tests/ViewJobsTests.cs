@@ -152,6 +152,18 @@ public class ViewJobsTests
             Assert.InRange(((MeasurePointDepth)measures[0]).GetResult().Value, 5.5, 6.5);
             Field<ToolStripItem>(view, "btnAbort").PerformClick();
 
+            // Text that is no number in the stamp diameter box (in the stamp button's drop-down) leaves the diameter as it was.
+            var stampButton = Field<ToolStripSplitButton>(view, "tbtnMeasureStampDepth");
+            var stampBar = Field<TrackBarMenuItem>(view, "trackStampDiameter");
+            var stampBox = Field<ToolStripTextBox>(view, "tstxtStampDiameter");
+            stampButton.ShowDropDown();
+            var diameter = stampBar.Value;
+            stampBox.Text = "abc";
+            Mouse(stampBox.TextBox, "OnLostFocus", EventArgs.Empty);
+            Assert.Equal(diameter, stampBar.Value);
+            stampButton.HideDropDown();
+            Field<ToolStripItem>(view, "btnAbort").PerformClick();
+
             // Erase: a press of the eraser (20 px) on the tread clears the cells under it.
             int Erased() => Enumerable.Range(0, tire.Length).Count(i => tire[i] == Coordinate.InvalidValue);
             var erasedBefore = Erased();
