@@ -103,9 +103,9 @@ namespace Tirescan.Gui
             }
         }
         [DefaultValue(true)] 
-        public bool AutoUpdateXRange { get; set; }
+        public bool AutoUpdateXRange { get; set; } = true;
         [DefaultValue(true)]
-        public bool AutoUpdateYRange { get; set; }
+        public bool AutoUpdateYRange { get; set; } = true;
         public float MinimumX
         {
             get { return _minimumX; }
@@ -289,7 +289,7 @@ namespace Tirescan.Gui
         }
         protected PointF TranslateToValue(PointF point)
         {
-            return new PointF((point.X - MinimumX) * stepCooX, (this.ClientRectangle.Height) - ((point.Y - MinimumY) * stepCooY));
+            return new PointF(point.X / stepCooX + MinimumX, ((this.ClientRectangle.Height) - point.Y) / stepCooY + MinimumY);
         }        
         protected override void OnSizeChanged(EventArgs e)
         {
