@@ -266,6 +266,7 @@ namespace Tirescan.Gui
             {
                 RemoveCustomField(currCtrl);
             }
+            UpdateHasCustomProperties();
         }
         #endregion
 
