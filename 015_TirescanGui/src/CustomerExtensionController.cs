@@ -295,7 +295,7 @@ namespace Tirescan.Gui
                     try
                     {
                         StatusToken status = new StatusToken(text);
-                        await WaitingForm.StartShowDialog(text, () => action(status.CancellationToken), gui.MainForm);
+                        await WaitingForm.StartShowDialog(status, () => action(status.CancellationToken), gui.MainForm);
                     }
                     catch (Exception ex)
                     {                    
