@@ -58,6 +58,14 @@ public class InterfaceJobsTests
             await Get("SetComment?comment=front%20left%20worn");
             Assert.Equal("<status>OK</status>", await Get("AddCustomInfo?name=color&value=red"));
             Assert.Equal(("W-1", "WVW0001", "AB-12", 1234, "front left worn"), (Project.Id, Project.VIN, Project.LicensePlate, Project.Mileage, Project.Comment));
+            // A vehicle photo sent without a timestamp is added to the vehicle.
+            using (var photo = new MemoryStream())
+            {
+                new Bitmap(8, 8).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+                int pictures = Project.Pictures.Count;
+                await TestApp.Gui.ExecuteApiCmdAsync("{\"vehiclepictures\":[{\"type\":\"base64\",\"data\":\"" + Convert.ToBase64String(photo.ToArray()) + "\"}]}");
+                Assert.Equal(pictures + 1, Project.Pictures.Count);
+            }
 
             await Get("SaveXmlFileTo?path=" + Uri.EscapeDataString(Path.Combine(dir, "v.xml")));
             Assert.Contains("id=\"W-1\"", File.ReadAllText(Path.Combine(dir, "v.xml")));

@@ -27,7 +27,10 @@ namespace Tirescan.Gui
     /// </summary>
     public static class TireScanApi
     {
-        private static object apiCmdLock = new object();
+        private static readonly SemaphoreSlim apiCmdSemaphore = new SemaphoreSlim(1, 1);
+        // Set while a command runs, so a command that an extension sends from within it does not
+        // wait for itself.
+        private static readonly AsyncLocal<bool> apiCmdRunning = new AsyncLocal<bool>();
 
         private static Core.Controller? _controllerInstance;
         private static GuiController? _guiControllerInstance;
@@ -76,11 +79,16 @@ namespace Tirescan.Gui
         /// </summary>
         public static async Task<bool> ExecuteApiCmdAsync(JObject? apiJson, TireMapProject? project, StatusToken? cancellation = null)
         {
+            bool nested = apiCmdRunning.Value;
             try
             {
-                // Commands are serialized through one shared lock object. Two callers with command
+                // Commands are serialized through one shared semaphore. Two callers with command
                 // objects never interleave project changes within this process.
-                Monitor.Enter(apiCmdLock);
+                if (!nested)
+                {
+                    await apiCmdSemaphore.WaitAsync();
+                    apiCmdRunning.Value = true;
+                }
                 if (apiJson == null || !apiJson.HasValues)
                 {
                     // A null or empty command object counts as success, and no temp file or log
@@ -1287,11 +1295,10 @@ namespace Tirescan.Gui
                                                 if (string.IsNullOrEmpty(visualInspectionsArg))
                                                     continue;
 
-                                                // Decoding happens before splitting, so an encoded
-                                                // "&semi" becomes a real separator here. "a&semi;b"
-                                                // decodes to "a;;b" and splits into three parts.
-                                                visualInspectionsArg = DecodeSemicolon(visualInspectionsArg)!;
-                                                var viParameters = visualInspectionsArg.Split(';');
+                                                // Each field is decoded after splitting, so an
+                                                // encoded "&semi" stays a literal semicolon inside
+                                                // its field.
+                                                var viParameters = visualInspectionsArg.Split(';').Select(p => DecodeSemicolon(p)!).ToArray();
                                                 //parse arguments
                                                 if (viParameters.Length >= 3)
                                                 {
@@ -1391,7 +1398,8 @@ namespace Tirescan.Gui
                 // The lock is released here on every exit path, including the early "return false"
                 // branches and any exception thrown by a command handler. The caller then sees
                 // either the exception or false.
-                Monitor.Exit(apiCmdLock);
+                if (!nested)
+                    apiCmdSemaphore.Release();
             }
 
             return true;
@@ -1823,9 +1831,10 @@ namespace Tirescan.Gui
                                 // detect a resend.
                                 cyriRiaPhoto.ImageID = id;
                             }
-                            // The timestamp is in .NET ticks. When it is missing, long.MinValue is
-                            // passed to the DateTime constructor.
-                            cyriRiaPhoto.Timestamp = new DateTime(ticks);
+                            // The timestamp is in .NET ticks. When it is missing, the photo keeps
+                            // the timestamp assigned by CreateTireScanPhoto.
+                            if (ticks != long.MinValue)
+                                cyriRiaPhoto.Timestamp = new DateTime(ticks);
                             result.Add(cyriRiaPhoto);
                         }
                     }
