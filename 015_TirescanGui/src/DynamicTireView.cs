@@ -90,11 +90,10 @@ namespace Tirescan.Gui
             // skipped.
             if (tiresProject != null && tiresProject.Length > 0)
             {
-                foreach (var kvp in tireBoxes)
+                foreach (var kvp in tireBoxes.ToList())
                 {
-                    // RemoveTireBox takes entries out of tireBoxes while this loop walks over it,
-                    // so the loop can only run through without throwing when nothing needs
-                    // removing.
+                    // RemoveTireBox takes entries out of tireBoxes, so this loop walks over a
+                    // copy of its entries.
                     if (!tiresProject.Contains(kvp.Key))
                     {
                         RemoveTireBox(kvp.Key);
@@ -105,8 +104,9 @@ namespace Tirescan.Gui
                 int width = GetOptimizeTireBoxWidth();
                 foreach (TireMap tire in tiresProject)
                 {
-                    // A new box is built for every tire on each rebuild; AddTireBox then
-                    // overwrites the old dictionary entry without disposing the old box.
+                    // A new box is built for every tire on each rebuild; the old box of the
+                    // tire is unhooked and disposed before the new one takes its entry.
+                    RemoveTireBox(tire);
                     DetailedTireBoxContainer tireCell = CreateTireBox(tire, width);
                     AddTireBox(tireCell, tireIndex);
                     tireIndex++;
