@@ -395,7 +395,7 @@ namespace Tirescan.Gui
 
             // A post-processing file is kept only if it is the project's own file, compared
             // case-insensitively as Windows paths are.
-            if (postProcessingManager.CurrentFile != null && !postProcessingManager.CurrentFile.FullName.Equals(project.FilePath, StringComparison.CurrentCultureIgnoreCase))
+            if (postProcessingManager.CurrentFile != null && !postProcessingManager.CurrentFile.FullName.Equals(project?.FilePath, StringComparison.CurrentCultureIgnoreCase))
             {
                 postProcessingManager.CurrentFile = null;
             }
@@ -412,7 +412,7 @@ namespace Tirescan.Gui
                 GuiController.HandleErrors(ex, ErrorStrings.MILANIX_ERROR_TITLE);
             }
 
-            CustomerExtension?.OnProjectCreated(project?.ProjectType, project.Uid);
+            CustomerExtension?.OnProjectCreated(project?.ProjectType, project?.Uid);
         }
 
         /// <summary>
