@@ -451,8 +451,9 @@ namespace Tirescan.Gui
 							{
 								return true;
 							}
+							// Without a tire, OCR runs while some axle has no result yet.
 							TireLayout tireLayout = tireMapProject2.GetTireLayout();
-							return controller.GetAllTireOcrResults(tireMapProject2).Any((TireMapOcrResult results) => tireLayout.Axles.Any((Axle axle) => results.SourceTire != null && axle.Number == results.SourceTire.GetLocation().Axle));
+							return tireLayout.Axles.Any((Axle axle) => !controller.GetAllTireOcrResults(tireMapProject2).Any((TireMapOcrResult results) => results.SourceTire != null && axle.Number == results.SourceTire.GetLocation().Axle));
 						}
 					}
 					else if (AutoOcrMode == AutoOcrCaptureMode.AllTires)
