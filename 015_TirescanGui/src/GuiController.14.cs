@@ -198,14 +198,13 @@ namespace Tirescan.Gui
 
                     // Dot-Code
                     string newDot = tire.Dot;
-                    // With applyDotToAll, every tire takes the date code, even when its reading is
-                    // not valid. Otherwise only the source tire takes it, and only when the label
-                    // is valid.
-                    if (applyDotToAll || (tireMapOcrResult.SourceTire == tire && CheckOcrElementValidity(ocrResult.Dot)))
+                    // With applyDotToAll, every tire takes the date code. Otherwise only the source
+                    // tire takes it. In both cases only when the label is valid.
+                    if (CheckOcrElementValidity(ocrResult.Dot) && (applyDotToAll || tireMapOcrResult.SourceTire == tire))
                     {
                         newDot = ocrResult.Dot.Text;
                     }
-                    else if (ocrResult.Dot.IsMistakenlyDetected && ocrResult.Dot.Text == tire.Dot)
+                    else if (ocrResult.Dot != null && ocrResult.Dot.IsMistakenlyDetected && ocrResult.Dot.Text == tire.Dot)
                     {
                         newDot = null;
                     }
@@ -514,7 +513,7 @@ namespace Tirescan.Gui
 
                 if (photo == null || forceConfirmPhoto || Properties.Settings.Default.OcrConfirmPhoto)
                 {
-                    var photoIdx = tire.Pictures.IndexOf(photo);
+                    var photoIdx = photo == null ? 0 : tire.Pictures.IndexOf(photo);
 
                     // A grabbed photo that did not end up in tire.Pictures cannot be confirmed, so
                     // the run aborts.
@@ -554,6 +553,7 @@ namespace Tirescan.Gui
                     }
                     result = waitTask.Result;
                 }, this.MainForm);
+                aborted |= result == null;
 
                 if (result != null)
                 {
@@ -561,7 +561,7 @@ namespace Tirescan.Gui
 
                     // Declining in HandleOcrResult counts as an abort, so the method returns false
                     // even though a result exists.
-                    if (this.HandleOcrResult(result, EOcrOverwrite.Ask))
+                    if (this.HandleOcrResult(result, overwriting))
                     {
                         CustomerExtension?.OnOcrFinished(result);
                         return true;
@@ -577,7 +577,7 @@ namespace Tirescan.Gui
                 return false;
             }
 
-            // Reached when OCR returned null without a cancel, which returns true.
+            // Reached when OCR returned no result or the result was declined, which returns false.
             return !aborted;
         }
         #endregion tire camera
