@@ -34,6 +34,9 @@ namespace Tirescan.Gui
 {
     public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
     {
+        // Set while a scan's command is running on the GUI thread.
+        private bool barcodeScanBusy;
+
         #region Form handling
         public async Task<DialogResult> WaitOnFormClosing(Form form, CancellationToken cancellationToken = default)
         {
@@ -506,10 +509,11 @@ namespace Tirescan.Gui
             }
 
             // other barcode scan are currently in process
-            if (!Monitor.TryEnter(barcodeReaderLock))
+            if (barcodeScanBusy || !Monitor.TryEnter(barcodeReaderLock))
             {
                 return;
             }
+            barcodeScanBusy = true;
 
             try
             {
@@ -523,6 +527,7 @@ namespace Tirescan.Gui
             {
                 // The method is re-entered on the GUI thread through InvokeOnGuiThread, so the
                 // lock is only released by the call that actually took it.
+                barcodeScanBusy = false;
                 if (Monitor.IsEntered(barcodeReaderLock))
                 {
                     Monitor.Exit(barcodeReaderLock);
