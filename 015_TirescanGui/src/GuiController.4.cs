@@ -473,8 +473,14 @@ public sealed partial class GuiController : INotifyPropertyChanged, IDisposable
 							bool closeEnded = false;
 							form.BeginInvoke(new Action(delegate
 							{
-								form.Close();
-								closeEnded = true;
+								try
+								{
+									form.Close();
+								}
+								finally
+								{
+									closeEnded = true;
+								}
 							}));
 							while (!closeEnded)
 							{
