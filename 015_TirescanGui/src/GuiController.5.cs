@@ -860,7 +860,7 @@ namespace Tirescan.Gui
                 prevents |= EFinishingPrevents.UnplausibleMeasurements;
             }
 
-            if (IsInputFieldsPlausible && Settings.Default.CheckTireInfoDiffers)
+            if (!IsInputFieldsPlausible && Settings.Default.CheckTireInfoDiffers)
             {
                 prevents |= EFinishingPrevents.UnplausibleTireInfos;
             }
