@@ -686,9 +686,9 @@ namespace Tirescan.Gui
 							catch (Exception ex)
 							{
 								var errorResult = HandleErrors(ex, "", "", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error, null);
-								// Only Cancel stops the export; Ignore leaves retry false, so the
+								// Only Abort or Cancel stops the export; Ignore leaves retry false, so the
 								// protocol is marked completed below despite the error.
-								if (errorResult == DialogResult.Cancel)
+								if (errorResult == DialogResult.Abort || errorResult == DialogResult.Cancel)
 								{
 									return false;
 								}
