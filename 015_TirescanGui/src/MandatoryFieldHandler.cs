@@ -140,6 +140,7 @@ public class MandatoryFieldHandler
         };
 
         AddMandatoryField(mandatoryField);
+        mandatoryField.OriginalProperties["BackColor"] = control.BackColor;
     }
 
     /// <summary>
