@@ -115,6 +115,7 @@ namespace Tirescan.Gui
             // Clears post-processing tasks left over from an earlier run, which the wait below
             // would otherwise include.
             dataPostProcessingTasks.Clear();
+            vehiclePhotoGrabbingTask = null;
 
             ITireCameraDevice? tireCamera = null;
             IVehicleCameraDevice? vehicleCamera = null;
@@ -151,8 +152,8 @@ namespace Tirescan.Gui
                                 measureProcess.TireCameraCaptureTiming = ETireCameraCaptureTiming.AfterMeasurement;
 
                                 // Holds the device measurement task until the first tire photo
-                                // arrives. OnTirePhotoGrabbed sets the event again, and
-                                // cancellation is the only other way out of the wait.
+                                // arrives. OnTirePhotoGrabbed or the end of the grab task sets
+                                // the event again, and cancellation also ends the wait.
                                 waitForTirePhotoGrabbedResetEvent.Reset();
                                 measureProcess.Status.StatusText = Core.Properties.Strings.GrabbingRimImage;
                             }
@@ -229,6 +230,7 @@ namespace Tirescan.Gui
                     {
                         DelayTirePhotoGrabIfNecessary(tireCamera, measureProcess);
                         StartGrabTirePhoto(tireCamera, measureProcess);
+                        waitForTirePhotoGrabbedResetEvent.Set();
                     });
                 }
 
