@@ -23,7 +23,7 @@ namespace Tirescan.Gui
     /// </summary>
     public partial class MilanixHistoryDlg : DefaultDialogForm
     {
-        private bool queryRunning;
+        private volatile bool queryRunning;
 
         /// <summary>
         /// Constructs a new history dialog
@@ -234,7 +234,7 @@ namespace Tirescan.Gui
                 StopQuery();
 
                 // wait for stop...
-                var waitTask = Task.Run( () => { while( this.queryRunning ) { } } );
+                var waitTask = Task.Run( async () => { var sw = Stopwatch.StartNew(); while( this.queryRunning && sw.ElapsedMilliseconds < 6000 ) { await Task.Delay( 10 ); } } );
                 // After 6 seconds the method carries on even if the previous query never reported
                 // its end, so a new query can be issued while the old one is still marked running.
                 await Task.WhenAny( waitTask, Task.Delay( 6000 ) );
