@@ -63,7 +63,8 @@ namespace Tirescan.Gui
                 // UpdateSelectedPhoto applies to the new boxes.
                 UpdatePreviewBoxes();
                 // An empty or null array gives -1, meaning no photo is chosen.
-                SelectedPhotoIndex = (value == null || value.Length == 0) ? -1 : 0;
+                _selectedPhotoIndex = (value == null || value.Length == 0) ? -1 : 0;
+                UpdateSelectedPhoto();
             }
         }
 
