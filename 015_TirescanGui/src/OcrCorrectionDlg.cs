@@ -223,10 +223,10 @@ namespace Tirescan.Gui
             var ocrLabel = OcrLabel;
             if (ocrLabel != null)
             {
-                // Clearing the correction before refreshing lets the text box show the label text
-                // again.
-                ocrLabel.CorrectedText = null;
-                UpdateAllElements();
+                // The text box shows the automatically detected text again; the label itself is
+                // only changed on OK.
+                txtOcrText.Text = ocrLabel.OcrText;
+                pbImage.Invalidate();
             }
         }
 
