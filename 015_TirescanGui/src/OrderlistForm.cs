@@ -183,7 +183,7 @@ public class OrderlistForm : DefaultDialogForm
                 if (order != null && FormMessageHandler.ShowMessageBox(
                     string.Format(Strings.StartOrder_X_Q, order.ID), MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                 {
-                    ApplyOrderAsync(order);
+                    ApplyOrderAndReportErrors(order);
                     return true;
                 }
             }
@@ -372,6 +372,18 @@ public class OrderlistForm : DefaultDialogForm
                 DialogResult = DialogResult.OK;
                 Close();
             }
+        }
+    }
+
+    private async void ApplyOrderAndReportErrors(VALMETIX.Order order)
+    {
+        try
+        {
+            await ApplyOrderAsync(order);
+        }
+        catch (Exception ex)
+        {
+            GuiController.HandleErrors(ex);
         }
     }
 
@@ -684,10 +696,10 @@ public class OrderlistForm : DefaultDialogForm
             // With no selection the press stays unhandled and is left to other receivers.
             if (datagridview_orderlist.SelectedRows.Count > 0)
             {
-                await ApplyOrderAsync(GetSelectedOrder());
-                // Handled is set only after the apply attempt completes, whether or not it was
+                // Handled is set before the apply attempt starts, whether or not it will be
                 // accepted.
                 e.Handled = true;
+                await ApplyOrderAsync(GetSelectedOrder());
             }
         }
         catch (Exception ex)
