@@ -132,6 +132,12 @@ namespace Tirescan.Gui
         {
             try
             {
+                if (InvokeRequired)
+                {
+                    Invoke(new Action(UpdateList));
+                    return;
+                }
+
                 // The lock keeps a filter change and a FilesChanged refresh from interleaving,
                 // since they can run on different threads.
                 lock (lock_UpdateList)
@@ -149,8 +155,7 @@ namespace Tirescan.Gui
                     }
 
                     // Binding and selection touch controls, so they are marshalled to the UI
-                    // thread. Invoke blocks until they finish, and the lock is held for that whole
-                    // time.
+                    // thread.
                     Invoke(new Action(() =>
                     {
                         bindingSource.DataSource = files;
