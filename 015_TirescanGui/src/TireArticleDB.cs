@@ -477,7 +477,7 @@ namespace Tirescan.Gui
                             // Replace removes every occurrence of the speed index in the matched
                             // text, along with any parentheses left in it. Trim only removes the
                             // spaces.
-                            string loadAndSpeed = tireSize.Substring(match.Index, match.Length).Replace(article.SpeedIndex, String.Empty);
+                            string loadAndSpeed = tireSize.Substring(match.Index, match.Length).Replace(article.SpeedIndex, String.Empty).Replace("(", String.Empty).Replace(")", String.Empty);
                             article.LoadIndex = loadAndSpeed.Trim();
 
                             // remove it from the tire size as well

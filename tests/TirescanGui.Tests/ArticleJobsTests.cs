@@ -49,6 +49,17 @@ public class ArticleJobsTests : IDisposable
     }
 
     [Fact]
+    public void TyreProListTakesTheDualLoadIndexOutOfTheSize()
+    {
+        var source = Path.Combine(folder, "tyrepro.csv");
+        File.WriteAllLines(source, new[] { "idMatchCode;SearchPatterns;Manufacturer;Model;Season;Size;Load;Speed", "V1;;CONTOUR;Van One;Sommer;215/65 R16C (109/107T);109;T" });
+        var db = new TireArticleDB();
+        db.ImportTyreProCsv(source);
+        var article = db.Items.Single();
+        Assert.Equal(("109/107", "215/65 R16C"), (article.LoadIndex, article.TireSize));
+    }
+
+    [Fact]
     public void LanguageChangeSetsDisplayAndOutputLanguage()
     {
         var settings = Tirescan.Gui.Properties.Settings.Default;
