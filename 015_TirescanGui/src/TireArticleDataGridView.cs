@@ -331,14 +331,15 @@ namespace Tirescan.Gui {
                         // so rebinding rows does not count as a user selection change.
                         _listIsUpdating = true;
                         SuspendLayout();
+                        var rebuilt = table.Clone();
                         await Task.Run(() => {
                             Thread.CurrentThread.SetNameIfEmpty("Update Tire Article List");
                             lock (lockTable) {
-                                // Clearing and refilling happen under lockTable, the same lock the
-                                // filter pass takes before it reads these rows.
-                                table.Clear();
+                                // The rows are built in a detached copy; clearing and refilling the
+                                // bound table happen on the UI thread under lockTable, the same lock
+                                // the filter pass takes before it reads these rows.
                                 foreach (var article in list) {
-                                    var dataRow = table.NewRow();
+                                    var dataRow = rebuilt.NewRow();
                                     // The article object is kept in its own column so
                                     // GetTireArticleFromRow can map a grid row back to the article
                                     // without searching by ID.
@@ -377,12 +378,17 @@ namespace Tirescan.Gui {
                                         dataRow["SearchPatterns"] = string.Join(',', article.SearchPatterns);
                                     }
 
-                                    table.Rows.Add(dataRow);
+                                    rebuilt.Rows.Add(dataRow);
                                 }
                             }
                         });
+                        lock (lockTable) {
+                            table.Clear();
+                            table.Merge(rebuilt);
+                        }
                     } catch {
                         UpdateListRequired = true;
+                        Enabled = true;
                         throw;
                     } finally {
                         _listIsUpdating = false;
@@ -637,7 +643,7 @@ namespace Tirescan.Gui {
             foreach (var keyword in generalFilterKeywords ?? Array.Empty<string>()) {
                 found = CompareCellValueExact(row.Field<string>(columns.ColumnIdIndex), keyword, false)
                         || CompareCellValue(row.Field<string>(columns.ColumnManufacturerIndex), keyword, false)
-                        || GetTireModelScore(row.Field<string>(columns.ColumnModelIndex), keyword) == SIMILAR_SCORE_MODEL
+                        || (row.Field<string>(columns.ColumnModelIndex) is not null && GetTireModelScore(row.Field<string>(columns.ColumnModelIndex), keyword) == SIMILAR_SCORE_MODEL)
                         || CompareCellValue(row.Field<string>(columns.ColumnTireSizeIndex), keyword, false, tireSizeRemoveChars)
                         || CompareCellValue(row.Field<string>(columns.ColumnLoadIndexIndex), keyword, false)
                         || CompareCellValue(row.Field<string>(columns.ColumnSpeedIndexIndex), keyword, false)
