@@ -107,6 +107,10 @@ namespace Tirescan.Gui
                 {
                     depthLineView.Tire = value;
                 }
+                if (tireRatingView != null)
+                {
+                    tireRatingView.Tire = value;
+                }
 
                 // Works out the selection state before the status refresh below, because the
                 // header colour depends on it.
@@ -118,6 +122,7 @@ namespace Tirescan.Gui
                 // yet and finishes later on the UI thread.
                 UpdateTireImageAsync();
                 UpdateTireStatus();
+                UpdateRdksStatus();
                 UpdateTirePhotoView();
                 UpdateDefectsCounter();
                 UpdateWearButtons();
@@ -1295,8 +1300,8 @@ namespace Tirescan.Gui
                 case ETireBoxTab.TabRatings:
                     if (tireRatingView == null)
                     {
-                        // The ratings view is created once and is not updated by the Tire setter.
-                        // It keeps the tire it was given here.
+                        // The ratings view is created once. The Tire setter updates it once it
+                        // exists.
                         tireRatingView = new TireRatingView();
                         tireRatingView.SuspendLayout();
                         tireRatingView.Tire = this.Tire;
