@@ -1487,8 +1487,10 @@ namespace Tirescan.Gui
             // Reifenalter berechnen
             if (this.dotChanged)
             {
+                // The entered DOT is written to the tire first, so the rating uses the new value.
                 // Rating runs in the background. Failures are only logged, so a bad DOT does not
                 // block leaving the field.
+                this.txtDot.DataBindings["Text"]?.WriteValue();
                 await Task.Run(() =>
                 {
                     try
