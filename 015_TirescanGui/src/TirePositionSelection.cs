@@ -191,6 +191,10 @@ namespace Tirescan.Gui
             {
                 this.UpdateTirePosition(false);
             }
+            else if (cboAxle.Text.Length == 0)
+            {
+                this.UpdateTirePosition(checkSpareTire.Checked);
+            }
 
 
             // This keeps the 1/2/3 radio buttons in step with the typed axle. A value such as "4"
@@ -228,10 +232,15 @@ namespace Tirescan.Gui
             if (checkInnerTire.Checked)
             {
                 // Inner and outer are check boxes, so they are made mutually exclusive here.
-                // Clearing the other box raises its handler, which only recolors it.
+                // Clearing the other box raises its handler, which recolors it and rebuilds the
+                // position.
                 checkOuterTire.Checked = false;
 
                 this.UpdateTirePosition(false);
+            }
+            else
+            {
+                this.UpdateTirePosition(checkSpareTire.Checked);
             }
 
             UpdateButtonCheckedColor(checkInnerTire);
@@ -244,6 +253,10 @@ namespace Tirescan.Gui
                 checkInnerTire.Checked = false;
 
                 this.UpdateTirePosition(false);
+            }
+            else
+            {
+                this.UpdateTirePosition(checkSpareTire.Checked);
             }
 
             UpdateButtonCheckedColor(checkOuterTire);

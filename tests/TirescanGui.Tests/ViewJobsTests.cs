@@ -94,6 +94,26 @@ public class ViewJobsTests
     });
 
     [Fact]
+    public void TwinUncheckedInThePositionSelectionIsStored() => Run(async (form, car) =>
+    {
+        var custom = new CustomTireProject();
+        var customTire = custom.AddTire();
+        TestApp.Gui.NewProject(custom);
+        await TestApp.WaitUntil(() => TestApp.All(form).OfType<DetailedTireBox>().Any(b => b.Tire == customTire));
+        var detailed = TestApp.All(form).OfType<DetailedTireBox>().First(b => b.Tire == customTire);
+        // Second axle, left, inner twin; then the inner twin is unchecked again.
+        await Modal<TirePositionSelectionDlg>(() => Click(Field<Control>(detailed, "btnPosNumber")), async dlg =>
+        {
+            dlg.TirePosition = new LANNELIO.TirePosition(2, LANNELIO.ESide.Left, LANNELIO.ETwinType.InnerTwin);
+            Field<CheckBox>(TestApp.All(dlg).OfType<TirePositionSelection>().Single(), "checkInnerTire").Checked = false;
+            dlg.ButtonOk.PerformClick();
+            await Task.Yield();
+        });
+        var stored = customTire.GetLocation();
+        Assert.Equal((2, LANNELIO.ESide.Left, LANNELIO.ETwinType.Single), (stored.Axle, stored.AxlePos, stored.TwinTirePos));
+    });
+
+    [Fact]
     public void AnalysisCropsMeasuresFiltersAndSavesAScreenshot() => Run(async (form, car) =>
     {
         var tire = car.Tires[1];
