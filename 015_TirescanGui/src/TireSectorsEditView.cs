@@ -1575,6 +1575,8 @@ namespace Tirescan.Gui
 				else
 				{
 					selsec.RecoveryOldStates();
+					Controller.Instance.RateTire(Tire, true);
+					RedrawTireAsync(false);
 				}
 				UpdateGui();
 			}
