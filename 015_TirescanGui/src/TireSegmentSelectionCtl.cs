@@ -502,6 +502,8 @@ namespace Tirescan.Gui
         {
             // Zeigt den drop-Indikator an
             var thumbnail = e.Data.GetData(typeof(ThumbnailCtl)) as ThumbnailCtl;
+            if (thumbnail == null)
+                return;
             // DragEventArgs X and Y are screen coordinates. They are converted here to find the
             // hovered child, while e.X is compared directly with the screen-space rect below.
             var p = panelThumbnails.PointToClient(new Point(e.X, e.Y));
