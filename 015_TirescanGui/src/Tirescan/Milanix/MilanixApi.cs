@@ -900,7 +900,7 @@ namespace Tirescan.Milanix
                         ERatingLevel parabolicRating = 0;
 
                         // Linear tire wear
-                        if (tireRating.WearRating.RatingLevel > ERatingLevel.Ok)
+                        if (tireRating.WearRating.RatingLevel > ERatingLevel.Ok && sec != null && sec.Sectors != null)
                         {
                             switch (tireRating.WearRating.WearPattern)
                             {
