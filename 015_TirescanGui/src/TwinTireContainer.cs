@@ -36,6 +36,8 @@ namespace Tirescan.Gui
 					value.GotFocus += TireBox_GotFocus;
 					panelTireBoxOuter.Controls.Add(value);
 				}
+				if (radioOuterTire.Checked)
+					SelectedTireBox = value;
 			}
 		}
 		public TireBox InnerTireBox
