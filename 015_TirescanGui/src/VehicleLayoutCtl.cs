@@ -133,7 +133,7 @@ public class VehicleLayoutCtl : Control
         set => base.AutoSize = value;
     }
 
-    [DefaultValue(true)]
+    [DefaultValue(false)]
     public bool HighlightNextOrder
     {
         get => this._highlightNextOrder;
@@ -321,7 +321,7 @@ public class VehicleLayoutCtl : Control
                         signList[tireLoc] = new(this, "TwinOrderSign_" + tireLoc, tireLoc,
                             new(x, y, ORDER_SIGN_WIDTH_TWIN, ORDER_SIGN_HEIGHT_TWIN))
                         {
-                            IsSelected = isSelectedTire,
+                            IsSelected = twinOrderNumber.Selected,
                             IsCustomSequence = customSequence,
                             CustomSequenceColor = this.CustomSequenceSignColor,
                             CustomSequenceBorderWidth = ORDER_SIGN_BORDER_WIDTH,
