@@ -50,7 +50,12 @@ namespace Tirescan.Gui
                 // this after the assignment would leave the handler attached.
                 if(this._project != null)
                 {
+                    Control[] oldViews = this.panelVehicleView.Controls.Cast<Control>().ToArray();
                     this.panelVehicleView.Controls.Clear();
+                    foreach(Control oldView in oldViews)
+                    {
+                        oldView.Dispose();
+                    }
 
                     SetSeasonChangedEvent(false);
                     this._project.PropertyChanged -= OnProjectPropertyChanged;
