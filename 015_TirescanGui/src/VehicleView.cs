@@ -939,16 +939,15 @@ namespace Tirescan.Gui
         {
             try
             {
-                // Parallel.ForEach does not wait for async lambdas. Each one returns at its first
-                // await, so this await can end before the re-ratings finish, and their exceptions
-                // do not reach this catch.
+                // The tires are re-rated concurrently, and this await ends only when every
+                // re-rating has finished, so their exceptions reach this catch.
                 await Task.Run(() =>
                 {
-                    Parallel.ForEach(Project.Tires, async tire =>
+                    return Task.WhenAll(Project.Tires.Select(async tire =>
                     {
                         Controller.Instance.SetShoulderSectorsEnabled(tire, false);
                         await Controller.Instance.RateTireAsync(tire, true);
-                    });
+                    }));
                 });
             }
             catch (Exception ex)
