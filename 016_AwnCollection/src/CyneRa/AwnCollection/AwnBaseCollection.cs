@@ -448,6 +448,9 @@ namespace CyneRa.AwnCollection
 
             IAwnSend removeItem = this[index];
 
+            ////execute clear up of file if requested
+            this.ReleaseFile(removeItem);
+
             // The item is taken out before the rescan, so the loop below sees only the items that
             // remain.
             base.RemoveItem(index);
