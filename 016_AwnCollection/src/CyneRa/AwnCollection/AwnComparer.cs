@@ -196,6 +196,8 @@ namespace CyneRa.AwnCollection
 				{
 					return CompareByDId(x, y);
 				}
+
+				return result;
 			}
 
 			if (SortUp)
