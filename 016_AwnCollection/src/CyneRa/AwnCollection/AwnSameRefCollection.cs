@@ -77,6 +77,7 @@ namespace CyneRa.AwnCollection
                 // Rebuilds the comparer only when the resulting key differs, which leaves the sort
                 // direction unchanged otherwise.
                 RefreshRefKey();
+                InternalSort(m_comparer);
                 OnPropertyChanged(new PropertyChangedEventArgs("UseDateAsKey"));
             }
         }
