@@ -105,7 +105,7 @@ namespace Tirescan.Forms {
 
         public void SetEnableShadow(Control control, bool enable) {
             this.enableShadowTable[control] = enable;
-            control.Invalidate();
+            base.Invalidate();
         }
 
         [DefaultValue(6)]
