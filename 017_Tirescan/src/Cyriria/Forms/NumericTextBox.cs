@@ -56,7 +56,7 @@ namespace Tirescan.Forms
 					var oldValue = this.Value;
 
 
-					if (RoundByDecimalPlaces)
+					if (RoundByDecimalPlaces && !double.IsNaN(value))
 					{
 						// Rounds away from zero as a decimal, so 2.345 with two places is stored
 						// as 2.35.
