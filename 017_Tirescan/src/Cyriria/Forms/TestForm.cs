@@ -250,12 +250,12 @@ internal class TestForm : Form
                         continue;
                     }
                     // Y is flipped so larger values appear higher; the MinimumX/MinimumY offsets
-                    // are added after scaling.
+                    // are subtracted before scaling.
                     g.DrawLine(plotLine.LinePen,
-                        (plotLine.Points[i].X - this.MinimumX) * widthScale + this.MinimumX,
-                        panelContent.ClientRectangle.Height - (plotLine.Points[i].Y - this.MinimumY) * heightScale + this.MinimumY,
-                        (plotLine.Points[i + 1].X - this.MinimumX) * widthScale + this.MinimumX,
-                        panelContent.ClientRectangle.Height - (plotLine.Points[i + 1].Y - this.MinimumY) * heightScale + this.MinimumY);
+                        (plotLine.Points[i].X - this.MinimumX) * widthScale,
+                        panelContent.ClientRectangle.Height - (plotLine.Points[i].Y - this.MinimumY) * heightScale,
+                        (plotLine.Points[i + 1].X - this.MinimumX) * widthScale,
+                        panelContent.ClientRectangle.Height - (plotLine.Points[i + 1].Y - this.MinimumY) * heightScale);
                 }
             }
         }
