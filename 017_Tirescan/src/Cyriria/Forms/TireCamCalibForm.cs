@@ -334,8 +334,15 @@ namespace Tirescan.Forms
                     // focusArea stays null until a request finishes, so the first paint with an
                     // image starts one request and repaints afterwards. A failed request leaves it
                     // null, which starts another request on the next paint.
-                    await CalculateFocusAreaAsync(image.Size).ConfigureAwait(false);
-                    customImageBox1.Invalidate();
+                    try
+                    {
+                        await CalculateFocusAreaAsync(image.Size).ConfigureAwait(true);
+                        customImageBox1.Invalidate();
+                    }
+                    catch (Exception ex)
+                    {
+                        LANNELIO.Logger.Log(ex, "Failed to request focus area.", LANNELIO.ELogType.Error);
+                    }
                 }
             }
         }
