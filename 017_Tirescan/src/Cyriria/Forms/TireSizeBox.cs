@@ -151,9 +151,16 @@ namespace Tirescan.Forms
 		void UpdateText()
 		{
 			// Zero shows as blanks; "000" pads, so 65 becomes "065".
-			txtTireSize.Text = txtTireSize.Text.Insert(0, TireWidth != 0 ? TireWidth.ToString("000") : "   ");
-			txtTireSize.Text = txtTireSize.Text.Insert(posRatioBegin, Ratio != 0 ? Ratio.ToString("00") : "  ");
-			txtTireSize.Text = txtTireSize.Text.Insert(posRimRadius, RimRadius != 0 ? RimRadius.ToString("00") : "  ");
+			string text = txtTireSize.Text;
+			text = ReplaceSegment(text, 0, posTireWidth, (TireWidth != 0 ? TireWidth.ToString("000") : "   ").PadRight(posTireWidth));
+			text = ReplaceSegment(text, posRatioBegin, posRatioLength, (Ratio != 0 ? Ratio.ToString("00") : "  ").PadLeft(posRatioLength));
+			text = ReplaceSegment(text, posRimRadius, text.Length - posRimRadius, (RimRadius != 0 ? RimRadius.ToString("00") : "  ").PadLeft(text.Length - posRimRadius));
+			txtTireSize.Text = text;
+		}
+
+		private static string ReplaceSegment(string s, int start, int length, string part)
+		{
+			return s.Remove(start, length).Insert(start, part);
 		}
 
 		private void txtTireSize_TextChanged(object sender, EventArgs e)
