@@ -14,8 +14,6 @@ namespace Tirescan.Forms
 
 				case 0x247: //WM_POINTERUP: 
 					OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, PointToClient(Cursor.Position).X, PointToClient(Cursor.Position).Y, 0));
-					OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, PointToClient(Cursor.Position).X, PointToClient(Cursor.Position).Y, 0));
-					OnClick(EventArgs.Empty);
 					break;
 
 				default:
