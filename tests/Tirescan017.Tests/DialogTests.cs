@@ -142,6 +142,35 @@ public class DialogTests
         Assert.Equal("Tire", table.Rows[0][1]);
     }
 
+    [Fact]
+    public void TranslationTableEditIsSavedWhenClosingIsAnsweredYes()
+    {
+        var table = NewTable();
+        table.Rows.Add("[Wheel]", "Wheel");
+        table.AcceptChanges();
+        var asked = 0;
+        FormMessageHandler.MessageCallback = (owner, e) => { asked++; return DialogResult.Yes; };
+        try
+        {
+            using var dlg = new TranslationTableDlg { DataTable = table };
+            var result = Ui.ShowDialog(dlg, form =>
+            {
+                var grid = Ui.Find<DataGridView>(form, "gridTable");
+                grid.Rows[0].Cells[1].Value = "Tyre";
+                // Moving to the next row commits the edit, as a click there would.
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                form.Close();
+            });
+
+            Assert.Equal((1, DialogResult.OK), (asked, result));
+            Assert.Equal("Tyre", table.Rows[0][1]);
+        }
+        finally
+        {
+            FormMessageHandler.MessageCallback = null;
+        }
+    }
+
     /// <summary>A zoom tire camera device that has no camera and no calibration stored.</summary>
     private sealed class ZoomCamera : LANNELIO.Devices.IZoomTireCameraDevice
     {

@@ -18,6 +18,8 @@ public partial class TranslationTableDlg : DefaultButtonDialog
 
     private bool correctClosed = false;
 
+    private bool columnsChanged = false;
+
     private DataTable? _dataTable;
     public DataTable? DataTable
     {
@@ -33,6 +35,7 @@ public partial class TranslationTableDlg : DefaultButtonDialog
             // This sets the baseline, so GetChanges in OnFormClosing reports only edits made in
             // this dialog.
             internDataTable?.AcceptChanges();
+            columnsChanged = false;
             ReloadTable();
         }
     }
@@ -93,7 +96,7 @@ public partial class TranslationTableDlg : DefaultButtonDialog
             // owner close without asking.
             if (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.None)
             {
-                if (internDataTable?.GetChanges() != null)
+                if (columnsChanged || internDataTable?.GetChanges() != null)
                 {
                     DialogResult dr = FormMessageHandler.ShowMessageBox(Strings.SaveChangesQ, string.Empty, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 
@@ -106,7 +109,10 @@ public partial class TranslationTableDlg : DefaultButtonDialog
                     }
                     else if (dr == DialogResult.Yes)
                     {
-                        DialogResult = DialogResult.OK;
+                        // The close continues through the OK path, which copies the working table.
+                        e.Cancel = true;
+                        BeginInvoke(new Action(OnOkPressed));
+                        return;
                     }
                 }
             }
@@ -318,6 +324,7 @@ public partial class TranslationTableDlg : DefaultButtonDialog
                         if (propertyName != null)
                         {
                             table.Columns.Remove(propertyName);
+                            columnsChanged = true;
                         }
                     }
                 }
@@ -419,6 +426,7 @@ public partial class TranslationTableDlg : DefaultButtonDialog
                         // Adding the DataColumn creates the grid column through binding. Its
                         // header is then replaced by the readable name.
                         internDataTable.Columns.Add(language.Name);
+                        columnsChanged = true;
 
                         foreach (DataGridViewColumn column in gridTable.Columns)
                         {
@@ -483,6 +491,7 @@ public partial class TranslationTableDlg : DefaultButtonDialog
                 // SetOrdinal moves the chosen column to index 1 and shifts the others right.
                 // Reloading then refreshes the headers and the default marker.
                 dataTable.Columns[columnIndex].SetOrdinal(defaultLanguage);
+                columnsChanged = true;
 
                 ReloadTable();
             }
