@@ -120,16 +120,16 @@ public class TsButtonOLD : Button
             else
             {
                 // The matrix is applied to a copy, so the Image property itself is never changed.
-                using var bmp = new Bitmap(Image, Image.Width, Image.Height);
+                using var bmp = new Bitmap(Image.Width, Image.Height, PixelFormat.Format32bppArgb);
                 using var g = Graphics.FromImage(bmp);
                 // Matrix33 scales the alpha channel of every pixel.
                 var matrix = new ColorMatrix
                 {
-                    Matrix33 = alpha
+                    Matrix33 = alpha / 255f
                 };
                 var attr = new ImageAttributes();
                 attr.SetColorMatrix(matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
-                g.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, attr);
+                g.DrawImage(Image, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, attr);
 
                 pe.Graphics.DrawImage(bmp, imageRect.Location);
             }
