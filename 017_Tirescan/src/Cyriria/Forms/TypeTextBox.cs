@@ -49,7 +49,7 @@ public class TypeTextBox : TextBox
                 case EInputType.Int16:
                     if (!Int16.TryParse(this.Text, out _))
                     {
-                        e.Cancel = false;
+                        e.Cancel = true;
                     }
 
                     break;
@@ -57,7 +57,7 @@ public class TypeTextBox : TextBox
                 case EInputType.Int32:
                     if (!Int32.TryParse(this.Text, out _))
                     {
-                        e.Cancel = false;
+                        e.Cancel = true;
                     }
 
                     break;
@@ -65,7 +65,7 @@ public class TypeTextBox : TextBox
                 case EInputType.Int64:
                     if (!Int64.TryParse(this.Text, out _))
                     {
-                        e.Cancel = false;
+                        e.Cancel = true;
                     }
 
                     break;
@@ -75,7 +75,7 @@ public class TypeTextBox : TextBox
                     // the culture.
                     if (!Single.TryParse(this.Text, out _))
                     {
-                        e.Cancel = false;
+                        e.Cancel = true;
                     }
 
                     break;
