@@ -198,7 +198,7 @@ namespace Tirescan.Forms
         public virtual SizeF GetImageFromControlSize(SizeF ctlSize) => this.GetImageFromControlSize(ctlSize.Width, ctlSize.Height);
         public virtual SizeF GetImageFromControlSize(float ctlWidth, float ctlHeight)
         {
-            var size = base.PointToImage(ctlWidth, ctlHeight);
+            var size = new PointF((float)(ctlWidth / this.ZoomFactor), (float)(ctlHeight / this.ZoomFactor));
 
             return new SizeF(size.X, size.Y);
         }
