@@ -26,6 +26,11 @@ namespace Tirescan.Forms
         /// </summary>
         private bool canBeMandatory = true;
 
+        /// <summary>
+        /// Set when the last external list load failed and the list box shows only the not-found message.
+        /// </summary>
+        private bool externListLoadFailed;
+
         [DefaultValue((string)null)]
         public System.Type CustomPropertyType
         {
@@ -299,8 +304,8 @@ namespace Tirescan.Forms
                 if (typeof(CustomSynchronizedDropDownProperty).IsAssignableFrom(type))
                 {
                     // Counts the list box items. After a failed load it holds the not-found
-                    // message, so that count passes this check.
-                    if (this.listExternListElements.Items.Count == 0)
+                    // message, so the failed load is checked as well.
+                    if (this.externListLoadFailed || this.listExternListElements.Items.Count == 0)
                     {
                         FormMessageHandler.ShowMessageBox(ErrorStrings.LIST_MUST_NOT_EMPTY, ErrorStrings.INPUTS_NOT_CORRECT_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
@@ -356,6 +361,7 @@ namespace Tirescan.Forms
         private void UpdateExternListElements(CustomSynchronizedDropDownProperty customProperty)
         {
             this.listExternListElements.Items.Clear();
+            this.externListLoadFailed = false;
             if (customProperty != null && customProperty.HasListElements)
             {
                 this.listExternListElements.Items.AddRange(customProperty.DropDownList);
@@ -393,6 +399,7 @@ namespace Tirescan.Forms
                 else
                 {
                     this.listExternListElements.Items.Add("File not found or not readable.");
+                    this.externListLoadFailed = true;
                 }
 
                 this.listExternListElements.Visible = this.listExternListElements.Items.Count > 0;
