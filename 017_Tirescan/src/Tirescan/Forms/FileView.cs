@@ -38,6 +38,10 @@ public class FileView : Control
 	public const uint SHGFI_LARGEICON = 0x000000000;     // get large icon
 	public const uint SHGFI_SMALLICON = 0x000000001;     // get small icon
 
+	[DllImport("User32.dll")]
+	[return: MarshalAs(UnmanagedType.Bool)]
+	private extern static bool DestroyIcon(IntPtr hIcon);
+
 	[DllImport("Shell32.dll", CharSet = CharSet.Unicode)]
 	private extern static int SHGetFileInfo(string pszPath,
 		uint dwFileAttributes,
@@ -64,13 +68,20 @@ public class FileView : Control
 			}
 			else if (System.IO.Directory.Exists(value))
 			{
+				SHFILEINFO shinfo = new();
 				try
 				{
-					SHFILEINFO shinfo = new();
 					SHGetFileInfo(value, 0, ref shinfo, (uint)Marshal.SizeOf(shinfo), SHGFI_ICON);
 					img = Icon.FromHandle(shinfo.hIcon)?.ToBitmap();
 				}
 				catch { }
+				finally
+				{
+					if (shinfo.hIcon != IntPtr.Zero)
+					{
+						DestroyIcon(shinfo.hIcon);
+					}
+				}
 			}
 			// A path that is neither a file nor a directory ends with no icon.
 			icon = img;
