@@ -140,14 +140,30 @@ namespace Tirescan.Forms
                     // The pointer is clamped to the diagram, so a dragged limit stays between 0
                     // and 100.
                     x = x < diagramRect.Left ? diagramRect.Left : x > diagramRect.Right ? diagramRect.Right : x;
-                    ThresholdMin = 100 * ((x - diagramRect.Left) / (diagramRect.Width));
+                    float v = 100 * ((x - diagramRect.Left) / (diagramRect.Width));
+                    if (v > ThresholdMax)
+                    {
+                        ThresholdMin = ThresholdMax;
+                        ThresholdMax = v;
+                        thresholdClicked = Threshold.Right;
+                    }
+                    else
+                        ThresholdMin = v;
                 }
                 if (thresholdClicked == Threshold.Right)
                 {
                     float x = e.X;
 
                     x = x < diagramRect.Left ? diagramRect.Left : x > diagramRect.Right ? diagramRect.Right : x;
-                    ThresholdMax = 100 * (((float)x - diagramRect.Left) / (diagramRect.Width));
+                    float v = 100 * (((float)x - diagramRect.Left) / (diagramRect.Width));
+                    if (v < ThresholdMin)
+                    {
+                        ThresholdMax = ThresholdMin;
+                        ThresholdMin = v;
+                        thresholdClicked = Threshold.Left;
+                    }
+                    else
+                        ThresholdMax = v;
                 }
                 // Raised on every move while dragging. ThresholdChanged follows only when the
                 // mouse button is released.
