@@ -85,9 +85,9 @@ namespace Tirescan.Forms
         public static void ShowDialog<T>(LANNELIO.Histogram<float> histogram) where T : HistogramView
         {
             // If the first open form needs Invoke, the call is sent back to its thread. The resent
-            // call uses the plain HistogramView overload, so T is lost.
+            // call keeps the requested view type T.
             if (Application.OpenForms.Count > 0 && Application.OpenForms[0].InvokeRequired)
-                Application.OpenForms[0].Invoke(() => { ShowDialog(histogram); });
+                Application.OpenForms[0].Invoke(() => { ShowDialog<T>(histogram); });
             else
             {
                 using (Form form = new Form())
