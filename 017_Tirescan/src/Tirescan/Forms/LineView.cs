@@ -206,6 +206,7 @@ namespace Tirescan.Forms
 
                                     ++i;
                                 }
+                                --i;
 
                                 // A gap that runs to the end of the line is left open instead of
                                 // drawing a bridge.
