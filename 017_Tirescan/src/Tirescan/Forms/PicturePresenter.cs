@@ -187,7 +187,7 @@ namespace Tirescan.Forms
                 return;
             }
 
-            tbtnTakePhoto.Visible = Camera != null && AllowAddPictures;
+            tbtnTakePhoto.Visible = Camera != null && AllowTakePhoto && AllowAddPictures;
             separatorTakePhoto.Visible = AllowTakePhoto && AllowAddPictures;
 
             separatorTakePhoto.Enabled = Camera != null;
