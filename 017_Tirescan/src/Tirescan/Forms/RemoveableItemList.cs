@@ -107,13 +107,15 @@ namespace Tirescan.Forms
                 panelItems.SuspendLayout();
 
                 // Remove old labels
-                if (itemListCount < allControls.Count)
+                if (allControls.Any(c => !itemList.Contains(c.Text)))
                 {
                     hasChanges = true;
 
                     // Labels which should not be there anymore
-                    for (int i = allControls.Count - 1; i >= itemListCount; i--)
+                    for (int i = allControls.Count - 1; i >= 0; i--)
                     {
+                        if (itemList.Contains(allControls[i].Text))
+                            continue;
                         panelItems.Controls.Remove(allControls[i]);
                         allControls[i].Dispose();
                         allControls.RemoveAt(i);
