@@ -40,8 +40,8 @@ namespace Tirescan.Forms
         private string placeholderText = "";
         private IContainer components;
 
-        [DefaultValue(false)]
-        public bool ShowOnTop { get; set; }
+        [DefaultValue(true)]
+        public bool ShowOnTop { get; set; } = true;
 
         /// <summary>
         /// Every assignment from outside also becomes the placeholder that returns when the
@@ -129,6 +129,7 @@ namespace Tirescan.Forms
                     // placeholder text and the placeholder background.
                     this.Text = this.placeholderText;
                     this.BackgroundImage = this.placeholderBackgroundImage;
+                    this.Image = null;
                 }
 
                 this.SelectedItemChanged?.Invoke(this, EventArgs.Empty);
@@ -211,7 +212,7 @@ namespace Tirescan.Forms
                 }
             }
 
-            if (ShowOnTop)
+            if (!ShowOnTop)
             {
                 this.dropDownMenu.Show(this, new Point(0, this.Height), ToolStripDropDownDirection.BelowRight);
             }
