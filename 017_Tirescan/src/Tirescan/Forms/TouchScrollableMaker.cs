@@ -179,7 +179,15 @@ namespace Tirescan.Forms
         /// </summary>
         private void Control_ControlAdded(object sender, ControlEventArgs e)
         {
-            AddEventHandler(e.Control);
+            Control addedControl = e.Control;
+            if (addedControl == null || ForbiddenControls.Contains(addedControl)
+                || ForbiddenControlTypes.Any(c => c != null && c.IsAssignableFrom(addedControl.GetType()))
+                || (addedControl is ScrollableControl scrollableControl
+                    && (scrollableControl.CanScroll() || GetTouchScrollableMaker(scrollableControl) != null)))
+            {
+                return;
+            }
+            AddEventHandler(addedControl);
         }
 
         private void RemoveEventHandler(Control control)
