@@ -96,6 +96,7 @@ public partial class UpDownNumericTextBox : UserControl, INotifyPropertyChanged 
 
     public UpDownNumericTextBox() : base() {
         InitializeComponent();
+        numNumber.LostFocus += BtnUpAndDown_LostFocus;
 
     }
 
@@ -204,7 +205,7 @@ public partial class UpDownNumericTextBox : UserControl, INotifyPropertyChanged 
     }
 
     /// <summary>
-    /// Ends a hold if the button loses focus without a MouseUp.
+    /// Ends a hold if a button or the text box loses focus without a MouseUp or key-up.
     /// </summary>
     private void BtnUpAndDown_LostFocus(object sender, EventArgs e) {
         if (IsMouseDownTimerStarted) {
