@@ -45,6 +45,26 @@ public class WaitingFormTests
     }
 
     [Fact]
+    public async Task ActionStartedWhileAnAbortIsPendingStillRuns()
+    {
+        var token = new StatusToken("Searching...") { CanBeCanceled = true };
+        using var aborted = new System.Threading.ManualResetEventSlim();
+        Task? saving = null;
+        bool saved = false;
+        using var timer = Ui.WhenOpen<WaitingForm>(form =>
+        {
+            Ui.Find<Button>(form, "btnAbort").PerformClick();
+            saving = WaitingForm.StartShowDialog("Saving...", () => saved = true, null);
+            aborted.Set();
+        });
+
+        await WaitingForm.StartShowDialog(token, () => aborted.Wait(20000), null);
+
+        Assert.Same(saving, await Task.WhenAny(saving!, Task.Delay(5000)));
+        Assert.True(saved);
+    }
+
+    [Fact]
     public async Task ActionErrorIsRethrownToTheCaller()
     {
         var error = await Assert.ThrowsAsync<IOException>(() =>

@@ -134,9 +134,9 @@ namespace Tirescan.Forms
             try
             {
                 var existingForm = WaitingForm.form;
-                // A form that already has a DialogResult is closing, and queued work would never
-                // run on it. So a new form is created in that case.
-                if (existingForm is null || existingForm.IsDisposed || existingForm.DialogResult != DialogResult.None)
+                // A form that already has a DialogResult or was aborted is closing, and queued work
+                // would never run on it. So a new form is created in that case.
+                if (existingForm is null || existingForm.IsDisposed || existingForm.DialogResult != DialogResult.None || existingForm.Aborted)
                 {
                     WaitingForm? frm = null;
                     bool invokeRequired = parent?.InvokeRequired ?? false;
@@ -255,6 +255,9 @@ namespace Tirescan.Forms
                 // closes the dialog with OK or Cancel.
                 if (!actions.TryDequeue(out currentAction) || Aborted)
                 {
+                    if (currentAction != null) currentAction.Finished = true;
+                    while (actions.TryDequeue(out var remainingAction)) remainingAction.Finished = true;
+                    if (form == this) form = null!;
                     CurrentAction = null;
                     // Without a handle, BeginInvoke would throw, so the result is then never set
                     // from here.
