@@ -735,6 +735,9 @@ namespace CyneRa.AwnClient
 				catch (FileNotFoundException)
 				{
 				}
+				catch (DirectoryNotFoundException)
+				{
+				}
 			}
 			else
 			{
@@ -881,9 +884,10 @@ namespace CyneRa.AwnClient
 			{
 				return;
 			}
+			AwnService awnService = service;
 			try
 			{
-				IAwnSend awnSend = service.Receive(false);
+				IAwnSend awnSend = awnService.Receive(false);
 				_Timer.Change(-1, -1);
 				if (isQuerying)
 				{
@@ -903,12 +907,12 @@ namespace CyneRa.AwnClient
 			// ContinuousRepeat keeps the data flowing.
 			if (abortQuery && isQuerying)
 			{
-				service.SayReady(AwnRepeat.SingleShot, new AwnDateTime(), false);
+				awnService.SayReady(AwnRepeat.SingleShot, new AwnDateTime(), false);
 				NextService();
 			}
 			else
 			{
-				service.SayReady(AwnRepeat.ContinuousRepeat, new AwnDateTime(), false);
+				awnService.SayReady(AwnRepeat.ContinuousRepeat, new AwnDateTime(), false);
 			}
 		}
 
@@ -1101,11 +1105,11 @@ namespace CyneRa.AwnClient
 			{
 				awnClientService.Service.Address = Address;
 			}
+			service = awnClientService.Service;
 			awnClientService.Service.Active = true;
 			_Timer.Change(Timeout, -1);
 			serviceIndex = index;
 			isQuerying = true;
-			service = awnClientService.Service;
 			return true;
 		}
 
