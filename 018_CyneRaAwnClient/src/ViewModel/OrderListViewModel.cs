@@ -90,12 +90,12 @@ namespace CyneRa.AwnClient.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetList(CyneRa.AwnCollection.AwnSameRefCollection collection)
         {
-            // The old handler is only removed when null is passed. Passing a new list while one is
-            // already set leaves the old list subscribed as well.
-            if (collection == null && List != null)
+            // The old handler is always removed. The new list is only subscribed while it is the
+            // source selected by ShowAllOrders.
+            if (List != null)
                 List.CollectionChanged -= OnListCollectionChanged;
             List = collection;
-            if (collection != null)
+            if (collection != null && !ShowAllOrders)
                 List.CollectionChanged += OnListCollectionChanged;
         }
         public CyneRa.AwnCollection.AwnSameRefCollection AllList
