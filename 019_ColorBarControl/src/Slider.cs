@@ -139,9 +139,10 @@ namespace ColorBarControl
         {
             get
             {
-                // The tip is at the left edge and the vertical middle. Location (10, 50) with
-                // Height 41 gives (10, 70), which is where the Left-aligned arrow is drawn.
-                return new PointF(Location.X, Location.Y + ((Height - 1) / 2.0f));
+                // The tip depends on Alignment. For Left it is at the left edge and the vertical middle:
+                // Location (10, 50) with Height 41 gives (10, 70), which is where the arrow is drawn.
+                PointF offset = GetArrowOffset();
+                return new PointF(Location.X + offset.X, Location.Y + offset.Y);
             }
             set
             {
@@ -150,9 +151,21 @@ namespace ColorBarControl
                     // Inverse of the getter, rounded to whole pixels: (10.4, 70) with Height 41
                     // gives Location (10, 50). The exact comparison above means a fractional point
                     // that rounds to the current Location still raises ArrowLocation.
-                    Location = new Point((int)Math.Round(value.X), (int)Math.Round(value.Y - ((Height - 1) / 2.0f)));
+                    PointF offset = GetArrowOffset();
+                    Location = new Point((int)Math.Round(value.X - offset.X), (int)Math.Round(value.Y - offset.Y));
                     OnPropertyChanged("ArrowLocation");
                 }
+            }
+        }
+        private PointF GetArrowOffset()
+        {
+            float arrowX = Width / 2.0f - (int)Math.Round((Width - 1) / 5.0f) + (int)Math.Round(Width / 2.5f) / 2.0f;
+            switch (Alignment)
+            {
+                case EAlignment.Top: return new PointF(arrowX, 0);
+                case EAlignment.Right: return new PointF(Width - 1, (Height - 1) / 2.0f);
+                case EAlignment.Bottom: return new PointF(arrowX, Height - 2);
+                default: return new PointF(0, (Height - 1) / 2.0f);
             }
         }
         /// <summary>

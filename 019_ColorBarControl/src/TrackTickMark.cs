@@ -110,7 +110,7 @@ namespace ColorBarControl
                     slider.ArrowLocation = new PointF(DrawingRectangle.Left, position);
                     break;
                 case EAlignment.Right:
-                    slider.ArrowLocation = new PointF(DrawingRectangle.Right - slider.Width, position);
+                    slider.ArrowLocation = new PointF(DrawingRectangle.Right - 1, position);
                     break;
                 case EAlignment.Top:
                     slider.Location = new Point((int)Math.Round(position - (slider.Width - 1) / 2f), DrawingRectangle.Top);
