@@ -107,7 +107,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                 _receivingFile = false;
             }
 
-            _service.FEHGOHCEBLALOAMMPMEBOFPGPDPPHCMCHIFP(_send);
+            _service.OnStreamReceived(_send);
         }
 
         private string CreateTempFileName()
@@ -264,7 +264,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 
                 // Any chunk other than End gets a ready packet so the peer sends the next one. The
                 // End chunk is not acknowledged here.
-                if (dataStream.GetCompression() == AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB.End)
+                if (dataStream.GetCompression() == DataChunkFlag.End)
                 {
                     CompleteFileReceive();
                 }
@@ -519,7 +519,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 
         private void ForwardSend()
         {
-            _service.FEHGOHCEBLALOAMMPMEBOFPGPDPPHCMCHIFP(_send!);
+            _service.OnStreamReceived(_send!);
         }
 
         private void ForwardMessage()

@@ -11,7 +11,7 @@ using PelleRio.Net.Internal;
 namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 {
     /// <summary>Flag of a DataChunk: N for a full chunk, E (End) for the last, shorter one.</summary>
-    internal enum AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB
+    internal enum DataChunkFlag
     {
         N = 'N',
         E = 'E',
@@ -19,7 +19,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
     }
 
     /// <summary>Handler of NetManLocator.ServerChanged.</summary>
-    internal delegate void ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN(object sender, ServerFoundEventArgs e);
+    internal delegate void ServerFoundEventHandler(object sender, ServerFoundEventArgs e);
 
     sealed partial class DataChunk
     {
@@ -32,7 +32,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             flagBytes = new byte[AwnLen.BytesPerChar];
             dataBuffer = new byte[0];
             Header = new AwnHeader { Id = AwnHeaderId.SeqId };
-            SetCompression(AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB.End);
+            SetCompression(DataChunkFlag.End);
             SetUncompressedSize(0);
         }
 
@@ -46,10 +46,10 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         }
     }
 
-    internal sealed partial class NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL
+    internal sealed partial class AwnLinkRecord
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL()
+        public AwnLinkRecord()
         {
             actionData = new byte[AwnLen.BytesPerChar];
             priorityData = new byte[AwnLen.BytesPerChar];
@@ -65,11 +65,11 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             Priority = 9;
             Repeat = AwnRepeat.Last;
             Name = string.Empty;
-            HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KCOGFHOLNKAHGODFEJCINGIPLEOCIGHIPIIP(string.Empty, extraData);
+            RecordFieldCodec.WriteString(string.Empty, extraData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL(IAwnObjectCore source) : this()
+        public AwnLinkRecord(IAwnObjectCore source) : this()
         {
             Header = (IAwnHeader)source.Header.Clone();
             Action = source.Action;
@@ -85,18 +85,18 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         public AwnAction Action
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN();
+            get => GetAction();
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(value);
+            set => SetAction(value);
         }
 
         /// <summary>Service description (AwnService.Info).</summary>
         public string Name
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => FKCHJADFLDKLGJFBIJFAJANPLOLCPODCDDCH();
+            get => GetName();
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => EBEMPDMNDJIONLKPFLGPJOKOKNNKOMFHLPJC(value);
+            set => SetName(value);
         }
     }
 

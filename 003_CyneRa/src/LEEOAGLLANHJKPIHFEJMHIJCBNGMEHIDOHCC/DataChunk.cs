@@ -41,7 +41,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
     {
       try
       {
-        HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.HFFBMJJICAFLJLAANJHCPEPGAECEAPAANCCH(size, sizeBytes);
+        RecordFieldCodec.WriteInt32(size, sizeBytes);
       }
       catch (AwnIllegalNumberException ex)
       {
@@ -54,7 +54,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
     {
       try
       {
-        return HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.NBDBIAFAPMFCCEPBNFPMDNNBNECMFANFKNOC(sizeBytes);
+        return RecordFieldCodec.ReadInt32(sizeBytes);
       }
       catch (AwnIllegalNumberException ex)
       {
@@ -66,14 +66,14 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
       }
     }
 
-    public void SetCompression(AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB compression)
+    public void SetCompression(DataChunkFlag compression)
     {
-      HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((Char)compression, flagBytes);
+      RecordFieldCodec.WriteChar((Char)compression, flagBytes);
     }
 
-    public AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB GetCompression()
+    public DataChunkFlag GetCompression()
     {
-      return (AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB)HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(flagBytes);
+      return (DataChunkFlag)RecordFieldCodec.ReadChar(flagBytes);
     }
 
     public override Object Clone()
@@ -114,7 +114,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         }
       }
 
-      SetCompression(size == MaxChunkSize ? AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB.N : AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB.E);
+      SetCompression(size == MaxChunkSize ? DataChunkFlag.N : DataChunkFlag.E);
       // Set after the data is read, so a failed read leaves the previous size and flag in place.
       SetUncompressedSize(size);
 
@@ -193,7 +193,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 
       text = Header.ToString();
 
-      if (GetCompression() == AHECDNOHOFLBJGDCELHFBCMFIAAJHNNEPPJB.N)
+      if (GetCompression() == DataChunkFlag.N)
       {
         text += HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(8);
       }

@@ -40,7 +40,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             serverName;
         private const string
             RequestName = "AWN-REQUEST";
-        private ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN
+        private ServerFoundEventHandler
             serverChanged;
         private volatile Thread
             discoveryThread;
@@ -50,11 +50,11 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 
         #region Properties
 
-        public event ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN ServerChanged
+        public event ServerFoundEventHandler ServerChanged
         {
             add
             {
-                ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN 
+                ServerFoundEventHandler 
                     current = serverChanged,
                     original, 
                     combined;
@@ -62,7 +62,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                 {
                     original = current;
                     combined = 
-                        (ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN)Delegate.Combine(original, value);
+                        (ServerFoundEventHandler)Delegate.Combine(original, value);
                     current = 
                         Interlocked.CompareExchange(
                             ref serverChanged, combined, 
@@ -73,7 +73,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             }
             remove
             {
-                ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN 
+                ServerFoundEventHandler 
                     current = serverChanged,
                     original, 
                     reduced;
@@ -81,7 +81,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
                 {
                     original = current;
                     reduced = 
-                        (ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN)Delegate.Remove(original, value);
+                        (ServerFoundEventHandler)Delegate.Remove(original, value);
                     current = Interlocked.CompareExchange(
                         ref serverChanged, reduced, 
                         original);

@@ -104,12 +104,12 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 							debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(900) + ((item != null) ? item.ToString() : null));
 							item.SaveToStream(stream, true);
 							stream.Flush();
-							NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL actionObject = item as NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL;
+							AwnLinkRecord actionObject = item as AwnLinkRecord;
 							if (actionObject != null)
 							{
 								// Writing happens before this check, so the logoff or announce
 								// message itself is always sent before the service is stopped.
-								if ((actionObject.BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN() == AwnAction.Logoff && service.DisableOnLogout) || (actionObject.BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN() == AwnAction.Announce && service.ConnectOnActive()))
+								if ((actionObject.GetAction() == AwnAction.Logoff && service.DisableOnLogout) || (actionObject.GetAction() == AwnAction.Announce && service.ConnectOnActive()))
 								{
 									debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(904));
 									running = false;

@@ -23,12 +23,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.GFHEDCLBEGLMHANCODHHEIBJJMAADGDBBPMM(_dId);
+                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadString(_dId);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KCOGFHOLNKAHGODFEJCINGIPLEOCIGHIPIIP(value, _dId);
+                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteString(value, _dId);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(240));
             }
@@ -39,12 +39,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.GFHEDCLBEGLMHANCODHHEIBJJMAADGDBBPMM(_dLoc);
+                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadString(_dLoc);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KCOGFHOLNKAHGODFEJCINGIPLEOCIGHIPIIP(value, _dLoc);
+                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteString(value, _dLoc);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(244));
             }
@@ -55,7 +55,7 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (AwnHeaderId)LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(_id);
+                return (AwnHeaderId)LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadChar(_id);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -74,7 +74,7 @@ namespace CyneRa.PelleRio
                         throw new AwnIllegalHeaderException((char) value);
                 }
 
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((char) value, _id);
+                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteChar((char) value, _id);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(248));
             }
@@ -103,12 +103,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.GFHEDCLBEGLMHANCODHHEIBJJMAADGDBBPMM(_version);
+                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadString(_version);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KCOGFHOLNKAHGODFEJCINGIPLEOCIGHIPIIP(value, _version);
+                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteString(value, _version);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(152));
             }

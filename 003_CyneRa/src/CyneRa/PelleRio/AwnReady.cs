@@ -18,12 +18,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (AwnRepeat) LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(this.repeatData);
+                return (AwnRepeat) LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadChar(this.repeatData);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((char) value, this.repeatData);
+                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteChar((char) value, this.repeatData);
             }
         }
 

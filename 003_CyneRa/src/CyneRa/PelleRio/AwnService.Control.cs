@@ -44,8 +44,8 @@ namespace CyneRa.PelleRio
 			if (header.DLoc.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(244));
 			if (Address.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(1088));
 			// Rejects the one combination in which received data is neither saved nor created.
-			if (MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DIQuality == AwnDIQuality.NoSave && MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DOQuality == AwnDOQuality.NoCreate) throw new AwnIllegalServiceException(Strings.GetMessage(1092));
-			if (MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.License.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(1096));
+			if (loginRecord.DIQuality == AwnDIQuality.NoSave && loginRecord.DOQuality == AwnDOQuality.NoCreate) throw new AwnIllegalServiceException(Strings.GetMessage(1092));
+			if (loginRecord.License.Length == 0) throw new AwnIllegalServiceException(Strings.GetMessage(1096));
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -243,8 +243,8 @@ namespace CyneRa.PelleRio
 			AwnDebug vAwnDebug = new AwnDebug(false, ++instanceCount, this);
 			header = new AwnHeader();
 			ready = new AwnReady();
-			MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP = new NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL();
-			MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND = new NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL();
+			loginRecord = new AwnLinkRecord();
+			logoffRecord = new AwnLinkRecord();
 			_syncLock = new AwnTransport.SyncLock(vAwnDebug);
 			// A new service starts in broadcast mode and in the Broadcast state until it connects.
 			_broadcastMode = true;

@@ -86,9 +86,9 @@ namespace CyneRa.PelleRio
 
         private void Reannounce()
         {
-            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Time = new AwnDateTime(DateTime.Now);
-            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Announce);
-            SendObject(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP);
+            loginRecord.Header.Time = new AwnDateTime(DateTime.Now);
+            loginRecord.SetAction(AwnAction.Announce);
+            SendObject(loginRecord);
         }
 
         private void Process_LoggedIn()
@@ -99,40 +99,40 @@ namespace CyneRa.PelleRio
             {
                 return;
             }
-            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Time = new AwnDateTime(DateTime.Now);
-            MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Login);
-            SendObject(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP);
+            loginRecord.Header.Time = new AwnDateTime(DateTime.Now);
+            loginRecord.SetAction(AwnAction.Login);
+            SendObject(loginRecord);
             // Set only after the send call returns. If SendObject throws, the flag stays false and
             // none of the state below is copied.
             _loggedIn = true;
             // Copies the login settings into the object that Logoff later sends, so the logoff
             // message carries the same qualities, license, priority, repeat and header identity.
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.DIQuality = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DIQuality;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.DOQuality = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DOQuality;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.License = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.License;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Priority = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Priority;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Repeat = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Repeat;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.RepeatSince = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.RepeatSince;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.EBEMPDMNDJIONLKPFLGPJOKOKNNKOMFHLPJC(MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.FKCHJADFLDKLGJFBIJFAJANPLOLCPODCDDCH());
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.DId = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.DLoc = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Id = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Id;
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Version = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Version;
-            ready.Header.DId = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId;
-            ready.Header.DLoc = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc;
+            logoffRecord.DIQuality = loginRecord.DIQuality;
+            logoffRecord.DOQuality = loginRecord.DOQuality;
+            logoffRecord.License = loginRecord.License;
+            logoffRecord.Priority = loginRecord.Priority;
+            logoffRecord.Repeat = loginRecord.Repeat;
+            logoffRecord.RepeatSince = loginRecord.RepeatSince;
+            logoffRecord.SetName(loginRecord.GetName());
+            logoffRecord.Header.DId = loginRecord.Header.DId;
+            logoffRecord.Header.DLoc = loginRecord.Header.DLoc;
+            logoffRecord.Header.Id = loginRecord.Header.Id;
+            logoffRecord.Header.Version = loginRecord.Header.Version;
+            ready.Header.DId = loginRecord.Header.DId;
+            ready.Header.DLoc = loginRecord.Header.DLoc;
             // This object takes its destination and version from the login header, but its Id is
             // always ReadyId rather than the login Id.
             ready.Header.Id = AwnHeaderId.ReadyId;
-            ready.Header.Version = MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.Version;
+            ready.Header.Version = loginRecord.Header.Version;
         }
 
         private void Process_Connected()
         {
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Header.Time = new AwnDateTime(DateTime.Now);
-            MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction.Logoff);
+            logoffRecord.Header.Time = new AwnDateTime(DateTime.Now);
+            logoffRecord.SetAction(AwnAction.Logoff);
             // Sends a clone, so later changes to the stored logoff object cannot affect the object
             // handed to the sender.
-            SendObject((AwnObject)MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND.Clone());
+            SendObject((AwnObject)logoffRecord.Clone());
             // Cleared after sending, so the flag still reads true while the logoff is being sent.
             _loggedIn = false;
         }

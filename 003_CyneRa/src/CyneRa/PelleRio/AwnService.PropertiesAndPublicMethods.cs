@@ -88,8 +88,8 @@ namespace CyneRa.PelleRio
         [Description("service description")]
         public string Info
         {
-            get { return MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Name; }
-            set { MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Name = value; }
+            get { return loginRecord.Name; }
+            set { loginRecord.Name = value; }
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace CyneRa.PelleRio
                 // The identifier is kept in two headers, so both must be updated together or
                 // outgoing messages would carry a stale DId.
                 header.DId = value;
-                MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DId = value;
+                loginRecord.Header.DId = value;
             }
         }
 
@@ -121,7 +121,7 @@ namespace CyneRa.PelleRio
             {
                 // Same dual update as DId: both header copies must agree on the location.
                 header.DLoc = value;
-                MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Header.DLoc = value;
+                loginRecord.Header.DLoc = value;
             }
         }
 
@@ -132,8 +132,8 @@ namespace CyneRa.PelleRio
         [Description("service license")]
         public string License
         {
-            get { return MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.License; }
-            set { MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.License = value; }
+            get { return loginRecord.License; }
+            set { loginRecord.License = value; }
         }
 
         /// <summary>
@@ -143,8 +143,8 @@ namespace CyneRa.PelleRio
         [Description("service input quality")]
         public AwnDIQuality DIQuality
         {
-            get { return MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DIQuality; }
-            set { MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DIQuality = value; }
+            get { return loginRecord.DIQuality; }
+            set { loginRecord.DIQuality = value; }
         }
 
         /// <summary>
@@ -154,8 +154,8 @@ namespace CyneRa.PelleRio
         [Description("service output quality")]
         public AwnDOQuality DOQuality
         {
-            get { return MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DOQuality; }
-            set { MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.DOQuality = value; }
+            get { return loginRecord.DOQuality; }
+            set { loginRecord.DOQuality = value; }
         }
 
         /// <summary>
@@ -170,20 +170,20 @@ namespace CyneRa.PelleRio
         [DefaultValue(9)]
         public int Priority
         {
-            get { return MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Priority; }
+            get { return loginRecord.Priority; }
             set
             {
                 // Out-of-range values are not rejected but clamped to 9, the default, in both
                 // directions; for example -1 and 12 both store 9.
                 if (value < 0)
                 {
-                    MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Priority = 9;
+                    loginRecord.Priority = 9;
                 }
                 else if (value > 9)
                 {
-                    MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Priority = 9;
+                    loginRecord.Priority = 9;
                 }
-                else MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Priority = value;
+                else loginRecord.Priority = value;
             }
         }
 
@@ -199,8 +199,8 @@ namespace CyneRa.PelleRio
         [DefaultValue(AwnRepeat.Last)]
         public AwnRepeat Repeat
         {
-            get { return MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Repeat; }
-            set { MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.Repeat = value; }
+            get { return loginRecord.Repeat; }
+            set { loginRecord.Repeat = value; }
         }
 
         /// <summary>
@@ -210,8 +210,8 @@ namespace CyneRa.PelleRio
         [Description("point in time if Repeat=rAllSince")]
         public DateTime RepeatSince
         {
-            get { return MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.RepeatSince; }
-            set { MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP.RepeatSince = value; }
+            get { return loginRecord.RepeatSince; }
+            set { loginRecord.RepeatSince = value; }
         }
 
         /// <summary>
@@ -222,13 +222,13 @@ namespace CyneRa.PelleRio
         [DefaultValue(true)]
         public bool LoginOnActive
         {
-            get { return EPCOLFNCANAHHNEGPJLPDOIKFDADHEMHNNJC; }
+            get { return loginOnActive; }
             set
             {
                 // Setting this also resets the second flag, so both start out equal whenever the
                 // property is assigned.
-                EPCOLFNCANAHHNEGPJLPDOIKFDADHEMHNNJC = value;
-                HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP = value;
+                loginOnActive = value;
+                loginPending = value;
             }
         }
 
@@ -240,8 +240,8 @@ namespace CyneRa.PelleRio
         [DefaultValue(false)]
         public bool DisableOnLogout
         {
-            get { return CBPKOLKJBJNEKMKNDBPHNHDCFOCAKAIMHGMC; }
-            set { CBPKOLKJBJNEKMKNDBPHNHDCFOCAKAIMHGMC = value; }
+            get { return disableOnLogout; }
+            set { disableOnLogout = value; }
         }
 
         /// <summary>
@@ -327,8 +327,8 @@ namespace CyneRa.PelleRio
         [Description("temporary directory for received blobs")]
         public string TempDir
         {
-            get { return CFFJGOOONHMNEJBLDANBDFODHFAJPEAEFDEP; }
-            set { CFFJGOOONHMNEJBLDANBDFODHFAJPEAEFDEP = value; }
+            get { return tempDir; }
+            set { tempDir = value; }
         }
 
         /// <summary>
@@ -376,8 +376,8 @@ namespace CyneRa.PelleRio
         [DefaultValue(false)]
         public bool UseMemory
         {
-            get { return DNBDFOJLBGBNDMBLLGOJFPFIMJPCAOGEPALM; }
-            set { DNBDFOJLBGBNDMBLLGOJFPFIMJPCAOGEPALM = value; }
+            get { return useMemory; }
+            set { useMemory = value; }
         }
 
         /// <summary>

@@ -150,7 +150,7 @@ namespace CyneRa.PelleRio
             Active = false;
 
           if (link != null)
-            link.ServerChanged -= new ODCGPAKNICHKNIAGKPKKBHOEFCMDGIFCHPEN(OnVersionReceived);
+            link.ServerChanged -= new ServerFoundEventHandler(OnVersionReceived);
 
           // Pending work is cleared before the worker stops, so queued messages are discarded.
           sendWorker.Clear();

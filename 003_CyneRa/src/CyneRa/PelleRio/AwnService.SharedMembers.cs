@@ -33,14 +33,14 @@ namespace CyneRa.PelleRio
         /// <summary>Announce only: no receiver, and the service stops once the announcement is out.</summary>
         private bool announcing;
         /// <summary>Login and announcement record, carrying the settings of the service.</summary>
-        private NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL MLPKIOHMBMECIMHJEHNNOJJHPKPEGJNLIBFP;
+        private AwnLinkRecord loginRecord;
         /// <summary>Logoff record, a copy of the login settings.</summary>
-        private NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL MFEIKDHJBHDJBHJFNBHIIGOFOPFFHICJOMND;
-        private bool EPCOLFNCANAHHNEGPJLPDOIKFDADHEMHNNJC;
-        private bool HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP;
-        private bool CBPKOLKJBJNEKMKNDBPHNHDCFOCAKAIMHGMC;
-        private string CFFJGOOONHMNEJBLDANBDFODHFAJPEAEFDEP;
-        private bool DNBDFOJLBGBNDMBLLGOJFPFIMJPCAOGEPALM;
+        private AwnLinkRecord logoffRecord;
+        private bool loginOnActive;
+        private bool loginPending;
+        private bool disableOnLogout;
+        private string tempDir;
+        private bool useMemory;
         private bool OOMGPJJJDOILEBNKMCNOIBMALMGLFMBLGDOL;
         private bool GHHLEALPHDNGPMKOOIFBMICDIJJKDAMMLPID;
 
@@ -56,7 +56,7 @@ namespace CyneRa.PelleRio
 
         /// <summary>The stream receiver hands a received send on to the transport receiver.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void FEHGOHCEBLALOAMMPMEBOFPGPDPPHCMCHIFP(AwnSend send)
+        internal void OnStreamReceived(AwnSend send)
         {
             _receiver.OnReceived(send);
         }
@@ -92,7 +92,7 @@ namespace CyneRa.PelleRio
 
         /// <summary>Reports a state to the application without driving the state machine.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void IOMGOHFMEHDHJBIDCIFKHKCMEJMHJCEGAIJD(AwnServiceState reported)
+        private void ReportState(AwnServiceState reported)
         {
             if (reported == AwnServiceState.Connected)
                 _connectedPending = true;
@@ -124,7 +124,7 @@ namespace CyneRa.PelleRio
 
         /// <summary>Starts discovery, or the connection when the address is set.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void FIFIEDIHMOEDGHALDFHEEBJDFELMLBIMKHPA()
+        private void StartDiscoveryOrConnect()
         {
             if (string.IsNullOrEmpty(Address))
                 link.Start();

@@ -124,18 +124,18 @@ namespace CyneRa.PelleRio
             lock (this)
             {
                 started = true;
-                HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP = EPCOLFNCANAHHNEGPJLPDOIKFDADHEMHNNJC;
+                loginPending = loginOnActive;
                 debug.WriteLine(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(1180));
             }
             // This runs after the lock is released, so it does not hold the lock while it works.
-            FIFIEDIHMOEDGHALDFHEEBJDFELMLBIMKHPA();
+            StartDiscoveryOrConnect();
             if (string.IsNullOrEmpty(Address))
             {
                 state = AwnServiceState.Broadcast;
             }
             // Without a server address the state is forced to Broadcast, and the service reports
             // Connected; otherwise it reports ConnectionLost until the connection is confirmed.
-            IOMGOHFMEHDHJBIDCIFKHKCMEJMHJCEGAIJD(state == AwnServiceState.Broadcast ? AwnServiceState.Connected : AwnServiceState.ConnectionLost);
+            ReportState(state == AwnServiceState.Broadcast ? AwnServiceState.Connected : AwnServiceState.ConnectionLost);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -184,7 +184,7 @@ namespace CyneRa.PelleRio
                 started = false;
             }
             // The state change is raised outside the lock.
-            IOMGOHFMEHDHJBIDCIFKHKCMEJMHJCEGAIJD(AwnServiceState.NotConnected);
+            ReportState(AwnServiceState.NotConnected);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -143,11 +143,11 @@ namespace CyneRa.PelleRio
                     // nested dispatch switches on the current state.
                     state = AwnServiceState.Connected;
                     debug.WriteLine($"{nameof(AwnService)} NewState " + state.ToString());
-                    if (HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP || _loggedIn)
+                    if (loginPending || _loggedIn)
                     {
                         if (!ConnectOnActive())
                         {
-                            HJAOJJBGKOFDFENDHBPMDEFAGFKCAHFAIAGP = false;
+                            loginPending = false;
                             // LoginCycle re-enters AwnMediator_StateChanged on the same thread
                             // while the lock is still held; Monitor is reentrant, so this runs at
                             // once, and the current state is already Connected, so LoggedIn is

@@ -72,13 +72,13 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
     using CyneRa.PelleRio;
 
     /// <summary>Field codec of AwnHeader, AwnReady, DataChunk and the login record.</summary>
-    internal static class HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE
+    internal static class RecordFieldCodec
     {
-        internal static string GFHEDCLBEGLMHANCODHHEIBJJMAADGDBBPMM(byte[] field) => BufferConverter.ParseString(field);
-        internal static void KCOGFHOLNKAHGODFEJCINGIPLEOCIGHIPIIP(string value, byte[] field) => BufferConverter.ConstructString(value, field);
-        internal static char MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(byte[] field) => BufferConverter.ParseChar(field);
-        internal static void KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP(char value, byte[] field) => BufferConverter.ConstructChar(value, field);
-        internal static int NBDBIAFAPMFCCEPBNFPMDNNBNECMFANFKNOC(byte[] field) => BufferConverter.ParseInt32(field);
-        internal static void HFFBMJJICAFLJLAANJHCPEPGAECEAPAANCCH(int value, byte[] field) => BufferConverter.ConstructInt32(value, field);
+        internal static string ReadString(byte[] field) => BufferConverter.ParseString(field);
+        internal static void WriteString(string value, byte[] field) => BufferConverter.ConstructString(value, field);
+        internal static char ReadChar(byte[] field) => BufferConverter.ParseChar(field);
+        internal static void WriteChar(char value, byte[] field) => BufferConverter.ConstructChar(value, field);
+        internal static int ReadInt32(byte[] field) => BufferConverter.ParseInt32(field);
+        internal static void WriteInt32(int value, byte[] field) => BufferConverter.ConstructInt32(value, field);
     }
 }

@@ -8,7 +8,7 @@ using CyneRa.PelleRio.Internal;
 
 namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
 {
-    internal sealed partial class NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL : AwnObject, IAwnObjectCore
+    internal sealed partial class AwnLinkRecord : AwnObject, IAwnObjectCore
     {
         readonly byte[] actionData;
         readonly byte[] extraData;
@@ -21,49 +21,49 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         byte[] repeatSinceData;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public AwnAction BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN() => (AwnAction)HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(actionData);
+        public AwnAction GetAction() => (AwnAction)RecordFieldCodec.ReadChar(actionData);
         /// <summary>
         /// Each enum value is stored as a single character, so only values that fit in a char
         /// round-trip through the buffer.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void LDHANOEEOLHJBBDGDDBIOKBHLJHCLGOBINJA(AwnAction value) => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((char)value, this.actionData);
+        public void SetAction(AwnAction value) => RecordFieldCodec.WriteChar((char)value, this.actionData);
         public AwnDIQuality DIQuality
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => (AwnDIQuality)HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(diQualityData);
+            get => (AwnDIQuality)RecordFieldCodec.ReadChar(diQualityData);
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((char)value, diQualityData);
+            set => RecordFieldCodec.WriteChar((char)value, diQualityData);
         }
         public AwnDOQuality DOQuality
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => (AwnDOQuality)HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(doQualityData);
+            get => (AwnDOQuality)RecordFieldCodec.ReadChar(doQualityData);
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((char)value, doQualityData);
+            set => RecordFieldCodec.WriteChar((char)value, doQualityData);
         }
         public string License
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.GFHEDCLBEGLMHANCODHHEIBJJMAADGDBBPMM(licenseData);
+            get => RecordFieldCodec.ReadString(licenseData);
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KCOGFHOLNKAHGODFEJCINGIPLEOCIGHIPIIP(value, licenseData);
+            set => RecordFieldCodec.WriteString(value, licenseData);
         }
         public int Priority
         {
             // Priority is stored as one character offset from 48, so priority 3 is held as code
             // 51; the setter adds 48 and the getter subtracts it.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(priorityData) - 48;
+            get => RecordFieldCodec.ReadChar(priorityData) - 48;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((char)(48 + value), priorityData);
+            set => RecordFieldCodec.WriteChar((char)(48 + value), priorityData);
         }
         public AwnRepeat Repeat
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => (AwnRepeat)HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.MEACFHJHAGFFGGHFKKKNMEMLCGLOEAMLOCDP(repeatData);
+            get => (AwnRepeat)RecordFieldCodec.ReadChar(repeatData);
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KBHMAAFDOONLCDFGCFNMANFKAELDCAHONINP((char)value, repeatData);
+            set => RecordFieldCodec.WriteChar((char)value, repeatData);
         }
         public DateTime RepeatSince
         {
@@ -73,14 +73,14 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
             set => repeatSinceData = new AwnDateTime(value).GetData();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string FKCHJADFLDKLGJFBIJFAJANPLOLCPODCDDCH() => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.GFHEDCLBEGLMHANCODHHEIBJJMAADGDBBPMM(textData);
+        public string GetName() => RecordFieldCodec.ReadString(textData);
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void EBEMPDMNDJIONLKPFLGPJOKOKNNKOMFHLPJC(string value) => HOAKIHBDOAPMPPHBPJAJDPCIFMILEEOKGAIE.KCOGFHOLNKAHGODFEJCINGIPLEOCIGHIPIIP(value, textData);
+        public void SetName(string value) => RecordFieldCodec.WriteString(value, textData);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override object Clone()
         {
-            return new NIENIHCPOHKMABGMGLBHGPEKGLINPFFEGJNL((IAwnObjectCore)this);
+            return new AwnLinkRecord((IAwnObjectCore)this);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool LoadFromStream(System.IO.Stream stream, bool includeHeader)
@@ -138,7 +138,7 @@ namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
         {
             string text;
             // Actions outside the five named cases all fall through to the default text.
-            switch (this.BLIADLFJKMGIFBKALNHFEJCHECADCCGNBCCN())
+            switch (this.GetAction())
             {
             case AwnAction.Announce:
                 text = HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(324); break;
