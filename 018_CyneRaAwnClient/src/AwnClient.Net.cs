@@ -124,7 +124,7 @@ namespace CyneRa.AwnClient
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void OnAwnCreateDetail(CyneRa.PelleRio.Interfaces.IAwnSend send, CyneRa.PelleRio.AwnOrder order, string text)
     {
-      AwnClientUpdateEventHandler awncreatedetailEventHandler = FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB;
+      AwnClientUpdateEventHandler awncreatedetailEventHandler = updatingEvent;
       if (awncreatedetailEventHandler == null)
         return;
       awncreatedetailEventHandler(this, new AwnClientUpdateEventArgs(send, order, text));

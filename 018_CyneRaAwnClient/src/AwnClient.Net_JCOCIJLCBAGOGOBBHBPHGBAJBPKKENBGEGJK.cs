@@ -39,7 +39,7 @@ namespace CyneRa.AwnClient
         throw new AwnInvalidIndexException(index.ToString(CultureInfo.InvariantCulture));
       }
 
-      var obj = ((AwnBaseCollection)EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI).SyncRoot;
+      var obj = ((AwnBaseCollection)currentSends).SyncRoot;
       var flag = false;
 
       IAwnSend awnSend;
@@ -47,7 +47,7 @@ namespace CyneRa.AwnClient
       try
       {
         Monitor.Enter(obj, ref flag);
-        awnSend = ((Collection<IAwnSend>)EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI)[index];
+        awnSend = ((Collection<IAwnSend>)currentSends)[index];
         awnOrder = awnSend.Data as AwnOrder;
       }
       finally
@@ -64,14 +64,14 @@ namespace CyneRa.AwnClient
 
       awnSend.Operation = AwnOperation.UpdateOrder;
 
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Send(awnSend);
+      awnService.Send(awnSend);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void Dispose(bool disposing)
     {
       // Repeated calls are no-ops once disposal has completed.
-      if (LDEILFALBCFJAKLHGHFMFFEOJPCKLMGADOEC)
+      if (disposed)
       {
         return;
       }
@@ -85,16 +85,16 @@ namespace CyneRa.AwnClient
             Active = false;
           }
 
-          ((Collection<IAwnSend>)AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC).Clear();
-          ((Collection<IAwnSend>)MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN).Clear();
-          ((Collection<IAwnSend>)DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL).Clear();
-          JGPPJONPEAGIBFIAELCBPDDJHHMFLAFAFIPI.Dispose();
-          ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Dispose();
+          ((Collection<IAwnSend>)orderSends).Clear();
+          ((Collection<IAwnSend>)baseSends).Clear();
+          ((Collection<IAwnSend>)archiveSends).Clear();
+          responseTimer.Dispose();
+          jlMan.Dispose();
         }
 
         // Set even when disposing is false, so a later call returns early and skips the managed
         // cleanup.
-        LDEILFALBCFJAKLHGHFMFFEOJPCKLMGADOEC = true;
+        disposed = true;
       }
       finally
       {
@@ -115,7 +115,7 @@ namespace CyneRa.AwnClient
       // in the same pass still follow the value read here.
       var isExport = OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE;
 
-      var obj = ((AwnBaseCollection)AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC).SyncRoot;
+      var obj = ((AwnBaseCollection)orderSends).SyncRoot;
 
       var flag = false;
 
@@ -123,7 +123,7 @@ namespace CyneRa.AwnClient
       {
         Monitor.Enter(obj, ref flag);
 
-        using (var enumerator = ((Collection<IAwnSend>)AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC).GetEnumerator())
+        using (var enumerator = ((Collection<IAwnSend>)orderSends).GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
@@ -143,14 +143,14 @@ namespace CyneRa.AwnClient
 
             // Only orders in the preload final state whose real location equals this client's own
             // location are handled; all others are skipped.
-            if (o.OrderRealDLoc != ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc)
+            if (o.OrderRealDLoc != jlMan.DLoc)
             {
               continue;
             }
 
-            MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ = awnSend.Reference.Order;
-            DENJOCDEJNKOFLCBLOMNEBNNDKDNFJFDMFDJ = awnSend.Reference.LicensePlate;
-            BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK = awnSend.Pos;
+            selectedOrderNumber = awnSend.Reference.Order;
+            selectedLicensePlate = awnSend.Reference.LicensePlate;
+            selectedPos = awnSend.Pos;
 
             MNBLNHKOPOOBGMLAOPOHEAFHBDKMLMLKPKLO();
 
@@ -169,7 +169,7 @@ namespace CyneRa.AwnClient
             {
               FMHAGBMGNMGCJDKGGCEIPIFLCCMFCPBGGCFB = true;
 
-              EJGBIEGGCHIJDPDBOHMIADHOOAGEAHEAOPKO(awnSend, o, string.Empty);
+              OnAwnCrashedOrder(awnSend, o, string.Empty);
 
               // Runs while the pending-list lock is held. Monitor is reentrant, so nested locking
               // of the same object on this thread does not deadlock.
@@ -197,9 +197,9 @@ namespace CyneRa.AwnClient
     private bool IsServiceInactive()
     {
       // A missing service counts as inactive.
-      if (KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG != null)
+      if (awnService != null)
       {
-        return !KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Active;
+        return !awnService.Active;
       }
 
       return true;
@@ -208,7 +208,7 @@ namespace CyneRa.AwnClient
     [MethodImpl(MethodImplOptions.NoInlining)]
     private bool IsIndexInvalid(int index)
     {
-      var obj = ((AwnBaseCollection)EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI).SyncRoot;
+      var obj = ((AwnBaseCollection)currentSends).SyncRoot;
 
       var flag = false;
 
@@ -225,7 +225,7 @@ namespace CyneRa.AwnClient
         }
         else
         {
-          result = index >= ((Collection<IAwnSend>)EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI).Count;
+          result = index >= ((Collection<IAwnSend>)currentSends).Count;
         }
       }
       finally
@@ -247,16 +247,16 @@ namespace CyneRa.AwnClient
         throw new AwnDeleteException();
       }
 
-      var obj = ((AwnBaseCollection)AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC).SyncRoot;
+      var obj = ((AwnBaseCollection)orderSends).SyncRoot;
       var flag = false;
 
       try
       {
         // Both lists are cleared under the pending list's lock only.
         Monitor.Enter(obj, ref flag);
-        ((Collection<IAwnSend>)AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC).Clear();
+        ((Collection<IAwnSend>)orderSends).Clear();
 
-        ((Collection<IAwnSend>)MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN).Clear();
+        ((Collection<IAwnSend>)baseSends).Clear();
       }
       finally
       {
@@ -272,14 +272,14 @@ namespace CyneRa.AwnClient
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ClearDisplayedOrders()
     {
-      var obj = ((AwnBaseCollection)DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL).SyncRoot;
+      var obj = ((AwnBaseCollection)archiveSends).SyncRoot;
       var flag = false;
 
       try
       {
         Monitor.Enter(obj, ref flag);
 
-        ((Collection<IAwnSend>)DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL).Clear();
+        ((Collection<IAwnSend>)archiveSends).Clear();
       }
       finally
       {
@@ -297,19 +297,19 @@ namespace CyneRa.AwnClient
     {
       OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE = false;
 
-      if (DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO != null)
+      if (displayAdapter != null)
       {
-        DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.OwnDLoc = null;
+        displayAdapter.OwnDLoc = null;
       }
 
       // Handlers are removed before the service is deactivated, so events raised by the
       // deactivation do not reach this client.
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.ConnectEvent -= HandleStart;
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DataWaitingEvent -= HandleReceive;
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DisconnectEvent -= AwnSendServer_Disconnect;
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.MessageWaitingEvent -= OnUpdateDataReceived;
+      awnService.ConnectEvent -= HandleStart;
+      awnService.DataWaitingEvent -= HandleReceive;
+      awnService.DisconnectEvent -= AwnSendServer_Disconnect;
+      awnService.MessageWaitingEvent -= OnUpdateDataReceived;
 
-      KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Active = false;
+      awnService.Active = false;
 
       JALCLJPAFAOOJAOILJFAIMIEBPNMDFMAMBGG();
 
@@ -320,16 +320,16 @@ namespace CyneRa.AwnClient
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void StopTimer()
     {
-      if (KEPFGDEALLNKINDMAICOKGOPJGJKPEONHIHG == null)
+      if (checkUpdatesTimer == null)
       {
         return;
       }
 
       // An interval of -1 (Timeout.Infinite) disables further callbacks before disposal.
-      KEPFGDEALLNKINDMAICOKGOPJGJKPEONHIHG.Change(-1, -1);
-      KEPFGDEALLNKINDMAICOKGOPJGJKPEONHIHG.Dispose();
+      checkUpdatesTimer.Change(-1, -1);
+      checkUpdatesTimer.Dispose();
       // Clearing the field makes a second call return early.
-      KEPFGDEALLNKINDMAICOKGOPJGJKPEONHIHG = null;
+      checkUpdatesTimer = null;
     }
   }
 }

@@ -79,7 +79,7 @@ namespace CyneRa.AwnClient
             var df = eo.OrderDId;
             // Linear scan; an order counts as extension when any pool entry's service header has
             // the same DId.
-            foreach (JlMan.Download x in ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Downloads) {
+            foreach (JlMan.Download x in jlMan.Downloads) {
                 if (x.Service.Header.DId == df) {
                     q = true;
                     break;
@@ -123,9 +123,9 @@ namespace CyneRa.AwnClient
 
             // The extension check runs before the lock, so it reads the package pool unlocked;
             // only the pending-order collection is guarded here.
-            lock (AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.SyncRoot)
+            lock (orderSends.SyncRoot)
             {
-                int df = AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.Find(e);
+                int df = orderSends.Find(e);
 
                 // A found datagram is removed from the pending list only when it is not an
                 // extension-display order; extension orders stay in the collection and go through
@@ -133,7 +133,7 @@ namespace CyneRa.AwnClient
                 if (df > -1 && !@in)
                 {
                     b = true;
-                    AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.RemoveAt(df);
+                    orderSends.RemoveAt(df);
                 }
                 if (@in)
                 {
@@ -141,23 +141,23 @@ namespace CyneRa.AwnClient
                     {
                         // The second argument is true only when the deleted datagram matches both
                         // the stored position and the stored order of the reference.
-                        UpdateExtensionOrder(e, e.Pos == BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK &&
-                            e.Reference.Order == MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ);
+                        UpdateExtensionOrder(e, e.Pos == selectedPos &&
+                            e.Reference.Order == selectedOrderNumber);
                     }
-                    AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.Process(e);
+                    orderSends.Process(e);
                 }
             }
 
             // Every datagram reaching this point is applied to the local orders, whether or not it
             // was an extension order or found pending.
-            lock (MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.SyncRoot)
+            lock (baseSends.SyncRoot)
             {
-                MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.Process(e);
+                baseSends.Process(e);
             }
 
             // Display and counter updates happen only while this flag is set; the collections
             // above are still updated when it is clear.
-            if (NELCKBIPBOJAFGONCEPKNPNHEJFJDOJANJBA)
+            if (queryRunning)
             {
                 switch (e.Operation)
                 {
@@ -168,7 +168,7 @@ namespace CyneRa.AwnClient
                     case AwnOperation.Edit:
                         if (@in)
                         {
-                            NCPJPEMIHECIHNMIOEEHNAFAGEHOGOHIIAFD++;
+                            responseCount++;
                         }
                         RefreshDisplay();
                         break;
@@ -180,9 +180,9 @@ namespace CyneRa.AwnClient
                     case AwnOperation.Update:
                         if (@in)
                         {
-                            NCPJPEMIHECIHNMIOEEHNAFAGEHOGOHIIAFD++;
+                            responseCount++;
                         }
-                        ReportResponse(NCPJPEMIHECIHNMIOEEHNAFAGEHOGOHIIAFD);
+                        ReportResponse(responseCount);
                         break;
                 }
             }
@@ -223,9 +223,9 @@ namespace CyneRa.AwnClient
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddExternalSend(IAwnSend e)
         {
-            lock (DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SyncRoot)
+            lock (archiveSends.SyncRoot)
             {
-                DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.Process(e);
+                archiveSends.Process(e);
             }
         }
 
@@ -236,13 +236,13 @@ namespace CyneRa.AwnClient
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnResponseTimer(object e)
         {
-            if (NELCKBIPBOJAFGONCEPKNPNHEJFJDOJANJBA)
+            if (queryRunning)
             {
                 // When this flag is clear the counter is reset to -1 before the refresh, so a
                 // timer tick shows no pending response count.
-                if (!NJJFPBPKFOBOIEPPFBBCNEOLDJFLNJONIFKA)
+                if (!queryAborted)
                 {
-                    NCPJPEMIHECIHNMIOEEHNAFAGEHOGOHIIAFD = -1;
+                    responseCount = -1;
                 }
                 RefreshDisplay();
             }
@@ -262,7 +262,7 @@ namespace CyneRa.AwnClient
                 u.WriteLine(OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE ? ResourceStrings.Values.GetString(56) : ResourceStrings.Values.GetString(324));
                 // Fallback widths for six columns, used only when the grid is not an IGridAdapter.
                 int[] v = new int[] { 5, 75, 25, 50, 150, 200 };
-                IGridAdapter ab = DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO as IGridAdapter;
+                IGridAdapter ab = displayAdapter as IGridAdapter;
                 // An adapter returning null writes only the header line, with no count and no
                 // widths.
                 int[] w = ab != null ? ab.ColumnWidths : v;
@@ -291,9 +291,9 @@ namespace CyneRa.AwnClient
 
             // The SyncRoot is kept in a local so the same object is locked for the whole save,
             // even if the collection field is reassigned meanwhile.
-            lock (u = MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.SyncRoot)
+            lock (u = baseSends.SyncRoot)
             {
-                MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.SaveToStream(e);
+                baseSends.SaveToStream(e);
             }
         }
 
@@ -309,7 +309,7 @@ namespace CyneRa.AwnClient
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddGlobalPackage(IAwnReference e, int u, string v, string w, string x, string y)
         {
-            JlMan.Download z = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetDownloadByDId(v);
+            JlMan.Download z = jlMan.GetDownloadByDId(v);
             // An unknown package name adds nothing, not even the expanded entry.
             if (z == null)
             {
@@ -317,11 +317,11 @@ namespace CyneRa.AwnClient
             }
             AtAddPackage(e, u, z, w, x);
 
-            string aa = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetPostableOLoc(v);
+            string aa = jlMan.GetPostableOLoc(v);
             // When the expanded name has no entry, the pool's fallback for the base entry is used;
             // if both are null only the base package is added.
-            JlMan.Download ab = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.GetDownloadByDId(aa)
-                ?? ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.CloneDownload(z);
+            JlMan.Download ab = jlMan.GetDownloadByDId(aa)
+                ?? jlMan.CloneDownload(z);
             if (ab != null)
             {
                 // The expanded entry shares the reference, column and value with the base package

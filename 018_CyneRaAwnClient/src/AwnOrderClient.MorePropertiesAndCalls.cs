@@ -18,17 +18,17 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				lock (currentSends.SyncRoot)
 				{
-					if (BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK > -1 && MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ.Length > 0)
+					if (selectedPos > -1 && selectedOrderNumber.Length > 0)
 					{
 						// A match needs both the stored position and the order number, so an entry
 						// that moved or was replaced at the same position is not taken as the
 						// selection; the index is re-resolved on every read because the active
 						// list can be swapped or re-sorted.
-						for (int index = 0; index < EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.Count; index++)
+						for (int index = 0; index < currentSends.Count; index++)
 						{
-							if (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index].Pos == BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK && EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index].Reference.Order == MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ)
+							if (currentSends[index].Pos == selectedPos && currentSends[index].Reference.Order == selectedOrderNumber)
 							{
 								return index;
 							}
@@ -43,28 +43,28 @@ namespace CyneRa.AwnClient
 			set
 			{
 				IAwnSend awnSend;
-				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				lock (currentSends.SyncRoot)
 				{
 					// Any out-of-range value, including -1, clears the selection rather than
 					// throwing.
-					if (value > -1 && value < EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.Count)
+					if (value > -1 && value < currentSends.Count)
 					{
 						// The selection only changes when this check passes; an in-range index
 						// that fails it leaves the previous selection untouched but still raises
 						// the notification below.
-						if (OGKFFEKPDODBCILKPNEKILJGDPMCGPIKJEGE(value))
+						if (IsSelectableOrder(value))
 						{
-							awnSend = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[value];
-							BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK = awnSend.Pos;
-							MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ = awnSend.Reference.Order;
-							DENJOCDEJNKOFLCBLOMNEBNNDKDNFJFDMFDJ = awnSend.Reference.LicensePlate;
+							awnSend = currentSends[value];
+							selectedPos = awnSend.Pos;
+							selectedOrderNumber = awnSend.Reference.Order;
+							selectedLicensePlate = awnSend.Reference.LicensePlate;
 						}
 					}
 					else
 					{
-						BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK = -1;
-						MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ = string.Empty;
-						DENJOCDEJNKOFLCBLOMNEBNNDKDNFJFDMFDJ = string.Empty;
+						selectedPos = -1;
+						selectedOrderNumber = string.Empty;
+						selectedLicensePlate = string.Empty;
 					}
 				}
 				// Raised outside the lock so handlers can read SelectedOrderIndex or other locked
@@ -81,29 +81,29 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB;
+				return showAllOrders;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				if (NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB == value)
+				if (showAllOrders == value)
 				{
 					return;
 				}
-				NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB = value;
-				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				showAllOrders = value;
+				lock (currentSends.SyncRoot)
 				{
 					// The swap happens under the old list's lock; readers that lock the field
 					// afterwards lock the newly assigned list instead.
-					EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI = ((!NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB) ? AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC : MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN);
+					currentSends = ((!showAllOrders) ? orderSends : baseSends);
 				}
-				if (DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO != null)
+				if (displayAdapter != null)
 				{
-					DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.ShowAllOrders = value;
+					displayAdapter.ShowAllOrders = value;
 					// The index is re-read after the swap because the same order usually sits at a
 					// different position, or is absent (-1), in the other list.
-					DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.Index = SelectedOrderIndex;
-					IGridAdapter iGridAdapter = DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO as IGridAdapter;
+					displayAdapter.Index = SelectedOrderIndex;
+					IGridAdapter iGridAdapter = displayAdapter as IGridAdapter;
 					if (iGridAdapter != null)
 					{
 						iGridAdapter.Refresh();
@@ -120,9 +120,9 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				lock (currentSends.SyncRoot)
 				{
-					return EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SortKey;
+					return currentSends.SortKey;
 				}
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -130,13 +130,13 @@ namespace CyneRa.AwnClient
 			{
 				// Both lists are sorted with the same key so switching ShowAllOrders keeps the
 				// chosen order; the getter reports only the active list's key.
-				lock (AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.SyncRoot)
+				lock (orderSends.SyncRoot)
 				{
-					AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.SortKey = value;
+					orderSends.SortKey = value;
 				}
-				lock (MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.SyncRoot)
+				lock (baseSends.SyncRoot)
 				{
-					MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN.SortKey = value;
+					baseSends.SortKey = value;
 				}
 			}
 		}
@@ -149,12 +149,12 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return NOKDBCPLLLPNIENEKOHKOJBEPCDCGLKEKGDI;
+				return synchronizationContext;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				NOKDBCPLLLPNIENEKOHKOJBEPCDCGLKEKGDI = value;
+				synchronizationContext = value;
 			}
 		}
 
@@ -166,12 +166,12 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return JFCHNLCIJAJEOJNBELMOCKFBHFGPJHFBJFCK;
+				return timeout;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				JFCHNLCIJAJEOJNBELMOCKFBHFGPJHFBJFCK = value;
+				timeout = value;
 			}
 		}
 
@@ -183,12 +183,12 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return LPFHDEIFACLNDKMAOIGGBIPDEOOKCIJPOLPA;
+				return useMultipleOrders;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				LPFHDEIFACLNDKMAOIGGBIPDEOOKCIJPOLPA = value;
+				useMultipleOrders = value;
 			}
 		}
 
@@ -202,25 +202,25 @@ namespace CyneRa.AwnClient
 				int index = SelectedOrderIndex;
 				// Returns null when there is no selection or the connection object reports it is
 				// not active.
-				if (index <= -1 || !KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Active)
+				if (index <= -1 || !awnService.Active)
 				{
 					return null;
 				}
 				string order;
 				string licensePlate;
-				lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+				lock (currentSends.SyncRoot)
 				{
 					// Plate and order number are copied out under the list lock so the vehicle
 					// search below does not hold two locks at once.
-					IAwnSend awnSend = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index];
+					IAwnSend awnSend = currentSends[index];
 					licensePlate = awnSend.Reference.LicensePlate;
 					order = awnSend.Reference.Order;
 				}
-				lock (DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SyncRoot)
+				lock (archiveSends.SyncRoot)
 				{
 					// The plate is tried first across all entries; only when no plate matches is
 					// the order number used as a fallback.
-					foreach (IAwnSend item in DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL)
+					foreach (IAwnSend item in archiveSends)
 					{
 						if (item.Reference.LicensePlate == licensePlate)
 						{
@@ -231,9 +231,9 @@ namespace CyneRa.AwnClient
 						}
 					}
 				}
-				lock (DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SyncRoot)
+				lock (archiveSends.SyncRoot)
 				{
-					foreach (IAwnSend item in DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL)
+					foreach (IAwnSend item in archiveSends)
 					{
 						if (item.Reference.Order == order)
 						{
@@ -257,7 +257,7 @@ namespace CyneRa.AwnClient
 			FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC = false;
 			// Startup is deferred while initialising and skipped in the designer, so the
 			// connection is only started once all designer-set properties are applied.
-			if (!DesignMode && IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC)
+			if (!DesignMode && active)
 			{
 				AIFOCCNDHJIGMAMDLFIEHHNJFIHEKPKNOCMA();
 			}
@@ -272,11 +272,11 @@ namespace CyneRa.AwnClient
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AbortQuery()
 		{
-			if (NELCKBIPBOJAFGONCEPKNPNHEJFJDOJANJBA)
+			if (queryRunning)
 			{
 				// Only sets a flag when a query is running; the running query has to observe it,
 				// so the abort is not immediate.
-				NJJFPBPKFOBOIEPPFBBCNEOLDJFLNJONIFKA = true;
+				queryAborted = true;
 			}
 		}
 

@@ -21,61 +21,61 @@ namespace CyneRa.AwnClient
         #region Fields not declared in any piece
 
         /// <summary>Service configuration (JlMan): also called Connection and Cfg.</summary>
-        private JlMan.JlMan ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND;
+        private JlMan.JlMan jlMan;
 
         /// <summary>List shown now: the own orders, or all orders with ShowAllOrders.</summary>
-        private AwnSameRefCollection EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI;
+        private AwnSameRefCollection currentSends;
 
         /// <summary>Own (pending) orders.</summary>
-        private AwnSameRefCollection AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC;
+        private AwnSameRefCollection orderSends;
 
         /// <summary>All orders and sends received.</summary>
-        private AwnSameRefCollection MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN;
+        private AwnSameRefCollection baseSends;
 
         /// <summary>Vehicles.</summary>
-        private AwnSameRefCollection DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL;
+        private AwnSameRefCollection archiveSends;
 
         private Licensing.LicenseInfo BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH;
 
-        private bool IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC;
+        private bool active;
 
-        private bool HKADDAJJGPHHGBPDPLCNJELNLKNJGHAHJPMF = true;
+        private bool monitorConnection = true;
 
-        private string GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD;
+        private string address;
 
-        private bool JLDOIHEKPMIPABPMHAIEEGINBMCLMDDEBNLP;
+        private bool deleteOnQuery;
 
-        private string HNHHODNGOCEHKIHDNOMJFOOKAMNLLJGIANAJ = string.Empty;
+        private string filter = string.Empty;
 
-        private string JGOHGFJCBCHLPDHPICLJPNAHGMDJGJNHLHFA = string.Empty;
+        private string listSaveDir = string.Empty;
 
-        private bool GLKLCLKKGMBIIABNDFMHELNLIEEDHDLDJLGL;
+        private bool queryOnStart;
 
         /// <summary>Selected order: position, order number and license plate.</summary>
-        private int BPNPNJOPMOHCNMADKDLEPFGHADOKKAOFALPK = -1;
+        private int selectedPos = -1;
 
-        private string MBDMCMEKNNJDNKAPMMENMAFJAOFIKDFKFGMJ = string.Empty;
+        private string selectedOrderNumber = string.Empty;
 
-        private string DENJOCDEJNKOFLCBLOMNEBNNDKDNFJFDMFDJ = string.Empty;
+        private string selectedLicensePlate = string.Empty;
 
-        private bool NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB;
+        private bool showAllOrders;
 
-        private int JFCHNLCIJAJEOJNBELMOCKFBHFGPJHFBJFCK = 5000;
+        private int timeout = 5000;
 
-        private bool LPFHDEIFACLNDKMAOIGGBIPDEOOKCIJPOLPA;
+        private bool useMultipleOrders;
 
         /// <summary>Query running, query abort requested, responses counted.</summary>
-        private bool NELCKBIPBOJAFGONCEPKNPNHEJFJDOJANJBA;
+        private bool queryRunning;
 
-        private bool NJJFPBPKFOBOIEPPFBBCNEOLDJFLNJONIFKA;
+        private bool queryAborted;
 
-        private int NCPJPEMIHECIHNMIOEEHNAFAGEHOGOHIIAFD;
+        private int responseCount;
 
         /// <summary>Query response timer: also timerKill and timeProcessSends.</summary>
-        private Timer JGPPJONPEAGIBFIAELCBPDDJHHMFLAFAFIPI;
+        private Timer responseTimer;
 
         /// <summary>Connection echo timer (MonitorConnection): also timeCheckUpdates.</summary>
-        private Timer KEPFGDEALLNKINDMAICOKGOPJGJKPEONHIHG;
+        private Timer checkUpdatesTimer;
 
         /// <summary>An order is running: also LayoutViewOnly.</summary>
         private bool OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE;
@@ -96,47 +96,47 @@ namespace CyneRa.AwnClient
 
         #region Other names of the fields
 
-        private JlMan.JlMan Connection { get { return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND; } set { ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND = value; } }
+        private JlMan.JlMan Connection { get { return jlMan; } set { jlMan = value; } }
 
-        private JlMan.JlMan Cfg { get { return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND; } }
+        private JlMan.JlMan Cfg { get { return jlMan; } }
 
-        private AwnSameRefCollection CurrentSendCollection { get { return EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI; } set { EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI = value; } }
+        private AwnSameRefCollection CurrentSendCollection { get { return currentSends; } set { currentSends = value; } }
 
-        private AwnSameRefCollection OrderSendCollection { get { return AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC; } set { AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC = value; } }
+        private AwnSameRefCollection OrderSendCollection { get { return orderSends; } set { orderSends = value; } }
 
-        private AwnSameRefCollection BaseSendCollection { get { return MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN; } set { MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN = value; } }
+        private AwnSameRefCollection BaseSendCollection { get { return baseSends; } set { baseSends = value; } }
 
-        private AwnSameRefCollection ArchiveSendCollection { get { return DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL; } set { DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL = value; } }
+        private AwnSameRefCollection ArchiveSendCollection { get { return archiveSends; } set { archiveSends = value; } }
 
-        private AwnSameRefCollection savedCollection { get { return DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL; } }
+        private AwnSameRefCollection savedCollection { get { return archiveSends; } }
 
-        private AwnService AwnSendServer { get { return KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG; } set { KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG = value; } }
+        private AwnService AwnSendServer { get { return awnService; } set { awnService = value; } }
 
-        private AwnService channel { get { return KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG; } }
+        private AwnService channel { get { return awnService; } }
 
-        private IOrderDisplayAdapter AdapterGrid { get { return DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO; } }
+        private IOrderDisplayAdapter AdapterGrid { get { return displayAdapter; } }
 
-        private IOrderDisplayAdapter orderGrid { get { return DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO; } }
+        private IOrderDisplayAdapter orderGrid { get { return displayAdapter; } }
 
         private bool FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC { get { return initializing; } set { initializing = value; } }
 
         private bool objectsInitialized { get { return initialized; } set { initialized = value; } }
 
-        private bool isActive { get { return IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC; } }
+        private bool isActive { get { return active; } }
 
         private bool isClosing { get { return stopRequested; } }
 
-        private string DataNamespace { get { return GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD; } }
+        private string DataNamespace { get { return address; } }
 
         private AwnClientMessageEventHandler FCIPBHKDGMMALCNMHJDDJNHMCOMHHENHLBNA { get { return messageEvent; } }
 
         private AwnClientMessageEventHandler AwnSendServerForAdapter { get { return messageEvent; } }
 
-        private Timer timerKill { get { return JGPPJONPEAGIBFIAELCBPDDJHHMFLAFAFIPI; } }
+        private Timer timerKill { get { return responseTimer; } }
 
-        private Timer timeProcessSends { get { return JGPPJONPEAGIBFIAELCBPDDJHHMFLAFAFIPI; } set { JGPPJONPEAGIBFIAELCBPDDJHHMFLAFAFIPI = value; } }
+        private Timer timeProcessSends { get { return responseTimer; } set { responseTimer = value; } }
 
-        private Timer timeCheckUpdates { get { return KEPFGDEALLNKINDMAICOKGOPJGJKPEONHIHG; } set { KEPFGDEALLNKINDMAICOKGOPJGJKPEONHIHG = value; } }
+        private Timer timeCheckUpdates { get { return checkUpdatesTimer; } set { checkUpdatesTimer = value; } }
 
         private bool LayoutViewOnly { get { return OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE; } set { OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE = value; } }
 
@@ -256,7 +256,7 @@ namespace CyneRa.AwnClient
         /// An order that was running when another one is already running is reported as crashed.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void EJGBIEGGCHIJDPDBOHMIADHOOAGEAHEAOPKO(IAwnSend send, AwnOrder order, string text)
+        private void OnAwnCrashedOrder(IAwnSend send, AwnOrder order, string text)
         {
             AwnClientUpdateEventHandler handler = crashedEvent;
             if (handler != null)
@@ -269,9 +269,9 @@ namespace CyneRa.AwnClient
         /// The check before an entry of the shown list is selected: only an order can be.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool OGKFFEKPDODBCILKPNEKILJGDPMCGPIKJEGE(int index)
+        private bool IsSelectableOrder(int index)
         {
-            return EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index].Data is AwnOrder;
+            return currentSends[index].Data is AwnOrder;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -292,9 +292,9 @@ namespace CyneRa.AwnClient
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsOrderNotSended(IAwnSend send)
         {
-            lock (AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.SyncRoot)
+            lock (orderSends.SyncRoot)
             {
-                return AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC.Find(send) >= 0;
+                return orderSends.Find(send) >= 0;
             }
         }
 

@@ -24,25 +24,25 @@ namespace CyneRa.AwnClient
             // The send is read under one lock and the other list is scanned under a second one;
             // the two locks are never held at the same time.
             IAwnSend send;
-            lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+            lock (currentSends.SyncRoot)
             {
-                send = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index];
+                send = currentSends[index];
             }
             string order = send.Reference.Order;
             string licensePlate = send.Reference.LicensePlate;
-            lock (DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SyncRoot)
+            lock (archiveSends.SyncRoot)
             {
                 // A matching license plate is checked across the whole list before any order is
                 // compared, so a plate match wins even when an earlier entry matches only the
                 // order.
-                foreach (IAwnSend other in DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL)
+                foreach (IAwnSend other in archiveSends)
                 {
                     if (other.Reference.LicensePlate == licensePlate)
                     {
                         return true;
                     }
                 }
-                foreach (IAwnSend other in DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL)
+                foreach (IAwnSend other in archiveSends)
                 {
                     if (other.Reference.Order == order)
                     {
@@ -63,7 +63,7 @@ namespace CyneRa.AwnClient
             // The operation has to be set before sending, because the send call receives the item
             // with whatever operation it carries.
             send.Operation = AwnOperation.Insert;
-            KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Send(send);
+            awnService.Send(send);
             LCCHPIFADMJKPGFILOGNEMKJFJLIKBDMEKMC(send);
         }
 
@@ -94,11 +94,11 @@ namespace CyneRa.AwnClient
                 {
                 }
             }
-            if (!KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Active)
+            if (!awnService.Active)
             {
                 return;
             }
-            KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DoSimpleQuery(AwnReferenceId.Order, order, new AwnDateTime(AwnDateTimeType.Now), count);
+            awnService.DoSimpleQuery(AwnReferenceId.Order, order, new AwnDateTime(AwnDateTimeType.Now), count);
             HFJHGFKFGLDPOMGACOLADMEMMIHINPNHMMGP();
         }
 
@@ -110,7 +110,7 @@ namespace CyneRa.AwnClient
                 throw new AwnNotActiveException(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(272));
             }
             // Unlike QueryOrder, deletion here only happens when the query will actually be sent.
-            if (!KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Active)
+            if (!awnService.Active)
             {
                 return;
             }
@@ -118,7 +118,7 @@ namespace CyneRa.AwnClient
             {
                 HDAKEPFAFMMAOHMPIMGDFCCHIPGPECDMLHGL();
             }
-            KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.DoSimpleQuery(AwnReferenceId.Vehicle, licensePlate, new AwnDateTime(AwnDateTimeType.Now), 0);
+            awnService.DoSimpleQuery(AwnReferenceId.Vehicle, licensePlate, new AwnDateTime(AwnDateTimeType.Now), 0);
             HFJHGFKFGLDPOMGACOLADMEMMIHINPNHMMGP();
         }
 
@@ -129,14 +129,14 @@ namespace CyneRa.AwnClient
             // that was found.
             bool anyPos = pos == -5;
             int found = -1;
-            lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+            lock (currentSends.SyncRoot)
             {
                 // The scan starts at the start index. If start is at or beyond Count, nothing
                 // matches and -1 is returned.
-                for (int i = start; i < EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.Count; i++)
+                for (int i = start; i < currentSends.Count; i++)
                 {
-                    IAwnReference reference = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[i].Reference;
-                    int itemPos = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[i].Pos;
+                    IAwnReference reference = currentSends[i].Reference;
+                    int itemPos = currentSends[i].Pos;
                     // Both sides of & are evaluated, so the order comparison runs even when anyPos
                     // is false. Only the first match is taken.
                     if ((reference.Order == order & anyPos) || (reference.Order == order && itemPos == pos))
@@ -176,9 +176,9 @@ namespace CyneRa.AwnClient
             }
             IAwnSend send;
             AwnOrder order;
-            lock (EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+            lock (currentSends.SyncRoot)
             {
-                send = EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index];
+                send = currentSends[index];
                 order = send.Data as AwnOrder;
             }
             // When the selected item carries no AwnOrder, the call returns without doing anything
@@ -197,13 +197,13 @@ namespace CyneRa.AwnClient
             // The real end is cleared, so an end time left from an earlier run does not remain on
             // a restarted order.
             order.OrderRealEnd = new AwnDateTime(AwnDateTimeType.Empty);
-            order.OrderRealDLoc = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc;
+            order.OrderRealDLoc = jlMan.DLoc;
             // The state is set before the update is sent, so the sent record already shows
             // Started.
             order.OrderState = AwnOrderState.Started;
             JKJDHKFDNEGFCMKIHLALGAHHNKJFACKCLAOM(send, order, string.Empty);
             send.Operation = AwnOperation.Update;
-            KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Send(send);
+            awnService.Send(send);
             OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE = true;
             JALCLJPAFAOOJAOILJFAIMIEBPNMDFMAMBGG();
         }
@@ -219,7 +219,7 @@ namespace CyneRa.AwnClient
             {
                 // An empty service id is replaced by the DId of the first service whose kind is 1
                 // or 2. The loop stops at that first match.
-                foreach (JlMan.Download service in ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.Downloads)
+                foreach (JlMan.Download service in jlMan.Downloads)
                 {
                     if (service.Kind == (JlMan.DownloadKind)2
                         || service.Kind == (JlMan.DownloadKind)1)

@@ -19,7 +19,7 @@ public sealed partial class AwnOrderClient
         add {
             // Delegates are immutable, so each add builds a new combined instance from a snapshot
             // of the field instead of changing the existing list.
-            AwnClientUpdateEventHandler current = FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB;
+            AwnClientUpdateEventHandler current = updatingEvent;
             AwnClientUpdateEventHandler previous;
             do {
                 previous = current;
@@ -30,11 +30,11 @@ public sealed partial class AwnOrderClient
                 // meanwhile, the loop retries with the newer value, so concurrent subscriptions
                 // are never lost and no lock is needed.
                 current = global::System.Threading.Interlocked.CompareExchange(
-                    ref FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB, combined, previous);
+                    ref updatingEvent, combined, previous);
             } while ((object)current != (object)previous);
         }
         remove {
-            AwnClientUpdateEventHandler current = FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB;
+            AwnClientUpdateEventHandler current = updatingEvent;
             AwnClientUpdateEventHandler previous;
             do {
                 previous = current;
@@ -44,7 +44,7 @@ public sealed partial class AwnOrderClient
                 // field is unchanged since it was read. Delegate.Remove returns null when the last
                 // handler goes, which leaves the event empty.
                 current = global::System.Threading.Interlocked.CompareExchange(
-                    ref FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB, reduced, previous);
+                    ref updatingEvent, reduced, previous);
             } while ((object)current != (object)previous);
         }
     }
@@ -85,13 +85,13 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Description("Activate (start) or deactivate (stop) control")]
     public bool Active {
         get {
-            return IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC;
+            return active;
         }
         set {
             // At design time or during ISupportInitialize initialization only the flag is stored
             // below, so setting Active in designer code or before EndInit starts nothing.
             if (!DesignMode && !FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC) {
-                if (IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC) {
+                if (active) {
                     if (!value) {
                         // Deactivating runs these two calls before the flag is cleared; the second
                         // is the same call that MonitorConnection uses to stop monitoring.
@@ -106,14 +106,14 @@ public sealed partial class AwnOrderClient
                     AIFOCCNDHJIGMAMDLFIEHHNJFIHEKPKNOCMA();
                     // Monitoring is started only if MonitorConnection is set; MonitorConnection
                     // can also start it later while Active is true.
-                    if (HKADDAJJGPHHGBPDPLCNJELNLKNJGHAHJPMF) {
+                    if (monitorConnection) {
                         HMEPDIEJKBHCKLHLIILABEIDKNJIFILKKDLB();
                     }
                 }
             }
             // The flag is stored in every case, including design time and initialization, and also
             // when the value does not change.
-            IFKMFIDOHNPKDKCOKJPOBGMFLLBAOLNACFPC = value;
+            active = value;
         }
     }
 
@@ -127,11 +127,11 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Category("Behavior")]
     public string ConfigFile {
         get {
-            return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.SettingsFile;
+            return jlMan.SettingsFile;
         }
 
         set {
-            ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.SettingsFile = value;
+            jlMan.SettingsFile = value;
         }
     }
 
@@ -147,14 +147,14 @@ public sealed partial class AwnOrderClient
         get {
             // While this object exists its Address is reported; otherwise the stored setting is
             // returned. The setter only updates the stored setting.
-            if (KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG != null) {
-                return KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG.Address;
+            if (awnService != null) {
+                return awnService.Address;
             } else {
-                return GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD;
+                return address;
             }
         }
         set {
-            GIECBCLPAMIDBIFCFKHILMKAEFLHGAPCPCMD = value;
+            address = value;
         }
     }
 
@@ -168,33 +168,33 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Description("AwnOrderDisplayAdapter used for visualization")]
     public global::CyneRa.AwnClient.Interface.IOrderDisplayAdapter DisplayAdapter {
         get {
-            return DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO;
+            return displayAdapter;
         }
         set {
             if (value != null) {
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO = value;
+                displayAdapter = value;
 
                 // A new adapter is loaded at once with the current order list, vehicle list and
                 // settings, so it shows data that arrived before it was attached.
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.SetList(AGOCMEJLGDCCGIBCCEEIFHEJPKDBMCIGMKDC);
+                displayAdapter.SetList(orderSends);
 
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.SetVehicleList(DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL);
+                displayAdapter.SetVehicleList(archiveSends);
 
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.AllList = MBNOBPPPJHDLJLFFJOCMHLONFDBLCBNIIEMN;
+                displayAdapter.AllList = baseSends;
 
                 // OwnDLoc comes from the configuration file data, so set ConfigFile before
                 // assigning the adapter.
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.OwnDLoc = ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc;
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.ShowAllOrders = this.ShowAllOrders;
+                displayAdapter.OwnDLoc = jlMan.DLoc;
+                displayAdapter.ShowAllOrders = this.ShowAllOrders;
 
-            } else if (DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO != null) {
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.SetList(null);
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.SetVehicleList(null);
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.AllList = null;
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO.Index = -1;
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO = null;
+            } else if (displayAdapter != null) {
+                displayAdapter.SetList(null);
+                displayAdapter.SetVehicleList(null);
+                displayAdapter.AllList = null;
+                displayAdapter.Index = -1;
+                displayAdapter = null;
             } else {
-                DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO = null;
+                displayAdapter = null;
             }
         }
     }
@@ -207,7 +207,7 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Browsable(false)]
     public string DLoc {
         get {
-            return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc;
+            return jlMan.DLoc;
         }
     }
 
@@ -220,15 +220,15 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Description("milanix license string for customer order service")]
     public string License {
         get {
-            return ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DefaultLicense;
+            return jlMan.DefaultLicense;
         }
         set {
             // Longer values are cut to the first 20 characters; for example a 25 character string
             // keeps only characters 0 to 19. A null value throws here.
             if (value.Length > 20) {
-                ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DefaultLicense = value.Substring(0, 20);
+                jlMan.DefaultLicense = value.Substring(0, 20);
             } else {
-                ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DefaultLicense = value;
+                jlMan.DefaultLicense = value;
             }
         }
     }
@@ -241,10 +241,10 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.DefaultValue(false)]
     public bool DeleteOnQuery {
         get {
-            return JLDOIHEKPMIPABPMHAIEEGINBMCLMDDEBNLP;
+            return deleteOnQuery;
         }
         set {
-            JLDOIHEKPMIPABPMHAIEEGINBMCLMDDEBNLP = value;
+            deleteOnQuery = value;
         }
     }
     /**
@@ -255,10 +255,10 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Category("Behavior")]
     public string Filter {
         get {
-            return HNHHODNGOCEHKIHDNOMJFOOKAMNLLJGIANAJ;
+            return filter;
         }
         set {
-            HNHHODNGOCEHKIHDNOMJFOOKAMNLLJGIANAJ = value;
+            filter = value;
         }
     }
 
@@ -271,10 +271,10 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.DefaultValue("")]
     public string ListSaveDir {
         get {
-            return JGOHGFJCBCHLPDHPICLJPNAHGMDJGJNHLHFA;
+            return listSaveDir;
         }
         set {
-            JGOHGFJCBCHLPDHPICLJPNAHGMDJGJNHLHFA = value;
+            listSaveDir = value;
         }
     }
 
@@ -287,7 +287,7 @@ public sealed partial class AwnOrderClient
         get {
             // The lock is taken on the collection's SyncRoot, but it is released as soon as the
             // reference is returned, so callers must lock SyncRoot themselves while iterating.
-            object syncRoot = this.EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot;
+            object syncRoot = this.currentSends.SyncRoot;
 
             bool lok = false;
 
@@ -296,7 +296,7 @@ public sealed partial class AwnOrderClient
                 // really taken, so Exit is never called without a matching Enter.
                 global::System.Threading.Monitor.Enter(syncRoot, ref lok);
 
-                return EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI;
+                return currentSends;
 
             } finally {
                 if (lok) {
@@ -317,14 +317,14 @@ public sealed partial class AwnOrderClient
     [global::System.ComponentModel.Description("Send an echo packet every 5 minutes to check connection to network manager ")]
     public bool MonitorConnection {
         get {
-            return HKADDAJJGPHHGBPDPLCNJELNLKNJGHAHJPMF;
+            return monitorConnection;
         }
         set {
             // Nothing happens when the value does not change, so monitoring is never started
             // twice.
-            if (value != HKADDAJJGPHHGBPDPLCNJELNLKNJGHAHJPMF) {
-                HKADDAJJGPHHGBPDPLCNJELNLKNJGHAHJPMF = value;
-                if (!HKADDAJJGPHHGBPDPLCNJELNLKNJGHAHJPMF) {
+            if (value != monitorConnection) {
+                monitorConnection = value;
+                if (!monitorConnection) {
                     BGFCIAONMHKBJAMEOFKCGJMFJEJCEANBGBBE();
                 } else if (Active) {
                     HMEPDIEJKBHCKLHLIILABEIDKNJIFILKKDLB();
@@ -344,10 +344,10 @@ public sealed partial class AwnOrderClient
    [global::System.ComponentModel.DefaultValue(false)]
     public bool QueryOnStart {
         get {
-            return GLKLCLKKGMBIIABNDFMHELNLIEEDHDLDJLGL;
+            return queryOnStart;
         }
         set {
-            GLKLCLKKGMBIIABNDFMHELNLIEEDHDLDJLGL = value;
+            queryOnStart = value;
         }
     }
 }

@@ -65,14 +65,14 @@ namespace CyneRa.AwnClient
                 isolstorFile = IsolatedStorageFile.GetUserStoreForDomain();
                 // The subdirectory is created only when it does not exist yet, so later saves
                 // reuse it.
-                if (isolstorFile.GetDirectoryNames(this.ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc).Length == 0)
+                if (isolstorFile.GetDirectoryNames(this.jlMan.DLoc).Length == 0)
                 {
-                    isolstorFile.CreateDirectory(this.ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc);
+                    isolstorFile.CreateDirectory(this.jlMan.DLoc);
                 }
 
                 // FileMode.Create truncates an existing file, so each save fully replaces the
                 // previous list.
-                strm = new IsolatedStorageFileStream(this.ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc + @"\All_Orders.bin", FileMode.Create, isolstorFile);
+                strm = new IsolatedStorageFileStream(this.jlMan.DLoc + @"\All_Orders.bin", FileMode.Create, isolstorFile);
                 try
                 {
                     this.SaveAllOrders(strm);
@@ -83,7 +83,7 @@ namespace CyneRa.AwnClient
                         strm.Dispose();
                 }
 
-                strm = new IsolatedStorageFileStream(this.ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc + @"\UNREADABLE_292", FileMode.Create, isolstorFile);
+                strm = new IsolatedStorageFileStream(this.jlMan.DLoc + @"\UNREADABLE_292", FileMode.Create, isolstorFile);
                 try
                 {
                     this.SaveOrderReferences(strm);
@@ -94,7 +94,7 @@ namespace CyneRa.AwnClient
                         strm.Dispose();
                 }
 
-                strm = new IsolatedStorageFileStream(this.ICGAKANJMFCFDJEHPMGPKNAAMEANMJEKFBND.DLoc + @"\Order_", FileMode.Create, isolstorFile);
+                strm = new IsolatedStorageFileStream(this.jlMan.DLoc + @"\Order_", FileMode.Create, isolstorFile);
                 try
                 {
                     this.SaveSharedList(strm);
@@ -128,9 +128,9 @@ namespace CyneRa.AwnClient
         [MethodImpl(MethodImplOptions.NoInlining)]void SaveSharedList(System.IO.Stream strm)
         {
             // The list's SyncRoot is held so the list cannot change while it is being written.
-            lock (this.DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SyncRoot)
+            lock (this.archiveSends.SyncRoot)
             {
-                this.DOPCCMDOJEAFGJAGHLAIFDNKKGFPNCFBNNOL.SaveToStream(strm);
+                this.archiveSends.SaveToStream(strm);
             }
         }
 
@@ -139,13 +139,13 @@ namespace CyneRa.AwnClient
             AwnOrder oOrder = null;
             IAwnSend send = null;
 
-            lock (this.EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+            lock (this.currentSends.SyncRoot)
             {
-                send = this.EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[index];
+                send = this.currentSends[index];
             }
 
             // When this flag is set, a send that fails the not-sended check is never signalled.
-            if (this.NGFKOEDENEPBHEHGKNKMHGKPLBFADPGEEMBB)
+            if (this.showAllOrders)
             {
                 if (!this.IsOrderNotSended(send))
                     return false;
@@ -168,9 +168,9 @@ namespace CyneRa.AwnClient
             if (index > -1 && selectedIndex > -1)
             {
                 IAwnSend selectedSend;
-                lock (this.EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI.SyncRoot)
+                lock (this.currentSends.SyncRoot)
                 {
-                    selectedSend = this.EEKMIGMGCDCNCBLCGKHCIBPCPNHKHCBMBOCI[selectedIndex];
+                    selectedSend = this.currentSends[selectedIndex];
                 }
                 AwnOrder selectedOrder = selectedSend.Data as AwnOrder;
                 if (selectedOrder != null && selectedOrder.OrderState != AwnOrderState.NoActive)
@@ -186,12 +186,12 @@ namespace CyneRa.AwnClient
 
         [MethodImpl(MethodImplOptions.NoInlining)]void MuteSignalizer()
         {
-            this.NJJFPBPKFOBOIEPPFBBCNEOLDJFLNJONIFKA = false;
-            this.NELCKBIPBOJAFGONCEPKNPNHEJFJDOJANJBA = true;
+            this.queryAborted = false;
+            this.queryRunning = true;
             // One-shot timer: the period of -1 means it fires once after Timeout and does not
             // repeat.
-            this.JGPPJONPEAGIBFIAELCBPDDJHHMFLAFAFIPI.Change(Timeout, -1);
-            this.NCPJPEMIHECIHNMIOEEHNAFAGEHOGOHIIAFD = 0;
+            this.responseTimer.Change(Timeout, -1);
+            this.responseCount = 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]~AwnOrderClient()

@@ -201,7 +201,7 @@ namespace CyneRa.AwnClient
         /// </summary>
         private volatile bool stopRequested;
 
-        private IOrderDisplayAdapter DEEJNHCKAEBBFGPBNCPIOKACHFJIDPCAAPNO;
+        private IOrderDisplayAdapter displayAdapter;
 
         private string serverName;
 
@@ -227,7 +227,7 @@ namespace CyneRa.AwnClient
         /// </summary>
         private Timer reconnectTimer;
 
-        private bool LDEILFALBCFJAKLHGHFMFFEOJPCKLMGADOEC;
+        private bool disposed;
 
         private bool designMode;
 
@@ -235,7 +235,7 @@ namespace CyneRa.AwnClient
 
         private bool readOnly;
 
-        private AwnService KEGIHLFAFHFOEJEHGBFCBMOKFCEFLEOBJCNG;
+        private AwnService awnService;
 
         private AwnSameRefCollection deletedOrders;
 
@@ -282,7 +282,7 @@ namespace CyneRa.AwnClient
 
         private AwnClientUpdateEventHandler updatedEvent;
 
-        private AwnClientUpdateEventHandler FMGEJHEHMDLDCFIMNALKPCBFEDKPCNFLFPEB;
+        private AwnClientUpdateEventHandler updatingEvent;
 
         private bool showMessages;
 
@@ -292,7 +292,7 @@ namespace CyneRa.AwnClient
 
         private bool initialized;
 
-        private SynchronizationContext NOKDBCPLLLPNIENEKOHKOJBEPCDCGLKEKGDI;
+        private SynchronizationContext synchronizationContext;
 
         private int clientId;
 
