@@ -60,7 +60,7 @@ namespace CyneRa.AwnClient
 
       // Runs outside the lock. Only the read of the list entry is guarded, so awnOrder may be null
       // if Data is not an AwnOrder.
-      BDELHLNNOGJBEGJPPFFHFPCBLBHAKCCELCNN(awnSend, awnOrder, string.Empty);
+      OnAwnCreateDetail(awnSend, awnOrder, string.Empty);
 
       awnSend.Operation = AwnOperation.UpdateOrder;
 
@@ -152,7 +152,7 @@ namespace CyneRa.AwnClient
             selectedLicensePlate = awnSend.Reference.LicensePlate;
             selectedPos = awnSend.Pos;
 
-            MNBLNHKOPOOBGMLAOPOHEAFHBDKMLMLKPKLO();
+            OnDataChanged();
 
             // In both branches the flag is raised only around the handler call and lowered
             // afterwards.
@@ -161,7 +161,7 @@ namespace CyneRa.AwnClient
               FMHAGBMGNMGCJDKGGCEIPIFLCCMFCPBGGCFB = true;
               OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE = true;
 
-              OEIHFMEHGMGANAKJMJOHPLBOKJLECKDFJAPJ(awnSend, o, string.Empty);
+              OnAwnReleaseOrder(awnSend, o, string.Empty);
 
               FMHAGBMGNMGCJDKGGCEIPIFLCCMFCPBGGCFB = false;
             }
@@ -266,7 +266,7 @@ namespace CyneRa.AwnClient
         }
       }
 
-      MNBLNHKOPOOBGMLAOPOHEAFHBDKMLMLKPKLO();
+      OnDataChanged();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -289,7 +289,7 @@ namespace CyneRa.AwnClient
         }
       }
 
-      MNBLNHKOPOOBGMLAOPOHEAFHBDKMLMLKPKLO();
+      OnDataChanged();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -311,7 +311,7 @@ namespace CyneRa.AwnClient
 
       awnService.Active = false;
 
-      JALCLJPAFAOOJAOILJFAIMIEBPNMDFMAMBGG();
+      BackgroundWorker1_DoWork1();
 
       // Blocks the calling thread for 250 ms after deactivation.
       System.Threading.Thread.Sleep(250);

@@ -69,7 +69,7 @@ namespace CyneRa.AwnClient
 				}
 				// Raised outside the lock so handlers can read SelectedOrderIndex or other locked
 				// state without contending for it.
-				MNBLNHKOPOOBGMLAOPOHEAFHBDKMLMLKPKLO();
+				OnDataChanged();
 			}
 		}
 
@@ -248,25 +248,25 @@ namespace CyneRa.AwnClient
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void BeginInit()
 		{
-			FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC = true;
+			initializing = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void EndInit()
 		{
-			FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC = false;
+			initializing = false;
 			// Startup is deferred while initialising and skipped in the designer, so the
 			// connection is only started once all designer-set properties are applied.
 			if (!DesignMode && active)
 			{
-				AIFOCCNDHJIGMAMDLFIEHHNJFIHEKPKNOCMA();
+				InitClient();
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AbortOrder(AwnResult result, string order, string flags)
 		{
-			OEIAAAMELJKLKDLLMONJHCIAPMDGPCPOGHBG(AwnOrderState.Abort, result, order, flags, null);
+			ProcessOp(AwnOrderState.Abort, result, order, flags, null);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -283,14 +283,14 @@ namespace CyneRa.AwnClient
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ClearList()
 		{
-			CGNFPMNGAMBKJHEOJHKJDJPOJOIFGAPMMFBO();
-			HDAKEPFAFMMAOHMPIMGDFCCHIPGPECDMLHGL();
+			ClearPendingOrders();
+			ClearDisplayedOrders();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void FinishOrder(AwnResult result, string order, string flags, string weight = null)
 		{
-			OEIAAAMELJKLKDLLMONJHCIAPMDGPCPOGHBG(AwnOrderState.Success, result, order, flags, weight);
+			ProcessOp(AwnOrderState.Success, result, order, flags, weight);
 		}
 	}
 }

@@ -118,8 +118,6 @@ namespace CyneRa.AwnClient
 
         private IOrderDisplayAdapter orderGrid { get { return displayAdapter; } }
 
-        private bool FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC { get { return initializing; } set { initializing = value; } }
-
         private bool objectsInitialized { get { return initialized; } set { initialized = value; } }
 
         private bool isActive { get { return active; } }
@@ -127,8 +125,6 @@ namespace CyneRa.AwnClient
         private bool isClosing { get { return stopRequested; } }
 
         private string DataNamespace { get { return address; } }
-
-        private AwnClientMessageEventHandler FCIPBHKDGMMALCNMHJDDJNHMCOMHHENHLBNA { get { return messageEvent; } }
 
         private AwnClientMessageEventHandler AwnSendServerForAdapter { get { return messageEvent; } }
 
@@ -164,35 +160,9 @@ namespace CyneRa.AwnClient
 
         #region Other names of the methods
 
-        private void OEIAAAMELJKLKDLLMONJHCIAPMDGPCPOGHBG(AwnOrderState state, AwnResult result, string resultText, string data, string extra) { ProcessOp(state, result, resultText, data, extra); }
-
-        private void IIEBPKEHBINFCHNHIKENDBEKAGGGEOIMEGNO() { StopClient(); }
-
         private void StopReceiving() { StopClient(); }
 
-        private void AIFOCCNDHJIGMAMDLFIEHHNJFIHEKPKNOCMA() { InitClient(); }
-
-        private void HMEPDIEJKBHCKLHLIILABEIDKNJIFILKKDLB() { StartTimeCheckUpdates(); }
-
-        private void BGFCIAONMHKBJAMEOFKCGJMFJEJCEANBGBBE() { StopTimer(); }
-
-        private bool NPKODKMDEJENNMHHHGLIGMPCPOGLIINLKLJA(int index) { return IsIndexInvalid(index); }
-
-        private bool JPJIKAFKFJCPKGEHMJMIDCHOICJHJHGFLAGB() { return IsServiceInactive(); }
-
-        private void LCCHPIFADMJKPGFILOGNEMKJFJLIKBDMEKMC(IAwnSend send) { AwnSendReceived(send); }
-
-        private void HFJHGFKFGLDPOMGACOLADMEMMIHINPNHMMGP() { MuteSignalizer(); }
-
-        private void CGNFPMNGAMBKJHEOJHKJDJPOJOIFGAPMMFBO() { ClearPendingOrders(); }
-
-        private void HDAKEPFAFMMAOHMPIMGDFCCHIPGPECDMLHGL() { ClearDisplayedOrders(); }
-
-        private void JALCLJPAFAOOJAOILJFAIMIEBPNMDFMAMBGG() { BackgroundWorker1_DoWork1(); }
-
         private void LoadSettings() { LoadSavedLists(); }
-
-        private void MNBLNHKOPOOBGMLAOPOHEAFHBDKMLMLKPKLO() { OnDataChanged(); }
 
         private void InitForm() { OnDataChanged(); }
 
@@ -205,12 +175,6 @@ namespace CyneRa.AwnClient
         private void CellWasModified() { OnDataChanged(); }
 
         private void ReportResponse(int count) { OnAwnBayAllocations(count); }
-
-        private void JKJDHKFDNEGFCMKIHLALGAHHNKJFACKCLAOM(IAwnSend send, AwnOrder order, string text) { OnAwnStartOrder(send, order, text); }
-
-        private void BDELHLNNOGJBEGJPPFFHFPCBLBHAKCCELCNN(IAwnSend send, AwnOrder order, string text) { OnAwnCreateDetail(send, order, text); }
-
-        private void OEIHFMEHGMGANAKJMJOHPLBOKJLECKDFJAPJ(IAwnSend send, AwnOrder order, string text) { OnAwnReleaseOrder(send, order, text); }
 
         private void ProcessOrderFinished(IAwnSend send, AwnOrder order, string text) { OnAwnDoneOrder(send, order, text); }
 
@@ -227,8 +191,6 @@ namespace CyneRa.AwnClient
         private void ProcessSend(IAwnSend send) { DispatchAwnSend(send); }
 
         private void ShowMessageBox(int owner, string text, string caption, uint type) { MessageBox(owner, text, caption, type); }
-
-        private void CDOJDANDOLBMBFAMAHMGGCJOIIOKJJBIBPFA(IAwnReference reference, int pos, string serviceId, string result, string text, string extra) { AddGlobalPackage(reference, pos, serviceId, result, text, extra); }
 
         private void AssignOrderReference(IAwnReference reference, int pos, string serviceId, string result, string text, string extra) { AddGlobalPackage(reference, pos, serviceId, result, text, extra); }
 

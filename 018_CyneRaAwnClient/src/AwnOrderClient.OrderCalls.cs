@@ -17,7 +17,7 @@ namespace CyneRa.AwnClient
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool HasVehicle(int index)
         {
-            if (NPKODKMDEJENNMHHHGLIGMPCPOGLIINLKLJA(index))
+            if (IsIndexInvalid(index))
             {
                 throw new AwnInvalidIndexException(index.ToString(CultureInfo.InvariantCulture));
             }
@@ -56,7 +56,7 @@ namespace CyneRa.AwnClient
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void InsertSend(IAwnSend send)
         {
-            if (JPJIKAFKFJCPKGEHMJMIDCHOICJHJHGFLAGB())
+            if (IsServiceInactive())
             {
                 throw new AwnNotActiveException(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(272));
             }
@@ -64,7 +64,7 @@ namespace CyneRa.AwnClient
             // with whatever operation it carries.
             send.Operation = AwnOperation.Insert;
             awnService.Send(send);
-            LCCHPIFADMJKPGFILOGNEMKJFJLIKBDMEKMC(send);
+            AwnSendReceived(send);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -72,13 +72,13 @@ namespace CyneRa.AwnClient
         {
             // The state is Interrupted, and empty result, text and info are passed no matter what
             // the caller supplies.
-            OEIAAAMELJKLKDLLMONJHCIAPMDGPCPOGHBG(AwnOrderState.Interrupted, AwnResult.None, string.Empty, string.Empty, null);
+            ProcessOp(AwnOrderState.Interrupted, AwnResult.None, string.Empty, string.Empty, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void QueryOrder(string order, int count)
         {
-            if (JPJIKAFKFJCPKGEHMJMIDCHOICJHJHGFLAGB())
+            if (IsServiceInactive())
             {
                 throw new AwnNotActiveException(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(272));
             }
@@ -88,7 +88,7 @@ namespace CyneRa.AwnClient
             {
                 try
                 {
-                    CGNFPMNGAMBKJHEOJHKJDJPOJOIFGAPMMFBO();
+                    ClearPendingOrders();
                 }
                 catch (AwnDeleteException)
                 {
@@ -99,13 +99,13 @@ namespace CyneRa.AwnClient
                 return;
             }
             awnService.DoSimpleQuery(AwnReferenceId.Order, order, new AwnDateTime(AwnDateTimeType.Now), count);
-            HFJHGFKFGLDPOMGACOLADMEMMIHINPNHMMGP();
+            MuteSignalizer();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void QueryVehicle(string licensePlate)
         {
-            if (JPJIKAFKFJCPKGEHMJMIDCHOICJHJHGFLAGB())
+            if (IsServiceInactive())
             {
                 throw new AwnNotActiveException(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(272));
             }
@@ -116,10 +116,10 @@ namespace CyneRa.AwnClient
             }
             if (DeleteOnQuery)
             {
-                HDAKEPFAFMMAOHMPIMGDFCCHIPGPECDMLHGL();
+                ClearDisplayedOrders();
             }
             awnService.DoSimpleQuery(AwnReferenceId.Vehicle, licensePlate, new AwnDateTime(AwnDateTimeType.Now), 0);
-            HFJHGFKFGLDPOMGACOLADMEMMIHINPNHMMGP();
+            MuteSignalizer();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -165,12 +165,12 @@ namespace CyneRa.AwnClient
             {
                 return;
             }
-            if (JPJIKAFKFJCPKGEHMJMIDCHOICJHJHGFLAGB())
+            if (IsServiceInactive())
             {
                 throw new AwnNotActiveException(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(272));
             }
             int index = SelectedOrderIndex;
-            if (NPKODKMDEJENNMHHHGLIGMPCPOGLIINLKLJA(index))
+            if (IsIndexInvalid(index))
             {
                 throw new AwnInvalidIndexException(index.ToString(CultureInfo.InvariantCulture));
             }
@@ -201,11 +201,11 @@ namespace CyneRa.AwnClient
             // The state is set before the update is sent, so the sent record already shows
             // Started.
             order.OrderState = AwnOrderState.Started;
-            JKJDHKFDNEGFCMKIHLALGAHHNKJFACKCLAOM(send, order, string.Empty);
+            OnAwnStartOrder(send, order, string.Empty);
             send.Operation = AwnOperation.Update;
             awnService.Send(send);
             OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE = true;
-            JALCLJPAFAOOJAOILJFAIMIEBPNMDFMAMBGG();
+            BackgroundWorker1_DoWork1();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -234,13 +234,13 @@ namespace CyneRa.AwnClient
             {
                 throw new AwnIllegalServiceException(HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(276));
             }
-            CDOJDANDOLBMBFAMAHMGGCJOIIOKJJBIBPFA(reference, pos, serviceId, result, text, extra);
+            AddGlobalPackage(reference, pos, serviceId, result, text, extra);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UnfinishOrder(AwnResult result, string text, string info, string extra = null)
         {
-            OEIAAAMELJKLKDLLMONJHCIAPMDGPCPOGHBG(AwnOrderState.Unfinished, result, text, info, extra);
+            ProcessOp(AwnOrderState.Unfinished, result, text, info, extra);
         }
     }
 }

@@ -90,24 +90,24 @@ public sealed partial class AwnOrderClient
         set {
             // At design time or during ISupportInitialize initialization only the flag is stored
             // below, so setting Active in designer code or before EndInit starts nothing.
-            if (!DesignMode && !FPBAFJPGGCEAMNFIOOEMEIBOEHEOHDOAJADC) {
+            if (!DesignMode && !initializing) {
                 if (active) {
                     if (!value) {
                         // Deactivating runs these two calls before the flag is cleared; the second
                         // is the same call that MonitorConnection uses to stop monitoring.
-                        IIEBPKEHBINFCHNHIKENDBEKAGGGEOIMEGNO();
-                        BGFCIAONMHKBJAMEOFKCGJMFJEJCEANBGBBE();
+                        StopClient();
+                        StopTimer();
                     }
                 } else if (value) {
                     // This object is assigned on every activation before anything else runs, and
                     // the About text reads from it.
                     BNAPMHBIJKAHMBEBJOEFMAGHPGKCBLICHFDH
                         = Licensing.LicenseValidator.Validate(typeof(AwnOrderClient), this);
-                    AIFOCCNDHJIGMAMDLFIEHHNJFIHEKPKNOCMA();
+                    InitClient();
                     // Monitoring is started only if MonitorConnection is set; MonitorConnection
                     // can also start it later while Active is true.
                     if (monitorConnection) {
-                        HMEPDIEJKBHCKLHLIILABEIDKNJIFILKKDLB();
+                        StartTimeCheckUpdates();
                     }
                 }
             }
@@ -325,9 +325,9 @@ public sealed partial class AwnOrderClient
             if (value != monitorConnection) {
                 monitorConnection = value;
                 if (!monitorConnection) {
-                    BGFCIAONMHKBJAMEOFKCGJMFJEJCEANBGBBE();
+                    StopTimer();
                 } else if (Active) {
-                    HMEPDIEJKBHCKLHLIILABEIDKNJIFILKKDLB();
+                    StartTimeCheckUpdates();
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace CyneRa.AwnClient
             // Removing before the conditional add keeps at most one handler from this client on
             // the event, so repeated calls never stack duplicate callbacks.
             oSubClient.Service.MessageWaitingEvent -= new EventHandler(this.OnUpdateDataReceived);
-            if (this.FCIPBHKDGMMALCNMHJDDJNHMCOMHHENHLBNA != null)
+            if (this.messageEvent != null)
                 oSubClient.Service.MessageWaitingEvent += new EventHandler(this.OnUpdateDataReceived);
 
             oSubClient.Service.LoginOnActive = true;
