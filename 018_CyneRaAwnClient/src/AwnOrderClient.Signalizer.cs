@@ -3,7 +3,6 @@ using CyneRa.PelleRio;
 using CyneRa.PelleRio.Interfaces;
 using System.Threading;
 using System.ComponentModel;
-using JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK;
 
 namespace CyneRa.AwnClient
 {

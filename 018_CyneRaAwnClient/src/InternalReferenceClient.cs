@@ -1,7 +1,7 @@
 using CyneRa.PelleRio;
 using System;
 using System.Runtime.CompilerServices;
-namespace JCOCIJLCBAGOGOBBHBPHGBAJBPKKENBGEGJK
+namespace CyneRa.AwnClient
 {
     internal class InternalReferenceClient
     {
