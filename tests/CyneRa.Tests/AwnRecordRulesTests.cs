@@ -1,6 +1,6 @@
 using CyneRa.PelleRio;
 using CyneRa.PelleRio.Exceptions;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using CyneRa.PelleRio.Internal;
 
 namespace CyneRa.Tests
 {

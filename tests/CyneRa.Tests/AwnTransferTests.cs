@@ -3,7 +3,7 @@ using System.Net.Sockets;
 using System.Threading;
 using CyneRa.PelleRio;
 using CyneRa.PelleRio.Exceptions;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using CyneRa.PelleRio.Internal;
 
 namespace CyneRa.Tests
 {

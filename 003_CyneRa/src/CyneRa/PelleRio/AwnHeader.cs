@@ -23,12 +23,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadString(_dId);
+                return CyneRa.PelleRio.Internal.RecordFieldCodec.ReadString(_dId);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteString(value, _dId);
+                CyneRa.PelleRio.Internal.RecordFieldCodec.WriteString(value, _dId);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(240));
             }
@@ -39,12 +39,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadString(_dLoc);
+                return CyneRa.PelleRio.Internal.RecordFieldCodec.ReadString(_dLoc);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteString(value, _dLoc);
+                CyneRa.PelleRio.Internal.RecordFieldCodec.WriteString(value, _dLoc);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(244));
             }
@@ -55,7 +55,7 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (AwnHeaderId)LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadChar(_id);
+                return (AwnHeaderId)CyneRa.PelleRio.Internal.RecordFieldCodec.ReadChar(_id);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -74,7 +74,7 @@ namespace CyneRa.PelleRio
                         throw new AwnIllegalHeaderException((char) value);
                 }
 
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteChar((char) value, _id);
+                CyneRa.PelleRio.Internal.RecordFieldCodec.WriteChar((char) value, _id);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(248));
             }
@@ -103,12 +103,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadString(_version);
+                return CyneRa.PelleRio.Internal.RecordFieldCodec.ReadString(_version);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteString(value, _version);
+                CyneRa.PelleRio.Internal.RecordFieldCodec.WriteString(value, _version);
                 OnPropertyChanged(
                     HEJOKCHOGMJHNABPNHABEOGCHLGFDHPNMEAN.EIJKCNIPNKAMJLKHKPODGOFGOCPFMHIHOKBE.MIGMIKIKCEHJMIGJGBMLCNOPOHLJDEIIJOAL(152));
             }

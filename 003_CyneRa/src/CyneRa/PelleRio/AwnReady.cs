@@ -18,12 +18,12 @@ namespace CyneRa.PelleRio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (AwnRepeat) LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.ReadChar(this.repeatData);
+                return (AwnRepeat) CyneRa.PelleRio.Internal.RecordFieldCodec.ReadChar(this.repeatData);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.RecordFieldCodec.WriteChar((char) value, this.repeatData);
+                CyneRa.PelleRio.Internal.RecordFieldCodec.WriteChar((char) value, this.repeatData);
             }
         }
 

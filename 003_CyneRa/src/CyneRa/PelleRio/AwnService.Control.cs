@@ -12,7 +12,7 @@ using Timer = System.Timers.Timer;
 using static System.String;
 #endregion REFS
 using CyneRa.PelleRio.Interfaces;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using CyneRa.PelleRio.Internal;
 
 // ReSharper disable SpecifyACultureInStringConversionExplicitly
 // ReSharper disable InconsistentNaming

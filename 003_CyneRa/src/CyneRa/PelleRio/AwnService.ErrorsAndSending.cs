@@ -185,7 +185,7 @@ namespace CyneRa.PelleRio
                     {
                         // Each block gets a new object whose destination comes from the current
                         // settings.
-                        LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.DataChunk memory = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.DataChunk { Header = { DId = header.DId, DLoc = header.DLoc } };
+                        CyneRa.PelleRio.Internal.DataChunk memory = new CyneRa.PelleRio.Internal.DataChunk { Header = { DId = header.DId, DLoc = header.DLoc } };
                         // Only blocks that load successfully are logged and sent. A failed load is
                         // logged with the file's full path.
                         if (memory.ReadChunk(fileStream))

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 
 using CyneRa.PelleRio.Interfaces;
 using CyneRa.PelleRio.Exceptions;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using CyneRa.PelleRio.Internal;
 using PelleRio.Net.Internal;
 
 namespace CyneRa.PelleRio

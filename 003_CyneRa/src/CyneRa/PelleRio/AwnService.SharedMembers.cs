@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Net;
 using System.Runtime.CompilerServices;
 using CyneRa.PelleRio.Interfaces;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using CyneRa.PelleRio.Internal;
 
 namespace CyneRa.PelleRio
 {

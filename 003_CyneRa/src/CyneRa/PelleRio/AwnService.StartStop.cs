@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using System.ComponentModel;
 using CyneRa.PelleRio.Interfaces;
 using System.Runtime.CompilerServices;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
+using CyneRa.PelleRio.Internal;
 using PelleRio.Net.Internal;
 
 namespace CyneRa.PelleRio
@@ -31,7 +31,7 @@ namespace CyneRa.PelleRio
                     {
                         // Each message is stamped with this device's id and location before
                         // parsing.
-                        var h = new LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.DataChunk()
+                        var h = new CyneRa.PelleRio.Internal.DataChunk()
                         {
                             Header =
                             {

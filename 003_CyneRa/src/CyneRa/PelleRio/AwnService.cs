@@ -10,10 +10,9 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using CyneRa.PelleRio.Interfaces;
 using CyneRa.PelleRio.Internal;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
 using AwnLicense = PelleRio.Net.Internal.LicenseInfo;
-using AwnReceiver = LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.AwnStreamReceiver;
-using AwnTransmitter = LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC.ObjectSender;
+using AwnReceiver = CyneRa.PelleRio.Internal.AwnStreamReceiver;
+using AwnTransmitter = CyneRa.PelleRio.Internal.ObjectSender;
 
 namespace CyneRa.PelleRio
 {

@@ -67,7 +67,7 @@ namespace CyneRa.PelleRio
     }
 }
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
     using CyneRa.PelleRio;
 

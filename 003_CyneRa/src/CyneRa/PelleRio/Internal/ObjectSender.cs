@@ -6,7 +6,7 @@ using System.Threading;
 using CyneRa.PelleRio;
 using CyneRa.PelleRio.Interfaces;
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
 	/// <summary>
 	/// Writes queued items to the stream on one background thread and owns closing that stream when

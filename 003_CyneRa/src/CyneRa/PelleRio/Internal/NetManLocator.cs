@@ -9,7 +9,7 @@ using System.Text;
 using System.Threading;
 using PelleRio.Net.Internal;
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
     sealed partial class NetManLocator : IDisposable
     {

@@ -3,10 +3,9 @@ using System.Runtime.CompilerServices;
 using System.IO;
 using CyneRa.PelleRio;
 using System.ComponentModel;
-using LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC;
 using CyneRa.PelleRio.Internal;
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
     internal sealed partial class AwnLinkRecord : AwnObject, IAwnObjectCore
     {

@@ -8,7 +8,7 @@ using CyneRa.PelleRio.Interfaces;
 using CyneRa.PelleRio.Internal;
 using PelleRio.Net.Internal;
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
     /// <summary>Flag of a DataChunk: N for a full chunk, E (End) for the last, shorter one.</summary>
     internal enum DataChunkFlag

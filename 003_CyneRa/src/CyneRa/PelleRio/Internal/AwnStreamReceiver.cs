@@ -6,7 +6,7 @@ using CyneRa.PelleRio;
 using CyneRa.PelleRio.Exceptions;
 using CyneRa.PelleRio.Interfaces;
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
     /// <summary>
     /// Reads one header at a time from the link stream on a background thread and dispatches by

@@ -8,7 +8,7 @@ using System.Threading;
 using CyneRa.PelleRio;
 using CyneRa.PelleRio.Interfaces;
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
 	/// <summary>
 	/// Queue of IAwnObject items handed from producers to a single sender thread, with a

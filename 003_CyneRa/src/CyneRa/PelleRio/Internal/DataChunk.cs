@@ -4,7 +4,7 @@ using System.Diagnostics;
 using CyneRa.PelleRio;
 using CyneRa.PelleRio.Exceptions;
 
-namespace LEEOAGLLANHJKPIHFEJMHIJCBNGMEHIDOHCC
+namespace CyneRa.PelleRio.Internal
 {
   sealed partial class DataChunk : AwnObject
   {
