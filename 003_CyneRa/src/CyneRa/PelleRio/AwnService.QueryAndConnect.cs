@@ -222,7 +222,7 @@ namespace CyneRa.PelleRio
 
       debug.WriteLine("IP address is invalid: " + Address);
       // The port is fixed at 23232. IPAddress.Parse throws on a malformed Address.
-      ep = new IPEndPoint(IPAddress.Parse(Address), 23232);
+      ep = new IPEndPoint(IPAddress.Parse(Address), NetManLocator.Port);
 
       socket = new Socket(
                       AddressFamily.InterNetwork,
