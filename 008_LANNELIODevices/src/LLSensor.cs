@@ -216,10 +216,10 @@ namespace LANNELIO.Devices
                             // Height at offsets 0, 4, 8 and 12.
                             var aoiData = BsmDevice.SendCommand<byte[]>(PacketType.GET_AOI, null, BsmDevice.PROPERTY_REQUEST_TIMEOUT);
 
-                            sensorSec.X = (int)BitConverter.ToInt32(aoiData, 0);
-                            sensorSec.Y = (int)BitConverter.ToInt32(aoiData, 4);
-                            sensorSec.Width = (int)BitConverter.ToInt32(aoiData, 8);
-                            sensorSec.Height = (int)BitConverter.ToInt32(aoiData, 12);
+                            sensorSec.X = BitConverter.ToInt32(aoiData, 0);
+                            sensorSec.Y = BitConverter.ToInt32(aoiData, 4);
+                            sensorSec.Width = BitConverter.ToInt32(aoiData, 8);
+                            sensorSec.Height = BitConverter.ToInt32(aoiData, 12);
                         }
                         else
                         {
@@ -475,7 +475,7 @@ namespace LANNELIO.Devices
             // (Width floats). offset moves forward past each axis in turn.
             var data = DataFormatPacket.Deserialize(packet.ResultData, 0);
             data.Header.Invalid = float.MinValue;
-            var md = new GridData((int)data.Header.Width, (int)data.Header.Height);
+            var md = new GridData(data.Header.Width, data.Header.Height);
             md.InvalidValue = this.InvalidValue;
 
             // An empty grid is returned without reading any axis data.
@@ -485,11 +485,11 @@ namespace LANNELIO.Devices
             var offset = 0;
             if (data.Header.XFormat == EDataFormat.Absolute)
             {
-                var size = (int)data.Header.Width * (int)data.Header.Height;
+                var size = data.Header.Width * data.Header.Height;
                 // The count is computed as a long, so a product that overflows int is caught by
                 // ReadFloats instead of wrapping. For example, 100 x 50 reads 5000 floats, which
                 // is 20000 bytes.
-                var values = ReadFloats(data.Data, offset, (long)(int)data.Header.Width * (int)data.Header.Height);
+                var values = ReadFloats(data.Data, offset, (long)data.Header.Width * data.Header.Height);
                 md.X = new AbsoluteAxisData(values, md.Width, md.Height);
                 offset += size * 4;
             }
@@ -502,16 +502,16 @@ namespace LANNELIO.Devices
             }
             else if (data.Header.XFormat == EDataFormat.Linewise)
             {
-                var size = (int)data.Header.Width;
+                var size = data.Header.Width;
                 var values = ReadFloats(data.Data, offset, size);
-                md.X = new LinewiseAxisData(values, (int)data.Header.Width, (int)data.Header.Height);
+                md.X = new LinewiseAxisData(values, data.Header.Width, data.Header.Height);
                 offset += size * 4;
             }
 
             if (data.Header.YFormat == EDataFormat.Absolute)
             {
-                var size = (int)data.Header.Width * (int)data.Header.Height;
-                var values = ReadFloats(data.Data, offset, (long)(int)data.Header.Width * (int)data.Header.Height);
+                var size = data.Header.Width * data.Header.Height;
+                var values = ReadFloats(data.Data, offset, (long)data.Header.Width * data.Header.Height);
                 md.Y = new AbsoluteAxisData(values, md.Width, md.Height);
                 offset += size * 4;
             }
@@ -523,18 +523,18 @@ namespace LANNELIO.Devices
             }
             else if (data.Header.YFormat == EDataFormat.Linewise)
             {
-                var size = (int)data.Header.Width;
+                var size = data.Header.Width;
                 var values = ReadFloats(data.Data, offset, size);
                 // Linewise Y values run along the vertical index. The X and Z axes use the default
                 // orientation.
-                md.Y = new LinewiseAxisData(values, (int)data.Header.Width, (int)data.Header.Height, EIndexOrientation.Vertical);
+                md.Y = new LinewiseAxisData(values, data.Header.Width, data.Header.Height, EIndexOrientation.Vertical);
                 offset += size * 4;
             }
 
             if (data.Header.ZFormat == EDataFormat.Absolute)
             {
-                var size = (int)data.Header.Width * (int)data.Header.Height;
-                var values = ReadFloats(data.Data, offset, (long)(int)data.Header.Width * (int)data.Header.Height);
+                var size = data.Header.Width * data.Header.Height;
+                var values = ReadFloats(data.Data, offset, (long)data.Header.Width * data.Header.Height);
                 md.Z = new AbsoluteAxisData(values, md.Width, md.Height);
                 offset += size * 4;
             }
@@ -545,9 +545,9 @@ namespace LANNELIO.Devices
             }
             else if (data.Header.ZFormat == EDataFormat.Linewise)
             {
-                var size = (int)data.Header.Width;
+                var size = data.Header.Width;
                 var values = ReadFloats(data.Data, offset, size);
-                md.Z = new LinewiseAxisData(values, (int)data.Header.Width, (int)data.Header.Height);
+                md.Z = new LinewiseAxisData(values, data.Header.Width, data.Header.Height);
                 offset += size * 4;
             }
 

@@ -64,7 +64,7 @@ namespace LANNELIO.Devices
                         arr_out, PacketHeader.VERSION_SIZE+PacketHeader.TYPE_SIZE, PacketHeader.STATUS_SIZE);
 
             // Copy length
-            Array.Copy(BitConverter.GetBytes((Int32) Data.Length), 0,
+            Array.Copy(BitConverter.GetBytes(Data.Length), 0,
                         arr_out, PacketHeader.VERSION_SIZE + PacketHeader.TYPE_SIZE + PacketHeader.STATUS_SIZE, PacketHeader.LENGTH_SIZE);
 
             // Copy payload
@@ -93,7 +93,7 @@ namespace LANNELIO.Devices
             // Clamped to the bytes actually present, so a truncated buffer yields a shorter Data
             // while DataSize still holds the announced length; for example DataSize 100 with 40
             // bytes left gives 40.
-            packet.Data = new byte[Math.Max(0L, Math.Min((long) header.DataSize, (long) data.Length - offset))];
+            packet.Data = new byte[Math.Max(0L, Math.Min(header.DataSize, (long) data.Length - offset))];
 
             // Copy bytes
             Array.Copy(data, offset, packet.Data, 0, packet.Data.Length);

@@ -400,12 +400,12 @@ public class BSensor : ILineSensor {
                         // 2000 columns, each column is 0.05 mm.
                         float lannelioSubX = i * xPrecision + lineOffset;
                         for (; j > -1; j--) {
-                            float packetX = ((float)packet.X[j]) / gridPrecision;
+                            float packetX = packet.X[j] / gridPrecision;
                             if (packetX < lannelioSubX) continue;
                             // A point past the current column ends the search for it and is left
                             // for the next column, since j is not decremented on break.
                             if (packetX > lannelioSubX + xPrecision) break;
-                            float packetZ = ((float)packet.Z[j]) / gridPrecision;
+                            float packetZ = packet.Z[j] / gridPrecision;
                             measureRawData.Y.Add(packetX);
                             measureRawData.Z.Add(packetZ);
                             nothingFound = false;
@@ -545,7 +545,7 @@ public class BSensor : ILineSensor {
     /// Execute trigger command (only if mode = ETriggerSource.Software)
     public void ExecuteTrigger() {
         this.ExecuteSensorCmd(delegate(Ox sensor) {
-            sensor.Trigger((int)2);
+            sensor.Trigger(2);
         });
     }
 

@@ -82,7 +82,7 @@ public class WSensor : ILineSensor {
     /// <summary>
     /// Handle for the sensor.
     /// </summary>
-    private nint sensorHandle = (nint)0;
+    private nint sensorHandle = 0;
 
     // Class dictionary for errors
     private Dictionary<int, string> sensorGetInfoErrorTable = new Dictionary<int, string>();

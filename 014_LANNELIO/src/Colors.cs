@@ -53,12 +53,12 @@ public static class Colors
 
     public static Color ChangeColorBrightness(this Color color, float correctionFactor)
     {
-        float red = (float)color.R;
-        float green = (float)color.G;
-        float blue = (float)color.B;
+        float red = color.R;
+        float green = color.G;
+        float blue = color.B;
 
         // Preserve alfa channel
-        int alpha = (int)color.A;
+        int alpha = color.A;
 
         // A factor of -0.25 scales toward black (200 → 150). A factor of 0.5 moves toward white
         // (100 → 177). Outside -1..1 the channels leave 0..255 and FromArgb throws.

@@ -216,7 +216,7 @@ namespace CyneRa.AwnClient
 				{
 					displayAdapter = value;
 					displayAdapter.OwnDLoc = _Validator.DLoc;
-					lock (((AwnBaseCollection)resultList).SyncRoot)
+					lock (resultList.SyncRoot)
 					{
 						displayAdapter.SetList(resultList);
 					}
@@ -292,7 +292,7 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				lock (((AwnBaseCollection)resultList).SyncRoot)
+				lock (resultList.SyncRoot)
 				{
 					return resultList;
 				}
@@ -310,7 +310,7 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				lock (((AwnBaseCollection)resultList).SyncRoot)
+				lock (resultList.SyncRoot)
 				{
 					return resultList.SortKey;
 				}
@@ -318,7 +318,7 @@ namespace CyneRa.AwnClient
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				lock (((AwnBaseCollection)resultList).SyncRoot)
+				lock (resultList.SyncRoot)
 				{
 					resultList.SortKey = value;
 				}
@@ -477,10 +477,10 @@ namespace CyneRa.AwnClient
 			}
 
 			IAwnSend awnSend;
-			lock (((AwnBaseCollection)resultList).SyncRoot)
+			lock (resultList.SyncRoot)
 			{
 				awnSend = resultList[index];
-				((AwnBaseCollection)resultList).DeleteFileOnRemove = true;
+				resultList.DeleteFileOnRemove = true;
 				resultList.RemoveAt(index);
 			}
 
@@ -488,7 +488,7 @@ namespace CyneRa.AwnClient
 			{
 				// The delete is sent as a single-shot to the service whose DId matches the result
 				// header. If no such service is found, only the local removal happens.
-				JlMan.Download awnClientService = _Validator.GetDownloadByDId(((IAwnObject)awnSend).Header.DId);
+				JlMan.Download awnClientService = _Validator.GetDownloadByDId(awnSend.Header.DId);
 				if (awnClientService == null)
 				{
 					return;
@@ -514,7 +514,7 @@ namespace CyneRa.AwnClient
 		{
 			if (DeleteOnQuery)
 			{
-				lock (((AwnBaseCollection)resultList).SyncRoot)
+				lock (resultList.SyncRoot)
 				{
 					resultList.Clear();
 				}
@@ -541,7 +541,7 @@ namespace CyneRa.AwnClient
 						{
 							Active = false;
 						}
-						lock (((AwnBaseCollection)resultList).SyncRoot)
+						lock (resultList.SyncRoot)
 						{
 							resultList.Clear();
 						}
@@ -604,7 +604,7 @@ namespace CyneRa.AwnClient
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ClearResultList()
 		{
-			lock (((AwnBaseCollection)resultList).SyncRoot)
+			lock (resultList.SyncRoot)
 			{
 				resultList.Clear();
 			}
@@ -844,9 +844,9 @@ namespace CyneRa.AwnClient
 					break;
 				}
 			}
-			lock (((AwnBaseCollection)resultList).SyncRoot)
+			lock (resultList.SyncRoot)
 			{
-				((AwnBaseCollection)resultList).Process(aas);
+				resultList.Process(aas);
 				// Set again after each Process call, because the list is kept keyed by date, the
 				// same as it is at creation.
 				resultList.UseDateAsKey = true;

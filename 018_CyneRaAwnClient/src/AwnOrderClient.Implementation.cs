@@ -231,7 +231,7 @@ namespace CyneRa.AwnClient
 			{
 				BaseSendCollection.Clear();
 				OrderSendCollection.Clear();
-				((AwnBaseCollection)tmpSend).LoadFromStream(s);
+				tmpSend.LoadFromStream(s);
 
 				lock (OrderSendCollection.SyncRoot)
 				{
@@ -244,7 +244,7 @@ namespace CyneRa.AwnClient
 						BaseSendCollection.Add(i);
 					}
 				}
-				((AwnBaseCollection)tmpSend).DeleteFileOnRemove = false;
+				tmpSend.DeleteFileOnRemove = false;
 				tmpSend.Clear();
 				UpdateOrderServerData();
 			}

@@ -39,7 +39,7 @@ namespace CyneRa.AwnClient
         throw new AwnInvalidIndexException(index.ToString(CultureInfo.InvariantCulture));
       }
 
-      var obj = ((AwnBaseCollection)currentSends).SyncRoot;
+      var obj = currentSends.SyncRoot;
       var flag = false;
 
       IAwnSend awnSend;
@@ -85,9 +85,9 @@ namespace CyneRa.AwnClient
             Active = false;
           }
 
-          ((Collection<IAwnSend>)orderSends).Clear();
-          ((Collection<IAwnSend>)baseSends).Clear();
-          ((Collection<IAwnSend>)archiveSends).Clear();
+          orderSends.Clear();
+          baseSends.Clear();
+          archiveSends.Clear();
           responseTimer.Dispose();
           jlMan.Dispose();
         }
@@ -115,7 +115,7 @@ namespace CyneRa.AwnClient
       // in the same pass still follow the value read here.
       var isExport = OBGKMLAEJJOEBPKNKECINKDDAEJEIDPKEBHE;
 
-      var obj = ((AwnBaseCollection)orderSends).SyncRoot;
+      var obj = orderSends.SyncRoot;
 
       var flag = false;
 
@@ -123,7 +123,7 @@ namespace CyneRa.AwnClient
       {
         Monitor.Enter(obj, ref flag);
 
-        using (var enumerator = ((Collection<IAwnSend>)orderSends).GetEnumerator())
+        using (var enumerator = orderSends.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
@@ -208,7 +208,7 @@ namespace CyneRa.AwnClient
     [MethodImpl(MethodImplOptions.NoInlining)]
     private bool IsIndexInvalid(int index)
     {
-      var obj = ((AwnBaseCollection)currentSends).SyncRoot;
+      var obj = currentSends.SyncRoot;
 
       var flag = false;
 
@@ -225,7 +225,7 @@ namespace CyneRa.AwnClient
         }
         else
         {
-          result = index >= ((Collection<IAwnSend>)currentSends).Count;
+          result = index >= currentSends.Count;
         }
       }
       finally
@@ -247,16 +247,16 @@ namespace CyneRa.AwnClient
         throw new AwnDeleteException();
       }
 
-      var obj = ((AwnBaseCollection)orderSends).SyncRoot;
+      var obj = orderSends.SyncRoot;
       var flag = false;
 
       try
       {
         // Both lists are cleared under the pending list's lock only.
         Monitor.Enter(obj, ref flag);
-        ((Collection<IAwnSend>)orderSends).Clear();
+        orderSends.Clear();
 
-        ((Collection<IAwnSend>)baseSends).Clear();
+        baseSends.Clear();
       }
       finally
       {
@@ -272,14 +272,14 @@ namespace CyneRa.AwnClient
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ClearDisplayedOrders()
     {
-      var obj = ((AwnBaseCollection)archiveSends).SyncRoot;
+      var obj = archiveSends.SyncRoot;
       var flag = false;
 
       try
       {
         Monitor.Enter(obj, ref flag);
 
-        ((Collection<IAwnSend>)archiveSends).Clear();
+        archiveSends.Clear();
       }
       finally
       {

@@ -281,7 +281,7 @@ namespace CyneRa.AwnCollection
             while (pharmacyStream.Position < pharmacyStream.Length)
             {
                 var __pharmacyOrderItem = AwnFactory.CreateAwnSend(null);
-                ((IAwnObject)__pharmacyOrderItem).LoadFromStream(pharmacyStream, true);
+                __pharmacyOrderItem.LoadFromStream(pharmacyStream, true);
 
                 // Add routes a vehicle record to the vehicle slot and everything else into sorted
                 // position. Records from another order or of another type throw partway through
@@ -476,7 +476,7 @@ namespace CyneRa.AwnCollection
             // order, because Add places each record by its Data type.
             if (HasVehicle)
             {
-                ((IAwnObject)__pharmacyVehicle).SaveToStream(pharmacyStream, true);
+                __pharmacyVehicle.SaveToStream(pharmacyStream, true);
             }
             base.SaveToStream(pharmacyStream);
         }

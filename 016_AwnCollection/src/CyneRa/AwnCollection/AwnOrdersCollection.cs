@@ -167,7 +167,7 @@ namespace CyneRa.AwnCollection
 
                 try
                 {
-                    ((IAwnObject) dpd).LoadFromStream(stream, true);
+                    dpd.LoadFromStream(stream, true);
                 }
                 catch (Exception)
                 {

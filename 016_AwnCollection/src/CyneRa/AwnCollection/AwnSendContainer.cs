@@ -38,11 +38,11 @@ namespace CyneRa.AwnCollection
 			_matchingOrder = matchingOrder;
 			_hasVehicle = hasVehicle;
 			_isOwnOrder = _awnOrder != null && _awnOrder.OrderRealDLoc == ownDLoc;
-			((INotifyPropertyChanged)_awnSend).PropertyChanged += OnPropertyChanged;
-			((INotifyPropertyChanged)_awnSend.Reference).PropertyChanged += OnPropertyChanged;
+			_awnSend.PropertyChanged += OnPropertyChanged;
+			_awnSend.Reference.PropertyChanged += OnPropertyChanged;
 			if (_awnOrder != null)
 			{
-				((INotifyPropertyChanged)_awnOrder).PropertyChanged += OnPropertyChanged;
+				_awnOrder.PropertyChanged += OnPropertyChanged;
 			}
 		}
 
@@ -158,13 +158,13 @@ namespace CyneRa.AwnCollection
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Dispose()
 		{
-			((INotifyPropertyChanged)_awnSend).PropertyChanged -= OnPropertyChanged;
-			((INotifyPropertyChanged)_awnSend.Reference).PropertyChanged -= OnPropertyChanged;
+			_awnSend.PropertyChanged -= OnPropertyChanged;
+			_awnSend.Reference.PropertyChanged -= OnPropertyChanged;
 			// The order is optional; without one, the order-based properties fall back to the
 			// message or to fixed defaults.
 			if (_awnOrder != null)
 			{
-				((INotifyPropertyChanged)_awnOrder).PropertyChanged -= OnPropertyChanged;
+				_awnOrder.PropertyChanged -= OnPropertyChanged;
 			}
 		    // Disposes the wrapped message as well, so this container owns it and it must not be
 		    // used afterwards.
