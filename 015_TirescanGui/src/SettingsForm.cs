@@ -40,7 +40,7 @@ namespace Tirescan.Gui
         #endregion
 
         #region constructors
-#if SETTINGSFORM_PREVIOUS_VERSION // a repeat from another version of this form; the form built is in SettingsForm.2-10.cs
+#if SETTINGSFORM_PREVIOUS_VERSION // a repeat from another version of this form; the form built is in the other SettingsForm.*.cs files
         /// <summary>
         /// Chains to the parameterless constructor first, so the controls exist before the
         /// controller is stored and AppSettings is initialised with it.
@@ -58,7 +58,7 @@ namespace Tirescan.Gui
         #endregion
         
         #region Methods
-#if SETTINGSFORM_PREVIOUS_VERSION // a repeat from another version of this form; the form built is in SettingsForm.2-10.cs
+#if SETTINGSFORM_PREVIOUS_VERSION // a repeat from another version of this form; the form built is in the other SettingsForm.*.cs files
 
         #region Event Eaters
         #region btnAccept_Click
