@@ -8,12 +8,12 @@ using Settings = Tirescan.Gui.Properties.Settings;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 17 jobs 4-8 in the main window: tire articles, OCR of a tire photo, visual inspections, custom
+/// Jobs in the main window: tire articles, OCR of a tire photo, visual inspections, custom
 /// project fields and the language with its translation table.
 /// </summary>
 public class ArticleJobsTests : IDisposable
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "issue17b-" + Guid.NewGuid().ToString("N"));
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "article-jobs-" + Guid.NewGuid().ToString("N"));
 
     public ArticleJobsTests() => Directory.CreateDirectory(folder);
 
@@ -95,7 +95,7 @@ public class ArticleJobsTests : IDisposable
             try
             {
                 (settings.AppPasswordEncrypted, settings.OutputLanguage, settings.OutputLanguageIdenticalWithDisplayLanguage) = ("", "de", false);
-                // Issue 46: the view tab's printouts in German; "Output in the display language" ticked and unticked stores the
+                // The view tab's printouts in German; "Output in the display language" ticked and unticked stores the
                 // display language, which the box shows: German picked again is stored, kept with OK.
                 using var answers = new Answers();
                 answers.Then<SettingsForm>(dlg =>

@@ -6,7 +6,7 @@ using static TirescanGui.Tests.TestApp;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 25: the program ends once its main window is closed. The window closes once per process, so this test
+/// The program ends once its main window is closed. The window closes once per process, so this test
 /// stays the class's only one.
 /// </summary>
 public class ConnectJobsTests

@@ -12,7 +12,7 @@ using static TirescanGui.Tests.TestApp;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issues 25 and 29: jobs on a device connected from the device dialog (the BSM device stand-in of
+/// Jobs on a device connected from the device dialog (the BSM device stand-in of
 /// MeasureJobsTests): views and parameter sets of a tire measured in the session, the device page's
 /// I/O test; connects with newer firmware at hand are FirmwareConnectJobsTests'.
 /// </summary>

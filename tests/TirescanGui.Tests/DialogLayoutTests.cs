@@ -3,7 +3,7 @@ using Tirescan.Gui;
 
 namespace TirescanGui.Tests;
 
-/// <summary>Issues 26 and 35: the licence, settings, device, post-processing, order list and parameter set dialogs show what a user needs, on screen.</summary>
+/// <summary>The licence, settings, device, post-processing, order list and parameter set dialogs show what a user needs, on screen.</summary>
 public class DialogLayoutTests
 {
     private static T Find<T>(Control root, string name) where T : Control => TestApp.All(root).OfType<T>().Single(c => c.Name == name);

@@ -9,7 +9,7 @@ using static TirescanGui.Tests.TestApp;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 29: connects from the device dialog with newer firmware in the firmware folder, in a process of its own (the
+/// Connects from the device dialog with newer firmware in the firmware folder, in a process of its own (the
 /// update that one connect starts leaves the stand-in device updated and found again).
 /// </summary>
 public class FirmwareConnectJobsTests

@@ -10,7 +10,7 @@ using Settings = Tirescan.Gui.Properties.Settings;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 25 items 3-7 in the main window: values from outside shown in the vehicle page, scans after a message box,
+/// Jobs in the main window: values from outside shown in the vehicle page, scans after a message box,
 /// an opened project left unchanged, the article search under a filter and the own article list's template.
 /// </summary>
 public class InputJobsTests

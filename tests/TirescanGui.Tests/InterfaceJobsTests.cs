@@ -12,7 +12,7 @@ using Tirescan.Gui.Properties;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// The main program's interfaces to other programs (issue 16), each started as GuiController starts it, behind the
+/// The main program's interfaces to other programs, each started as GuiController starts it, behind the
 /// licence gate (TestApp.Start). Module gates stay: the mobile server is started where the TS_Mobile check would.
 /// </summary>
 public class InterfaceJobsTests

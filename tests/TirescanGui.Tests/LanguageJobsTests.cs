@@ -5,7 +5,7 @@ using Tirescan.Gui;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 28: the program in German. A user chose "Deutsch" in the settings and restarted: the start applies the stored
+/// The program in German. A user chose "Deutsch" in the settings and restarted: the start applies the stored
 /// "de" (GuiController.UpdateLanguage sets Controller.DisplayLanguage, the cultures of the UI thread) and the texts
 /// come from the German satellite resources.
 /// </summary>

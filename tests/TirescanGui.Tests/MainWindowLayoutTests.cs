@@ -8,10 +8,10 @@ using static TirescanGui.Tests.TestApp;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 26, main window: the screens of a new car project as the .resx files lay them out (the program's window,
-/// 1560x940 when no window manager maximizes it). Issue 35: the tire boxes of a truck and of a car and their rows after a
-/// new project in English and German, and the TSC station's tire box. Issue 38: the mouse wheel over the window, and the
-/// tire columns of a truck longer than the window. Issue 46: the tire box header with the segments tab in German.
+/// The main window: the screens of a new car project as the .resx files lay them out (the program's window,
+/// 1560x940 when no window manager maximizes it); the tire boxes of a truck and of a car and their rows after a
+/// new project in English and German, and the TSC station's tire box; the mouse wheel over the window, and the
+/// tire columns of a truck longer than the window; the tire box header with the segments tab in German.
 /// </summary>
 public class MainWindowLayoutTests
 {
@@ -63,7 +63,7 @@ public class MainWindowLayoutTests
         {
             foreach (var box in await NewProject(form, new PkwProject4W(), language, 4))
             {
-                // Issue 46: with the segments tab as service mode or the analysis module shows it (neither is had here).
+                // With the segments tab as service mode or the analysis module shows it (neither is had here).
                 Field<Control>(box, "checkTabTireSegments").Visible = true;
                 var header = Field<Control>(box, "tableHeader");
                 var shown = header.Controls.Cast<Control>().Where(c => c.Visible).ToArray();

@@ -11,7 +11,7 @@ using BsmSettings = LANNELIO.Devices.Bsm.Properties.Settings;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 15: measuring and device jobs, run in the main window as GuiController joins them,
+/// Measuring and device jobs, run in the main window as GuiController joins them,
 /// with the BSM device stand-in on 127.0.0.1 (free ports).
 /// </summary>
 public class MeasureJobsTests

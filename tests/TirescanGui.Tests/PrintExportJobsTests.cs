@@ -9,7 +9,7 @@ using Settings = Tirescan.Gui.Properties.Settings;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 24: the printout and the post-processing list of the main window, run from its buttons on a car whose
+/// The printout and the post-processing list of the main window, run from its buttons on a car whose
 /// tires are measured, with the dialogs answered as a user answers them. (The export to a plain FTP server is
 /// ProjectJobsTests.FinishExportsToLocalFtpAndSftpTargets.)
 /// </summary>
@@ -35,7 +35,7 @@ public class PrintExportJobsTests
                 // Page 1 draws the vehicle (no logo is set): one image.
                 Assert.Equal(1, await Print(form, pdf));
                 Assert.Contains("Kennzeichen", Text(pdf));
-                // Issue 43: the heading, the braking distance and the date in German, in the PDF and in the HTML printout.
+                // The heading, the braking distance and the date in German, in the PDF and in the HTML printout.
                 var html = Path.Combine(dir, "car.html");
                 await Modal<Form>(() => Field<ToolStripItem>(form, "cbtnExportPrintoutHtml").PerformClick(), f => SaveFile(f, html));
                 await WaitUntil(() => File.Exists(html) && !Application.OpenForms.OfType<Tirescan.Forms.WaitingForm>().Any());

@@ -10,7 +10,7 @@ using Settings = Tirescan.Gui.Properties.Settings;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// The project jobs of the main window (issue 14): each runs from the main window's buttons and keys, as a user
+/// The project jobs of the main window: each runs from the main window's buttons and keys, as a user
 /// runs it, and its modal dialogs are answered as a user answers them.
 /// </summary>
 public class ProjectJobsTests

@@ -6,10 +6,10 @@ using Tirescan.Gui;
 
 namespace TirescanGui.Tests;
 
-/// <summary>Issue 17 jobs 1-3 in the main window: the settings dialog, the licence and the software update.</summary>
+/// <summary>Jobs in the main window: the settings dialog, the licence and the software update.</summary>
 public class SettingsJobsTests : IDisposable
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "issue17-" + Guid.NewGuid().ToString("N"));
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "settings-jobs-" + Guid.NewGuid().ToString("N"));
 
     public SettingsJobsTests() => Directory.CreateDirectory(folder);
 

@@ -9,7 +9,7 @@ using Tirescan.Gui;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 15 job 3: the TSC station as the program's fixed device (Device.info in its program data folder), its
+/// The TSC station as the program's fixed device (Device.info in its program data folder), its
 /// PLC simulated (simulate_sps), cameras and line sensor from the stand-ins on this machine. The station is the
 /// device of the whole process, so this class runs in a process of its own (its first test opens the main window).
 /// </summary>
@@ -116,7 +116,7 @@ public class TscJobsTests
     }
 
     [Fact]
-    public void Job3_ManualMovesAutoModeAndAMeasurement()
+    public void ManualMovesAutoModeAndAMeasurement()
     {
         RunStation(async (form, device, messages) =>
         {
@@ -165,7 +165,7 @@ public class TscJobsTests
             Assert.NotEmpty(tire.Pictures);
             Assert.InRange(Controller.Instance.MeasureAllDepth(tire).Max(), 7.5f, 8.5f);
 
-            // Issue 15 job 7 on the one device with tire camera lighting: photo settings -> lighting page -> the
+            // On the one device with tire camera lighting: photo settings -> lighting page -> the
             // station's photo light left 80 %.
             try
             {

@@ -9,7 +9,7 @@ namespace TirescanGui.Tests;
 /// </summary>
 public class UpdateInstallJobsTests : IDisposable
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "issue43-" + Guid.NewGuid().ToString("N"));
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "update-install-jobs-" + Guid.NewGuid().ToString("N"));
 
     public UpdateInstallJobsTests() => Directory.CreateDirectory(folder);
 

@@ -9,7 +9,7 @@ using TirescanCore.Tests;
 namespace TirescanGui.Tests;
 
 /// <summary>
-/// Issue 15, jobs 5-8: the tire views, the 3-D analysis, the photo gallery and the rating parameters, each run
+/// The tire views, the 3-D analysis, the photo gallery and the rating parameters, each run
 /// from the tire boxes and bars of the main window on a car whose tires are measured (6 mm grooves), with the
 /// dialogs answered as a user answers them.
 /// </summary>
