@@ -291,8 +291,8 @@ namespace VALMETIX
             // document setup.
             writerSettings.ConformanceLevel = ConformanceLevel.Auto;
             writerSettings.Indent = true;
-            // A StringBuilder target is UTF-16, so the XML declaration says utf-16 even though the
-            // bytes below are UTF-8.
+            // Without a start document no XML declaration is written, so the UTF-16 StringBuilder
+            // target names no encoding; the bytes below are UTF-8.
             writerSettings.Encoding = Encoding.UTF8;
             
             using (XmlWriter xmlWriter = XmlWriter.Create(visualInspectionBuilder, writerSettings))
