@@ -151,7 +151,7 @@ public class MeasureJobsTests
     }
 
     [Fact]
-    public void Job1_DeviceFoundListedAndConnected()
+    public void DeviceFoundListedAndConnected()
     {
         RunJob(async form =>
         {
@@ -165,7 +165,7 @@ public class MeasureJobsTests
     }
 
     [Fact]
-    public void Job2_StartButtonMeasureRepeatNextVehicleAndDiscard()
+    public void StartButtonMeasureRepeatNextVehicleAndDiscard()
     {
         var exports = Path.Combine(Path.GetTempPath(), "MeasureJobsTests", Guid.NewGuid().ToString("N"));
         RunJob(async form =>
@@ -218,7 +218,7 @@ public class MeasureJobsTests
     }
 
     [Fact]
-    public void Job2_EmergencyStopDuringAScanAbortsIt()
+    public void EmergencyStopDuringAScanAbortsIt()
     {
         RunJob(async form =>
         {
@@ -241,7 +241,7 @@ public class MeasureJobsTests
     }
 
     [Fact]
-    public void Job4_DevicePageRunsTheAxisTestsResetsAndOpensTheFirmwareUpdate()
+    public void DevicePageRunsTheAxisTestsResetsAndOpensTheFirmwareUpdate()
     {
         RunJob(async form =>
         {
@@ -257,11 +257,11 @@ public class MeasureJobsTests
                 await Until(() => server.IsReferenced && Find<CheckBox>("checkIsReferenced").Checked);
                 await Click(page, "btnGotoEnd");
                 await TestApp.WaitUntil(() => server.Position == 400);
-                await Click(page, "btnGotoHome");
-                await TestApp.WaitUntil(() => server.Position == 10);
                 Find<Tirescan.Forms.NumericTextBox>("numDriveToPos").Value = 120;
                 await Click(page, "btnDriveAbs");
                 await TestApp.WaitUntil(() => server.Position == 120);
+                await Click(page, "btnGotoHome");
+                await TestApp.WaitUntil(() => server.Position == 10);
 
                 // The laser box shows what the device reports after each switch.
                 var laser = Find<CheckBox>("checkLaser");
@@ -283,7 +283,7 @@ public class MeasureJobsTests
     }
 
     [Fact]
-    public void Job4_NewerFirmwareInTheFolderIsOfferedOnConnect()
+    public void NewerFirmwareInTheFolderIsOfferedOnConnect()
     {
         // The firmware folder holds a signed firmware newer than the device's (1.18.0.1) for its product and hardware.
         var folder = Path.Combine(Path.GetTempPath(), "MeasureJobsTests", Guid.NewGuid().ToString("N"));
@@ -308,7 +308,7 @@ public class MeasureJobsTests
 
                 // The program asks (a message box on the GUI thread, which may come before the device dialog has
                 // closed) whether to update. The update itself runs through the update form as the device page's button
-                // opens it (Job4_DevicePage...): the user declines here, so that the device is left as it was (the
+                // opens it (DevicePage...): the user declines here, so that the device is left as it was (the
                 // program then offers no more updates in this session).
                 async Task Decline()
                 {
