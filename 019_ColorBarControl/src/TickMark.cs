@@ -93,6 +93,7 @@ namespace ColorBarControl
                     _alignment = value;
                     AlignmentChanged?.Invoke(this, EventArgs.Empty);
                     OnPropertyChanged("Alignment");
+                    UpdateTickMarks();
                     Invalidate();
                 }
             }

@@ -53,6 +53,19 @@ public class ColorBarTests
     }
 
     [Fact]
+    public void TickMarkMovedToAHorizontalSideLaysItsTicksAlongTheWidth()
+    {
+        using var tickMark = new TickMark { Size = new Size(40, 150) };
+        tickMark.Alignment = EAlignment.Bottom;
+
+        Assert.Equal(new Size(150, 40), tickMark.Size);
+        var mainTicks = (Dictionary<int, double>)typeof(TickMark).GetField("mainTickmarks", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tickMark);
+        Assert.NotEmpty(mainTicks);
+        foreach (var tick in mainTicks)
+            Assert.Equal((int)Math.Round(tickMark.TranslateToCoordinate(tick.Value)), tick.Key);
+    }
+
+    [Fact]
     public void TrackColorBarMovesSlidersToTheirValuesAndFitsTheGradientBetweenThem()
     {
         using var track = new TrackColorBar { Size = new Size(114, 420) };
