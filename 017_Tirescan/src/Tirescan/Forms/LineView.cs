@@ -98,16 +98,12 @@ namespace Tirescan.Forms
         {
             return TranslateToGraphPos(point.X, point.Y);
         }
-        /// <summary>
-        /// Not the inverse of TranslateToCtlPos: it ignores MinX and MinY, and the Y result runs
-        /// from -range.Height at the top to zero at the bottom.
-        /// </summary>
         public PointF TranslateToGraphPos(float x, float y)
         {
             if (range.Width == 0 || range.Height == 0)
                 return PointF.Empty;
 
-            return new PointF(x / Width * range.Width, (y / Height * range.Height) - range.Height);
+            return new PointF(MinX + x / Width * range.Width, MinY + (Height - y) / Height * range.Height);
         }
 
         /// <summary>
