@@ -1,4 +1,3 @@
-using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 
 namespace Tirescan.Data
@@ -20,11 +19,6 @@ namespace Tirescan.Data
 
 		public bool IsShoulder => SectorType == ETireSectors.InnerShoulder || SectorType == ETireSectors.OuterShoulder;
 		public bool IsTread => SectorType == ETireSectors.InnerTread || SectorType == ETireSectors.CenterTread || SectorType == ETireSectors.OuterTread;
-		/// <summary>
-		/// When true the compiler treats Result as non-null, but a sector with an area and no
-		/// result is valid too, so Result can still be null.
-		/// </summary>
-		[MemberNotNullWhen(true, nameof(Result))]
 		public bool IsValid => AreaIdx.IsEmpty == false || Result != null;
 
 		bool _enabled = true;
