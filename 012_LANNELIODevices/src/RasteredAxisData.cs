@@ -115,11 +115,11 @@ namespace LANNELIO.Devices
         /// <param name="values">The values.</param>
         public override void SetValues(float[] values)
         {
-            // Only a one-element array is accepted; Raster is not changed here, so this[i] keeps
-            // the previous step.
+            // Only a one-element array is accepted; its value is the new step.
             if ((values?.Length ?? 0) != 1)
                 throw new ArgumentOutOfRangeException(nameof(values), "Committed array has an invalid size. Possibly a 3 instead of a 2 dimensional array was passed.");
             this.values = values;
+            Raster = values[0];
         }
 
         /// <summary>

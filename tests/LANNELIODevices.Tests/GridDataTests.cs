@@ -24,6 +24,9 @@ namespace LANNELIODevices.Tests
         public void RasteredAndLinewiseAxesExpandToTheAbsoluteGrid()
         {
             Assert.Equal(new float[] { 0, 0.5f, 0, 0.5f, 0, 0.5f }, new RasteredAxisData(0.5f, 2, 3).Get3DGrid());
+            var raster = new RasteredAxisData(0.5f, 2, 3);
+            raster.SetValues(new float[] { 2 });
+            Assert.Equal(new float[] { 0, 2, 0, 2, 0, 2 }, raster.Get3DGrid());
             Assert.Equal(new float[] { 10, 20, 10, 20, 10, 20 }, new LinewiseAxisData(new float[] { 10, 20 }, 2, 3).Get3DGrid());
             // Column first: the line runs along y and each column repeats it.
             Assert.Equal(new float[] { 7, 8, 9, 7, 8, 9 },
