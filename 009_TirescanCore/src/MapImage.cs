@@ -35,7 +35,9 @@ namespace Tirescan.Core
 
       public MapImage(RasteredMap map, Bitmap image, Color invalidColor)
       {
-         ArgumentNullException.ThrowIfNull(map, nameof(map));
+         // A map is needed only with an image; the renderers wrap a null map without one.
+         if (image != null)
+            ArgumentNullException.ThrowIfNull(map, nameof(map));
 
          Map = map;
          Image = image;

@@ -102,5 +102,11 @@ public class ExportTests
         foreach (var file in new[] { rating, color, gray })
             using (var image = Image.FromFile(file))
                 Assert.True(image.Width > 0 && image.Height > 0);
+
+        // Without a map the images are empty.
+        using (var none = controller.CreateFalseColorImage(null))
+            Assert.Null(none.Image);
+        using (var none = controller.CreateGrayscaleImage(null, 0, 1))
+            Assert.Null(none.Image);
     }
 }
