@@ -37,13 +37,13 @@ namespace Tirescan.Core
          get => _status;
          private set
          {
-            _status = value;
             if (value != null)
             {
                // Whether cancellation is allowed is taken from the current token before the new
                // one replaces it, so the setting survives a Reset.
                value.CanBeCanceled = CanBeCancelledByUser;
             }
+            _status = value;
          }
       }
       public bool Finished => MeasureStatus == EMeasureStatus.Successful || MeasureStatus == EMeasureStatus.Aborted || MeasureStatus == EMeasureStatus.Failed;

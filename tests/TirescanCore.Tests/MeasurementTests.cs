@@ -74,6 +74,18 @@ public class MeasurementTests : IDisposable
     }
 
     [Fact]
+    public void Reset_for_the_next_run_keeps_whether_the_user_may_cancel()
+    {
+        // As a measurement is repeated (MeasureControlBar, TscControlBar).
+        var process = Process(new PkwProject4W(), device);
+        process.CanBeCancelledByUser = false;
+
+        process.Reset();
+
+        Assert.False(process.CanBeCancelledByUser);
+    }
+
+    [Fact]
     public void Wait_for_a_status_sees_a_change_made_as_it_begins()
     {
         // The tire photo task waits so for the end of measuring (MeasurementController.DelayTirePhotoGrabIfNecessary);
