@@ -4,6 +4,7 @@ using System.Threading;
 using CyneRa.PelleRio;
 using CyneRa.PelleRio.Exceptions;
 using CyneRa.PelleRio.Internal;
+using CyneRa.PelleRio.Interfaces;
 
 namespace CyneRa.Tests
 {
@@ -115,6 +116,35 @@ namespace CyneRa.Tests
             AwnOrder back = Assert.IsType<AwnOrder>(received.Data);
             Assert.Equal("A-4711", back.OrderDId);
             Assert.Equal(new DateTime(2024, 5, 6, 15, 30, 0), back.OrderRealStart.Time);
+        }
+
+        [Fact]
+        public void MessageIsReadBackWithItsWholeText()
+        {
+            AwnMessage message = new AwnMessage
+            {
+                Header = new AwnHeader { Id = AwnHeaderId.MessageId, DId = "AWNTPTI000" },
+                Number = 7,
+                Severity = AwnMessageSeverity.Warning,
+                Text = "Order A-4711 is locked by BAY2",
+            };
+            AwnSend send = NewSend(AwnReferenceId.Order, "A-4711", new AwnOrder { OrderDId = "A-4711" });
+            AwnService service = new AwnService();
+
+            // A send after the message is still read from where the message ends.
+            AwnSend received = ReceiveOverTcp(service, stream =>
+            {
+                message.SaveToStream(stream, true);
+                send.SaveToStream(stream, true);
+            });
+
+            Assert.NotNull(received);
+            Assert.Equal("A-4711", received.Reference.Order);
+            IAwnMessage back = service.Message;
+            Assert.NotNull(back);
+            Assert.Equal(7, back.Number);
+            Assert.Equal(AwnMessageSeverity.Warning, back.Severity);
+            Assert.Equal("Order A-4711 is locked by BAY2", back.Text);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using CyneRa.PelleRio.Exceptions;
 using CyneRa.PelleRio.Interfaces;
 using System.Diagnostics;
 using System.Globalization;
+using System.Text;
 
 namespace CyneRa.PelleRio {
     #region AwnException
@@ -15,11 +16,18 @@ namespace CyneRa.PelleRio {
         #region Fields
         /// <summary>
         /// Fixed buffers hold the wire form of each field; Save and Load copy them as they are, 4 +
-        /// 1 + 4 = 9 bytes after any header.
+        /// 1 + 4 = 9 bytes after any header, then the text, two bytes a char, as many chars as
+        /// textLen states.
         /// </summary>
         readonly byte[] number =new byte [4];
         readonly byte[] textLen=new byte[4];
         readonly byte[] severity = new byte[1];
+        byte[] text = new byte[0];
+
+        /// <summary>
+        /// textLen holds two digits, so a longer text is cut to this many chars.
+        /// </summary>
+        const int MaxTextLength = 99;
         #endregion
 
         #region Properties
@@ -53,11 +61,13 @@ namespace CyneRa.PelleRio {
         public string Text {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return textLen.StringDeserialize();
+                return Encoding.Unicode.GetString(text);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                value.StringSerialize(textLen);
+                string kept = value.Length > MaxTextLength ? value.Substring(0, MaxTextLength) : value;
+                text = Encoding.Unicode.GetBytes(kept);
+                kept.Length.Int32Serialize(textLen);
                 OnPropertyChanged(nameof(Text));
             }
         }
@@ -89,11 +99,13 @@ namespace CyneRa.PelleRio {
             if (header)
                 Header.SaveToStream(stream);
 
-            // The order here is number, then severity, then the text buffer; LoadFromStream reads
-            // in the same order, so changing one without the other breaks round trips.
+            // The order here is number, then severity, then the text length and the text;
+            // LoadFromStream reads in the same order, so changing one without the other breaks
+            // round trips.
             stream.Write(number, 0, number.Length);
             stream.Write(severity, 0, severity.Length);
             stream.Write(textLen, 0, textLen.Length);
+            stream.Write(text, 0, text.Length);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -111,9 +123,12 @@ namespace CyneRa.PelleRio {
             if (!AwnHeader.ReadFully(stream, severity))
                 return false;
 
-            // The text travels only as the bytes of textLen, so only what StringSerialize left in
-            // that buffer is written and read.
-            return AwnHeader.ReadFully(stream, textLen);
+            if (!AwnHeader.ReadFully(stream, textLen))
+                return false;
+
+            // The text follows its length, two bytes a char.
+            text = new byte[textLen.Int32Deserialize() * 2];
+            return AwnHeader.ReadFully(stream, text);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
