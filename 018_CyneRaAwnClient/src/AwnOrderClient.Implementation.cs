@@ -225,16 +225,17 @@ namespace CyneRa.AwnClient
 		private void LoadOrderSendCollectionFromMemory(Stream s)
 		{
 			var tmpSend = new AwnSameRefCollection();
-			// Both collections are cleared and refilled under the base lock so readers never see a
-			// partial load. Non-order sends go only into BaseSendCollection.
+			// Both collections are cleared and refilled under the base lock, the order collection
+			// also under its own, so readers never see a partial load. Non-order sends go only into
+			// BaseSendCollection.
 			lock (BaseSendCollection.SyncRoot)
 			{
 				BaseSendCollection.Clear();
-				OrderSendCollection.Clear();
 				tmpSend.LoadFromStream(s);
 
 				lock (OrderSendCollection.SyncRoot)
 				{
+					OrderSendCollection.Clear();
 					foreach (IAwnSend i in tmpSend)
 					{
 						if (IsAwnOrder(i))

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Threading;
 using System.Xml;
 using CyneRa.AwnClient;
 using CyneRa.PelleRio;
@@ -68,6 +70,35 @@ namespace CyneRaAwnClient.Tests
                 client.SelectedOrderIndex = 7;
                 Assert.Equal(-1, client.SelectedOrderIndex);
                 Assert.Equal(2, changes);
+            }
+        }
+
+        [Fact]
+        public void SavedOrderListReplacesTheOrdersUnderTheirLock()
+        {
+            using (AwnOrderClient client = new AwnOrderClient())
+            {
+                client.OrderList.Add(Order("A100", 1));
+                MemoryStream saved = new MemoryStream();
+                AwnSend order = Order("B200", 2);
+                order.SaveToStream(saved, true);
+                saved.Position = 0;
+                MethodInfo load = typeof(AwnOrderClient).GetMethod("LoadOrderSendCollectionFromMemory", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                Thread loader = new Thread(() => load.Invoke(client, new object[] { saved }));
+                lock (client.OrderList.SyncRoot)
+                {
+                    loader.Start();
+                    // The loader waits for the lock that a reader of the order list holds.
+                    for (int i = 0; i < 100 && (loader.ThreadState & ThreadState.WaitSleepJoin) == 0; i++)
+                        Thread.Sleep(50);
+                    Assert.Single(client.OrderList);
+                    Assert.Equal("A100", client.OrderList[0].Reference.Order);
+                }
+                Assert.True(loader.Join(5000));
+
+                Assert.Single(client.OrderList);
+                Assert.Equal("B200", client.OrderList[0].Reference.Order);
             }
         }
 
