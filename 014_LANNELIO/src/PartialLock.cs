@@ -126,6 +126,8 @@ namespace LANNELIO
 
             public bool IsDisposed { get; private set; } = false;
 
+            private bool isHeld = false;
+
             //
             // Constructor
             //
@@ -146,19 +148,22 @@ namespace LANNELIO
             //
 
             public void Wait()
-                => PartialLock.Wait();
+                => isHeld = PartialLock.Wait(Timeout.Infinite);
 
             public void Wait(CancellationToken cancellation)
-                => PartialLock.Wait(cancellation);
+                => isHeld = PartialLock.Wait(Timeout.Infinite, cancellation);
 
-            public void Wait(int milliseconds)
-                => PartialLock.Wait(milliseconds);
+            public bool Wait(int milliseconds)
+                => isHeld = PartialLock.Wait(milliseconds);
             
-            public void Wait(int milliseconds, CancellationToken cancellation)
-                => PartialLock.Wait(milliseconds, cancellation);
+            public bool Wait(int milliseconds, CancellationToken cancellation)
+                => isHeld = PartialLock.Wait(milliseconds, cancellation);
 
             public void Release()
-                => PartialLock.Release();
+            {
+                PartialLock.Release();
+                isHeld = false;
+            }
 
             //
             // IDispose
@@ -178,7 +183,7 @@ namespace LANNELIO
                         {
                             PartialLock.Dispose();
                         }
-                        else
+                        else if (isHeld)
                         {
                             PartialLock.Release();
                         }
