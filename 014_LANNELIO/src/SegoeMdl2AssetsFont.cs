@@ -1547,12 +1547,7 @@ namespace LANNELIO
 
         public const string AdjustHologram = "\uEBD2";
 
-        /// <summary>
-        /// WifiCallBars has the same value as AdjustHologram (U+EBD2). A reverse lookup from
-        /// character to name cannot tell the two apart, and a dictionary keyed by value would
-        /// reject the second one as a duplicate.
-        /// </summary>
-        public const string WifiCallBars = "\uEBD2";
+        public const string WifiCallBars = "\uEBD4";
 
         public const string WifiCall0 = "\uEBD5";
 
@@ -2385,10 +2380,7 @@ namespace LANNELIO
 
         public const string StatusInfo = "\uF3CC";
 
-        /// <summary>
-        /// StatusInfoLeft has the same value as StatusInfo (U+F3CC). Both draw one identical glyph.
-        /// </summary>
-        public const string StatusInfoLeft = "\uF3CC";
+        public const string StatusInfoLeft = "\uF3CD";
 
         public const string NearbySharing = "\uF3E2";
 
@@ -2408,11 +2400,7 @@ namespace LANNELIO
 
         public const string PenTips = "\uF45E";
 
-        /// <summary>
-        /// PenTipsMirrored has the same value as PenTips (U+F45E). Unlike other *Mirrored members,
-        /// it is not a separate glyph here.
-        /// </summary>
-        public const string PenTipsMirrored = "\uF45E";
+        public const string PenTipsMirrored = "\uF45F";
 
         public const string HWPJoin = "\uF460";
 
