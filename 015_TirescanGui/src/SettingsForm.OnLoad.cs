@@ -215,6 +215,9 @@ namespace Tirescan.Gui {
                 pwBinding.Format += (object? s, ConvertEventArgs ea) => {
                     ea.Value = ea.Value as string is string pw && !string.IsNullOrEmpty(pw) ? ServerEncryption.Decrypt(pw, "") : "";
                 };
+                pwBinding.Parse += (object? s, ConvertEventArgs ea) => {
+                    ea.Value = ea.Value as string is string pw && !string.IsNullOrEmpty(pw) ? ServerEncryption.EncryptTwoWay(pw, "<ENCRYPTION_KEY>") : "";
+                };
                 txtAppPassword.DataBindings.Add(pwBinding);
 
                 checkForbidMeasureMode.DataBindings.Add("Checked", Properties.Settings.Default, "ForbidMeasureModeWithoutPw");

@@ -137,6 +137,12 @@ public class SettingsJobsTests : IDisposable
                                 await answered;
                             }
                         }
+                        // The operator password typed into its field and left is stored encrypted, as "change password" stores it.
+                        tabs.SelectedTab = Find<TabPage>(dialog, "tabView");
+                        var password = Find<TextBox>(dialog, "txtAppPassword");
+                        password.Focus();
+                        password.Text = "new operator";
+                        Find<Button>(dialog, "btnChangePassword").Focus();
                         Find<Button>(dialog, "btnOk").PerformClick();
                     });
                     // Once with a wrong password: the dialog stays and says so.
@@ -153,6 +159,7 @@ public class SettingsJobsTests : IDisposable
 
                 Assert.Equal(Tirescan.Gui.Properties.Strings.TestSuccessful, ftpTest);
                 Assert.Equal($"ftp://127.0.0.1:{ftp.Port}", gui.DefaultExportPath);
+                Assert.Equal(ServerEncryption.EncryptTwoWay("new operator", "<ENCRYPTION_KEY>"), gui.AppPasswordEncrypted);
                 foreach (var (settings, name, before) in kept.Take(changes.Length))
                     Assert.True(Equals(!(bool)before, settings[name]), name + " was not saved.");
             }
