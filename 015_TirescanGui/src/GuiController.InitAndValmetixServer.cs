@@ -719,7 +719,7 @@ namespace Tirescan.Gui
         {
             try
             {
-                DateTime timeStamp = DateTime.MinValue;
+                DateTime timeStamp = DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc);
                 var file = this.autocompleteListHandler.TireArticleListFilePath;
                 if (this.autocompleteListHandler.AnyTireAutocompleteSourceAvailable && File.Exists(file))
                 {

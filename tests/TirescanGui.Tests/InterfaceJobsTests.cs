@@ -163,7 +163,20 @@ public class InterfaceJobsTests
             await TestApp.WaitUntil(() => !list.Visible);
 
             Assert.Contains("<root", Encoding.UTF8.GetString((await Ask(200, "")).Data));
-            Assert.Equal(8, (await Ask(400, "")).Data.Length);
+            // The article list's time, asked on a machine east of UTC (Berlin) where no list is: the earliest time, 8 bytes.
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Europe/Berlin");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Assert.True(TimeZoneInfo.Local.BaseUtcOffset > TimeSpan.Zero);
+                Assert.Equal(8, (await Ask(400, "")).Data.Length);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
             Assert.Equal(EPacketStatus.REQUEST_ANSWER_OK, (await Ask(401, "")).Status);
             Assert.StartsWith("<", Encoding.UTF8.GetString((await Ask(500, "")).Data).TrimStart('\uFEFF')); // the car's custom fields (XML)
             Assert.StartsWith("<", Encoding.UTF8.GetString((await Ask(501, "")).Data).TrimStart('\uFEFF'));
