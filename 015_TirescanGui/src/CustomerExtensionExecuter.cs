@@ -450,8 +450,11 @@ namespace Tirescan.Gui
                 }
                 catch (Exception)
                 {
-                    // The context of the failing file is released before rethrowing; an extension
-                    // already loaded earlier was unloaded at the start of this method.
+                    // The context of the failing file is released before rethrowing, and the fields
+                    // that took it are cleared; an extension already loaded earlier was unloaded
+                    // at the start of this method.
+                    assemblyContext = null;
+                    customerExtensionType = null;
                     UnloadAssembly(ref loadContext);
                     throw;
                 }

@@ -293,6 +293,18 @@ public class TestExtension : Tirescan.Extension.CustomerExtensionBase {
             File.Delete(dll);
             gui.LoadExtensions();
         }
+
+        // An extension whose constructor fails is not loaded: the loader keeps nothing of it.
+        string failing = Path.Combine(NewDir(), "FailingExtension.dll");
+        Compile(failing, @"
+public class FailingExtension : Tirescan.Extension.CustomerExtensionBase {
+    public FailingExtension() { throw new System.InvalidOperationException(""not set up""); }
+    public override string ExtensionName => ""Failing extension"";
+}");
+        using var loader = new CustomerExtensionExecuter(Array.Empty<string>());
+        Assert.ThrowsAny<Exception>(() => loader.LoadExtension(Path.GetDirectoryName(failing)));
+        Assert.False(loader.ContextLoaded);
+        Assert.Equal("", loader.ExtensionName);
     });
 
     [Fact]
